@@ -1,0 +1,6 @@
+namespace DBManagerLib {
+    /// <summary>
+    /// Sort direction for query results.
+    /// </summary>
+    public enum OrderType { ASCENDING, DESCENDING};
+}

@@ -1,0 +1,9 @@
+using TurboVUi;
+
+namespace DispatchCore
+{
+	/// <summary>
+	/// Receives each incoming ARS data message.
+	/// </summary>
+	public delegate void OnARSAddDataDel(ARSDataMsg data);
+}

@@ -1,0 +1,9 @@
+using TurboVUi;
+
+namespace DispatchCore
+{
+	/// <summary>
+	/// Receives each incoming GPS data message.
+	/// </summary>
+	public delegate void OnGPSAddDataDel(GPSDataMsg data);
+}

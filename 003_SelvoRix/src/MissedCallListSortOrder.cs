@@ -1,0 +1,8 @@
+/// <summary>
+/// Order in which the missed-call list is shown.
+/// </summary>
+public enum MissedCallListSortOrder
+{
+	EarliestCallFirst,
+	LatestCallFirst
+}

@@ -1,0 +1,23 @@
+using System;
+using System.Windows.Forms;
+using TurboVUi;
+using TurboVWinFormsServer;
+using TurboVUiHook;
+using SelvoRix;
+
+namespace GPSHandler
+{
+    /// <summary>
+    /// Windows Forms requires the entry thread to run in a single-threaded apartment.
+    /// </summary>
+    static class Program
+    {
+        /// <summary>
+        /// The main entry point for the application.
+        /// </summary>
+        [STAThread]
+        static void Main()
+        {
+        }
+    }
+}
