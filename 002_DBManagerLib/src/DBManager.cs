@@ -4,12 +4,10 @@ using System.Text;
 using Timer=System.Timers.Timer;
 using System.Data.SQLite;
 using System.IO;
-using Common.DataStructures;
 using System.Collections;
 using System.Reflection;
 using System.Threading;
 using FileLogLib;
-using Common.Threading;
 
 namespace DBManagerLib
 {

@@ -29,6 +29,15 @@ namespace DBManagerLib
         }
 
         /// <summary>
+        /// A column as the database file describes it: a name and an SQL type, no value and no
+        /// attributes.
+        /// </summary>
+        public ReflectNameInfo(string fieldName, string fieldType)
+            : this(fieldName, fieldType, null, false, new Object[0])
+        {
+        }
+
+        /// <summary>
         /// Exact type match only, so subclasses of attrType are not returned. Returns null when
         /// nothing matches.
         /// </summary>

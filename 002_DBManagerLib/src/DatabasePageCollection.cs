@@ -77,7 +77,7 @@ namespace DBManagerLib
                     // (ascending) or "00000000" (descending) sets where within that timestamp the
                     // next query starts.
                     var newStartDate = DateTime.SpecifyKind(records[records.Count - 1].Timestamp, DateTimeKind.Utc); ;
-                    if (query.Ordering == Ordering.Asc)
+                    if (query.Ordering == OrderType.ASCENDING)
                     {
                         query.SetSearchTime(newStartDate, "99999999", query.EndTime, query.EndTimeAppend);
                     }

@@ -150,7 +150,7 @@ namespace DBManagerLib
         private void AddPageFromInfo(DateTime dayOfFile, int pageNumber, int totalRecords, DatabaseOffsetInfo info)
         {
             DatabasePage page = null;
-            if (query.Ordering == Ordering.Asc)
+            if (query.Ordering == OrderType.ASCENDING)
             {
                 page = new DatabasePage(dayOfFile, pageNumber, query.StartTime, query.StartTimeAppend, totalRecords);
                 query.SetSearchTime(info.MaxTimestampUTC.Value, info.MaxTimestampAppend, query.EndTime, query.EndTimeAppend);

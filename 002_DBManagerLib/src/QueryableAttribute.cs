@@ -6,7 +6,7 @@ namespace DBManagerLib
     /// Annotate all fields of an object that you want to be queryable
     /// with this attribute/annotation.
     /// </summary>
-    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Struct | AttributeTargets.Class | AttributeTargets.Enum)]
+    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property | AttributeTargets.Struct | AttributeTargets.Class | AttributeTargets.Enum)]
     public class QueryableAttribute : Attribute
     {
         public QueryableAttribute()

@@ -430,7 +430,7 @@ namespace DBManagerLib
             }
 
             // The count is narrowed to int, so more than int.MaxValue rows would overflow.
-            return new DatabaseOffsetInfo((int)theCount, minTimeStr, maxTimeStr);
+            return new DatabaseOffsetInfo((int)theCount, maxTimeStr, minTimeStr);
         }
 
         public List<DBObject> QueryDatabase(SQLiteDatabaseQuery dbQuery, DBManager manager, List<long> primaryKeyList)
@@ -1157,7 +1157,7 @@ namespace DBManagerLib
             {
                 rowID = (int)wrapper.RowID.Value;
             }
-            foreach (var note in wrapper)
+            foreach (DBNote note in wrapper)
             {
                 // Only notes without a RowID are inserted, so calling Insert again does not
                 // duplicate notes.

@@ -394,8 +394,9 @@ namespace DBManagerLib
 
             if (!string.IsNullOrEmpty(conditions))
             {
-                count += " AND (" + conditions + ")" + fts;
+                count += " AND (" + conditions + ")";
             }
+            count += fts;
 
             if(showOnlyObjectsWithNotes)
             {
@@ -448,8 +449,9 @@ namespace DBManagerLib
                     "WHERE f.rowid = o.{1} AND f.rowid = n.RowID AND " + GetTimestampBoundsCheck(startDate, endDate), this.TableName, "AutoIncID"));
                 if (!string.IsNullOrEmpty(conditions))
                 {
-                    fullTextSearchString.Append(" AND (" + conditions + ")" + fts);
+                    fullTextSearchString.Append(" AND (" + conditions + ")");
                 }
+                fullTextSearchString.Append(fts);
                 fullTextSearchString.Append(" AND o.NumberNotes > 0");
             }
             else
@@ -459,8 +461,9 @@ namespace DBManagerLib
                     "WHERE f.rowid = o.AutoIncID AND " + GetTimestampBoundsCheck(startDate, endDate), this.TableName));
                 if (!string.IsNullOrEmpty(conditions))
                 {
-                    fullTextSearchString.Append(" AND (" + conditions + ")" + fts);
+                    fullTextSearchString.Append(" AND (" + conditions + ")");
                 }
+                fullTextSearchString.Append(fts);
             }
 
             if (primaryKeyList != null && primaryKeyList.Count > 0)
