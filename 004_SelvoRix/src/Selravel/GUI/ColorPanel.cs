@@ -4,9 +4,9 @@ using System.Windows.Forms;
 namespace Selravel.GUI
 {
     /// <summary>
-    /// A plain class rather than a Control; it only holds a component container.
+    /// The panel that the colour swatches derive from; it only adds a component container.
     /// </summary>
-    internal class ColorPanel
+    public class ColorPanel : Panel
     {
         private IContainer components;
 
