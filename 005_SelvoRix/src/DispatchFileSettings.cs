@@ -971,7 +971,7 @@ namespace SelvoRix
         {
             switch (contactType)
             {
-                case ContactType.SMS:
+                case ContactType.Mobile:
                     if (carrier == MobileCarrier.Unknown)
                     {
                         return phoneNumber + "@" + customSMS;
@@ -980,14 +980,14 @@ namespace SelvoRix
                     {
                         // A known carrier uses the carrier-specific address from
                         // MobileContactCreator instead of customSMS.
-                        MobileContact mc = MobileContactCreator.CreateContactFrom(phoneNumber, carrier);
+                        Contact mc = MobileContactCreator.CreateContactFrom(phoneNumber, carrier);
                         return mc.ContactAddress;
                     }
                 case ContactType.Email:
                     return emailAddress;
             }
 
-            // Reached for any ContactType other than SMS or Email, so adding a new contact type
+            // Reached for any ContactType other than Mobile or Email, so adding a new contact type
             // requires a case here.
             throw new ArgumentException("Unhandled contact type.");
         }

@@ -1,0 +1,9 @@
+namespace SelvoRix
+{
+    /// <summary>
+    /// The compression of recorded audio.
+    /// </summary>
+    public enum AudioFormatCompression
+    {
+    }
+}

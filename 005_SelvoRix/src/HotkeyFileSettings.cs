@@ -1,0 +1,9 @@
+namespace SelvoRix
+{
+    /// <summary>
+    /// The keyboard shortcuts of the dispatch settings file.
+    /// </summary>
+    public class HotkeyFileSettings
+    {
+    }
+}

@@ -1,0 +1,12 @@
+namespace TurboVUi
+{
+    /// <summary>
+    /// A geofence condition met in the history: the fence's name, where, and the users in it.
+    /// </summary>
+    public class GeoFenceConditionHistoryEvent : HistoryEventV2
+    {
+        public string address;
+        public string Name;
+        public string userNames;
+    }
+}

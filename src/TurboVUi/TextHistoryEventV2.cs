@@ -1,0 +1,10 @@
+namespace TurboVUi
+{
+    /// <summary>
+    /// A text message in the history.
+    /// </summary>
+    public class TextHistoryEventV2 : HistoryEventV2
+    {
+        public string text;
+    }
+}
