@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Data.SqlTypes;
 using System.Windows.Forms;
-using Communications;
 using System.Security;
 using Shared;
 using TurboVUi;
