@@ -1,23 +1,80 @@
+using System;
+using System.Collections.Generic;
+using GMap.NET;
+
 namespace SelvoRix
 {
     /// <summary>
-    /// The GPS part of the dispatch settings file.
+    /// The GPS part of the dispatch settings file: how positions are filtered, tracked and shown,
+    /// and the presets, image overlays and geofences of the map.
     /// </summary>
     public class GPSFileSettings
     {
         /// <summary>
-        /// Drops the defaults that the constructor puts in, so that a loaded file does not keep
-        /// them; none are put in yet.
+        /// A position closer than this to the last one counts as the same place.
         /// </summary>
-        public void ClearDefaults()
+        public double GPSErrorThresholdFeet = 50;
+
+        /// <summary>
+        /// A user not heard from for longer than this is stale.
+        /// </summary>
+        public double GPSUpdateFrequencySeconds = 120;
+        public double MinutesToTrackRoutes = 30;
+        public bool ShowRoutes = true;
+        public bool ShowEvents = true;
+        public bool shouldRequestRoutes = true;
+        public MapType SelectedMapType = MapType.Google_Map;
+        public bool DisplaySelectedUser = true;
+        public bool DisplayAvailableUsers = true;
+        public bool DisplayUnavailableUsers = false;
+        public AccessMode AccessMode = AccessMode.ServerAndCache;
+        public DistanceUnit SpeedUnits = DistanceUnit.Mile;
+
+        public MapType[] allowedMapTypes = (MapType[])Enum.GetValues(typeof(MapType));
+        public GPSViewPreset[] presets = new GPSViewPreset[0];
+        public ImageOverlayData[] imageOverlays = new ImageOverlayData[0];
+        public GeoFenceData[] geoFences = new GeoFenceData[0];
+        public GlobalGeoFenceData globalFence = new GlobalGeoFenceData();
+
+        public List<MapType> AllowedMapTypesCopy
         {
+            get { return new List<MapType>(allowedMapTypes); }
+        }
+
+        public List<GPSViewPreset> PresetsCopy
+        {
+            get { return new List<GPSViewPreset>(presets); }
+        }
+
+        public List<ImageOverlayData> ImageOverlayData
+        {
+            get { return new List<ImageOverlayData>(imageOverlays); }
+        }
+
+        public List<GeoFenceData> GeoFenceData
+        {
+            get { return new List<GeoFenceData>(geoFences); }
         }
 
         /// <summary>
-        /// Brings values read from an older file up to date; there are none to convert yet.
+        /// Drops the defaults that the constructor puts in, so that a loaded file does not keep
+        /// them: the allowed map types.
+        /// </summary>
+        public void ClearDefaults()
+        {
+            allowedMapTypes = new MapType[0];
+        }
+
+        /// <summary>
+        /// Brings values read from an older file up to date: a file that names no allowed map
+        /// types allows them all.
         /// </summary>
         public void UpdateOldData()
         {
+            if (allowedMapTypes.Length == 0)
+            {
+                allowedMapTypes = (MapType[])Enum.GetValues(typeof(MapType));
+            }
         }
     }
 }

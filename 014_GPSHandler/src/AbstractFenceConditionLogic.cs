@@ -1,5 +1,5 @@
 using System;
-using FenmeToi;
+using TurboVUi;
 using SelvoRix;
 
 namespace GPSHandler
@@ -113,8 +113,8 @@ namespace GPSHandler
 			bool hit = Fence.HitTest(lat, lon);
 			switch (hitTest)
 			{
-				case HitTestType.hit: return hit;
-				case HitTestType.miss: return !hit;
+				case HitTestType.INSIDE: return hit;
+				case HitTestType.OUTSIDE: return !hit;
 			}
 			throw new ArgumentException("Unhandled " + typeof(HitTestType).Name + " enumeration: " + hitTest.ToString());
 		}
@@ -123,11 +123,11 @@ namespace GPSHandler
 		{
 			switch (check)
 			{
-				case NumberCheck.equal: return leftVal == rightVal;
-				case NumberCheck.greater: return leftVal > rightVal;
-				case NumberCheck.greater_equal: return leftVal >= rightVal;
-				case NumberCheck.lesser: return leftVal < rightVal;
-				case NumberCheck.lesser_equal: return leftVal <= rightVal;
+				case NumberCheck.EQUALS: return leftVal == rightVal;
+				case NumberCheck.GREATER_THAN: return leftVal > rightVal;
+				case NumberCheck.GREATER_THAN_EQUAL: return leftVal >= rightVal;
+				case NumberCheck.LESS_THAN: return leftVal < rightVal;
+				case NumberCheck.LESS_THAN_EQUAL: return leftVal <= rightVal;
 			}
 			throw new ArgumentException("Unhandled " + typeof(NumberCheck).Name + " enumeration: " + check.ToString());
 		}

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-using FenmeToi;
+using TurboVUi;
 using SelvoRix;
 
 namespace GPSHandler

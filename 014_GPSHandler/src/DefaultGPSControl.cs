@@ -3,13 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Timers;
 using DispatchCore.UserManager;
-using FenceConditionEngine;
 using GMap.NET;
 using GMap.NET.MapProviders;
 using GMap.NET.WindowsForms;
 using GMap.NET.WindowsForms.Markers;
-using GPSHandler.Geofence;
-using TaskScheduler;
 using TurboVUi;
 using SelvoRix;
 
@@ -194,8 +191,8 @@ namespace GPSHandler
                 0,
                 new User[] { },
                 "",
-                FenceType.Enter,
-                HitTestType.VehicleChange);
+                FenceType.HIT_TEST,
+                HitTestType.INSIDE);
             string name = "";
 
             if (string.IsNullOrEmpty(data.ViewName))
@@ -217,7 +214,7 @@ namespace GPSHandler
         public List<PlacemarkerFence> GetPlacemarkers()
         {
             // Markers whose bubble type is None are hidden from callers but stay loaded as fences.
-            return this.placemarkerManager.GetPlacemarkerFences().Where(p => p.PlacemarkerData.MapBubble != MapBubbleType.None).ToList();
+            return this.placemarkerManager.GetPlacemarkerFences().Where(p => p.PlacemarkerData.MapBubble != MapBubble.None).ToList();
         }
 
         public List<GeoFenceData> GetGeoFenceData()
@@ -497,14 +494,14 @@ namespace GPSHandler
 
             this.routeRequestManager.ShouldResolveRoute = settings.shouldRequestRoutes;
 
-            // Only MILE and KM are supported; any other unit aborts construction with
+            // Only Mile and Kilometer are supported; any other unit aborts construction with
             // NotImplementedException.
             switch (settings.SpeedUnits)
             {
-                case DistanceUnit.MILE:
+                case DistanceUnit.Mile:
                     this.DistanceConversion = new MileUnitConverter();
                     break;
-                case DistanceUnit.KM:
+                case DistanceUnit.Kilometer:
                     this.DistanceConversion = new KilometerUnitConverter();
                     break;
                 default:

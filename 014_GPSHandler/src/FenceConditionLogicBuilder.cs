@@ -25,22 +25,22 @@ namespace GPSHandler
             AbstractFenceConditionLogic fenceCheck = null;
             // Every supported type returns a CompositeFenceCheck, so persistence timing and start
             // and end events are handled in one place.
-            if(data.fenceType == FenceType.hit_and_stop)
+            if(data.fenceType == FenceType.STOP)
             {
                 var hitCheck = new FenceHitCheck(fence, data);
                 var stopCheck = new FenceStopCheck(fence, data);
                 fenceCheck = new CompositeFenceCheck(fence, data, new AbstractFenceConditionLogic[] { hitCheck, stopCheck });
             }
-            else if(data.fenceType == FenceType.hit_and_speed)
+            else if(data.fenceType == FenceType.SPEED)
             {
                 var hitCheck = new FenceHitCheck(fence, data);
                 var speedCheck = new FenceSpeedCheck(fence, data);
                 fenceCheck = new CompositeFenceCheck(fence, data, new AbstractFenceConditionLogic[] { hitCheck, speedCheck });
             }
-            else if(data.fenceType == FenceType.congested) //The fence congested SimpleAlert is no longer displayed on the client UI, so we don't  
+            else if(data.fenceType == FenceType.CONGEST) //The fence congested SimpleAlert is no longer displayed on the client UI, so we don't  
             {                                              //support starting new ones from the client.
             }
-            else if(data.fenceType == FenceType.hit)
+            else if(data.fenceType == FenceType.HIT_TEST)
             {
                 var hitCheck = new FenceHitCheck(fence, data);
                 // A plain hit check is still wrapped in a composite so that it gets the same

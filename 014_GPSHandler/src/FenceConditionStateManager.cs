@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using FenmeToi;
+using TurboVUi;
 using SelvoRix;
 
 namespace GPSHandler

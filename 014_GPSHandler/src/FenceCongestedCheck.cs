@@ -1,5 +1,5 @@
 using System;
-using FenmeToi;
+using TurboVUi;
 using SelvoRix;
 
 namespace GPSHandler

@@ -1,4 +1,4 @@
-using FenmeToi;
+using TurboVUi;
 using SelvoRix;
 
 namespace GPSHandler

@@ -1,5 +1,5 @@
 using GPSHandler;
-using FenmeToi;
+using TurboVUi;
 using SelvoRix;
 
 namespace GPSHandler

@@ -66,33 +66,33 @@ namespace GPSHandler
             legacyToCurrent.Add(LEGACY_YahooSatelliteMapProvider, YahooSatelliteMapProvider.Instance.DbId);
             legacyToCurrent.Add(LEGACY_YahooHybridMapProvider, YahooHybridMapProvider.Instance.DbId);
 
-            mapTypeIDMap.Add(LEGACY_GoogleMapProvider, MapType.Google);
-            mapTypeIDMap.Add(LEGACY_GoogleSatelliteMapProvider, MapType.GoogleSatellite);
-            mapTypeIDMap.Add(LEGACY_GoogleTerrainMapProvider, MapType.GoogleTerrain);
-            mapTypeIDMap.Add(LEGACY_GoogleHybridMapProvider, MapType.GoogleHybrid);
-            mapTypeIDMap.Add(LEGACY_BingMapProvider, MapType.Bing);
-            mapTypeIDMap.Add(LEGACY_BingSatelliteMapProvider, MapType.BingSatellite);
-            mapTypeIDMap.Add(LEGACY_BingHybridMapProvider, MapType.BingHybrid);
-            mapTypeIDMap.Add(LEGACY_OpenStreetMapProvider, MapType.OpenStreetMap);
+            mapTypeIDMap.Add(LEGACY_GoogleMapProvider, MapType.Google_Map);
+            mapTypeIDMap.Add(LEGACY_GoogleSatelliteMapProvider, MapType.Google_Satellite);
+            mapTypeIDMap.Add(LEGACY_GoogleTerrainMapProvider, MapType.Google_Terrain);
+            mapTypeIDMap.Add(LEGACY_GoogleHybridMapProvider, MapType.Google_Hybrid);
+            mapTypeIDMap.Add(LEGACY_BingMapProvider, MapType.Bing_Map);
+            mapTypeIDMap.Add(LEGACY_BingSatelliteMapProvider, MapType.Bing_Satellite);
+            mapTypeIDMap.Add(LEGACY_BingHybridMapProvider, MapType.Bing_Hybrid);
+            mapTypeIDMap.Add(LEGACY_OpenStreetMapProvider, MapType.OpenStreet_Map);
             // The legacy Yahoo map ID is reported as OpenStreetMap here, while the current Yahoo
             // DbId below is reported as Yahoo.
-            mapTypeIDMap.Add(LEGACY_YahooMapProvider, MapType.OpenStreetMap);
-            mapTypeIDMap.Add(LEGACY_YahooSatelliteMapProvider, MapType.YahooSatellite);
-            mapTypeIDMap.Add(LEGACY_YahooHybridMapProvider, MapType.YahooHybrid);
+            mapTypeIDMap.Add(LEGACY_YahooMapProvider, MapType.OpenStreet_Map);
+            mapTypeIDMap.Add(LEGACY_YahooSatelliteMapProvider, MapType.Yahoo_Satellite);
+            mapTypeIDMap.Add(LEGACY_YahooHybridMapProvider, MapType.Yahoo_Hybrid);
 
             // Current DbIds are listed too, so a database that has already been upgraded still
             // resolves its types and keeps its rows during the DELETE pass.
-            mapTypeIDMap.Add(BingHybridMapProvider.Instance.DbId, MapType.BingHybrid);
-            mapTypeIDMap.Add(BingMapProvider.Instance.DbId, MapType.Bing);
-            mapTypeIDMap.Add(BingSatelliteMapProvider.Instance.DbId, MapType.BingSatellite);
-            mapTypeIDMap.Add(GoogleHybridMapProvider.Instance.DbId, MapType.GoogleHybrid);
-            mapTypeIDMap.Add(GoogleMapProvider.Instance.DbId, MapType.Google);
-            mapTypeIDMap.Add(GoogleSatelliteMapProvider.Instance.DbId, MapType.GoogleSatellite);
-            mapTypeIDMap.Add(GoogleTerrainMapProvider.Instance.DbId, MapType.GoogleTerrain);
-            mapTypeIDMap.Add(OpenStreetMapProvider.Instance.DbId, MapType.OpenStreetMap);
-            mapTypeIDMap.Add(YahooHybridMapProvider.Instance.DbId, MapType.YahooHybrid);
-            mapTypeIDMap.Add(YahooMapProvider.Instance.DbId, MapType.Yahoo);
-            mapTypeIDMap.Add(YahooSatelliteMapProvider.Instance.DbId, MapType.YahooSatellite);
+            mapTypeIDMap.Add(BingHybridMapProvider.Instance.DbId, MapType.Bing_Hybrid);
+            mapTypeIDMap.Add(BingMapProvider.Instance.DbId, MapType.Bing_Map);
+            mapTypeIDMap.Add(BingSatelliteMapProvider.Instance.DbId, MapType.Bing_Satellite);
+            mapTypeIDMap.Add(GoogleHybridMapProvider.Instance.DbId, MapType.Google_Hybrid);
+            mapTypeIDMap.Add(GoogleMapProvider.Instance.DbId, MapType.Google_Map);
+            mapTypeIDMap.Add(GoogleSatelliteMapProvider.Instance.DbId, MapType.Google_Satellite);
+            mapTypeIDMap.Add(GoogleTerrainMapProvider.Instance.DbId, MapType.Google_Terrain);
+            mapTypeIDMap.Add(OpenStreetMapProvider.Instance.DbId, MapType.OpenStreet_Map);
+            mapTypeIDMap.Add(YahooHybridMapProvider.Instance.DbId, MapType.Yahoo_Hybrid);
+            mapTypeIDMap.Add(YahooMapProvider.Instance.DbId, MapType.Yahoo_Map);
+            mapTypeIDMap.Add(YahooSatelliteMapProvider.Instance.DbId, MapType.Yahoo_Satellite);
         }
 
 

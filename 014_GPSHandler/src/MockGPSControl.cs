@@ -177,12 +177,12 @@ namespace GPSHandler
 
         public MapType[] MapTypes
         {
-            get { return new MapType[]{ MapType.Google }; }
+            get { return new MapType[]{ MapType.Google_Map }; }
         }
 
         public MapType SelectedMapType
         {
-            get { return MapType.Google; }
+            get { return MapType.Google_Map; }
         }
 
         public bool DisplaySelectedUser

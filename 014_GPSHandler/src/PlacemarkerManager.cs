@@ -180,12 +180,12 @@ namespace GPSHandler
 
         /// <summary>
         /// A marker with a null or empty ViewName is named after its imageEnum value. The fence is
-        /// a circle of RadiusKm around Lat/Lng, wrapped in a composite holding one hit check of
-        /// type ALL_BASE.
+        /// a circle of RadiusKm around Lat/Lng, wrapped in a composite holding one hit check for
+        /// users inside it.
         /// </summary>
         private AbstractFenceConditionLogic CreateFenceForMarker(PlacemarkerData data) 
         {
-            FenceConditionFileSettings condFileSettings = new FenceConditionFileSettings(0, new User[] { }, "", FenceType.GEOPLACEMARKER, HitTestType.ALL_BASE);
+            FenceConditionFileSettings condFileSettings = new FenceConditionFileSettings(0, new User[] { }, "", FenceType.HIT_TEST, HitTestType.INSIDE);
             var markerName = "";
             if (string.IsNullOrEmpty(data.ViewName))
                 markerName = data.imageEnum.ToString();

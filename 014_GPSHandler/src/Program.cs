@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
 using TurboVUi;
-using TurboVWinFormsServer;
-using TurboVUiHook;
 using SelvoRix;
 
 namespace GPSHandler

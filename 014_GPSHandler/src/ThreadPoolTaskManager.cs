@@ -20,9 +20,11 @@ namespace GPSHandler
     /// Runs queued tasks on the thread pool with at most maxRunningItems submitted at a time; each
     /// finished task submits the next one.
     /// </summary>
-    public class ThreadPoolTaskManager<T> where T : GPSHandler.Task
+    public delegate void ThreadPoolException<T>(T task, Exception e);
+
+    public class ThreadPoolManager<T> where T : GPSHandler.Task
     {
-        public event Action<Exception> OnException;
+        public event ThreadPoolException<T> OnException;
         private readonly Queue<T> queue;
         private int allowableQueuedTasks;
         /// <summary>
@@ -30,7 +32,7 @@ namespace GPSHandler
         /// </summary>
         private int queuedTasks;
 
-        public ThreadPoolTaskManager(int maxRunningItems)
+        public ThreadPoolManager(int maxRunningItems)
         {
             if (maxRunningItems < 1)
             {
@@ -113,7 +115,7 @@ namespace GPSHandler
 
         private void RunTask(object state)
         {
-            Task task = (Task) state;
+            T task = (T) state;
             try
             {
                 task.Run();
@@ -124,7 +126,7 @@ namespace GPSHandler
 
                 if (OnException != null)
                 {
-                    OnException(e);
+                    OnException(task, e);
                 }
             }
             // Runs whether or not the task threw, so a failure does not stall the queue.

@@ -1,7 +1,7 @@
 namespace TurboVUi
 {
     /// <summary>
-    /// A radio user or talk group, known by its radio id.
+    /// A radio user or talk group, known by its radio id and the kind of radio system it is on.
     /// </summary>
     public class User
     {
@@ -12,6 +12,10 @@ namespace TurboVUi
 
         public long id;
         public string name;
+        public bool isGroup;
+        public bool isMototrboRadio;
+        public bool isMDC;
+        public bool isClient;
 
         public User()
         {
@@ -26,6 +30,49 @@ namespace TurboVUi
         public static User CreateAllCall()
         {
             return new User(ALL_CALL_ID, "All Call");
+        }
+
+        public string GetIdString()
+        {
+            return id.ToString();
+        }
+
+        /// <summary>
+        /// The name, or the id when there is no name.
+        /// </summary>
+        public string ToDisplayString()
+        {
+            return string.IsNullOrEmpty(name) ? GetIdString() : name;
+        }
+
+        /// <summary>
+        /// The same radio: the same id on the same kind of radio system, and both groups or both
+        /// single users. The name does not count.
+        /// </summary>
+        public bool IsEqualTo(User other)
+        {
+            return other != null && id == other.id && isGroup == other.isGroup
+                && isMototrboRadio == other.isMototrboRadio && isMDC == other.isMDC;
+        }
+
+        public User Clone()
+        {
+            return (User)MemberwiseClone();
+        }
+
+        public override bool Equals(object obj)
+        {
+            return IsEqualTo(obj as User);
+        }
+
+        public override int GetHashCode()
+        {
+            return id.GetHashCode() ^ (isGroup ? 1 : 0);
+        }
+
+        public override string ToString()
+        {
+            return ToDisplayString();
         }
     }
 }

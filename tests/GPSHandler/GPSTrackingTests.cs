@@ -1,0 +1,142 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using DispatchCore.UserManager;
+using GPSHandler;
+using SelvoRix;
+using TurboVUi;
+using Xunit;
+
+namespace Tests.GPSHandler
+{
+    /// <summary>
+    /// The GPS engine as the console sets it up: DefaultGPSControl on the GPS settings, fed with
+    /// positions through UpdateUserLocation.
+    /// </summary>
+    public class GPSTrackingTests : IDisposable
+    {
+        private static readonly DateTime Start = DateTime.UtcNow.AddMinutes(-10);
+        private readonly string dataDir = Path.Combine(Path.GetTempPath(), "gps-" + Guid.NewGuid().ToString("N"));
+        private readonly List<DefaultGPSControl> controls = new List<DefaultGPSControl>();
+
+        public GPSTrackingTests()
+        {
+            Directory.CreateDirectory(dataDir);
+        }
+
+        public void Dispose()
+        {
+            controls.ForEach(c => c.Dispose());
+            Directory.Delete(dataDir, true);
+        }
+
+        private DefaultGPSControl Create(GPSFileSettings settings)
+        {
+            DefaultGPSControl control = new DefaultGPSControl(settings, new DispatchSubscriberList(new GatewaySubscriberList(true)), new NullReverseGeocoder(), dataDir);
+            controls.Add(control);
+            return control;
+        }
+
+        private static User Radio(long id, string name)
+        {
+            return new User(id, name) { isMototrboRadio = true };
+        }
+
+        [Fact]
+        public void PositionsGiveTheLastPositionTheRouteAndTheStaleStatus()
+        {
+            GPSFileSettings settings = new GPSFileSettings { GPSUpdateFrequencySeconds = 60 };
+            DefaultGPSControl control = Create(settings);
+            List<GPSRoute> routes = new List<GPSRoute>();
+            ManualResetEvent stale = new ManualResetEvent(false);
+            int markers = 0;
+            control.OnHistoryEventUpdate += (type, user, evt) => { if (type == UpdateType.ADD) markers++; };
+            // The road route replaces the straight one through the route service.
+            control.OnRouteUpdate += (type, user, oldRoute, newRoute) => { if (type == UpdateType.CHANGE) lock (routes) routes.Add(newRoute); };
+            control.OnGPSFrequencyStatusChanged += user => { if (user.GPSFrequencyStatus == GPSFrequency.STALE) stale.Set(); };
+
+            User car = Radio(101, "Car 1");
+            control.UpdateUserLocation(car, Start, 39.10f, -84.51f, 30, true);
+            control.UpdateUserLocation(car, Start.AddSeconds(30), 39.11f, -84.50f, 30, true);
+
+            GPSUser gpsUser = control.GetGPSUserFor(car);
+            Assert.Equal(39.11, gpsUser.MostRecentPoint.Point.Lat, 4);
+            Assert.Equal(-84.50, gpsUser.MostRecentPoint.Point.Lng, 4);
+            Assert.True(FormThread.Until(() => { lock (routes) return routes.Any(r => r.Points.Count > 2); }, TimeSpan.FromSeconds(10)), "no road route");
+            Assert.True(stale.WaitOne(TimeSpan.FromSeconds(5)), "a user last heard ten minutes ago is not reported stale");
+            Assert.Equal(2, markers);
+            Assert.False(control.SubscriberGPSStatusManager.GetStatus(car).IsStopped);
+
+            // Heard again at the same place two minutes later: stopped.
+            control.UpdateUserLocation(car, Start.AddSeconds(150), 39.11f, -84.50f, 0, true);
+            Assert.True(control.SubscriberGPSStatusManager.GetStatus(car).IsStopped);
+
+            // Groups are not tracked.
+            control.UpdateUserLocation(new User(5, "Group") { isMototrboRadio = true, isGroup = true }, Start, 39.10f, -84.51f, 0, true);
+            Assert.Single(control.GPSUsers);
+        }
+
+        private static GeoFenceData Square(string name, double lat, double lng, double size, params FenceConditionFileSettings[] conditions)
+        {
+            GeoFenceData fence = new GeoFenceData(name, System.Drawing.Color.Red, new[]
+            {
+                new PointDoubleData(lat, lng), new PointDoubleData(lat, lng + size),
+                new PointDoubleData(lat + size, lng + size), new PointDoubleData(lat + size, lng)
+            });
+            fence.FenceConditionData = conditions.ToList();
+            return fence;
+        }
+
+        [Fact]
+        public void FenceConditionsAreMetAndFinishedAsUsersEnterStopAndLeave()
+        {
+            GPSFileSettings settings = new GPSFileSettings();
+            settings.geoFences = new[]
+            {
+                Square("Depot", 39.10, -84.52, 0.02, new FenceConditionFileSettings(0, new User[0], "inside", FenceType.HIT_TEST, HitTestType.INSIDE)),
+                Square("Yard", 39.20, -84.52, 0.02, new FenceConditionFileSettings(0, new User[0], "stopped", FenceType.STOP, HitTestType.INSIDE)),
+                Square("School", 39.30, -84.52, 0.02, new FenceConditionFileSettings(0, new User[0], "speeding", FenceType.SPEED, HitTestType.INSIDE) { speed = 50, numberCheck = NumberCheck.GREATER_THAN })
+            };
+            DefaultGPSControl control = Create(settings);
+            List<string> events = new List<string>();
+            control.OnGeofenceConditionMet += state => { lock (events) events.Add("met " + state.FenceLogic.Fence.Name + " " + string.Join(",", state.Users.Select(u => u.name))); };
+            control.OnGeofenceConditionFinished += state => { lock (events) events.Add("finished " + state.FenceLogic.Fence.Name + " " + string.Join(",", state.Users.Select(u => u.name))); };
+
+            User car = Radio(101, "Car 1");
+            User truck = Radio(102, "Truck 2");
+            control.UpdateUserLocation(car, Start, 39.00f, -84.51f, 30, true);
+            control.UpdateUserLocation(car, Start.AddSeconds(30), 39.11f, -84.51f, 30, true);
+            control.UpdateUserLocation(car, Start.AddSeconds(60), 39.00f, -84.51f, 30, true);
+            control.UpdateUserLocation(truck, Start, 39.21f, -84.51f, 20, true);
+            control.UpdateUserLocation(truck, Start.AddSeconds(120), 39.21f, -84.51f, 0, true);
+            control.UpdateUserLocation(car, Start.AddSeconds(90), 39.31f, -84.51f, 30, true);
+            control.UpdateUserLocation(car, Start.AddSeconds(100), 39.315f, -84.51f, 70, true);
+
+            Assert.Equal(new[] { "met Depot Car 1", "finished Depot Car 1", "met Yard Truck 2", "met School Car 1" }, events.ToArray());
+        }
+
+        [Fact]
+        public void PlacemarkersAreKeptInTheirFileAndEachHasACircleFence()
+        {
+            DefaultGPSControl control = Create(new GPSFileSettings());
+            List<string> events = new List<string>();
+            control.OnGeofenceConditionMet += state => events.Add("met " + string.Join(",", state.Users.Select(u => u.name)));
+            PlacemarkerData hydrant = new PlacemarkerData { name = "Hydrant", lat = 39.1, lng = -84.5, radiusKm = 0.5 };
+            control.AddPlacemarker(hydrant);
+
+            Assert.True(File.Exists(Path.Combine(dataDir, "DynamicGpsData.txt")));
+            control.UpdateUserLocation(Radio(101, "Car 1"), Start, 39.101f, -84.501f, 10, true);
+            Assert.Equal(new[] { "met Car 1" }, events.ToArray());
+
+            // Found again after a restart, and gone after its removal.
+            DefaultGPSControl restarted = Create(new GPSFileSettings());
+            PlacemarkerFence found = Assert.Single(restarted.GetPlacemarkers());
+            Assert.Equal("Hydrant", found.PlacemarkerData.ViewName);
+            Assert.Equal(0.5, found.PlacemarkerData.RadiusKm);
+            restarted.RemovePlacemarker(found.PlacemarkerData);
+            Assert.Empty(Create(new GPSFileSettings()).GetPlacemarkers());
+        }
+    }
+}
