@@ -66,7 +66,7 @@ namespace DBManagerLib
 
             if (order == OrderType.DESCENDING)
             {
-                yearDirectories = yearDirectories.Reverse().ToArray();
+                yearDirectories = Enumerable.Reverse(yearDirectories).ToArray();
             }
 
             foreach (string path in yearDirectories)

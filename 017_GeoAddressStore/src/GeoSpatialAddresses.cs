@@ -18,7 +18,6 @@ using MongoDB.Driver;
 
 
 using MongoDB.Driver.GeoJsonObjectModel;
-using TinyG2_Center.GPS;
 
 namespace GeoAddressStore
 {
@@ -169,7 +168,7 @@ namespace GeoAddressStore
         /// <summary>
         /// Loads parcels from a properly formed shape file set. Must be formed from an older WGS84 SHP / mdb type file set (ie. the very old style shapefiles would work
         /// </summary>
-        public void LoadParcelShapeFileFromStreamList(List<ZipfileStreamItem> shapeFileStreams, ref Int64 Count)
+        public void LoadParcelShapeFileFromStreamList(List<ZipfileStreamItem> shapeFileStreams, out Int64 Count)
         {
             // The count is taken before and after the load, so Count reports only the documents
             // this load added. If documents were removed or added by others during the load, the
@@ -205,7 +204,7 @@ namespace GeoAddressStore
         /// <summary>
         /// Loads Zipcode CSV (From within a stream in a zip file)
         /// </summary>
-        public void LoadZipcodeCsvFileFromStream(ZipfileStreamItem zipcodeCsvFileStreamItem, ref Int64 Count) {
+        public void LoadZipcodeCsvFileFromStream(ZipfileStreamItem zipcodeCsvFileStreamItem, out Int64 Count) {
 
             // As with parcels, Count is the change in the zipcode collection size across this
             // single load.
@@ -228,7 +227,7 @@ namespace GeoAddressStore
         /// <summary>
         /// Loads Address CSV From within a stream in a zip file)
         /// </summary>
-        public void LoadAddressCsvFileFromStream(ZipfileStreamItem addressCsvFileStreamItem, ref Int64 Count)
+        public void LoadAddressCsvFileFromStream(ZipfileStreamItem addressCsvFileStreamItem, out Int64 Count)
         {
 
             // As with parcels, Count is the change in the address collection size across this

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using GeoAddressStore.Archive;
-using GeoAddressStore.MongoDbSetup;
 using MongoDB.Bson;
 using MongoDB.Driver;
 

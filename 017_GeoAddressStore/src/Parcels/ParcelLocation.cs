@@ -1,5 +1,4 @@
 using GeoAddressStore.Addresses;
-using GeoAddressStore.Utilities;
 
 namespace GeoAddressStore.Parcels
 {
