@@ -19,11 +19,6 @@ namespace GeoAddressStore
         private const string subPath = "MongoDbAssetsSource";
         private string _destinationFolder;
 
-        /// <summary>
-        /// Base offset added to scaled progress from the address store. It is never changed here,
-        /// so forwarded progress stays between 0 and 0.3 of the inner value.
-        /// </summary>
-        private float _percentComplete = 0;
         private long _totalRecordsAdded;
 
         private string zippedAddressArchivesFolder
@@ -107,9 +102,7 @@ namespace GeoAddressStore
                 var s = new StatusUpdateEventArgs();
                 s.HasError = false;
                 s.Message = _currentState;
-                // Inner progress is scaled to 30 percent and added to the offset. For example, 0.5
-                // inner progress with a zero offset is reported as 0.15.
-                s.PercentComplete = _percentComplete + (PercentComplete * .3F);
+                s.PercentComplete = PercentComplete;
                 StatusUpdate(this, s);
             }
         }
@@ -223,7 +216,7 @@ namespace GeoAddressStore
 
             // Progress is counted per stream inside the archives, so FileItemNumber is reset here
             // and raised by each stream handler.
-            _geoSpatialAddresses.TotalfileCount = filePaths.Length;
+            _geoSpatialAddresses.TotalfileCount = filePaths.Sum(f => new AddressZipFileProcessor(f, zipPassword).StreamItemCount);
             _geoSpatialAddresses.FileItemNumber = 0;
 
             foreach (string filePath in filePaths)

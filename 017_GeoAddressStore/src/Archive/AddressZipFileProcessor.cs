@@ -30,6 +30,26 @@ namespace GeoAddressStore.Archive
         }
 
         /// <summary>
+        /// How many events the three Process calls raise: one per CSV and one per shapefile; none
+        /// for a file that is no zip archive.
+        /// </summary>
+        public int StreamItemCount
+        {
+            get
+            {
+                try
+                {
+                    using (ZipFile zip = Open())
+                        return Files(zip).Count(e => HasExtension(e, ".csv") || HasExtension(e, ".shp"));
+                }
+                catch (ZipException)
+                {
+                    return 0;
+                }
+            }
+        }
+
+        /// <summary>
         /// True when every file in the archive is encrypted, the password decrypts them all (their
         /// checksums hold) and the licence file to display is there; it is then the one that
         /// ExtractLicenseText reads. A file that is no zip archive gives false.
