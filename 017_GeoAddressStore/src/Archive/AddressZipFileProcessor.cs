@@ -63,7 +63,7 @@ namespace GeoAddressStore.Archive
                 {
                     List<ZipEntry> files = Files(zip).ToList();
                     return files.Count > 0 && files.All(e => e.IsCrypted) && zip.TestArchive(true)
-                        && files.Any(e => IsLicense(e) && Path.GetFileName(e.Name).Equals(displayLicense, StringComparison.OrdinalIgnoreCase));
+                        && files.Any(IsDisplayedLicense);
                 }
             }
             catch (ZipException)
@@ -79,7 +79,7 @@ namespace GeoAddressStore.Archive
         {
             using (ZipFile zip = Open())
             {
-                ZipEntry license = Files(zip).First(e => IsLicense(e) && Path.GetFileName(e.Name).Equals(_licenseFileName, StringComparison.OrdinalIgnoreCase));
+                ZipEntry license = Files(zip).First(IsDisplayedLicense);
                 using (var reader = new StreamReader(zip.GetInputStream(license)))
                     return reader.ReadToEnd();
             }
@@ -157,6 +157,11 @@ namespace GeoAddressStore.Archive
         private static bool IsLicense(ZipEntry entry)
         {
             return HasExtension(entry, ".txt");
+        }
+
+        private bool IsDisplayedLicense(ZipEntry entry)
+        {
+            return IsLicense(entry) && Path.GetFileName(entry.Name).Equals(_licenseFileName, StringComparison.OrdinalIgnoreCase);
         }
 
         private static bool HasExtension(ZipEntry entry, string extension)
