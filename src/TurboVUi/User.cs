@@ -16,6 +16,7 @@ namespace TurboVUi
         public bool isMototrboRadio;
         public bool isMDC;
         public bool isClient;
+        public bool isBase;
 
         public User()
         {
@@ -30,6 +31,14 @@ namespace TurboVUi
         public static User CreateAllCall()
         {
             return new User(ALL_CALL_ID, "All Call");
+        }
+
+        /// <summary>
+        /// A user whose id is not known, as for a call heard on an analog channel.
+        /// </summary>
+        public static User CreateUnknownId()
+        {
+            return new User(0, "");
         }
 
         public string GetIdString()

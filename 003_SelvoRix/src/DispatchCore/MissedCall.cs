@@ -1,4 +1,4 @@
-using ZenroBex;
+using TurboVUi;
 using SelvoRix;
 
 namespace DispatchCore {
@@ -77,9 +77,9 @@ namespace DispatchCore {
     }
 
     public class AnalogMissedCall : MissedCall {
-        public ZenroBex_Gateway_Client Source { get; private set; }
+        public TurboVUi_Gateway_Client Source { get; private set; }
 
-        public AnalogMissedCall(ZenroBex_Gateway_Client client, AudioHistoryEventV2 audioEvent) : base(audioEvent) {
+        public AnalogMissedCall(TurboVUi_Gateway_Client client, AudioHistoryEventV2 audioEvent) : base(audioEvent) {
             Source = client;
         }
 

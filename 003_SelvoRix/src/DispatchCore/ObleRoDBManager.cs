@@ -1,5 +1,5 @@
 using System.Linq.Expressions;
-using ZenroBex;
+using TurboVUi;
 using DBManagerLib;
 
 namespace DispatchCore {

@@ -3,7 +3,6 @@ using TurboVUi;
 
 namespace SelvoRix
 {
-    public delegate void OnDispatchTextMessageAckChangeDel();
     /// <summary>
     /// A text message with its direction and delivery state; Ack starts as Unknown and changes only
     /// through SetAck.
@@ -45,7 +44,7 @@ namespace SelvoRix
         /// </summary>
         public void SetAck(bool success)
         {
-            Ack = success ? DispatchTextMessageAck.Success : DispatchTextMessageAck.Failed;
+            Ack = success ? DispatchTextMessageAck.Success : DispatchTextMessageAck.Fail;
 
             if (OnAckChange != null)
                 OnAckChange.Invoke();

@@ -108,5 +108,12 @@ namespace SelvoRix
             if (!cancel)
                 emailClient.SendMessage(To, Subject, Body);
         }
+
+        /// <summary>
+        /// Nothing to undo: the pool reports the failure through OnFailedToSendEmail.
+        /// </summary>
+        public void OnException(Exception e)
+        {
+        }
     }
 }

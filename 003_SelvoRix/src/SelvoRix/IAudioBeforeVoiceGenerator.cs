@@ -22,11 +22,11 @@ namespace SelvoRix
         {
             // Any enum value not listed here throws, so adding a new function means adding a
             // branch.
-            if (settings.Function == AudioBeforeVoiceEnum.NONE)
+            if (settings.Function == AudioBeforeVoiceEnum.None)
                 return new EmptyVoiceGenerator();
-            else if (settings.Function == AudioBeforeVoiceEnum.FILE)
+            else if (settings.Function == AudioBeforeVoiceEnum.FromFile)
                 return new FileBeforeVoiceGenerator(settings.audioFileSettings);
-            else if (settings.Function == AudioBeforeVoiceEnum.TONE)
+            else if (settings.Function == AudioBeforeVoiceEnum.FromToneParams)
                 return new ToneBeforeVoiceGenerator(settings.toneSettings);
             else
                 throw new Exception("Audio before voice function not supported: " + settings.Function.ToString());

@@ -1,6 +1,5 @@
 using System;
 using TurboVUi;
-using TurboVUiCommon;
 
 namespace SelvoRix
 {
@@ -23,17 +22,16 @@ namespace SelvoRix
 			User user = new User();
 			user.id = userSettings.Id;
 
-			// NOT_CONFIGURED and PROVISIONING_ONLY_SUBSCRIBER leave every flag false; any other
-			// unlisted type throws, so a newly added type fails loudly.
+			// None leaves every flag false; any other unlisted type throws, so a newly added type
+			// fails loudly.
 			switch (userSettings.Type)
 			{
-				case UserTypeFileSettings.MDC_SUBSCRIBER: user.isMDC = true; break;
-				case UserTypeFileSettings.MDC_GROUP: user.isMDC = true; user.isGroup = true; break;
-				case UserTypeFileSettings.MOTOTRBO_SUBSCRIBER: user.isMototrboRadio = true; break;
-				case UserTypeFileSettings.MOTOTRBO_GROUP: user.isMototrboRadio = true; user.isGroup = true; break;
+				case UserTypeFileSettings.MDCPrivate: user.isMDC = true; break;
+				case UserTypeFileSettings.MDCGroup: user.isMDC = true; user.isGroup = true; break;
+				case UserTypeFileSettings.DigitalPrivate: user.isMototrboRadio = true; break;
+				case UserTypeFileSettings.DigitalGroup: user.isMototrboRadio = true; user.isGroup = true; break;
 
-				case UserTypeFileSettings.NOT_CONFIGURED:
-				case UserTypeFileSettings.PROVISIONING_ONLY_SUBSCRIBER:
+				case UserTypeFileSettings.None:
 					break;
 
 				default:
@@ -55,29 +53,26 @@ namespace SelvoRix
 
 			UserFileSettings userSetting = new UserFileSettings();
 
-			// Every saved user starts as NOT_CONFIGURED and keeps it when neither radio flag is
-			// set.
+			// Every saved user starts as None and keeps it when neither radio flag is set.
 			userSetting.Id = (uint)user.id;
-			userSetting.Type = UserTypeFileSettings.NOT_CONFIGURED;
+			userSetting.Type = UserTypeFileSettings.None;
 
 			// MDC is tested before Mototrbo, so a user with both flags saves as MDC.
-			// PROVISIONING_ONLY_SUBSCRIBER is never produced here, so it comes back as
-			// NOT_CONFIGURED.
 			if (user.isMDC && user.isGroup)
 			{
-				userSetting.Type = UserTypeFileSettings.MDC_GROUP;
+				userSetting.Type = UserTypeFileSettings.MDCGroup;
 			}
 			else if (user.isMDC && !user.isGroup)
 			{
-				userSetting.Type = UserTypeFileSettings.MDC_SUBSCRIBER;
+				userSetting.Type = UserTypeFileSettings.MDCPrivate;
 			}
 			else if (user.isMototrboRadio && user.isGroup)
 			{
-				userSetting.Type = UserTypeFileSettings.MOTOTRBO_GROUP;
+				userSetting.Type = UserTypeFileSettings.DigitalGroup;
 			}
 			else if (user.isMototrboRadio && !user.isGroup)
 			{
-				userSetting.Type = UserTypeFileSettings.MOTOTRBO_SUBSCRIBER;
+				userSetting.Type = UserTypeFileSettings.DigitalPrivate;
 			}
 
 			return userSetting;

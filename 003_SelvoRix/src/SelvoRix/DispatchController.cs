@@ -1,0 +1,173 @@
+using System;
+using System.IO;
+using System.Linq;
+using DBManagerLib;
+using DispatchCore;
+using DispatchCore.UserManager;
+using GPSHandler;
+using Shared;
+using TurboVUi;
+
+namespace SelvoRix
+{
+    /// <summary>
+    /// The console's controller: the subscribers, the gateway connections that reach them, calls,
+    /// missed calls, warnings, the licence and the GPS tracking.
+    /// </summary>
+    public class DispatchController : IDisposable
+    {
+        private static readonly BrandingOptions brandingOptions = new BrandingOptions();
+
+        private readonly DispatchFileSettings fileSettings;
+        private readonly UserHash<SharedClientProperties> clientsOfUsers = new UserHash<SharedClientProperties>();
+        private DispatchLicenseSettings license;
+        private SharedClientProperties[] callClients = new SharedClientProperties[0];
+        private User selectedUser;
+
+        public event OnSelectedUserChangedDel OnSelectedUserChanged;
+        public event OnDispatchHistoryEventV2Del OnDispatchHistoryEventV2;
+
+        public DispatchController(DispatchFileSettings fileSettings, DispatchLicenseSettings license)
+        {
+            this.fileSettings = fileSettings;
+            this.license = license;
+            DispatchUserList = new DispatchSubscriberList(new GatewaySubscriberList(true));
+            MissedCallManager = new MissedCallManager();
+            SystemWarningList = new SystemWarningList();
+        }
+
+        /// <summary>
+        /// The folder of the data that all users of the machine share; it is made when missing.
+        /// </summary>
+        public static string GetAllUsersAppDataDir()
+        {
+            string dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), brandingOptions.AppDataDir, "ObleRo Dispatch");
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        /// <summary>
+        /// The recording of a call: a WAV file named after its audio id in the history's folder of
+        /// the day of the call.
+        /// </summary>
+        public static string GetDBPathFromAudioEvent(DBManager manager, AudioHistoryEventV2 audioEvent)
+        {
+            return Path.Combine(manager.GetDayDirectory(audioEvent.timestamp), audioEvent.audio_id + ".wav");
+        }
+
+        public DispatchSubscriberList DispatchUserList { get; private set; }
+
+        public MissedCallManager MissedCallManager { get; private set; }
+
+        public SystemWarningList SystemWarningList { get; private set; }
+
+        public IGPSControl GPSController { get; set; }
+
+        /// <summary>
+        /// The folder of the history database, as the settings name it.
+        /// </summary>
+        public string DBHistoryPath
+        {
+            get { return fileSettings.settings.HistoryLogging.Path; }
+        }
+
+        /// <summary>
+        /// The subscriber the dispatcher works with; changing it tells the listeners, with the
+        /// connection that reaches the subscriber.
+        /// </summary>
+        public User SelectedUser
+        {
+            get { return selectedUser; }
+            set
+            {
+                selectedUser = value;
+                OnSelectedUserChanged?.Invoke(value, value == null ? null : GetClientFromUser(value));
+            }
+        }
+
+        public DispatchLicenseSettings GetLicense()
+        {
+            return license;
+        }
+
+        public void SetLicense(DispatchLicenseSettings license)
+        {
+            this.license = license;
+        }
+
+        /// <summary>
+        /// The gateway connection on which the user was last heard, or null when none is known.
+        /// </summary>
+        public SharedClientProperties GetClientFromUser(User user)
+        {
+            lock (clientsOfUsers)
+            {
+                return clientsOfUsers[user];
+            }
+        }
+
+        public void BeginCall(PTTSource pttSource, SharedClientProperties client, User user)
+        {
+            BeginCall(pttSource, new[] { client }, user, false, true, null);
+        }
+
+        /// <summary>
+        /// Talks to the user through the connections until EndCall.
+        /// </summary>
+        public void BeginCall(PTTSource pttSource, SharedClientProperties[] clients, User user, bool transmitAfterDekey, bool waitForFreeChannel, byte[] preAudioData)
+        {
+            EndCall();
+            callClients = clients;
+            foreach (SharedClientProperties client in clients)
+            {
+                client.client.BeginTransmit(user);
+            }
+        }
+
+        public void EndCall()
+        {
+            foreach (SharedClientProperties client in callClients)
+            {
+                client.client.EndTransmit();
+            }
+            callClients = new SharedClientProperties[0];
+        }
+
+        public void CallAlert(User user, SharedClientProperties[] clients)
+        {
+            foreach (SharedClientProperties client in clients)
+            {
+                client.client.SendCallAlert(user);
+            }
+        }
+
+        public void RadioCheck(User user, SharedClientProperties[] clients)
+        {
+            foreach (SharedClientProperties client in clients)
+            {
+                client.client.SendRadioCheck(user);
+            }
+        }
+
+        /// <summary>
+        /// Whether the call's recording is in the history; false when history logging is off.
+        /// </summary>
+        public bool DoesAudioFileExistForEvent(AudioHistoryEventV2 audioEvent)
+        {
+            if (!fileSettings.settings.HistoryLogging.Enabled || audioEvent.audio_id == null)
+            {
+                return false;
+            }
+            using (DBManager manager = new DBManager(DBHistoryPath, new SQLiteDBFileFactory()))
+            {
+                return File.Exists(GetDBPathFromAudioEvent(manager, audioEvent));
+            }
+        }
+
+        public void Dispose()
+        {
+            EndCall();
+            (GPSController as IDisposable)?.Dispose();
+        }
+    }
+}

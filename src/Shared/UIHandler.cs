@@ -1,0 +1,61 @@
+using System;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace Shared
+{
+    /// <summary>
+    /// Runs code on the UI thread from any thread. The program's start tells it which thread that
+    /// is; before that, or on that thread, code runs at once on the calling thread.
+    /// </summary>
+    public class UIHandler
+    {
+        public static readonly UIHandler Instance = new UIHandler();
+
+        private SynchronizationContext uiContext;
+        private Thread uiThread;
+
+        /// <summary>
+        /// Called on the UI thread once its message loop can be used.
+        /// </summary>
+        public void SetSynchronizationContextOnKnownUIThread()
+        {
+            if (!(SynchronizationContext.Current is WindowsFormsSynchronizationContext))
+            {
+                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            }
+            uiContext = SynchronizationContext.Current;
+            uiThread = Thread.CurrentThread;
+        }
+
+        /// <summary>
+        /// Runs the code on the UI thread and waits for it.
+        /// </summary>
+        public void Invoke(MethodInvoker method)
+        {
+            if (uiContext == null || Thread.CurrentThread == uiThread)
+            {
+                method();
+            }
+            else
+            {
+                uiContext.Send(state => method(), null);
+            }
+        }
+
+        /// <summary>
+        /// Queues the code to run on the UI thread and returns at once.
+        /// </summary>
+        public void BeginInvoke(MethodInvoker method)
+        {
+            if (uiContext == null)
+            {
+                method();
+            }
+            else
+            {
+                uiContext.Post(state => method(), null);
+            }
+        }
+    }
+}

@@ -1,0 +1,46 @@
+// Stand-in for the radio gateway's client library (the gateway is a host that is not here): a
+// connection to one gateway, with the members the parts call. Compiled into DispatchCore, since
+// it shares the TurboVUi types.
+namespace TurboVUi
+{
+    /// <summary>
+    /// A connection to one radio gateway.
+    /// </summary>
+    public class TurboVUi_Gateway_Client
+    {
+        /// <summary>
+        /// The gateway's address.
+        /// </summary>
+        public TurboVUiEndPoint Host { get; private set; }
+
+        public string GatewayName { get; private set; }
+
+        /// <summary>
+        /// Keys the radio to talk to the user. No gateway is here, so nothing goes on the air.
+        /// </summary>
+        public void BeginTransmit(User user)
+        {
+        }
+
+        /// <summary>
+        /// Dekeys the radio.
+        /// </summary>
+        public void EndTransmit()
+        {
+        }
+
+        /// <summary>
+        /// Sends the user's radio a call alert. No gateway is here, so nothing is sent.
+        /// </summary>
+        public void SendCallAlert(User user)
+        {
+        }
+
+        /// <summary>
+        /// Asks the user's radio to answer a radio check. No gateway is here, so nothing is sent.
+        /// </summary>
+        public void SendRadioCheck(User user)
+        {
+        }
+    }
+}
