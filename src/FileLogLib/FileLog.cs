@@ -16,7 +16,10 @@ namespace FileLogLib
     {
         private const string DEFAULT_FILE = "log.txt";
 
-        private static readonly string logDirectory = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Logs");
+        /// <summary>
+        /// The folder of the log files.
+        /// </summary>
+        public static readonly string LogDirectory = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Logs");
 
         private static readonly Dictionary<string, StringBuilder> pending = new Dictionary<string, StringBuilder>();
 
@@ -84,7 +87,7 @@ namespace FileLogLib
 
         private static void Write(string file, string level, string message)
         {
-            string path = Path.Combine(logDirectory, file);
+            string path = Path.Combine(LogDirectory, file);
             string line = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff") + " [" + level + "] " + message + Environment.NewLine;
             lock (pending)
             {

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using ComponentFactory.Krypton.Toolkit;
 using Shared;
 using DispatchCore;
-using DispatchFileSettings;
 using NAudio.CoreAudioApi;
 using System.IO;
 

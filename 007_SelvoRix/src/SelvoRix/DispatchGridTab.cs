@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Drawing;
 using DispatchCore.UserManager;
-using DispatchCore.Core.InterfaceObjects;
 using TurboVUi;
 using SelvoRix.TabPages;
 using System.Threading;
@@ -248,7 +247,7 @@ namespace SelvoRix
             return new TabPageSettings
             {
                 name = this.Text,
-                pageType = TabPageType.GridType,
+                pageType = TabPageType.SubscriberGRID,
                 gridPageSettings =
                 {
                     contactSortMode = this.contactSortMode,

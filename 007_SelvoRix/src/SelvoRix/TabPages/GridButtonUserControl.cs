@@ -352,7 +352,7 @@ namespace SelvoRix.TabPages
 				SharedClientProperties client = dispatchController.GetClientFromUser(userStatus);
 				if (client != null)
 				{
-					dispatchController.BeginCall(PTTSource.UNKNOWN, client, userStatus);
+					dispatchController.BeginCall(PTTSource.Other, client, userStatus);
 				}
 			}
 		}

@@ -1,0 +1,450 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using ComponentFactory.Krypton.Docking;
+using ComponentFactory.Krypton.Navigator;
+using ComponentFactory.Krypton.Toolkit;
+using FileLogLib;
+using LicenseManager;
+using Shared;
+
+namespace SelvoRix
+{
+    /// <summary>
+    /// The console's main window: the menus, the ribbon and the pages of subscriber grids. Its
+    /// layout is kept in the dispatch settings file.
+    /// </summary>
+    public partial class TurboVUi_Dispatch
+    {
+        private System.ComponentModel.IContainer components;
+        private System.Windows.Forms.Timer LicenseTimer;
+        private ComponentFactory.Krypton.Toolkit.KryptonManager kryptonManager;
+        private System.Windows.Forms.ImageList imageList1;
+        private ComponentFactory.Krypton.Toolkit.KryptonPanel mainPanel;
+        private ComponentFactory.Krypton.Docking.KryptonDockableNavigator tabControl1;
+        private ComponentFactory.Krypton.Navigator.ButtonSpecNavigator configPageButton;
+        private ComponentFactory.Krypton.Navigator.ButtonSpecNavigator addPageButton;
+        private ComponentFactory.Krypton.Navigator.KryptonPage kryptonPage2;
+        private ComponentFactory.Krypton.Toolkit.KryptonContextMenuMonthCalendar kryptonContextMenuMonthCalendar1;
+        private ComponentFactory.Krypton.Toolkit.KryptonContextMenuColorColumns kryptonContextMenuColorColumns1;
+        private ComponentFactory.Krypton.Toolkit.KryptonContextMenuColorColumns kryptonContextMenuColorColumns2;
+        private ComponentFactory.Krypton.Toolkit.KryptonContextMenuItems kryptonContextMenuItems1;
+        private ComponentFactory.Krypton.Toolkit.KryptonContextMenuItem kryptonContextMenuItem3;
+        private System.Windows.Forms.ToolStripMenuItem fileToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem changeUserToolStripMenuItem;
+        private System.Windows.Forms.ToolStripSeparator changeUserSeparator;
+        private System.Windows.Forms.ToolStripMenuItem newToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem openToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem saveToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem saveAsToolStripMenuItem;
+        private System.Windows.Forms.ToolStripSeparator separatorImportExport;
+        private System.Windows.Forms.ToolStripMenuItem itmImportSettings;
+        private System.Windows.Forms.ToolStripMenuItem itmExportSettings;
+        private System.Windows.Forms.ToolStripMenuItem editModeToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem lockToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem exitToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem configToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem manageGatewaysToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem layoutToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem audioPresetsToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem soundConfigurationPresetsToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem microphoneConfigurationToolStripMenuItem;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
+        private System.Windows.Forms.ToolStripMenuItem updateLicenseToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem contactsToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem showToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem dfToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem helpToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem aboutToolStripMenuItem;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator2;
+        private System.Windows.Forms.ToolStripMenuItem remoteSupportToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem technicalSupportToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem logsToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem aRSGPSToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem startDemoModeToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem stopDemoModeToolStripMenuItem;
+        private System.Windows.Forms.MenuStrip menuStrip;
+        private ComponentFactory.Krypton.Ribbon.KryptonRibbon KryptonRibbon;
+        private ComponentFactory.Krypton.Ribbon.KryptonRibbonTab kryptonRibbonTab1;
+        private ComponentFactory.Krypton.Ribbon.KryptonRibbonGroup clockGroup;
+        private ComponentFactory.Krypton.Ribbon.KryptonRibbonGroupTriple clockTriple;
+        private ComponentFactory.Krypton.Ribbon.KryptonRibbonGroupCustomControl kryptonRibbonGroupCustomControl1;
+        private ClockControl clockControl1;
+        private ComponentFactory.Krypton.Ribbon.KryptonRibbonGroup MicRibbonGroup;
+        private ComponentFactory.Krypton.Ribbon.KryptonRibbonGroupTriple micRibbonTriple;
+        private ComponentFactory.Krypton.Ribbon.KryptonRibbonGroupTrackBar MicTrackBar;
+        private ComponentFactory.Krypton.Ribbon.KryptonRibbonGroup SelectRibbonGroup;
+        private ComponentFactory.Krypton.Ribbon.KryptonRibbonGroupTriple kryptonRibbonGroupTriple1;
+        private ComponentFactory.Krypton.Ribbon.KryptonRibbonGroupTrackBar SelectTrackBar;
+        private ComponentFactory.Krypton.Ribbon.KryptonRibbonGroup UnselectRibbonGroup;
+        private ComponentFactory.Krypton.Ribbon.KryptonRibbonGroupTriple kryptonRibbonGroupTriple2;
+        private ComponentFactory.Krypton.Ribbon.KryptonRibbonGroupTrackBar UnselectTrackBar;
+        private ComponentFactory.Krypton.Ribbon.KryptonRibbonGroup toolbarRibbonGroup;
+        private ComponentFactory.Krypton.Ribbon.KryptonRibbonGroupTriple mainButtonsTriple;
+        private ComponentFactory.Krypton.Ribbon.KryptonRibbonGroupButton archiveButton;
+        private ComponentFactory.Krypton.Ribbon.KryptonRibbonGroupButton reportsButton;
+        private ComponentFactory.Krypton.Ribbon.KryptonRibbonGroupTriple systemWarningTriple;
+        private ComponentFactory.Krypton.Ribbon.KryptonRibbonGroup emergencyGroup;
+        private ComponentFactory.Krypton.Ribbon.KryptonRibbonGroupTriple emergencyTriple;
+        private ComponentFactory.Krypton.Ribbon.KryptonRibbonGroupButton emerg1Button;
+        private ComponentFactory.Krypton.Ribbon.KryptonRibbonGroupButton emerge2Button;
+        private ComponentFactory.Krypton.Ribbon.KryptonRibbonGroup customButtonRibbonGroup;
+        private ComponentFactory.Krypton.Ribbon.KryptonRibbonGroupTriple kryptonRibbonGroupTriple5;
+        private ComponentFactory.Krypton.Ribbon.KryptonRibbonGroupButton kryptonRibbonGroupButton1;
+        private ComponentFactory.Krypton.Ribbon.KryptonRibbonGroupButton kryptonRibbonGroupButton4;
+        private ComponentFactory.Krypton.Ribbon.KryptonRibbonGroupButton kryptonRibbonGroupButton5;
+        private ComponentFactory.Krypton.Ribbon.KryptonRibbonGroup tabButtonGroup;
+        private System.Windows.Forms.ToolTip toolTip1;
+        private System.Windows.Forms.ToolStripMenuItem reportAProblemToolStripMenuItem;
+
+        private readonly DispatchController dispatchController;
+        private readonly DispatchFileSettings fileSettings;
+        private readonly HardwareKeyPoller hardwareKeyPoller = new HardwareKeyPoller();
+        private readonly KryptonDockingManager dockingManager = new KryptonDockingManager();
+
+        /// <summary>
+        /// Pages of kinds that this window does not show; they are kept so that saving the layout
+        /// does not lose them.
+        /// </summary>
+        private readonly List<TabPageSettings> otherPages = new List<TabPageSettings>();
+        private bool editMode;
+
+        public TurboVUi_Dispatch(DispatchController dispatchController, DispatchFileSettings fileSettings)
+        {
+            this.dispatchController = dispatchController;
+            this.fileSettings = fileSettings;
+            InitializeComponent();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                components?.Dispose();
+                hardwareKeyPoller.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void TurboVUi_Dispatch_Load(object sender, EventArgs e)
+        {
+            if (!fileSettings.maximized && fileSettings.width > 0 && fileSettings.height > 0)
+            {
+                WindowState = FormWindowState.Normal;
+                Bounds = new System.Drawing.Rectangle(fileSettings.left, fileSettings.top, fileSettings.width, fileSettings.height);
+            }
+            LoadPages();
+            UpdateVisibilities();
+            LicenseTimer_Tick(this, EventArgs.Empty);
+        }
+
+        private void TurboVUi_Dispatch_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            LicenseTimer.Stop();
+            dispatchController.EndCall();
+        }
+
+        /// <summary>
+        /// Keeps the window's place in the settings, for the next save.
+        /// </summary>
+        private void TurboVUi_Dispatch_SizeChanged(object sender, EventArgs e)
+        {
+            fileSettings.maximized = WindowState == FormWindowState.Maximized;
+            if (WindowState == FormWindowState.Normal)
+            {
+                fileSettings.left = Left;
+                fileSettings.top = Top;
+                fileSettings.width = Width;
+                fileSettings.height = Height;
+            }
+        }
+
+        /// <summary>
+        /// The licence holds while the licence file names the serial number of the hardware key
+        /// that is plugged in and has not expired; without it the licensed features are off.
+        /// </summary>
+        private void LicenseTimer_Tick(object sender, EventArgs e)
+        {
+            SoftwareLicenseFile file = DispatchLicenseManager.GetSoftwareLicenseParameters();
+            HardwareKeyInfo key = hardwareKeyPoller.GetHardwareKeyInfo();
+            DispatchLicenseSettings license = new DispatchLicenseSettings("", false, 0, false, 0, false, false, false, 0, null);
+            if (file != null && key.validKey && key.SerialNumber == file.SerialNumber
+                && (file.ExpirationDate == null || file.ExpirationDate > DateTime.Now))
+            {
+                license = new DispatchLicenseSettings(file.SerialNumber.ToString(), false, (int)file.MaxGatewayConnections, file.Telemetry,
+                    (int)file.GPSSubscribers, file.ReverseGeocoding, file.Voice, file.TextMessaging, (int)file.CallboxSubscribers, file.ExpirationDate);
+            }
+            if (!license.IsEqualTo(dispatchController.GetLicense()))
+            {
+                dispatchController.SetLicense(license);
+            }
+        }
+
+        #region Pages
+
+        private void LoadPages()
+        {
+            tabControl1.Pages.Clear();
+            otherPages.Clear();
+            foreach (TabPageSettings settings in fileSettings.tabPages ?? new List<TabPageSettings>())
+            {
+                if (settings.pageType == TabPageType.SubscriberGRID)
+                {
+                    AddPage(settings);
+                }
+                else
+                {
+                    otherPages.Add(settings);
+                }
+            }
+        }
+
+        private void AddPage(TabPageSettings settings)
+        {
+            DispatchGridTab tab = new DispatchGridTab(dispatchController) { Dock = DockStyle.Fill };
+            tab.SetSettings(settings);
+            KryptonPage page = new KryptonPage { Text = settings.name, UniqueName = Guid.NewGuid().ToString("N") };
+            page.Controls.Add(tab);
+            tabControl1.Pages.Add(page);
+            tabControl1.SelectedIndex = tabControl1.Pages.Count - 1;
+        }
+
+        private AbstractDispatchTab GetTabPageFrom(KryptonPage page)
+        {
+            return page.Controls.OfType<AbstractDispatchTab>().FirstOrDefault();
+        }
+
+        /// <summary>
+        /// Asks for the page's name and contact group, then adds a grid of that group.
+        /// </summary>
+        private void AddNewPage()
+        {
+            using (GroupSelectorForm selector = new GroupSelectorForm(dispatchController))
+            {
+                if (selector.ShowDialog(this) == DialogResult.OK)
+                {
+                    TabPageSettings settings = new TabPageSettings { name = selector.TabName, pageType = TabPageType.SubscriberGRID };
+                    settings.gridPageSettings.contactGroup = selector.GroupSelection;
+                    settings.gridPageSettings.flashMissedCalls = selector.FlashMissedCalls;
+                    AddPage(settings);
+                }
+            }
+        }
+
+        private void newToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            AddNewPage();
+        }
+
+        private void addPageButton_Click(object sender, EventArgs e)
+        {
+            AddNewPage();
+        }
+
+        private void configPageButton_Click(object sender, EventArgs e)
+        {
+            AddNewPage();
+        }
+
+        /// <summary>
+        /// The ribbon items follow their visibility settings; those shown in edit mode only come
+        /// and go with it.
+        /// </summary>
+        private void UpdateVisibilities()
+        {
+            Func<ToolbarButtonVisibility, bool> shown = v => v == ToolbarButtonVisibility.Always || (v == ToolbarButtonVisibility.EditModeOnly && editMode);
+            clockGroup.Visible = shown(fileSettings.ClockVisibility);
+            MicRibbonGroup.Visible = shown(fileSettings.MicVolumeVisibility);
+            SelectRibbonGroup.Visible = shown(fileSettings.SelectVolumeVisibility);
+            UnselectRibbonGroup.Visible = shown(fileSettings.UnselectVolumeVisibility);
+            reportsButton.Visible = shown(fileSettings.ReportButtonVisibility);
+            archiveButton.Visible = shown(fileSettings.ArchiveViewerButtonVisibility);
+        }
+
+        #endregion
+
+        #region File
+
+        /// <summary>
+        /// Puts the pages and the window's place into the settings, saves them to their file and
+        /// makes that file the one the console opens next.
+        /// </summary>
+        private void SaveLayout()
+        {
+            fileSettings.tabPages = tabControl1.Pages.Select(GetTabPageFrom).OfType<DispatchGridTab>()
+                .Select(tab => tab.GetSettings()).Concat(otherPages).ToList();
+            fileSettings.SaveSettings();
+            EvraTo.Program.SetLastOpenedFile(fileSettings.GetFilename());
+        }
+
+        private void saveToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            SaveLayout();
+        }
+
+        private void saveAsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            using (SaveFileDialog dialog = new SaveFileDialog { FileName = fileSettings.GetFilename() })
+            {
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    fileSettings.SetFilename(dialog.FileName);
+                    SaveLayout();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Opens another settings file as the console's layout and settings.
+        /// </summary>
+        private void openToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            using (OpenFileDialog dialog = new OpenFileDialog())
+            {
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    fileSettings.SetFilename(dialog.FileName);
+                    fileSettings.LoadSettings();
+                    EvraTo.Program.SetLastOpenedFile(dialog.FileName);
+                    LoadPages();
+                    UpdateVisibilities();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Reads the settings of another file into the console's own settings file.
+        /// </summary>
+        private void itmImportSettings_Click(object sender, EventArgs e)
+        {
+            using (OpenFileDialog dialog = new OpenFileDialog())
+            {
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    string ownFile = fileSettings.GetFilename();
+                    fileSettings.SetFilename(dialog.FileName);
+                    fileSettings.LoadSettings();
+                    fileSettings.SetFilename(ownFile);
+                    fileSettings.SaveSettings();
+                    LoadPages();
+                    UpdateVisibilities();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Writes a copy of the console's settings to another file.
+        /// </summary>
+        private void itmExportSettings_Click(object sender, EventArgs e)
+        {
+            using (SaveFileDialog dialog = new SaveFileDialog())
+            {
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    string ownFile = fileSettings.GetFilename();
+                    fileSettings.SetFilename(dialog.FileName);
+                    fileSettings.SaveSettings();
+                    fileSettings.SetFilename(ownFile);
+                }
+            }
+        }
+
+        private void editModeToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            editMode = !editMode;
+            editModeToolStripMenuItem.Checked = editMode;
+            tabControl1.AllowPageReorder = editMode;
+            UpdateVisibilities();
+        }
+
+        /// <summary>
+        /// Holds the window until the dispatcher unlocks it, with the password when the settings
+        /// ask for one.
+        /// </summary>
+        private void lockToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            do
+            {
+                if (fileSettings.passwordRequired)
+                {
+                    if (Microsoft.VisualBasic.Interaction.InputBox("The screen is locked. Enter the password to unlock it.", "Screen Locked") == fileSettings.password)
+                    {
+                        return;
+                    }
+                }
+                else
+                {
+                    KryptonMessageBox.Show(this, "The screen is locked. Press OK to unlock it.", "Screen Locked");
+                    return;
+                }
+            }
+            while (true);
+        }
+
+        private void exitToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+
+        #endregion
+
+        #region Config and help
+
+        /// <summary>
+        /// The microphone settings are kept in their own file beside the console's shared data.
+        /// </summary>
+        private void microphoneConfigurationToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            AudioFileSettings audioSettings = new AudioFileSettings(Path.Combine(DispatchController.GetAllUsersAppDataDir(), "Audio.settings"));
+            audioSettings.LoadSettings();
+            using (ConfigMicrophoneForm form = new ConfigMicrophoneForm())
+            {
+                form.LoadSettings(audioSettings);
+                form.ShowDialog(this);
+            }
+        }
+
+        private void technicalSupportToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            using (TechnicalSupportForm form = new TechnicalSupportForm())
+            {
+                form.ShowDialog(this);
+            }
+        }
+
+        private void aboutToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            Version version = Assembly.GetExecutingAssembly().GetName().Version;
+            KryptonMessageBox.Show(this, Text + "\nVersion " + version, "About");
+        }
+
+        private void logsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            Explorer.ShowFile(Path.Combine(FileLog.LogDirectory, "log.txt"));
+        }
+
+        #endregion
+
+        #region Windows of later parts
+
+        // These open windows whose parts are not in the build yet.
+        private void changeUserToolStripMenuItem_Click(object sender, EventArgs e) { }
+        private void manageGatewaysToolStripMenuItem_Click(object sender, EventArgs e) { }
+        private void generalToolStripMenuItem_Click(object sender, EventArgs e) { }
+        private void soundConfigurationPresetsToolStripMenuItem_Click(object sender, EventArgs e) { }
+        private void updateLicenseToolStripMenuItem_Click(object sender, EventArgs e) { }
+        private void contactsToolStripMenuItem_Click(object sender, EventArgs e) { }
+        private void remoteSupportToolStripMenuItem_Click(object sender, EventArgs e) { }
+        private void reportAProblemToolStripMenuItem_Click(object sender, EventArgs e) { }
+        private void aRSGPSDataToolStripMenuItem_Click(object sender, EventArgs e) { }
+        private void startDemoModeToolStripMenuItem_Click(object sender, EventArgs e) { }
+        private void stopDemoModeToolStripMenuItem_Click(object sender, EventArgs e) { }
+        private void kryptonRibbonGroupButton3_Click(object sender, EventArgs e) { }
+        private void reportsButton_Click(object sender, EventArgs e) { }
+
+        #endregion
+    }
+}

@@ -1,0 +1,16 @@
+namespace Shared
+{
+    /// <summary>
+    /// The colour palettes of the programs' windows.
+    /// </summary>
+    public static class ObleRoPalettes
+    {
+        /// <summary>
+        /// Whether the windows use a dark palette; they use the default, light one.
+        /// </summary>
+        public static bool IsDarkPalette
+        {
+            get { return false; }
+        }
+    }
+}
