@@ -52,7 +52,20 @@ namespace SelvoRix
         /// </summary>
         public static string GetDBPathFromAudioEvent(DBManager manager, AudioHistoryEventV2 audioEvent)
         {
-            return Path.Combine(manager.GetDayDirectory(audioEvent.timestamp), audioEvent.audio_id + ".wav");
+            return GetAudioFile(manager.RootPath, audioEvent);
+        }
+
+        private static string GetAudioFile(string historyPath, AudioHistoryEventV2 audioEvent)
+        {
+            return Path.Combine(DBManager.GetDayDirectory(audioEvent.timestamp, historyPath), audioEvent.audio_id + ".wav");
+        }
+
+        /// <summary>
+        /// The call's recording in this console's history.
+        /// </summary>
+        public string GetAudioFile(AudioHistoryEventV2 audioEvent)
+        {
+            return GetAudioFile(DBHistoryPath, audioEvent);
         }
 
         public DispatchSubscriberList DispatchUserList { get; private set; }
@@ -62,6 +75,11 @@ namespace SelvoRix
         public SystemWarningList SystemWarningList { get; private set; }
 
         public IGPSControl GPSController { get; set; }
+
+        public bool HistoryLoggingEnabled
+        {
+            get { return fileSettings.settings.HistoryLogging.Enabled; }
+        }
 
         /// <summary>
         /// The folder of the history database, as the settings name it.
@@ -154,14 +172,11 @@ namespace SelvoRix
         /// </summary>
         public bool DoesAudioFileExistForEvent(AudioHistoryEventV2 audioEvent)
         {
-            if (!fileSettings.settings.HistoryLogging.Enabled || audioEvent.audio_id == null)
+            if (!HistoryLoggingEnabled || audioEvent.audio_id == null)
             {
                 return false;
             }
-            using (DBManager manager = new DBManager(DBHistoryPath, new SQLiteDBFileFactory()))
-            {
-                return File.Exists(GetDBPathFromAudioEvent(manager, audioEvent));
-            }
+            return File.Exists(GetAudioFile(audioEvent));
         }
 
         public void Dispose()
