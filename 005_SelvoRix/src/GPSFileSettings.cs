@@ -35,6 +35,12 @@ namespace SelvoRix
         public ImageOverlayData[] imageOverlays = new ImageOverlayData[0];
         public GeoFenceData[] geoFences = new GeoFenceData[0];
         public GlobalGeoFenceData globalFence = new GlobalGeoFenceData();
+        public ReverseGeocodingSettings ReverseGeocoding = new ReverseGeocodingSettings();
+
+        /// <summary>
+        /// The subscribers licensed for GPS, as many of them as the licence allows, in this order.
+        /// </summary>
+        public SubscriberRangeSettings[] LicenseSubscribers = new SubscriberRangeSettings[0];
 
         public List<MapType> AllowedMapTypesCopy
         {

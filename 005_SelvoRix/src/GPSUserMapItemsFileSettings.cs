@@ -16,7 +16,11 @@ namespace SelvoRix
         GREEN,
         BLUE,
         PURPLE,
-        YELLOW
+        YELLOW,
+        Original,
+        Stonehenge_Blue,
+        Striped,
+        Stonehenge_Gray
     }
 
     /// <summary>

@@ -37,7 +37,13 @@ namespace SelvoRix
         [Description("Square")]
         Square,
         [Description("Custom Image")]
-        Custom_Image
+        Custom_Image,
+        [Description("Bus")]
+        DisplayBus,
+        [Description("Non-commercial Taxi")]
+        DisplayNonCommercialTaxi,
+        [Description("Taxi")]
+        DisplayTaxi
     };
 
     public enum RadioControllerTitleOption

@@ -11,7 +11,6 @@ using XPTable.Renderers;
 using FileLogLib;
 using XPTable.Events;
 using Shared;
-using TurboVUi_Client;
 using SelvoRix;
 using TurboVUi;
 using Selravel.GUI;
@@ -866,7 +865,7 @@ namespace GPSDisplay
 			{
 				try
 				{
-					Address address = geocoder.LocationToAddress(GeocodeAccuracyHint.Address, new Location(lat, lon));
+					Address address = geocoder.LocationToAddress(GeocodeAccuracyHint.Precise, new Location(lat, lon));
 					Address = address;
 				}
 				catch (GeocodingException)

@@ -1,6 +1,5 @@
 using ComponentFactory.Krypton.Toolkit;
 using ComponentFactory.Krypton.Ribbon;
-using DispatchCoreGUI;
 using GMap.NET;
 using GMap.NET.MapProviders;
 using GMap.NET.WindowsForms;
@@ -8,8 +7,6 @@ using GMap.NET.WindowsForms.Markers;
 using GMap.NET.WindowsForms.ToolTips;
 using GPSHandler;
 using SelvoRix;
-using SharedGUIWinforms;
-using ShareSpace;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,16 +14,7 @@ using System.Reflection;
 using System.Threading;
 using System.Timers;
 using System.Windows.Forms;
-using Selravel.Utility;
-using DispathFileSettings;
-using SharedGUIWinforms.MultiLanguageSupport;
-using Nordarex.FileLogger;
 using GPSDisplay.MapGUI;
-using GPSDisplay.MapOverlay;
-using Selravel.Utilities;
-using Selravel.Utility.WindowsServices;
-using Selravel.Clients.Client;
-using Selravel.DGrid;
 
 
 namespace GPSDisplay {

@@ -18,25 +18,14 @@ using TurboVUi;
 using SelvoRix;
 using ComponentFactory.Krypton.Toolkit;
 using DispatchCore.UserManager;
-using TurboVUi_Client.GUI.Dispatch;
-using DispatchCore.User;
 using GMapPoint = GMap.NET.PointLatLng;
 using MultiLanguageSupportLib;
-using GPSHandler.Util;
 using GMap.NET.MapProviders;
 using GPSDisplay.MapGUI;
 using System.Drawing.Text;
 
 namespace GPSDisplay
 {
-    /// <summary>
-    /// Signatures of the placemarker events below. Each is raised inline by the thread that changed
-    /// the placemarker group.
-    /// </summary>
-    public delegate void AllPlacemarkerCleared();
-    public delegate void PlacemarkerAdded(PlacemarkerData data);
-    public delegate void PlacemarkerRemoved(PlacemarkerData data);
-
     public partial class GPSMapControl : UserControl, IDisposable
     {
         /// <summary>
@@ -150,7 +139,7 @@ namespace GPSDisplay
             this.gpsSubscriberStatus.CopyButton.Click += CopyButton_Click;
             this.gpsSubscriberStatus.StreetViewButton.Click += StreetViewButton_Click;
 
-            ImageWrapper mapPinImage = new ImageWrapper(SelvoRix.CommonImages.GetMapBubble(MapBubble.placemarker_blue_var_1));
+            ImageWrapper mapPinImage = new ImageWrapper(SelvoRix.CommonImages.GetMapBubble(MapBubble.BLUE));
             addressLookupMarker = new AddressLookupMarker(this.Map);
 
             // Brings the status bar in line with the state left by the DispatchController
@@ -534,9 +523,9 @@ namespace GPSDisplay
                 {
                     float opacity = (float)dialog.Opacity;
                     double radiusInKm = dialog.Radius;
-                    // radiusKm receives the radius converted from kilometres into
-                    // DistanceConversion.OutputUnits, not the kilometre value the dialog returned.
-                    double radiusInConvertedUnits = SelvoRix.DistanceConvertUtil.GetConvertFor(DistanceUnit.Kilometers).Convert(radiusInKm, this.DispatchController.GPSController.DistanceConversion.OutputUnits);
+                    // The dialog gives the radius in DistanceConversion.OutputUnits; radiusKm takes it
+                    // converted into kilometres.
+                    double radiusInConvertedUnits = SelvoRix.DistanceConvertUtil.GetConvertFor(DistanceUnit.Kilometer).Convert(radiusInKm, this.DispatchController.GPSController.DistanceConversion.OutputUnits);
 
                     MapBubble selectedItem = dialog.SelectedMapBubble;
                     data.imageEnum = selectedItem;
@@ -568,7 +557,7 @@ namespace GPSDisplay
         /// </summary>
         private AbstractFenceConditionLogic createFenceFor(PlacemarkerData data)
         {
-            FenceConditionFileSettings settings = new FenceConditionFileSettings(0, new User[0], "", FenceType.Home, HitTestType.Enter);
+            FenceConditionFileSettings settings = new FenceConditionFileSettings(0, new User[0], "", FenceType.HIT_TEST, HitTestType.INSIDE);
             string name = "";
             // A placemarker without a view name takes the name of its image enum value.
             if (string.IsNullOrEmpty(data.ViewName))
@@ -1273,6 +1262,33 @@ namespace GPSDisplay
             this.HoveredUser = null;
         }
 
+        /// <summary>
+        /// Hovers the topmost visible user under the cursor, or none over the empty map. Over a
+        /// history marker, the tooltip tells when its user was there and how fast it went.
+        /// </summary>
+        private void map_MouseMove(object sender, MouseEventArgs e)
+        {
+            List<IRenderable> hits = this.HitTest(e.X, e.Y);
+            UserMarker userMarker = hits.OfType<UserMarker>().FirstOrDefault(m => m.IsVisible);
+            this.HoveredUser = userMarker == null ? null : userMarker.GPSUser.User;
+
+            HistoryEventMarker marker = hits.OfType<HistoryEventMarker>().FirstOrDefault(m => m.HistoryEvent is GPSHistoryEventV2);
+            if (marker != this.ToolTipMarker)
+            {
+                this.ToolTipMarker = marker;
+                if (marker == null)
+                {
+                    this.tooltip.Hide(this.map);
+                }
+                else
+                {
+                    GPSHistoryEventV2 evt = (GPSHistoryEventV2)marker.HistoryEvent;
+                    IDistanceConvert conversion = this.DispatchController.GPSController.DistanceConversion;
+                    this.tooltip.Show(evt.user.ToDisplayString() + ": " + marker.TimestampReceived.ToLocalTime() + ", " + (int)conversion.Convert(evt.speed, DistanceUnit.Kilometer) + " " + conversion.PerHourAbbreviation, this.map, e.X + 16, e.Y + 16);
+                }
+            }
+        }
+
         public Image GPSHistoryEventMarker { get; set; }
 
         /// <summary>
@@ -1774,7 +1790,7 @@ namespace GPSDisplay
         /// </summary>
         private void gpsManager_OnHistoryEventUpdate(UpdateType type, GPSUser user, GPSPositionedHistoryEvent evt)
         {
-            if (type == UpdateType.Delete)
+            if (type == UpdateType.REMOVE)
             {
                 this.RemoveMarkerFor(user, evt);
             }
@@ -1826,12 +1842,12 @@ namespace GPSDisplay
             {
                 switch (type)
                 {
-                    case UpdateType.Add:
+                    case UpdateType.ADD:
                         {
                             this.CreateGUIForUser(gpsUser);
                             break;
                         }
-                    case UpdateType.Delete:
+                    case UpdateType.REMOVE:
                         {
                             this.RemoveGUIForUser(gpsUser);
                             break;
@@ -2015,7 +2031,7 @@ namespace GPSDisplay
             GPSUserGUIData gui = this.GetGUIDataFor(user);
             if (gui != null)
             {
-                if (type == UpdateType.Delete)
+                if (type == UpdateType.REMOVE)
                 {
 
                     // Bounds are taken before the markers are removed.
@@ -2031,7 +2047,7 @@ namespace GPSDisplay
                 {
                     // Captured before the marker moves, so the old spot is repainted.
                     Rectangle markerOldBounds = gui.UserMarker.InvalidateBounds;
-                    if (newRoute != null && type == UpdateType.Add)
+                    if (newRoute != null && type == UpdateType.ADD)
                     {
                         this.AddMarkerFor(user, newRoute);
                         gui.UserMarker.Position = newRoute.EndPoint.Point;
@@ -2439,7 +2455,7 @@ namespace GPSDisplay
         /// </summary>
         private void UpdateSpeedStatus(double speed)
         {
-            int spd = (int)this.DispatchController.GPSController.DistanceConversion.Convert(speed, DistanceUnit.Kilometers);
+            int spd = (int)this.DispatchController.GPSController.DistanceConversion.Convert(speed, DistanceUnit.Kilometer);
             this.gpsSubscriberStatus.StatusText = spd.ToString() + " " + this.DispatchController.GPSController.DistanceConversion.PerHourAbbreviation;
         }
 

@@ -5,16 +5,10 @@ using System.Windows.Forms;
 using GPSHandler;
 using GPSDisplay.MapGUI;
 using DispatchCore;
-using Utilities;
 using System.Drawing;
 using ComponentFactory.Krypton.Toolkit;
-using Buffer = GPSHandler.Buffer;
-using GPSHandler.AVTD;
 using TurboVUi;
-using GPSHandler.POI;
-using GPSHandler.CallHistory;
 using GMap.NET;
-using DispatchClient;
 
 namespace GPSDisplay
 {

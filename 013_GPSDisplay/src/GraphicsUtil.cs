@@ -9,7 +9,7 @@ namespace GPSDisplay
     /// <summary>
     /// Static helpers for measuring, placing and shaping text and simple figures on a GDI+ surface.
     /// </summary>
-    public class GraphicsUtil
+    public static class GraphicsUtil
     {
         /// <summary>
         /// Shrinks by one point per pass until a single "S" fits the box; the text argument is
@@ -27,7 +27,7 @@ namespace GPSDisplay
             return font;
         }
 
-        public static void DrawAccurateText(Graphics g, string text, Font font, Brush brush, Point pt, TextHorizontalAlign hAlign, TextVerticalAlign vAlign)
+        public static void DrawAccurateText(this Graphics g, string text, Font font, Brush brush, Point pt, TextHorizontalAlign hAlign, TextVerticalAlign vAlign)
         {
 
             // Passes offsetForRender true so the glyphs' own leading offset is taken out, putting
@@ -143,7 +143,7 @@ namespace GPSDisplay
         /// Measures the tight bounds of the whole string inside a 1000x1000 layout box, so longer
         /// text is clipped or wrapped in the result. Empty text gives a zero-length range.
         /// </summary>
-        public static RectangleF AccurateMeasureString(Graphics graphics, string text, Font font)
+        public static RectangleF AccurateMeasureString(this Graphics graphics, string text, Font font)
         {
             StringFormat format = new StringFormat();
             RectangleF rect = new RectangleF(0, 0, 1000, 1000);

@@ -93,7 +93,7 @@ namespace GPSDisplay
             get
             {
                 double distKM = GMapsDistanceMeasurer.Instance.DistanceInKm(Location.Lat, Location.Lon, toLat, toLon);
-                return IDistanceConvert.Convert(distKM, DistanceUnit.Miles);
+                return IDistanceConvert.Convert(distKM, DistanceUnit.Kilometer);
             }
         }
 

@@ -153,7 +153,7 @@ namespace GPSDisplay
                 itms.Items.Add(new KryptonContextMenuSeparator());
             }
 
-            foreach (var placemarker in placemarkers)
+            foreach (PlacemarkerData placemarker in placemarkers)
             {
                 var itm = new GPSViewItem(placemarker);
                 itm.Image = CommonImages.GetMapBubble(placemarker.MapBubble);

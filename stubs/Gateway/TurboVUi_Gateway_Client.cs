@@ -42,5 +42,20 @@ namespace TurboVUi
         public void SendRadioCheck(User user)
         {
         }
+
+        /// <summary>
+        /// Sends the user's radio a text. No gateway is here, so nothing is sent.
+        /// </summary>
+        public void SendTextMessage(User user, string text)
+        {
+        }
+
+        /// <summary>
+        /// Asks the user's radio for its position. No gateway is here, so nothing is asked and no
+        /// answer comes.
+        /// </summary>
+        public void ImmediateLocationRequest(User user, bool unused)
+        {
+        }
     }
 }

@@ -9,7 +9,8 @@ namespace SelvoRix
     {
         Empty   = 0,
         Black   = 1,
-        White   = 2
+        White   = 2,
+        Transparent = 3
     }
     /// <summary>
     /// Value type, so each copy carries its own image, size, colour, transparency and colour

@@ -326,7 +326,7 @@ namespace SelvoRix
         }
 
         /// <summary>
-        /// Hidden has no image and returns null; any value without a case throws.
+        /// None has no image and returns null; any value without a case throws.
         /// </summary>
         public static Image GetMapBubble(MapBubble bubble)
         {
@@ -338,11 +338,19 @@ namespace SelvoRix
                     return Resources.map_bubble2;
                 case MapBubble.Striped:
                     return Resources.map_bubble3;
-                case MapBubble.Plain_Blue:
+                case MapBubble.BLUE:
                     return Resources.map_bubble4;
                 case MapBubble.Stonehenge_Gray:
                     return Resources.map_bubble6;
-                case MapBubble.Hidden:
+                case MapBubble.RED:
+                    return Resources.map_bubble_red;
+                case MapBubble.GREEN:
+                    return Resources.map_bubble_green;
+                case MapBubble.PURPLE:
+                    return Resources.map_bubble_purple;
+                case MapBubble.YELLOW:
+                    return Resources.map_bubble_yellow;
+                case MapBubble.None:
                     return null;
 
             }
@@ -351,13 +359,13 @@ namespace SelvoRix
 
         public static Image[] GetMapBubbles()
         {
-            // Hidden is left out so the list only holds styles with a marker image.
+            // None is left out so the list only holds styles with a marker image.
             Array values = System.Enum.GetValues(typeof(MapBubble));
             List<Image> images = new List<Image>();
             for (int i = 0; i < values.Length; i++)
             {
                 MapBubble bubble = (MapBubble)values.GetValue(i);
-                if (bubble != MapBubble.Hidden)
+                if (bubble != MapBubble.None)
                 {
                     images.Add(GetMapBubble(bubble));
                 }
@@ -475,6 +483,8 @@ namespace SelvoRix
                     return Resources.telemetrytriggers;
                 case CommonImageEnum.TelemetryTrigger:
                     return Resources.telemetrytrigger;
+                case CommonImageEnum.sample_marker_16x16:
+                    return Resources.sample_marker_16x16;
             }
             // A new CommonImageEnum value needs a case here or requesting it throws.
             throw new NotImplementedException("Did not handle case " + imageEnum.ToString());

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using DBManagerLib;
@@ -14,9 +15,14 @@ namespace SelvoRix
     /// The console's controller: the subscribers, the gateway connections that reach them, calls,
     /// missed calls, warnings, the licence and the GPS tracking.
     /// </summary>
-    public class DispatchController : IDisposable
+    public class DispatchController : IClientManagerReadOnlyInterface, IDisposable
     {
         private static readonly BrandingOptions brandingOptions = new BrandingOptions();
+
+        /// <summary>
+        /// How long a locate request waits for the radio's answer.
+        /// </summary>
+        private static readonly TimeSpan LocateTimeout = TimeSpan.FromSeconds(30);
 
         private readonly DispatchFileSettings fileSettings;
         private readonly UserHash<SharedClientProperties> clientsOfUsers = new UserHash<SharedClientProperties>();
@@ -34,6 +40,8 @@ namespace SelvoRix
             DispatchUserList = new DispatchSubscriberList(new GatewaySubscriberList(true));
             MissedCallManager = new MissedCallManager();
             SystemWarningList = new SystemWarningList();
+            GPSImmediateLocationRequester = new GPSImmediateLocationRequester();
+            GPSLicenseManager = new GPSLicenseManager(license, fileSettings.gpsSettings);
         }
 
         /// <summary>
@@ -62,6 +70,13 @@ namespace SelvoRix
         public SystemWarningList SystemWarningList { get; private set; }
 
         public IGPSControl GPSController { get; set; }
+
+        /// <summary>
+        /// The locate request that GPSImmediateLocate starts.
+        /// </summary>
+        public GPSImmediateLocationRequester GPSImmediateLocationRequester { get; private set; }
+
+        public GPSLicenseManager GPSLicenseManager { get; private set; }
 
         /// <summary>
         /// The folder of the history database, as the settings name it.
@@ -93,6 +108,7 @@ namespace SelvoRix
         public void SetLicense(DispatchLicenseSettings license)
         {
             this.license = license;
+            GPSLicenseManager = new GPSLicenseManager(license, fileSettings.gpsSettings);
         }
 
         /// <summary>
@@ -147,6 +163,36 @@ namespace SelvoRix
             {
                 client.client.SendRadioCheck(user);
             }
+        }
+
+        public void SendTextMessage(User user, SharedClientProperties client, string text)
+        {
+            client.client.SendTextMessage(user, text);
+        }
+
+        /// <summary>
+        /// Asks the user's radio for its position through the connection on which it was last
+        /// heard; the answer comes through GPSImmediateLocationRequester. A user heard on no
+        /// connection is not asked.
+        /// </summary>
+        public void GPSImmediateLocate(User user)
+        {
+            SharedClientProperties client = GetClientFromUser(user);
+            if (client != null)
+            {
+                GPSImmediateLocationRequester.Request(user, new[] { client }, LocateTimeout, this);
+            }
+        }
+
+        /// <summary>
+        /// The connection's transmit delay, from the gateway of the settings at the client's
+        /// address; none for a client the settings do not name.
+        /// </summary>
+        public ClientHolder GetClientHolder(TurboVUi_Gateway_Client client)
+        {
+            string address = client.Host == null ? null : client.Host.ToString();
+            GatewayConnectionSettings gateway = (fileSettings.gateways ?? new List<GatewayConnectionSettings>()).FirstOrDefault(g => g.address == address || g.secondaryAddress == address);
+            return new ClientHolder(TimeSpan.FromMilliseconds(gateway == null ? 0 : gateway.transmitDelay));
         }
 
         /// <summary>

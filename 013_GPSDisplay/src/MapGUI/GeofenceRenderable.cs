@@ -7,7 +7,6 @@ using Shared;
 using SelvoRix;
 
 using Selravel.Util;
-using DispatchCoreGUI;
 
 namespace GPSDisplay.MapGUI {
     /// <summary>

@@ -1,0 +1,57 @@
+namespace SelvoRix
+{
+    /// <summary>
+    /// The icons of CommonImages; each has a case in CommonImages.GetResourceCopyFromEnum.
+    /// </summary>
+    public enum CommonImageEnum
+    {
+        TransmitAudioCall,
+        TransmitAudioCallFromOther,
+        SendTextMessage,
+        ReceiveTextMessage,
+        TransmitEmergency,
+        ReceiveEmergency,
+        Email,
+        ReceiveAudioCall,
+        HangtimeMode,
+        GPSLocate,
+        FoldedMapWithPlacemarker,
+        BankerBox,
+        BarGraphArrowUp,
+        CallAlert,
+        HistoryEventNote,
+        MobileUser,
+        PCUser,
+        CellPhoneOrPcUser,
+        CellPhoneActive,
+        CellPhoneInactive,
+        CellPhoneUser,
+        UnknownUser,
+        GroupUser,
+        GPSPathMarker,
+        GPSOldMarker,
+        GPSRecentMarker,
+        GPSLocateRequesting,
+        GPSLocateSuccess,
+        GPSLocateFail,
+        GeoFenceCondition,
+        SystemWarning,
+        SystemWarningFlat,
+        AvailableUser,
+        UnavailableUser,
+        Telemetry,
+        PButton,
+        RadioTelemetry,
+        SpriteTelemetry,
+        GPSVisible,
+        GPSInvisible,
+        Empty,
+        GPSVisibleIndeterminate,
+        GPSVisibility_Big,
+        Trigger,
+        KeyboardKey,
+        TelemetryTriggers,
+        TelemetryTrigger,
+        sample_marker_16x16
+    }
+}
