@@ -6,13 +6,15 @@ namespace Shared
 {
     /// <summary>
     /// Runs code on the UI thread from any thread. The program's start tells it which thread that
-    /// is; before that, or on that thread, code runs at once on the calling thread.
+    /// is; before that, or on that thread, code runs at once on the calling thread. The code goes
+    /// through a control made on that thread (under Mono, WindowsFormsSynchronizationContext always
+    /// goes to the first UI thread of the process, which need not be this one).
     /// </summary>
     public class UIHandler
     {
         public static readonly UIHandler Instance = new UIHandler();
 
-        private SynchronizationContext uiContext;
+        private Control uiControl;
         private Thread uiThread;
 
         /// <summary>
@@ -24,7 +26,8 @@ namespace Shared
             {
                 SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             }
-            uiContext = SynchronizationContext.Current;
+            uiControl = new Control();
+            uiControl.CreateControl();
             uiThread = Thread.CurrentThread;
         }
 
@@ -33,13 +36,13 @@ namespace Shared
         /// </summary>
         public void Invoke(MethodInvoker method)
         {
-            if (uiContext == null || Thread.CurrentThread == uiThread)
+            if (uiControl == null || Thread.CurrentThread == uiThread)
             {
                 method();
             }
             else
             {
-                uiContext.Send(state => method(), null);
+                uiControl.Invoke(method);
             }
         }
 
@@ -48,13 +51,13 @@ namespace Shared
         /// </summary>
         public void BeginInvoke(MethodInvoker method)
         {
-            if (uiContext == null)
+            if (uiControl == null)
             {
                 method();
             }
             else
             {
-                uiContext.Post(state => method(), null);
+                uiControl.BeginInvoke(method);
             }
         }
     }
