@@ -11,7 +11,7 @@ using GPSDisplay.MapGUI;
 namespace GPSDisplay
 {
     //a group that contains a list of renderable items
-    public class RenderableGroup<T> : IRenderableGroup<T> where T : IRenderable
+    public class RenderableGroup<T> : IRenderableGroup<T>, IHitTestGroup where T : IRenderable
     {
         readonly HashSet<T> hashset;
         readonly List<T> renderableList;

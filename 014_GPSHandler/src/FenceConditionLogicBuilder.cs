@@ -31,14 +31,11 @@ namespace GPSHandler
                 var stopCheck = new FenceStopCheck(fence, data);
                 fenceCheck = new CompositeFenceCheck(fence, data, new AbstractFenceConditionLogic[] { hitCheck, stopCheck });
             }
-            else if(data.fenceType == FenceType.SPEED)
+            else if(data.fenceType == FenceType.SPEED || data.fenceType == FenceType.CONGEST)
             {
                 var hitCheck = new FenceHitCheck(fence, data);
                 var speedCheck = new FenceSpeedCheck(fence, data);
                 fenceCheck = new CompositeFenceCheck(fence, data, new AbstractFenceConditionLogic[] { hitCheck, speedCheck });
-            }
-            else if(data.fenceType == FenceType.CONGEST) //The fence congested SimpleAlert is no longer displayed on the client UI, so we don't  
-            {                                              //support starting new ones from the client.
             }
             else if(data.fenceType == FenceType.HIT_TEST)
             {

@@ -252,9 +252,7 @@ namespace GPSHandler
                     using (SQLiteCommand command = conn.CreateCommand())
                     {
                         command.CommandText = queryMaxZoom;
-                        // The max-zoom result is stored in minZoom, so maxZoom stays 0 and the
-                        // bounding query below runs at the maximum zoom.
-                        minZoom = (int)(long)command.ExecuteScalar();
+                        maxZoom = (int)(long)command.ExecuteScalar();
                     }
 
                     using (SQLiteCommand command = conn.CreateCommand())
@@ -336,7 +334,7 @@ namespace GPSHandler
                     // greater than bottom because tile Y grows southward.
                     TurboRectLatLng boundsTopLeft = TurboRectLatLng.FromLTRB(latlngTopLeft.Lng, latlngTopLeft.Lat, latlngBottomRight.Lng, latlngBottomRight.Lat);
 
-                    return new GMapCacheStats(types, maxZoom, minZoom, boundsTopLeft);
+                    return new GMapCacheStats(types, minZoom, maxZoom, boundsTopLeft);
                 }
             }
 

@@ -118,6 +118,21 @@ namespace Tests.GPSHandler
         }
 
         [Fact]
+        public void ACongestedFenceIsMetBySlowUsersInsideIt()
+        {
+            GPSFileSettings settings = new GPSFileSettings();
+            settings.geoFences = new[] { Square("Bridge", 39.40, -84.52, 0.02, new FenceConditionFileSettings(0, new User[0], "congested", FenceType.CONGEST, HitTestType.INSIDE) { speed = 5, numberCheck = NumberCheck.LESS_THAN }) };
+            DefaultGPSControl control = Create(settings);
+            List<string> events = new List<string>();
+            control.OnGeofenceConditionMet += state => events.Add("met " + state.FenceLogic.Fence.Name);
+
+            User car = Radio(101, "Car 1");
+            control.UpdateUserLocation(car, Start, 39.41f, -84.51f, 30, true);
+            control.UpdateUserLocation(car, Start.AddSeconds(30), 39.411f, -84.51f, 2, true);
+            Assert.Equal(new[] { "met Bridge" }, events.ToArray());
+        }
+
+        [Fact]
         public void PlacemarkersAreKeptInTheirFileAndEachHasACircleFence()
         {
             DefaultGPSControl control = Create(new GPSFileSettings());
