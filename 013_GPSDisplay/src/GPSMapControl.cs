@@ -1055,14 +1055,11 @@ namespace GPSDisplay
                         foundData = data.placemarkerData;
                         // Remove fence logic
                         this.DispatchController.GPSController.GeoFenceConditionManager.Remove(data.fenceLogic);
+                        this.DispatchController.GPSController.RemovePlacemarker(foundData);
                         break;
                     }
                 }
             }
-
-            // foundData stays null when the marker was already gone or untagged, and is passed on
-            // as null in that case.
-            this.DispatchController.GPSController.RemovePlacemarker(foundData);
 
             this.TrackInvalid("placemarkerItem_Click");
 

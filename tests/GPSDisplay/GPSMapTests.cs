@@ -123,12 +123,6 @@ namespace Tests.GPSDisplay
                 Assert.True(FormThread.Until(() => reports.Count == 1, TimeSpan.FromSeconds(5)));
                 Assert.Equal("Location 24", reports[0]);
 
-                // Removing the placemarker drops it from the map and from the tracking.
-                ToolStripItem remove = items().First(i => i.Text == "Remove Hydrant");
-                runner.Invoke(() => { remove.PerformClick(); return 0; });
-                Assert.Empty(control.GetPlacemarkers());
-                Assert.Empty(hits(hydrantAt).OfType<LabeledMarkerGUI>());
-
                 // "What's this address?" at the truck: the lookup lists the subscribers by distance in miles.
                 runner.Invoke(() => { Click(map.Map, truckAt, MouseButtons.Right); return 0; });
                 ToolStripItem whatsThis = items().First(i => i.Text.StartsWith("What's this address?"));
@@ -138,6 +132,19 @@ namespace Tests.GPSDisplay
                 Assert.True(FormThread.Until(() => rows().Length == 2, TimeSpan.FromSeconds(5)), "no distances listed");
                 Assert.Equal(new[] { "Truck 2 0.0 miles", string.Format("Car 1 {0:0.0} miles", carMiles) }, rows());
                 Assert.Contains(hits(truckAt), r => r is AddressLookupMarker);
+
+                // The address marker has a remove item of its own, and no placemarker data.
+                runner.Invoke(() => { Click(map.Map, truckAt, MouseButtons.Right); return 0; });
+                ToolStripItem removeAddress = items().First(i => i.Text == "Remove marker 1");
+                runner.Invoke(() => { removeAddress.PerformClick(); return 0; });
+                Assert.DoesNotContain(hits(truckAt), r => r is AddressLookupMarker);
+
+                // Removing the placemarker drops it from the map and from the tracking.
+                runner.Invoke(() => { Click(map.Map, hydrantAt, MouseButtons.Right); return 0; });
+                ToolStripItem remove = items().First(i => i.Text == "Remove Hydrant");
+                runner.Invoke(() => { remove.PerformClick(); return 0; });
+                Assert.Empty(control.GetPlacemarkers());
+                Assert.Empty(hits(hydrantAt).OfType<LabeledMarkerGUI>());
             }
             finally
             {
