@@ -3,6 +3,10 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 
+// The programs' windows and their shared settings (the last-opened entry) are tried one test at a
+// time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests
 {
     /// <summary>

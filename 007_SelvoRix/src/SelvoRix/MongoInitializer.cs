@@ -102,7 +102,7 @@ namespace SelvoRix
                         string warningMessage = "Geographic Database Information Not Available!" + Environment.NewLine;
                         warningMessage += "Open settings to switch database type or install / launch MongoDb";
 
-                        currentWarnings.Add(new Tuple<SystemWarningType, string>(SystemWarningType.MaptitudeCallFailed, warningMessage));
+                        currentWarnings.Add(new Tuple<SystemWarningType, string>(SystemWarningType.NoMongoDbReverseGeocodingAddressesLoaded, warningMessage));
                     }
                 }
                 else // no mongodb. 
@@ -110,7 +110,7 @@ namespace SelvoRix
                     string warningMessage = "Local MongoDb Database Unavailable!" + Environment.NewLine;
                     warningMessage += "Please install MongoDb with geographic dispatch add-on";
 
-                    currentWarnings.Add(new Tuple<SystemWarningType, string>(SystemWarningType.MongodbNotInstalled, warningMessage));
+                    currentWarnings.Add(new Tuple<SystemWarningType, string>(SystemWarningType.MongoDbNotInstalled, warningMessage));
                 }
             }
             catch (Exception ex)

@@ -22,9 +22,9 @@ namespace SelvoRix
         {
             if (image != null)
             {
-                // An empty colour or a None target leaves the colours as they are; fading and
+                // An empty colour or a Transparent target leaves the colours as they are; fading and
                 // resizing still apply.
-                if (!ColorOverride.IsEmpty && colorTarget != ColorTarget.None)
+                if (!ColorOverride.IsEmpty && colorTarget != ColorTarget.Transparent)
                 {
                     // Scaling by black would zero every channel, so a black override only greys
                     // the image.
@@ -36,7 +36,7 @@ namespace SelvoRix
                     {
                         switch (colorTarget)
                         {
-                            case ColorTarget.Background:
+                            case ColorTarget.White:
                                 image = PaletteOverrides.MakeBlackAndWhite(image);
                                 image = PaletteOverrides.MakeColor(image, ColorOverride);
                                 break;

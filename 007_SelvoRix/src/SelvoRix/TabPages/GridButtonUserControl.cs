@@ -243,13 +243,13 @@ namespace SelvoRix.TabPages
 			// Order sets priority: transmit, then receive, then hangtime, then the group icon,
 			// then emergency, then availability. So a group never shows the emergency icon, and a
 			// transmitting unit with an emergency shows only the transmit icon.
-			if 		(status.IsTransmitting)				pttKryptonButton.Values.Image = CommonImages.GetImage(CommonImageEnum.TransmitIcon, size);
-			else if (status.IsReceiving)				pttKryptonButton.Values.Image = CommonImages.GetImage(CommonImageEnum.ReceiveIcon, size);
-			else if (status.IsHangtime)					pttKryptonButton.Values.Image = CommonImages.GetImage(CommonImageEnum.HangtimeIcon, size);
-			else if (status.User.isGroup)				pttKryptonButton.Values.Image = CommonImages.GetImage(CommonImageEnum.GroupIcon, size);
-			else if (status.HasEmergency)				pttKryptonButton.Values.Image = CommonImages.GetImage(CommonImageEnum.EmergencyIcon, size);
-			else if (status.IsAvailable)				pttKryptonButton.Values.Image = CommonImages.GetImage(CommonImageEnum.AvailableIcon, size);
-			else if (status.IsAvailable == false)		pttKryptonButton.Values.Image = CommonImages.GetImage(CommonImageEnum.UnavailableIcon, size);
+			if 		(status.IsTransmitting)				pttKryptonButton.Values.Image = CommonImages.GetImage(CommonImageEnum.TransmitAudioCall, size);
+			else if (status.IsReceiving)				pttKryptonButton.Values.Image = CommonImages.GetImage(CommonImageEnum.ReceiveAudioCall, size);
+			else if (status.IsHangtime)					pttKryptonButton.Values.Image = CommonImages.GetImage(CommonImageEnum.HangtimeMode, size);
+			else if (status.User.isGroup)				pttKryptonButton.Values.Image = CommonImages.GetImage(CommonImageEnum.GroupUser, size);
+			else if (status.HasEmergency)				pttKryptonButton.Values.Image = CommonImages.GetImage(CommonImageEnum.ReceiveEmergency, size);
+			else if (status.IsAvailable)				pttKryptonButton.Values.Image = CommonImages.GetImage(CommonImageEnum.AvailableUser, size);
+			else if (status.IsAvailable == false)		pttKryptonButton.Values.Image = CommonImages.GetImage(CommonImageEnum.UnavailableUser, size);
 		}
 
         public void SetFlashState(bool flash)

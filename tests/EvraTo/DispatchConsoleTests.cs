@@ -1,0 +1,231 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using ComponentFactory.Krypton.Navigator;
+using DispatchCore.UserManager;
+using Microsoft.Win32;
+using SelvoRix;
+using SelvoRix.TabPages;
+using Shared;
+using TurboVUi;
+using Xunit;
+
+namespace Tests.EvraTo
+{
+    /// <summary>
+    /// The dispatch console as its user runs it: the settings file that the last-opened entry
+    /// names, the main window, its menus and its grid pages.
+    /// </summary>
+    public class DispatchConsoleTests : IDisposable
+    {
+        private const string KEY = @"SOFTWARE\BraroRio\TurboVUi_Dispatch\";
+        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(30);
+
+        private readonly string root = Path.Combine(Path.GetTempPath(), "console-" + Guid.NewGuid().ToString("N"));
+        private readonly string settingsFile;
+        private readonly string lastOpenedText = Path.Combine(DispatchController.GetAllUsersAppDataDir(), "LastOpened.txt");
+        private readonly object lastOpened;
+        private readonly string lastOpenedTextBefore;
+        private readonly List<FormThread> windows = new List<FormThread>();
+
+        public DispatchConsoleTests()
+        {
+            Directory.CreateDirectory(root);
+            settingsFile = Path.Combine(root, "Dispatch.settings");
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(KEY))
+            {
+                lastOpened = key.GetValue("lastOpened");
+                key.SetValue("lastOpened", settingsFile);
+            }
+            lastOpenedTextBefore = File.Exists(lastOpenedText) ? File.ReadAllText(lastOpenedText) : null;
+        }
+
+        public void Dispose()
+        {
+            windows.ForEach(w => w.Close());
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(KEY))
+            {
+                if (lastOpened == null)
+                    key.DeleteValue("lastOpened", false);
+                else
+                    key.SetValue("lastOpened", lastOpened);
+            }
+            if (lastOpenedTextBefore == null)
+                File.Delete(lastOpenedText);
+            else
+                File.WriteAllText(lastOpenedText, lastOpenedTextBefore);
+            Directory.Delete(root, true);
+        }
+
+        private static TabPageSettings GridPage(string name, string group)
+        {
+            TabPageSettings page = new TabPageSettings { name = name, pageType = TabPageType.SubscriberGRID };
+            page.gridPageSettings.contactGroup = group;
+            return page;
+        }
+
+        private static DispatchLicenseSettings NoLicense()
+        {
+            return new DispatchLicenseSettings("", false, 0, false, 0, false, false, false, 0, null);
+        }
+
+        /// <summary>
+        /// A subscriber that the gateways report in the contact group. (No gateway is here, so the
+        /// test puts it in the list itself.)
+        /// </summary>
+        private static void AddSubscriber(DispatchController controller, User user, string group)
+        {
+            object gatewayList = typeof(DispatchSubscriberList).GetField("gatewayList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(controller.DispatchUserList);
+            List<DispatchSubscriberStatus> statuses = (List<DispatchSubscriberStatus>)typeof(GatewaySubscriberList).GetField("statuses", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(gatewayList);
+            statuses.Add(new DispatchSubscriberStatus(user) { GroupNames = new[] { group }, IsAvailable = true });
+        }
+
+        private FormThread Open(DispatchController controller, DispatchFileSettings settings)
+        {
+            // As Program.Main does, on the window's thread.
+            FormThread window = FormThread.Start(() =>
+            {
+                UIHandler.Instance.SetSynchronizationContextOnKnownUIThread();
+                return new TurboVUi_Dispatch(controller, settings);
+            });
+            windows.Add(window);
+            window.WaitLoaded();
+            return window;
+        }
+
+        private static T Field<T>(Form form, string name)
+        {
+            return (T)typeof(TurboVUi_Dispatch).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+
+        /// <summary>
+        /// Clicks the menu item later in the form's turn, so that a dialog it opens does not hold
+        /// the test.
+        /// </summary>
+        private static void ClickMenu(FormThread window, string item)
+        {
+            window.Form.BeginInvoke(new Action(() => Field<ToolStripMenuItem>(window.Form, item).PerformClick()));
+        }
+
+        private static T WaitForForm<T>(FormThread window) where T : Form
+        {
+            T found = null;
+            FormThread.Until(() => (found = window.Invoke(() => Application.OpenForms.OfType<T>().FirstOrDefault())) != null, Wait);
+            return found;
+        }
+
+        private static string[] PageNames(FormThread window)
+        {
+            return window.Invoke(() => Field<KryptonNavigator>(window.Form, "tabControl1").Pages.Select(p => p.Text).ToArray());
+        }
+
+        [Fact]
+        public void StartOpensTheLastOpenedLayout()
+        {
+            DispatchFileSettings settings = new DispatchFileSettings(settingsFile);
+            settings.tabPages = new List<TabPageSettings> { GridPage("Engines", "Fire") };
+            settings.ClockVisibility = ToolbarButtonVisibility.Always;
+            settings.SaveSettings();
+
+            MethodInfo main = Type.GetType("EvraTo.Program, EvraTo").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
+            Thread thread = new Thread(() => main.Invoke(null, null)) { IsBackground = true };
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            TurboVUi_Dispatch form = null;
+            Assert.True(FormThread.Until(() => (form = Application.OpenForms.OfType<TurboVUi_Dispatch>().FirstOrDefault()) != null && form.IsHandleCreated, Wait));
+            Func<Func<object>, object> onForm = f => form.EndInvoke(form.BeginInvoke(f));
+            Assert.True(FormThread.Until(() => (bool)onForm(() => form.Visible), Wait));
+
+            Assert.Equal(new[] { "Engines" }, (string[])onForm(() => Field<KryptonNavigator>(form, "tabControl1").Pages.Select(p => p.Text).ToArray()));
+            Assert.True((bool)onForm(() => Field<ComponentFactory.Krypton.Ribbon.KryptonRibbonGroup>(form, "clockGroup").Visible));
+            // Exit closes the window, and Main returns.
+            onForm(() => { Field<ToolStripMenuItem>(form, "exitToolStripMenuItem").PerformClick(); return null; });
+            Assert.True(thread.Join(Wait));
+        }
+
+        [Fact]
+        public void NewGridPageIsSavedAndComesBackAfterRestart()
+        {
+            DispatchFileSettings settings = new DispatchFileSettings(settingsFile);
+            DispatchController controller = new DispatchController(settings, NoLicense());
+            AddSubscriber(controller, new User(7, "Engine 7"), "Fire");
+            AddSubscriber(controller, new User(8, "Medic 8"), "EMS");
+            FormThread window = Open(controller, settings);
+
+            ClickMenu(window, "newToolStripMenuItem");
+            GroupSelectorForm selector = WaitForForm<GroupSelectorForm>(window);
+            window.Invoke(() =>
+            {
+                ComboBox groups = (ComboBox)selector.Controls.Find("groupComboBox", true)[0];
+                Assert.Equal(new object[] { "Fire", "EMS" }, groups.Items.Cast<object>().ToArray());
+                groups.SelectedItem = "Fire";
+                selector.Controls.Find("tabNameTextBox", true)[0].Text = "Engines";
+                ((Button)selector.Controls.Find("kryptonButton1", true)[0]).PerformClick();
+                return 0;
+            });
+            Assert.True(FormThread.Until(() => PageNames(window).Contains("Engines"), Wait));
+            window.Invoke(() => { Field<ToolStripMenuItem>(window.Form, "saveToolStripMenuItem").PerformClick(); return 0; });
+            window.Close();
+
+            // Saving made the file the one that the console opens next.
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(KEY))
+                Assert.Equal(settingsFile, key.GetValue("lastOpened"));
+            DispatchFileSettings saved = new DispatchFileSettings(settingsFile);
+            saved.LoadSettings();
+            DispatchController restarted = new DispatchController(saved, NoLicense());
+            AddSubscriber(restarted, new User(7, "Engine 7"), "Fire");
+            AddSubscriber(restarted, new User(8, "Medic 8"), "EMS");
+            FormThread again = Open(restarted, saved);
+            Assert.Equal(new[] { "Engines" }, PageNames(again));
+            // The page shows the subscribers of its group only.
+            Assert.Equal(1, again.Invoke(() => Descendants(again.Form).OfType<GridButtonUserControl>().Count()));
+        }
+
+        private static IEnumerable<Control> Descendants(Control control)
+        {
+            return new[] { control }.Concat(control.Controls.Cast<Control>().SelectMany(Descendants));
+        }
+
+        [Fact]
+        public void WithoutLicenceFileOrKeyTheLicenceIsOff()
+        {
+            DispatchFileSettings settings = new DispatchFileSettings(settingsFile);
+            // A licence that held before: the window's first check finds no licence file and no
+            // hardware key, and takes it away.
+            DispatchController controller = new DispatchController(settings, new DispatchLicenseSettings("1234", false, 4, true, 10, true, true, true, 0, null));
+            Open(controller, settings);
+
+            Assert.False(controller.GetLicense().GPSOption);
+            Assert.Equal(0, controller.GetLicense().MaxConnections);
+        }
+
+        [Fact]
+        public void MenusOpenTheirWindowsAndEditModeShowsItsButtons()
+        {
+            DispatchFileSettings settings = new DispatchFileSettings(settingsFile);
+            settings.MicVolumeVisibility = ToolbarButtonVisibility.EditModeOnly;
+            FormThread window = Open(new DispatchController(settings, NoLicense()), settings);
+
+            ClickMenu(window, "microphoneConfigurationToolStripMenuItem");
+            ConfigMicrophoneForm microphone = WaitForForm<ConfigMicrophoneForm>(window);
+            Assert.NotNull(microphone);
+            window.Invoke(() => { microphone.Close(); return 0; });
+
+            // The support pages cannot be fetched here; the window opens with its fixed links.
+            ClickMenu(window, "technicalSupportToolStripMenuItem");
+            TechnicalSupportForm support = WaitForForm<TechnicalSupportForm>(window);
+            Assert.NotNull(support);
+            Assert.True(window.Invoke(() => Descendants(support).Any(c => c.Text == "Operators Manual" && c.Tag is string)));
+            window.Invoke(() => { support.Close(); return 0; });
+
+            Func<bool> micShown = () => window.Invoke(() => Field<ComponentFactory.Krypton.Ribbon.KryptonRibbonGroup>(window.Form, "MicRibbonGroup").Visible);
+            Assert.False(micShown());
+            window.Invoke(() => { Field<ToolStripMenuItem>(window.Form, "editModeToolStripMenuItem").PerformClick(); return 0; });
+            Assert.True(micShown());
+        }
+    }
+}
