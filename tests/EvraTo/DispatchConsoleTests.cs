@@ -142,6 +142,8 @@ namespace Tests.EvraTo
 
             Assert.Equal(new[] { "Engines" }, (string[])onForm(() => Field<KryptonNavigator>(form, "tabControl1").Pages.Select(p => p.Text).ToArray()));
             Assert.True((bool)onForm(() => Field<ComponentFactory.Krypton.Ribbon.KryptonRibbonGroup>(form, "clockGroup").Visible));
+            // The clock is wide enough for its time.
+            Assert.True((bool)onForm(() => Field<ClockControl>(form, "clockControl1").Width >= 80));
             // Exit closes the window, and Main returns.
             onForm(() => { Field<ToolStripMenuItem>(form, "exitToolStripMenuItem").PerformClick(); return null; });
             Assert.True(thread.Join(Wait));

@@ -29,6 +29,14 @@ namespace SelvoRix
             dateLabel.Text = now.ToShortDateString();
         }
 
+        /// <summary>
+        /// Wide enough for the longer of the two texts, and as high as both lines.
+        /// </summary>
+        public override Size GetPreferredSize(Size proposedSize)
+        {
+            return new Size(Math.Max(timeLabel.PreferredWidth, dateLabel.PreferredWidth) + Padding.Horizontal, timeLabel.Height + dateLabel.Height + Padding.Vertical);
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing)
