@@ -45,6 +45,17 @@ namespace MapPointInterface
         }
 
         /// <summary>
+        /// The location of the first street MapPoint finds within two road widths of the point, or
+        /// the point itself when it finds none.
+        /// </summary>
+        private static LatLng GetNearestRoadLocation(MapPoint.Map map, LatLng latlng)
+        {
+            var road = map.GetLocation(latlng.Lat, latlng.Lon, 1).FindNearby(ROAD_WIDTH_IN_LON * 2)
+                .OfType<MapPoint.Location>().FirstOrDefault(o => o.StreetAddress != null);
+            return road == null ? latlng : new LatLng(road.Latitude, road.Longitude);
+        }
+
+        /// <summary>
         /// This sweeps accross four points on the map (2 lefts, 2 rights, 2 sups, 2 downs),
         /// where the points are 1 and 2 roads away from the selection.
         /// </summary>

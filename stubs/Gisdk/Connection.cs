@@ -4,7 +4,7 @@ using System.Collections;
 
 namespace JaldeLio
 {
-    public class Connection
+    public partial class Connection
     {
         /// <summary>
         /// A GISDK array is a one-dimensional array of {key, value} pairs; each pair becomes an
