@@ -134,7 +134,7 @@ namespace DBManagerLib
                 // A full page ends inside the current day, so the same day is searched again from
                 // the new page start. Otherwise the day is used up and the walk goes on to the
                 // next day.
-                if (foundEntriesSinceLastPage == query.Limit)
+                if (foundEntriesSinceLastPage == cachedLimit)
                 {
                     tempPage = new DatabasePage(currentDay, tempPage.PageIndex + 1, query.StartTime, query.StartTimeAppend, (int)dbFile.Count);
                     foundEntriesSinceLastPage = 0;

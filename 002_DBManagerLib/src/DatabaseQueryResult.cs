@@ -99,13 +99,12 @@ namespace DBManagerLib
         }
 
         /// <summary>
-        /// Whether or not the query is complete.
+        /// Whether or not the query is still running.
         /// </summary>
         /// <returns></returns>
         public bool IsRunning()
         {
-            // This returns queryComplete, so it is true once the query has finished.
-            return queryComplete;
+            return !queryComplete;
         }
 
         /// <summary>

@@ -884,10 +884,10 @@ namespace DBManagerLib
 
         private string GetDateTimeAppend()
         {
-            // The counter is right-padded to 8 digits and cut back to 8, so 42 becomes "42000000"
-            // and 123456789 becomes "12345678"; this suffix keeps TimeStamp values distinct when
-            // two objects share the same millisecond.
-            string currentappend = uniqueDateTimeAppend.ToString().PadRight(8, '0');
+            // The counter is left-padded with zeros to 8 digits and cut back to 8, so 42 becomes
+            // "00000042"; this suffix keeps TimeStamp values distinct and in order when two objects
+            // share the same millisecond.
+            string currentappend = uniqueDateTimeAppend.ToString().PadLeft(8, '0');
             uniqueDateTimeAppend++;
             // Incrementing long.MaxValue wraps to a negative value, so the counter restarts at
             // zero and the suffix always stays made of digits.
