@@ -19,6 +19,11 @@ namespace SelvoRix
         /// A query that reaches MaxRender may have been cut short; it is then not drawn at all.
         /// </summary>
         public bool HideIfMaxReached = true;
+
+        /// <summary>
+        /// The geocoder that finds street addresses.
+        /// </summary>
+        public ReverseGeocoderType SelectedReverseGeocoderType = ReverseGeocoderType.MAPPOINT;
     }
 
     public class ReverseGeocodingRenderSettings

@@ -1515,6 +1515,12 @@ namespace DatabaseViewer
 		{
 			public TimeIntervalCalculator interval;
 
+			public ToolStripItemIntervalWrapper(TimeIntervalCalculator interval)
+			{
+				this.interval = interval;
+				this.UpdateText();
+			}
+
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void UpdateText()
 			{

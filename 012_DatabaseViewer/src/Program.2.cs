@@ -1,23 +1,14 @@
 #region Using Directives
 
 using System;
-using CallAlertLib;
 using Selravel;
 using MapPointInterface;
-using TdmaSystemInterfaces;
 using DispatchCore;
-using DispatchCore.Xml;
-using TurboVUi.HoseTransport;
 using SelvoRix;
-using TurboVUi_Client;
-using PartnerAppLib;
-using DatabaseViewer.Properties;
 using MaptitudeReverseGeocoder;
 using TurboVUi;
 using System.Windows.Forms;
-using MongoDbReverseGeocoder;
 using DBManagerLib;
-using DispatchFileSettings;
 
 #endregion
 

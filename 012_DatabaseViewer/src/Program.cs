@@ -8,7 +8,6 @@ using DatabaseViewer.Properties;
 using DBManagerLib;
 using MultiLanguageSupportLib;
 using FileLogLib;
-using NoteEditor;
 
 #endregion
 
@@ -19,6 +18,7 @@ namespace DatabaseViewer
         /// <summary>
         /// The main entry point for the application.
         /// </summary>
+        [STAThread]
         static void Main()
         {
             Application.EnableVisualStyles();

@@ -24,7 +24,7 @@ namespace DatabaseViewer
         public MapPointGeocoderAdapterDBViewer()
         {
             // the following is by design - don't need the region independence of the MapPoint geocoder.  Maybe should change the name, but cba right now.
-            mapPointInitializer = new MapPointInitializerDBViewer(MapRegion.US);
+            mapPointInitializer = new MapPointInitializerDBViewer(MapRegion.NorthAmerica);
         }
 
         /// <summary>
@@ -34,9 +34,9 @@ namespace DatabaseViewer
             switch (accuracyHint)
             {
                 case GeocodeAccuracyHint.Fast:
-                    return SearchMethod.concise;
+                    return SearchMethod.QuickAndSimple;
                 case GeocodeAccuracyHint.Precise:
-                    return SearchMethod.exhaustive;
+                    return SearchMethod.NotSoQuickButMayBeBetterQuestionMark;
                 default:
                     throw new ArgumentException("Unknown type " + accuracyHint.ToString());
             }
@@ -266,9 +266,9 @@ namespace DatabaseViewer
             switch (accuracyHint)
             {
                 case GeocodeAccuracyHint.Fast:
-                    return SearchMethod.concise;
+                    return SearchMethod.QuickAndSimple;
                 case GeocodeAccuracyHint.Precise:
-                    return SearchMethod.exhaustive;
+                    return SearchMethod.NotSoQuickButMayBeBetterQuestionMark;
                 default:
                     throw new ArgumentException("Unknown type " + accuracyHint.ToString());
             }

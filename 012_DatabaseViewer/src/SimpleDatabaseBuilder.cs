@@ -5,10 +5,8 @@ using DBManagerLib;
 using TurboVUi;
 using GPSHandler;
 using System.IO;
-using CallAlertLib;
 using DispatchCore;
 using Selravel;
-using TurboVUi.HoseTransport;
 using MapPointInterface;
 
 namespace DatabaseViewer

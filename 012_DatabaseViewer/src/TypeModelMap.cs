@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using TurboVUi;
-using PresentationModelLib;
 using SelvoRix;
 
 #endregion

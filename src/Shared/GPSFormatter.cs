@@ -9,7 +9,15 @@ namespace Shared
         /// </summary>
         public static string FormatGPSCoords(double lat, double lng)
         {
-            return lat.ToString("0.00000", CultureInfo.InvariantCulture) + ", " + lng.ToString("0.00000", CultureInfo.InvariantCulture);
+            return FormatGPSValue(lat) + ", " + FormatGPSValue(lng);
+        }
+
+        /// <summary>
+        /// A latitude or longitude in degrees with five decimals, e.g. "-84.51000".
+        /// </summary>
+        public static string FormatGPSValue(double value)
+        {
+            return value.ToString("0.00000", CultureInfo.InvariantCulture);
         }
     }
 }

@@ -9,6 +9,7 @@ namespace TurboVUi
     public class AudioHistoryEventV2 : HistoryEventV2
     {
         public User toUser;
+        public int toGroup;
         public AUDIOEVENT_DIR audio_dir;
         public AudioID audio_id;
         public TimeSpan event_elaps;

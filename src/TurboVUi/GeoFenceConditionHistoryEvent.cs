@@ -1,3 +1,5 @@
+using System;
+
 namespace TurboVUi
 {
     /// <summary>
@@ -8,5 +10,17 @@ namespace TurboVUi
         public string address;
         public string Name;
         public string userNames;
+        public GeoFenceRegion Region = new GeoFenceRegion();
+        public TimeSpan CondionMetFor;
+
+        public GeoFenceConditionHistoryEvent()
+        {
+        }
+
+        public GeoFenceConditionHistoryEvent(DateTime timestamp, User user)
+        {
+            this.timestamp = timestamp;
+            this.user = user;
+        }
     }
 }

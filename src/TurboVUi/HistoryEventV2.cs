@@ -6,7 +6,7 @@ namespace TurboVUi
     /// An event of the dispatch history: when, from which user, and the gateway, zone and channel
     /// it came through.
     /// </summary>
-    public class HistoryEventV2
+    public class HistoryEventV2 : HistoryEvent
     {
         public DateTime timestamp;
         public User user;
@@ -14,6 +14,7 @@ namespace TurboVUi
         public int zone;
         public string gatewayName;
         public string gatewayIPAddress;
+        public ulong gatewayMAC;
         public string zoneName;
         public string channelName;
 

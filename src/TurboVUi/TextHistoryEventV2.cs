@@ -5,6 +5,7 @@ namespace TurboVUi
     /// </summary>
     public class TextHistoryEventV2 : HistoryEventV2
     {
+        public User toUser;
         public string text;
     }
 }

@@ -8,21 +8,28 @@ namespace TurboVUi
         /// <summary>
         /// The id that addresses every radio at once.
         /// </summary>
-        private const long ALL_CALL_ID = 0xFFFFFF;
+        private const ulong ALL_CALL_ID = 0xFFFFFF;
 
-        public long id;
+        public ulong id;
         public string name;
         public bool isGroup;
         public bool isMototrboRadio;
         public bool isMDC;
         public bool isClient;
         public bool isBase;
+        public bool isAdmin;
+        public bool isGateway;
+
+        /// <summary>
+        /// A user of this console, as a dispatcher is, rather than one heard over the radio.
+        /// </summary>
+        public bool IsLocal;
 
         public User()
         {
         }
 
-        public User(long id, string name)
+        public User(ulong id, string name)
         {
             this.id = id;
             this.name = name;
@@ -62,6 +69,14 @@ namespace TurboVUi
         {
             return other != null && id == other.id && isGroup == other.isGroup
                 && isMototrboRadio == other.isMototrboRadio && isMDC == other.isMDC;
+        }
+
+        /// <summary>
+        /// The same radio, as IsEqualTo tells; two nulls are the same too.
+        /// </summary>
+        public static bool IsEqualTo(User a, User b)
+        {
+            return a == null ? b == null : a.IsEqualTo(b);
         }
 
         public User Clone()

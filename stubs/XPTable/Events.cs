@@ -1,5 +1,6 @@
 // Stand-in for XPTable's events: the event arguments and handlers of the table and column model.
 using System;
+using System.Drawing;
 using System.Windows.Forms;
 using XPTable.Models;
 
@@ -14,6 +15,8 @@ namespace XPTable.Events
     public delegate void SelectionEventHandler(object sender, SelectionEventArgs e);
 
     public delegate void ColumnModelEventHandler(object sender, ColumnModelEventArgs e);
+
+    public delegate void PaintCellEventHandler(object sender, PaintCellEventArgs e);
 
     /// <summary>
     /// A mouse event on a cell; Location is in the table's client coordinates.
@@ -76,5 +79,29 @@ namespace XPTable.Events
         }
 
         public Column Column { get; private set; }
+    }
+
+    /// <summary>
+    /// A cell about to be drawn, after its background; a handler that draws it itself sets Handled.
+    /// </summary>
+    public class PaintCellEventArgs : EventArgs
+    {
+        public PaintCellEventArgs(Graphics graphics, Cell cell, Rectangle cellRect, bool selected)
+        {
+            Graphics = graphics;
+            Cell = cell;
+            CellRect = cellRect;
+            Selected = selected;
+        }
+
+        public Graphics Graphics { get; private set; }
+
+        public Cell Cell { get; private set; }
+
+        public Rectangle CellRect { get; private set; }
+
+        public bool Selected { get; private set; }
+
+        public bool Handled { get; set; }
     }
 }

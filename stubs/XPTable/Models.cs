@@ -25,7 +25,7 @@ namespace XPTable.Models
     /// </summary>
     public struct CellPadding
     {
-        internal readonly int Left, Top, Right, Bottom;
+        public readonly int Left, Top, Right, Bottom;
 
         public CellPadding(int left, int top, int right, int bottom)
         {

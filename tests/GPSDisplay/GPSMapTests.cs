@@ -36,7 +36,7 @@ namespace Tests.GPSDisplay
             Directory.Delete(dataDir, true);
         }
 
-        private static User Radio(long id, string name)
+        private static User Radio(ulong id, string name)
         {
             return new User(id, name) { isMototrboRadio = true };
         }

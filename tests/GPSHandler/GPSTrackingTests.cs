@@ -39,7 +39,7 @@ namespace Tests.GPSHandler
             return control;
         }
 
-        private static User Radio(long id, string name)
+        private static User Radio(ulong id, string name)
         {
             return new User(id, name) { isMototrboRadio = true };
         }

@@ -208,6 +208,23 @@ namespace GPSDisplay.MapGUI
         public static Dictionary<uint, GpsUserDisplayStyle> SubscriberGpsDisplayStyleDictionary { get; } = new Dictionary<uint, GpsUserDisplayStyle>();
 
         /// <summary>
+        /// Puts the display style of each licensed subscriber range in place of the ones before.
+        /// A later range wins where ranges overlap.
+        /// </summary>
+        public static void LoadGpsUserDisplayStyles(SubscriberRangeSettings[] ranges)
+        {
+            SubscriberGpsDisplayStyleDictionary.Clear();
+            foreach (SubscriberRangeSettings range in ranges)
+            {
+                GpsUserDisplayStyle style = new GpsUserDisplayStyle(range);
+                for (ulong id = range.min; id <= range.max && id < 0xFFFFFFFF; id++)
+                {
+                    SubscriberGpsDisplayStyleDictionary[(uint)id] = style;
+                }
+            }
+        }
+
+        /// <summary>
         /// The display style of the subscriber, or null when it has none.
         /// </summary>
         public static GpsUserDisplayStyle GetGpsUserDisplayStyle(User user)

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace TurboVUi
+namespace Shared
 {
     /// <summary>
     /// Time spans as the dispatcher reads them.

@@ -1,0 +1,11 @@
+namespace SelvoRix
+{
+    /// <summary>
+    /// The row height of a history table.
+    /// </summary>
+    public enum TableDisplaySize
+    {
+        SMALL,
+        LARGE
+    }
+}

@@ -1,0 +1,9 @@
+namespace TurboVUi
+{
+    /// <summary>
+    /// Any event of the dispatch history.
+    /// </summary>
+    public class HistoryEvent
+    {
+    }
+}
