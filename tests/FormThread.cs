@@ -92,6 +92,20 @@ namespace Tests
             }), timeout);
         }
 
+        /// <summary>
+        /// Waits for a message box with this caption and presses its button with this text.
+        /// </summary>
+        public bool Answer(string caption, string button, TimeSpan timeout)
+        {
+            return Until(() => Invoke(() =>
+            {
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != form && f.Text == caption && f.Visible);
+                Button pressed = box?.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == button);
+                pressed?.PerformClick();
+                return pressed != null;
+            }), timeout);
+        }
+
         public bool WaitClosed(TimeSpan timeout)
         {
             return closed.WaitOne(timeout);

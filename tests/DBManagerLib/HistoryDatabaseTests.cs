@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using DBManagerLib;
 using Xunit;
@@ -83,6 +84,25 @@ namespace Tests.DBManagerLib
 
             Assert.Equal(4, result.RecordsFound);
             Assert.Equal(new[] { "fire on main street", "fire alarm test", "fire hydrant open", "fire truck returning" }, found);
+        }
+
+        [Fact]
+        public void RecordsOfOneMillisecondKeepTheirOrderAndTheQueryEnds()
+        {
+            // The day file's counter, which tells records of one millisecond apart, goes from seven
+            // to eight digits among these four.
+            Write(Day1, "warm up");
+            manager.FlushQueue();
+            typeof(SQLiteDBFile).GetField("uniqueDateTimeAppend", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(manager.GetDBFile(Day1), 9999998L);
+            foreach (string text in new[] { "first", "second", "third", "fourth" })
+                Write(Day1.AddHours(1), text);
+            manager.FlushQueue();
+
+            DatabaseQueryResult result;
+            List<string> found = RunQuery(new SQLiteDatabaseQuery(Day1.AddMinutes(1), Day1.AddDays(1), false, false, new string[0], null), out result);
+
+            Assert.Equal(new[] { "first", "second", "third", "fourth" }, found);
+            Assert.False(result.IsRunning());
         }
     }
 }
