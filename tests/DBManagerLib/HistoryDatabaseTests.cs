@@ -102,7 +102,8 @@ namespace Tests.DBManagerLib
             List<string> found = RunQuery(new SQLiteDatabaseQuery(Day1.AddMinutes(1), Day1.AddDays(1), false, false, new string[0], null), out result);
 
             Assert.Equal(new[] { "first", "second", "third", "fourth" }, found);
-            Assert.False(result.IsRunning());
+            // The query tells it has ended just after it raises its completion.
+            Assert.True(FormThread.Until(() => !result.IsRunning(), TimeSpan.FromSeconds(10)));
         }
     }
 }

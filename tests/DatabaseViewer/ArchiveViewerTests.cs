@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -8,10 +9,13 @@ using ComponentFactory.Krypton.Ribbon;
 using ComponentFactory.Krypton.Toolkit;
 using DatabaseViewer;
 using DBManagerLib;
+using GeoAddressStore;
+using Microsoft.Win32;
 using NAudio.Wave;
 using SelvoRix;
 using TurboVUi;
 using XPTable.Models;
+using Tests.GeoAddressStore;
 using Xunit;
 
 namespace Tests.DatabaseViewer
@@ -70,6 +74,9 @@ namespace Tests.DatabaseViewer
         {
             if (window != null && !window.IsClosed)
             {
+                // The detail pane's controls leave the window when another kind of row is shown,
+                // so closing it does not dispose them; the tests do, while the display is there.
+                OnForm(f => { foreach (string name in new[] { "map", "audioPlayer", "txtTextMsg" }) Field<Control>(f, name).Dispose(); return 0; });
                 window.Form.BeginInvoke(new Action(window.Form.Close));
                 window.Answer("Exit", "Yes", Wait);
                 window.WaitClosed(Wait);
@@ -182,6 +189,31 @@ namespace Tests.DatabaseViewer
             });
         }
 
+        /// <summary>
+        /// Export... with these options ticked and OK, until its message; gives the files of the
+        /// folder written to.
+        /// </summary>
+        private string[] Export(string[] options, bool streetAddress)
+        {
+            string csv = Path.Combine(root, "export" + options.Length + options[0], "calls.csv");
+            Directory.CreateDirectory(Path.GetDirectoryName(csv));
+            OnForm(f => { f.BeginInvoke(new Action(() => Call(f, "itmExportCSV_Click", null, EventArgs.Empty))); return 0; });
+            ExportDataForm dialog = null;
+            Assert.True(FormThread.Until(() => (dialog = window.Invoke(() => Application.OpenForms.OfType<ExportDataForm>().FirstOrDefault())) != null, Wait));
+            window.Invoke(() =>
+            {
+                dialog.Controls.Find("txtExportPath", true)[0].Text = csv;
+                ((KryptonCheckBox)dialog.Controls.Find("chkAddStreetAddressColumn", true)[0]).Checked = streetAddress;
+                foreach (string option in options)
+                    ((KryptonRadioButton)dialog.Controls.Find(option, true)[0]).Checked = true;
+                ((KryptonButton)dialog.Controls.Find("btnOK", true)[0]).PerformClick();
+                return 0;
+            });
+            Assert.True(window.Answer("Success", "OK", Wait));
+            Assert.True(FormThread.Until(() => window.Invoke(() => !Application.OpenForms.OfType<ExportDataForm>().Any()), Wait));
+            return Directory.GetFiles(Path.GetDirectoryName(csv)).Select(Path.GetFileName).OrderBy(n => n).ToArray();
+        }
+
         [Fact]
         public void WithoutALicenceItSaysSoAndCloses()
         {
@@ -285,6 +317,7 @@ namespace Tests.DatabaseViewer
             });
 
             Assert.True(FormThread.Until(() => window.Invoke(() => row.SubRows.Count) == 2, Wait));
+            window.Invoke(() => { dialog.Dispose(); return 0; });
             Assert.Equal("towed to the garage", window.Invoke(() => ((Note)row.SubRows[1].Cells[2].Data).Value));
             Assert.Equal(1, Search("garage", false, true, "btnText"));
             Assert.Equal("towed to the garage", Rows()[0].DBObject.GetNotes().Single().Note);
@@ -295,25 +328,7 @@ namespace Tests.DatabaseViewer
         {
             OpenLicensed();
             Search("", false, false, "btnAudio");
-            Func<string[], string[]> export = (options) =>
-            {
-                string csv = Path.Combine(root, "export" + options.Length + options[0], "calls.csv");
-                Directory.CreateDirectory(Path.GetDirectoryName(csv));
-                OnForm(f => { f.BeginInvoke(new Action(() => Call(f, "itmExportCSV_Click", null, EventArgs.Empty))); return 0; });
-                ExportDataForm dialog = null;
-                Assert.True(FormThread.Until(() => (dialog = window.Invoke(() => Application.OpenForms.OfType<ExportDataForm>().FirstOrDefault())) != null, Wait));
-                window.Invoke(() =>
-                {
-                    dialog.Controls.Find("txtExportPath", true)[0].Text = csv;
-                    foreach (string option in options)
-                        ((KryptonRadioButton)dialog.Controls.Find(option, true)[0]).Checked = true;
-                    ((KryptonButton)dialog.Controls.Find("btnOK", true)[0]).PerformClick();
-                    return 0;
-                });
-                Assert.True(window.Answer("Success", "OK", Wait));
-                Assert.True(FormThread.Until(() => window.Invoke(() => !Application.OpenForms.OfType<ExportDataForm>().Any()), Wait));
-                return Directory.GetFiles(Path.GetDirectoryName(csv)).Select(Path.GetFileName).OrderBy(n => n).ToArray();
-            };
+            Func<string[], string[]> export = options => Export(options, false);
 
             // The two calls of the console are on the second page (the second day), with their
             // check boxes ticked.
@@ -347,7 +362,7 @@ namespace Tests.DatabaseViewer
             AboutDabaseViewerForm about = null;
             Assert.True(FormThread.Until(() => (about = window.Invoke(() => Application.OpenForms.OfType<AboutDabaseViewerForm>().FirstOrDefault())) != null, Wait));
             Assert.Equal("Version " + Application.ProductVersion, window.Invoke(() => about.Controls.Find("lblVersion", true)[0].Text));
-            window.Invoke(() => { about.Close(); return 0; });
+            window.Invoke(() => { about.Close(); about.Dispose(); return 0; });
 
             window.Form.BeginInvoke(new Action(() => Call(window.Form, "itmExit_Click", null, EventArgs.Empty)));
             Assert.True(window.Answer("Exit", "No", Wait));
@@ -355,6 +370,75 @@ namespace Tests.DatabaseViewer
             window.Form.BeginInvoke(new Action(() => Call(window.Form, "itmExit_Click", null, EventArgs.Empty)));
             Assert.True(window.Answer("Exit", "Yes", Wait));
             Assert.True(window.WaitClosed(Wait));
+        }
+
+        /// <summary>
+        /// With the address store chosen in the console's settings, at the server and database the
+        /// viewer names (127.0.0.1:27017, ObleRo), a GPS row shown with the street address column
+        /// gets its address, and the export offers and fills that column.
+        /// </summary>
+        [Fact]
+        public void GpsRowsGetTheirStreetAddressFromTheAddressStore()
+        {
+            const string KEY = @"SOFTWARE\BraroRio\TurboVUi_Dispatch\";
+            string settingsFile = Path.Combine(root, "Dispatch.settings");
+            DispatchFileSettings settings = new DispatchFileSettings(settingsFile);
+            settings.gpsSettings.ReverseGeocoding.SelectedReverseGeocoderType = ReverseGeocoderType.MONGODB;
+            settings.SaveSettings();
+            using (DBManager manager = new DispatchCore.ObleRoDBManager(archive, new SQLiteDBFileFactory()))
+            {
+                manager.Insert(Console, new GPSHistoryEventV2(Console, new User(100, "Pearl"), 1, 1, 39.1003f, -84.5098f, 20));
+                manager.FlushQueue();
+                manager.Shutdown();
+            }
+            object lastOpened;
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(KEY))
+            {
+                lastOpened = key.GetValue("lastOpened");
+                key.SetValue("lastOpened", settingsFile);
+            }
+            Process server = new Process();
+            try
+            {
+                AddressStoreTests.StartServer(server, 27017);
+                MongoDbSetupEngine engine = new MongoDbSetupEngine("127.0.0.1", 27017, "ObleRo", Path.Combine(root, "app"));
+                engine.OnAcceptLicenses += (s, e) => e.LicenseAccepted = true;
+                engine.ImportFromFile(AddressStoreTests.WriteArchive(root), AddressStoreTests.Password, AddressStoreTests.License);
+                engine.ReloadAllAddressAssets(AddressStoreTests.Password);
+
+                OpenLicensed();
+                Assert.True(FormThread.Until(() => OnForm(f => Field<ReverseGeocodeContainer>(f, "reverseGeocodeContainer").UseReverseGeocoding) && ReverseGeocodeContainer.ReverseGeocodingAvailable == true, Wait));
+                OnForm(f => Field<HistoryEventListControl>(f, "lstDatabaseView").VisibleStreetAddress = true);
+                string address = "101 Main St";
+                Assert.True(FormThread.Until(() => Search("", false, false, "btnGPS") == 241 && ShowLast(3).Contains(address), Wait));
+
+                Export(new[] { "radCurrentPage", "radNoAudioExport" }, true);
+                string[] csv = File.ReadAllLines(Path.Combine(root, "export2radCurrentPage", "calls.csv"));
+                Assert.EndsWith(",Street Address", csv[0]);
+                Assert.Contains(csv, line => line.Contains("Pearl,100,") && line.Contains(address));
+            }
+            finally
+            {
+                if (!server.HasExited)
+                    server.Kill();
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(KEY))
+                {
+                    if (lastOpened == null)
+                        key.DeleteValue("lastOpened", false);
+                    else
+                        key.SetValue("lastOpened", lastOpened);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The cell of the console's GPS row on the last page, after going there.
+        /// </summary>
+        private string ShowLast(int cell)
+        {
+            OnForm(f => { Field<CustomScrollTest.CustomScroller>(f, "pagePanel").SelectedNum = Field<DatabaseQueryResult>(f, "result").PageCount; return 0; });
+            TurboVuiRow row = Rows().FirstOrDefault(r => r.HistoryEvent.user.id == 100 && ((GPSHistoryEventV2)r.HistoryEvent).speed == 20);
+            return row == null ? "" : window.Invoke(() => row.Cells[cell].Text);
         }
 
         [Fact]

@@ -27,7 +27,7 @@ namespace Tests.GeoAddressStore
     /// </summary>
     public class AddressStoreTests : IDisposable
     {
-        private const string Password = "s3cret", License = "LICENSE.txt", LicenseText = "Address data: for dispatch use only.";
+        public const string Password = "s3cret", License = "LICENSE.txt", LicenseText = "Address data: for dispatch use only.";
         private readonly string folder = Path.Combine(Path.GetTempPath(), "geo-" + Guid.NewGuid().ToString("N"));
         private readonly Process server = new Process();
         private readonly int port;
@@ -36,11 +36,19 @@ namespace Tests.GeoAddressStore
         public AddressStoreTests()
         {
             Directory.CreateDirectory(folder);
-            archive = WriteArchive();
+            archive = WriteArchive(folder);
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
+            StartServer(server, port);
+        }
+
+        /// <summary>
+        /// Starts the stand-in MongoDB server on the port and waits until it listens.
+        /// </summary>
+        public static void StartServer(Process server, int port)
+        {
             string root = typeof(AddressStoreTests).Assembly.Location;
             while (!File.Exists(Path.Combine(root, "Dispatch.sln")))
                 root = Path.GetDirectoryName(root);
@@ -125,7 +133,7 @@ namespace Tests.GeoAddressStore
         /// state), an address CSV (id, source, longitude, latitude, number, street, unit, city,
         /// state, postcode) and a parcel shapefile with the address attributes of a parcel.
         /// </summary>
-        private string WriteArchive()
+        public static string WriteArchive(string folder)
         {
             var files = new Dictionary<string, byte[]>
             {
