@@ -210,6 +210,7 @@ namespace Tests.EvraTo
         {
             DispatchFileSettings settings = new DispatchFileSettings(settingsFile);
             settings.MicVolumeVisibility = ToolbarButtonVisibility.EditModeOnly;
+            settings.settings.HistoryLogging.Path = Path.Combine(root, "history");
             FormThread window = Open(new DispatchController(settings, NoLicense()), settings);
 
             ClickMenu(window, "microphoneConfigurationToolStripMenuItem");
@@ -223,6 +224,16 @@ namespace Tests.EvraTo
             Assert.NotNull(support);
             Assert.True(window.Invoke(() => Descendants(support).Any(c => c.Text == "Operators Manual" && c.Tag is string)));
             window.Invoke(() => { support.Close(); return 0; });
+
+            // View Activity: the Archive Viewer on the console's history, behind its own licence
+            // check, which finds no licence file here.
+            window.Form.BeginInvoke(new Action(() => typeof(TurboVUi_Dispatch).GetMethod("kryptonRibbonGroupButton3_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { null, EventArgs.Empty })));
+            global::DatabaseViewer.DatabaseViewerForm viewer = WaitForForm<global::DatabaseViewer.DatabaseViewerForm>(window);
+            Assert.Equal(settings.settings.HistoryLogging.Path, window.Invoke(() => viewer.DatabaseManager.RootPath));
+            Assert.True(window.CloseMessageBox("Missing License", Wait));
+            Assert.True(window.Answer("Exit", "Yes", Wait));
+            Assert.True(FormThread.Until(() => window.Invoke(() => viewer.IsDisposed), Wait));
+            viewer.DatabaseManager.Dispose();
 
             Func<bool> micShown = () => window.Invoke(() => Field<ComponentFactory.Krypton.Ribbon.KryptonRibbonGroup>(window.Form, "MicRibbonGroup").Visible);
             Assert.False(micShown());

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using ComponentFactory.Krypton.Docking;
 using ComponentFactory.Krypton.Navigator;
 using ComponentFactory.Krypton.Toolkit;
+using DBManagerLib;
 using FileLogLib;
 using LicenseManager;
 using Shared;
@@ -426,6 +427,23 @@ namespace SelvoRix
             Explorer.ShowFile(Path.Combine(FileLog.LogDirectory, "log.txt"));
         }
 
+        /// <summary>
+        /// View Activity: the Archive Viewer on this console's history, with its map settings. The
+        /// viewer checks the licence file itself, as it does when it is started on its own.
+        /// </summary>
+        private void kryptonRibbonGroupButton3_Click(object sender, EventArgs e)
+        {
+            GPSMapSettings mapSettings = new GPSMapSettings
+            {
+                DistanceUnit = fileSettings.gpsSettings.SpeedUnits,
+                SelectedMapType = fileSettings.gpsSettings.SelectedMapType,
+                MapTypes = fileSettings.gpsSettings.AllowedMapTypesCopy,
+                ViewPresets = fileSettings.gpsSettings.PresetsCopy
+            };
+            DBManager manager = new DispatchCore.ObleRoDBManager(dispatchController.DBHistoryPath, new SQLiteDBFileFactory());
+            new DatabaseViewer.DatabaseViewerForm(manager, mapSettings, null).Show(this);
+        }
+
         #endregion
 
         #region Windows of later parts
@@ -442,7 +460,6 @@ namespace SelvoRix
         private void aRSGPSDataToolStripMenuItem_Click(object sender, EventArgs e) { }
         private void startDemoModeToolStripMenuItem_Click(object sender, EventArgs e) { }
         private void stopDemoModeToolStripMenuItem_Click(object sender, EventArgs e) { }
-        private void kryptonRibbonGroupButton3_Click(object sender, EventArgs e) { }
         private void reportsButton_Click(object sender, EventArgs e) { }
 
         #endregion
