@@ -80,6 +80,16 @@ namespace Tests
         }
 
         /// <summary>
+        /// Waits for a window of this kind that the form's code opened; null when none came.
+        /// </summary>
+        public T WaitForForm<T>() where T : Form
+        {
+            T found = null;
+            Until(() => (found = Invoke(() => Application.OpenForms.OfType<T>().FirstOrDefault())) != null, TimeSpan.FromSeconds(30));
+            return found;
+        }
+
+        /// <summary>
         /// Waits for a message box with this caption, closes it, and says whether one came.
         /// </summary>
         public bool CloseMessageBox(string caption, TimeSpan timeout)

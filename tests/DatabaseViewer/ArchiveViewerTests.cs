@@ -198,8 +198,8 @@ namespace Tests.DatabaseViewer
             string csv = Path.Combine(root, "export" + options.Length + options[0], "calls.csv");
             Directory.CreateDirectory(Path.GetDirectoryName(csv));
             OnForm(f => { f.BeginInvoke(new Action(() => Call(f, "itmExportCSV_Click", null, EventArgs.Empty))); return 0; });
-            ExportDataForm dialog = null;
-            Assert.True(FormThread.Until(() => (dialog = window.Invoke(() => Application.OpenForms.OfType<ExportDataForm>().FirstOrDefault())) != null, Wait));
+            ExportDataForm dialog = window.WaitForForm<ExportDataForm>();
+            Assert.NotNull(dialog);
             window.Invoke(() =>
             {
                 dialog.Controls.Find("txtExportPath", true)[0].Text = csv;
@@ -307,8 +307,8 @@ namespace Tests.DatabaseViewer
             Search("bridge", false, false, "btnText");
             TurboVuiRow row = Select(e => e is TextHistoryEventV2);
             window.Form.BeginInvoke(new Action(() => Call(window.Form, "AddNoteItem_Click", Activator.CreateInstance(typeof(DatabaseViewerForm).GetNestedType("AddNoteItem", BindingFlags.NonPublic), row), EventArgs.Empty)));
-            AddNoteForm dialog = null;
-            Assert.True(FormThread.Until(() => (dialog = window.Invoke(() => Application.OpenForms.OfType<AddNoteForm>().FirstOrDefault())) != null, Wait));
+            AddNoteForm dialog = window.WaitForForm<AddNoteForm>();
+            Assert.NotNull(dialog);
             window.Invoke(() =>
             {
                 dialog.Controls.Find("txtNote", true)[0].Text = "towed to the garage";
@@ -359,8 +359,8 @@ namespace Tests.DatabaseViewer
         {
             OpenLicensed();
             window.Form.BeginInvoke(new Action(() => Call(window.Form, "btnAbout_Click", null, EventArgs.Empty)));
-            AboutDabaseViewerForm about = null;
-            Assert.True(FormThread.Until(() => (about = window.Invoke(() => Application.OpenForms.OfType<AboutDabaseViewerForm>().FirstOrDefault())) != null, Wait));
+            AboutDabaseViewerForm about = window.WaitForForm<AboutDabaseViewerForm>();
+            Assert.NotNull(about);
             Assert.Equal("Version " + Application.ProductVersion, window.Invoke(() => about.Controls.Find("lblVersion", true)[0].Text));
             window.Invoke(() => { about.Close(); about.Dispose(); return 0; });
 

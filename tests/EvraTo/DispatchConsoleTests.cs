@@ -111,13 +111,6 @@ namespace Tests.EvraTo
             window.Form.BeginInvoke(new Action(() => Field<ToolStripMenuItem>(window.Form, item).PerformClick()));
         }
 
-        private static T WaitForForm<T>(FormThread window) where T : Form
-        {
-            T found = null;
-            FormThread.Until(() => (found = window.Invoke(() => Application.OpenForms.OfType<T>().FirstOrDefault())) != null, Wait);
-            return found;
-        }
-
         private static string[] PageNames(FormThread window)
         {
             return window.Invoke(() => Field<KryptonNavigator>(window.Form, "tabControl1").Pages.Select(p => p.Text).ToArray());
@@ -159,7 +152,7 @@ namespace Tests.EvraTo
             FormThread window = Open(controller, settings);
 
             ClickMenu(window, "newToolStripMenuItem");
-            GroupSelectorForm selector = WaitForForm<GroupSelectorForm>(window);
+            GroupSelectorForm selector = window.WaitForForm<GroupSelectorForm>();
             window.Invoke(() =>
             {
                 ComboBox groups = (ComboBox)selector.Controls.Find("groupComboBox", true)[0];
@@ -214,13 +207,13 @@ namespace Tests.EvraTo
             FormThread window = Open(new DispatchController(settings, NoLicense()), settings);
 
             ClickMenu(window, "microphoneConfigurationToolStripMenuItem");
-            ConfigMicrophoneForm microphone = WaitForForm<ConfigMicrophoneForm>(window);
+            ConfigMicrophoneForm microphone = window.WaitForForm<ConfigMicrophoneForm>();
             Assert.NotNull(microphone);
             window.Invoke(() => { microphone.Close(); return 0; });
 
             // The support pages cannot be fetched here; the window opens with its fixed links.
             ClickMenu(window, "technicalSupportToolStripMenuItem");
-            TechnicalSupportForm support = WaitForForm<TechnicalSupportForm>(window);
+            TechnicalSupportForm support = window.WaitForForm<TechnicalSupportForm>();
             Assert.NotNull(support);
             Assert.True(window.Invoke(() => Descendants(support).Any(c => c.Text == "Operators Manual" && c.Tag is string)));
             window.Invoke(() => { support.Close(); return 0; });
@@ -228,7 +221,7 @@ namespace Tests.EvraTo
             // View Activity: the Archive Viewer on the console's history, behind its own licence
             // check, which finds no licence file here.
             window.Form.BeginInvoke(new Action(() => typeof(TurboVUi_Dispatch).GetMethod("kryptonRibbonGroupButton3_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { null, EventArgs.Empty })));
-            global::DatabaseViewer.DatabaseViewerForm viewer = WaitForForm<global::DatabaseViewer.DatabaseViewerForm>(window);
+            global::DatabaseViewer.DatabaseViewerForm viewer = window.WaitForForm<global::DatabaseViewer.DatabaseViewerForm>();
             Assert.Equal(settings.settings.HistoryLogging.Path, window.Invoke(() => viewer.DatabaseManager.RootPath));
             Assert.True(window.CloseMessageBox("Missing License", Wait));
             Assert.True(window.Answer("Exit", "Yes", Wait));
