@@ -57,5 +57,68 @@ namespace TurboVUi
         public void ImmediateLocationRequest(User user, bool unused)
         {
         }
+
+        /// <summary>
+        /// No gateway is here, so the connection is never up.
+        /// </summary>
+        public bool IsConnected()
+        {
+            return false;
+        }
+
+        public bool IsRadioConnected
+        {
+            get { return false; }
+        }
+
+        public CALL_DIRECTION CallDirection
+        {
+            get { return CALL_DIRECTION.IDLE; }
+        }
+
+        /// <summary>
+        /// Raises or clears the radio's emergency. No gateway is here, so nothing is sent.
+        /// </summary>
+        public void SetEmergencyState(bool emergency)
+        {
+        }
+
+        /// <summary>
+        /// Presses one of the radio's programmable buttons. No gateway is here, so nothing is sent.
+        /// </summary>
+        public void PressButton(PUI_ID button, PUI_STATE state)
+        {
+        }
+
+        /// <summary>
+        /// Moves the radio to a zone and channel. No gateway is here, so nothing is sent.
+        /// </summary>
+        public void ChangeChannel(ushort zone, ushort channel)
+        {
+        }
+    }
+
+    public enum CALL_DIRECTION
+    {
+        IDLE,
+        TRANSMIT,
+        RECEIVE
+    }
+
+    /// <summary>
+    /// The radio's programmable buttons.
+    /// </summary>
+    public enum PUI_ID
+    {
+        PUI_P_BUTTON_1,
+        PUI_P_BUTTON_2,
+        PUI_P_BUTTON_3,
+        PUI_P_BUTTON_4
+    }
+
+    public enum PUI_STATE
+    {
+        PUI_STATE_P_BUTTON_PRESS,
+        PUI_STATE_P_BUTTON_HOLD
     }
 }

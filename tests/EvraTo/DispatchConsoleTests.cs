@@ -233,5 +233,51 @@ namespace Tests.EvraTo
             window.Invoke(() => { Field<ToolStripMenuItem>(window.Form, "editModeToolStripMenuItem").PerformClick(); return 0; });
             Assert.True(micShown());
         }
+
+        /// <summary>
+        /// Presses and releases the button with the mouse later in the form's turn, so that a
+        /// message box it opens does not hold the test.
+        /// </summary>
+        private static void Press(FormThread window, Control button)
+        {
+            MouseEventArgs left = new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0);
+            window.Form.BeginInvoke(new Action(() =>
+            {
+                typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(button, new object[] { left });
+                typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(button, new object[] { left });
+            }));
+        }
+
+        [Fact]
+        public void CustomButtonsRunTheActionsOfTheSettings()
+        {
+            DispatchFileSettings settings = new DispatchFileSettings(settingsFile);
+            string details = "radio silent " + Guid.NewGuid();
+            ActionControlSettings report = new ActionControlSettings { UID = 5, Name = "Report", Function = WizardControlFunction.ReportProblem };
+            report.ReportProblemSettings.ReportProblemFunction = WizardReportProblemFunctionEnum.StaticText;
+            report.ReportProblemSettings.StaticText = details;
+            settings.Actions.ActionList = settings.Actions.ActionList.Concat(new[] { report }).ToArray();
+            settings.ToolbarButtons = new[]
+            {
+                new ToolbarButtonConfig { Name = "Problem", ActionId = 5 },
+                new ToolbarButtonConfig { Name = "Emergency", ActionId = 4 },
+                new ToolbarButtonConfig { Name = "Calls", IsButtonGroup = true, ChildButtons = new[] { new ToolbarButtonConfig { Name = "Text group 10", ActionId = 3 } } },
+            };
+            FormThread window = Open(new DispatchController(settings, NoLicense()), settings);
+            Assert.True(window.Invoke(() => Field<ComponentFactory.Krypton.Ribbon.KryptonRibbonGroup>(window.Form, "customButtonRibbonGroup").Visible));
+            Func<string, Control> button = text => window.Invoke(() => Descendants(window.Form).First(c => c is ButtonBase && c.Text == text));
+            Assert.NotNull(button("Text group 10"));
+
+            // The report goes to the log at once.
+            Press(window, button("Problem"));
+            Assert.True(window.Answer("Report Problem", "OK", Wait));
+            FileLogLib.FileLog.FlushAllFiles();
+            Assert.Contains("Problem details: " + details, File.ReadAllText(Path.Combine(FileLogLib.FileLog.LogDirectory, "log.txt")));
+
+            // The emergency asks first; no gateway is connected, so no channel takes it.
+            Press(window, button("Emergency"));
+            Assert.True(window.Answer("Send Emergency on all channels", "Yes", Wait));
+            Assert.True(window.Answer("Action", "OK", Wait));
+        }
     }
 }

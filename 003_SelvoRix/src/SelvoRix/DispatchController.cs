@@ -29,6 +29,7 @@ namespace SelvoRix
         private DispatchLicenseSettings license;
         private SharedClientProperties[] callClients = new SharedClientProperties[0];
         private User selectedUser;
+        private readonly EmergencyQueue emergencyQueue = new EmergencyQueue();
 
         public event OnSelectedUserChangedDel OnSelectedUserChanged;
         public event OnDispatchHistoryEventV2Del OnDispatchHistoryEventV2;
@@ -42,6 +43,7 @@ namespace SelvoRix
             SystemWarningList = new SystemWarningList();
             GPSImmediateLocationRequester = new GPSImmediateLocationRequester();
             GPSLicenseManager = new GPSLicenseManager(license, fileSettings.gpsSettings);
+            emergencyQueue.EmergencyQueueTimeout = fileSettings.settings.emergencyQueueTimeout;
         }
 
         /// <summary>
@@ -188,6 +190,68 @@ namespace SelvoRix
             client.client.SendTextMessage(user, text);
         }
 
+        public void SendTextMessage(User user, SharedClientProperties[] clients, string text)
+        {
+            foreach (SharedClientProperties client in clients)
+            {
+                SendTextMessage(user, client, text);
+            }
+        }
+
+        /// <summary>
+        /// Raises emergency on each connection once its line is free (EmergencyQueue).
+        /// </summary>
+        public void EnterEmergency(SharedClientProperties[] clients)
+        {
+            foreach (SharedClientProperties client in clients)
+            {
+                emergencyQueue.EnterEmergency(client.client);
+            }
+        }
+
+        /// <summary>
+        /// Moves each connection's radio to the revert channel and raises emergency there; after
+        /// revertTimeSecs the radios go back to the return channel.
+        /// </summary>
+        public void EmergencyRevert(SharedClientProperties[] clients, ushort revertZone, ushort revertChan, ushort revertTimeSecs, ushort returnZone, ushort returnChan)
+        {
+            foreach (SharedClientProperties client in clients)
+            {
+                client.client.ChangeChannel(revertZone, revertChan);
+            }
+            EnterEmergency(clients);
+            System.Threading.Timer returnTimer = null;
+            returnTimer = new System.Threading.Timer(state =>
+            {
+                foreach (SharedClientProperties client in clients)
+                {
+                    client.client.ChangeChannel(returnZone, returnChan);
+                }
+                returnTimer.Dispose();
+            }, null, revertTimeSecs * 1000, System.Threading.Timeout.Infinite);
+        }
+
+        /// <summary>
+        /// The action of the settings' action list with this id; an id that names none, and the
+        /// telemetry outputs (their devices are not in the build yet), get the action that does
+        /// nothing.
+        /// </summary>
+        public ActionActivator GetAction(uint actionId)
+        {
+            ActionControlSettings settings = fileSettings.Actions.GetActionControlSettingsById(actionId);
+            switch (settings == null ? WizardControlFunction.None : settings.Function)
+            {
+                case WizardControlFunction.AudioCall: return new AudioCallAction(settings, this);
+                case WizardControlFunction.TextMessage: return new TextAction(settings, this);
+                case WizardControlFunction.SendEmergency: return new SendEmergencyAction(settings, this);
+                case WizardControlFunction.PButton: return new PButtonAction(settings, this);
+                case WizardControlFunction.RadioCheck: return new RadioCheckAction(settings, this);
+                case WizardControlFunction.GpsUpdate: return new GpsUpdateAction(settings, this);
+                case WizardControlFunction.ReportProblem: return new ReportProblemAction(settings, this);
+                default: return new EmptyAction(this);
+            }
+        }
+
         /// <summary>
         /// Asks the user's radio for its position through the connection on which it was last
         /// heard; the answer comes through GPSImmediateLocationRequester. A user heard on no
@@ -198,8 +262,13 @@ namespace SelvoRix
             SharedClientProperties client = GetClientFromUser(user);
             if (client != null)
             {
-                GPSImmediateLocationRequester.Request(user, new[] { client }, LocateTimeout, this);
+                GPSImmediateLocate(user, new[] { client });
             }
+        }
+
+        public void GPSImmediateLocate(User user, SharedClientProperties[] clients)
+        {
+            GPSImmediateLocationRequester.Request(user, clients, LocateTimeout, this);
         }
 
         /// <summary>

@@ -63,7 +63,7 @@ namespace SelvoRix
                             ClientEmergencyState state = clientHash[client];
 
                             // remove if connection timeout has elapsed without connection.
-                            if (state.state == CLIENT_EMERGENCY_STATE.PENDING)
+                            if (state.state == CLIENT_EMERGENCY_STATE.WAITING_TO_START)
                             {
                                 // command  timed out
                                 if (DateTime.Now.Subtract(state.beginTime).TotalSeconds > EmergencyQueueTimeout)

@@ -1,4 +1,3 @@
-using TVUCore;
 
 namespace SelvoRix
 {

@@ -23,7 +23,7 @@ namespace SelvoRix
             this.gpsUpdateSettings = settings.GpsUpdateSettings;
             this.controller = controller;
             // This action always targets a single subscriber, never a group.
-            this.userSettings.SelectedUserMode = WizardSelectUserMode.SingleUser;
+            this.userSettings.SelectedUserMode = WizardSelectUserMode.CurrentlySelected;
         }
 
         /// <summary>

@@ -81,33 +81,33 @@ namespace SelvoRix
 
             SharedClientProperties[] clients = GetClientsFromSettings(this.pButtonSettings.Gateway, null, true);
 
-            // PButton1 is the default when no branch matches, so an unmapped value still presses
+            // P1 is the default when no branch matches, so an unmapped value still presses
             // button 1.
             PUI_ID ac = PUI_ID.PUI_P_BUTTON_1;
-            if (this.pButtonSettings.PButton == PButton.PButton1)
+            if (this.pButtonSettings.PButton == PButton.P1)
             {
                 ac = PUI_ID.PUI_P_BUTTON_1;
             }
-            else if (this.pButtonSettings.PButton == PButton.PButton2)
+            else if (this.pButtonSettings.PButton == PButton.P2)
             {
                 ac = PUI_ID.PUI_P_BUTTON_2;
             }
-            else if (this.pButtonSettings.PButton == PButton.PButton3)
+            else if (this.pButtonSettings.PButton == PButton.P3)
             {
                 ac = PUI_ID.PUI_P_BUTTON_3;
             }
-            else if (this.pButtonSettings.PButton == PButton.PButton4)
+            else if (this.pButtonSettings.PButton == PButton.P4)
             {
                 ac = PUI_ID.PUI_P_BUTTON_4;
             }
 
-            // A short press is the default when the function is neither Press nor Hold.
+            // A short press is the default when the function is neither ShortPress nor LongPress.
             PUI_STATE state = PUI_STATE.PUI_STATE_P_BUTTON_PRESS;
-            if (this.pButtonSettings.Function == PButtonFunction.Press)
+            if (this.pButtonSettings.Function == PButtonFunction.ShortPress)
             {
                 state = PUI_STATE.PUI_STATE_P_BUTTON_PRESS;
             }
-            else if (this.pButtonSettings.Function == PButtonFunction.Hold)
+            else if (this.pButtonSettings.Function == PButtonFunction.LongPress)
             {
                 state = PUI_STATE.PUI_STATE_P_BUTTON_HOLD;
             }

@@ -21,7 +21,7 @@ namespace SelvoRix
             this.radioCheckSettings = settings.RadioCheckSettings;
             this.controller = controller;
             // A radio check addresses one radio, so single-user mode is forced here.
-            this.userSettings.SelectedUserMode = WizardSelectUserMode.SingleUser;
+            this.userSettings.SelectedUserMode = WizardSelectUserMode.CurrentlySelected;
         }
 
 

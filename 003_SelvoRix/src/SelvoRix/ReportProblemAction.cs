@@ -16,7 +16,7 @@ namespace SelvoRix
         /// </summary>
         public ReportProblemAction()
         {
-            settings.ReportProblemFunction = WizardReportProblemFunctionEnum.AddMessage;
+            settings.ReportProblemFunction = WizardReportProblemFunctionEnum.FreeFormText;
         }
 
         public ReportProblemAction(ActionControlSettings settings, DispatchController controller)
@@ -58,7 +58,7 @@ namespace SelvoRix
 
         public override void MouseUp()
         {
-            if (settings.ReportProblemFunction == WizardReportProblemFunctionEnum.AddMessage)
+            if (settings.ReportProblemFunction == WizardReportProblemFunctionEnum.FreeFormText)
             {
                 SendTextForm form = new SendTextForm();
                 form.Text = "Report a problem";
@@ -75,7 +75,7 @@ namespace SelvoRix
                     return;
                 }
             }
-            else if (settings.ReportProblemFunction == WizardReportProblemFunctionEnum.StaticMessage)
+            else if (settings.ReportProblemFunction == WizardReportProblemFunctionEnum.StaticText)
             {
                 // The static-text path logs at once, with no prompt, and then confirms with a
                 // message box.

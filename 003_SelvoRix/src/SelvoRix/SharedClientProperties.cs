@@ -32,5 +32,16 @@ namespace SelvoRix
                 return allProperties.Find(p => p.client == client);
             }
         }
+
+        /// <summary>
+        /// Every client the dispatcher uses.
+        /// </summary>
+        public static SharedClientProperties[] GetAllProperties()
+        {
+            lock (allProperties)
+            {
+                return allProperties.ToArray();
+            }
+        }
     }
 }

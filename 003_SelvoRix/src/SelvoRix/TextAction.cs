@@ -110,7 +110,7 @@ namespace SelvoRix
                     {
                         msg = textSettings.TextOptions.StaticText;
                     }
-                    else if (textSettings.TextOptions.TextFunction == WizardTextFunctionEnum.AskForText)
+                    else if (textSettings.TextOptions.TextFunction == WizardTextFunctionEnum.FreeFormText)
                     {
                         SendTextForm form = new SendTextForm();
                         form.TextLabel = "Send text to  " + selectedUser.ToString();

@@ -54,9 +54,9 @@ namespace SelvoRix
         {
             UIHandler.Instance.Invoke(new MethodInvoker(delegate
                 {
-                    // Only FeatureEnabled affects the button, and the effect is read from
+                    // Only Enabled affects the button, and the effect is read from
                     // IsFeatureEnabled() rather than the event, so repeated calls are harmless.
-                    if (stateChange == ActionActivatorStateChangeEnum.FeatureEnabled)
+                    if (stateChange == ActionActivatorStateChangeEnum.Enabled)
                         button.StateCommon.Content.Image.Effect = activator.IsFeatureEnabled() ?
                             PaletteImageEffect.Normal : PaletteImageEffect.Disabled;
                 }));
@@ -69,7 +69,7 @@ namespace SelvoRix
             {
                 try
                 {
-                    activator.MouseDown(PTTSource.DispatchInterface);
+                    activator.MouseDown(PTTSource.Mouse);
                 }
                 catch (Exception ex)
                 {

@@ -6,10 +6,12 @@ using System.Reflection;
 using System.Windows.Forms;
 using ComponentFactory.Krypton.Docking;
 using ComponentFactory.Krypton.Navigator;
+using ComponentFactory.Krypton.Ribbon;
 using ComponentFactory.Krypton.Toolkit;
 using DBManagerLib;
 using FileLogLib;
 using LicenseManager;
+using SelvoRix.Config_Wizard.GUI;
 using Shared;
 
 namespace SelvoRix
@@ -139,6 +141,7 @@ namespace SelvoRix
             }
             LoadPages();
             UpdateVisibilities();
+            CreateCustomButtons();
             LicenseTimer_Tick(this, EventArgs.Empty);
         }
 
@@ -263,6 +266,22 @@ namespace SelvoRix
             UnselectRibbonGroup.Visible = shown(fileSettings.UnselectVolumeVisibility);
             reportsButton.Visible = shown(fileSettings.ReportButtonVisibility);
             archiveButton.Visible = shown(fileSettings.ArchiveViewerButtonVisibility);
+        }
+
+        /// <summary>
+        /// The custom buttons of the settings in their ribbon group: a button for each action, a
+        /// drop button for each group of actions.
+        /// </summary>
+        private void CreateCustomButtons()
+        {
+            CustomButtonStyle.Init();
+            foreach (ToolbarButtonConfig config in fileSettings.ToolbarButtons)
+            {
+                kryptonRibbonGroupTriple5.Items.Add(config.IsButtonGroup
+                    ? (KryptonRibbonGroupItem)new CustomRibbonGroupFeature(dispatchController, config, this)
+                    : new CustomRibbonFeature(config.Name, dispatchController.GetAction(config.ActionId), this));
+            }
+            customButtonRibbonGroup.Visible = fileSettings.ToolbarButtons.Length > 0;
         }
 
         #endregion

@@ -63,7 +63,7 @@ namespace SelvoRix.Config_Wizard.GUI
                     // Change Style for every possible state change
                     foreach (ActionActivatorStateChangeEnum stateChange in Enum.GetValues(typeof(ActionActivatorStateChangeEnum)))
                     {
-                        if (stateChange == ActionActivatorStateChangeEnum.FeatureEnabledChanged)
+                        if (stateChange == ActionActivatorStateChangeEnum.Enabled)
                         {
                             KryptonButton.StateCommon.Content.ShortText.Color1 = 
                                 isFeatureEnabled ? CustomButtonStyle.TextFeatureEnabledColor : CustomButtonStyle.TextFeatureDisabledColor;
@@ -95,8 +95,8 @@ namespace SelvoRix.Config_Wizard.GUI
                 return;
             }
 
-            // Only FeatureEnabledChanged changes the look. Other change kinds are ignored.
-            if (stateChange == ActionActivatorStateChangeEnum.FeatureEnabledChanged)
+            // Only Enabled changes the look. Other change kinds are ignored.
+            if (stateChange == ActionActivatorStateChangeEnum.Enabled)
             {
                 KryptonButton.StateCommon.Content.Image.Effect = Activator.IsFeatureEnabled() ? PaletteImageEffect.Normal : PaletteImageEffect.Disabled;
                 KryptonButton.StateCommon.Content.ShortText.Color1 = Activator.IsFeatureEnabled() ? CustomButtonStyle.TextFeatureEnabledColor : CustomButtonStyle.TextFeatureDisabledColor;
@@ -111,7 +111,7 @@ namespace SelvoRix.Config_Wizard.GUI
             {
                 try
                 {
-                    Activator.MouseDown(PTTSource.Keyboard_UI);
+                    Activator.MouseDown(PTTSource.Mouse);
                 }catch(Exception ex)
                 {
                     // Action errors are shown to the user instead of leaving the mouse handler.

@@ -116,8 +116,8 @@ namespace SelvoRix.Config_Wizard.GUI
             }
             else
             {
-                // EMPTY maps to a null image, so a cleared selection shows no icon.
-                KryptonButton.Values.Image = CustomButtonImage.GetImage(WizardControlFunction.EMPTY);
+                // None maps to a null image, so a cleared selection shows no icon.
+                KryptonButton.Values.Image = CustomButtonImage.GetImage(WizardControlFunction.None);
             }
             UpdateAllButtonStates();
         }
@@ -135,7 +135,7 @@ namespace SelvoRix.Config_Wizard.GUI
             // Every update goes through the shared UI handler, whatever thread raised it.
             Shared.UIHandler.Instance.Invoke((MethodInvoker)delegate ()
             {
-                if (stateChange == ActionActivatorStateChangeEnum.FeatureEnabledChanged)
+                if (stateChange == ActionActivatorStateChangeEnum.Enabled)
                 {
                     // With nothing selected, the button is drawn as disabled.
                     bool isFeatureEnabled = selectedItem != null ? selectedItem.Action.IsFeatureEnabled() : false;
@@ -159,7 +159,7 @@ namespace SelvoRix.Config_Wizard.GUI
             {
                 try
                 {
-                    selectedItem.Action.MouseDown(PTTSource.Keyboard_UI);
+                    selectedItem.Action.MouseDown(PTTSource.Mouse);
                 }catch(Exception ex)
                 {
                     KryptonMessageBox.Show(owner, ex.Message, "Action", MessageBoxButtons.OK, MessageBoxIcon.Error);
