@@ -264,7 +264,9 @@ namespace Tests.EvraTo
                 new ToolbarButtonConfig { Name = "Calls", IsButtonGroup = true, ChildButtons = new[] { new ToolbarButtonConfig { Name = "Text group 10", ActionId = 3 } } },
             };
             FormThread window = Open(new DispatchController(settings, NoLicense()), settings);
-            Assert.True(window.Invoke(() => Field<ComponentFactory.Krypton.Ribbon.KryptonRibbonGroup>(window.Form, "customButtonRibbonGroup").Visible));
+            // The emergency button stands in the emergency group.
+            Assert.True(window.Invoke(() => Field<ComponentFactory.Krypton.Ribbon.KryptonRibbonGroup>(window.Form, "customButtonRibbonGroup").Visible
+                && Field<ComponentFactory.Krypton.Ribbon.KryptonRibbonGroupTriple>(window.Form, "emergencyTriple").Items.Count == 1));
             Func<string, Control> button = text => window.Invoke(() => Descendants(window.Form).First(c => c is ButtonBase && c.Text == text));
             Assert.NotNull(button("Text group 10"));
 
@@ -278,6 +280,36 @@ namespace Tests.EvraTo
             Press(window, button("Emergency"));
             Assert.True(window.Answer("Send Emergency on all channels", "Yes", Wait));
             Assert.True(window.Answer("Action", "OK", Wait));
+        }
+
+        [Fact]
+        public void GPSTrackingStartsWithTheFencesOfTheSettings()
+        {
+            DispatchFileSettings settings = new DispatchFileSettings(settingsFile);
+            GeoFenceData depot = new GeoFenceData("Depot", System.Drawing.Color.Red, new[]
+            {
+                new PointDoubleData(39.10, -84.52), new PointDoubleData(39.10, -84.50),
+                new PointDoubleData(39.12, -84.50), new PointDoubleData(39.12, -84.52)
+            }) { isAreaName = true };
+            depot.FenceConditionData = new List<FenceConditionFileSettings> { new FenceConditionFileSettings(0, new User[0], "inside", FenceType.HIT_TEST, HitTestType.INSIDE) };
+            settings.gpsSettings.geoFences = new[] { depot };
+            DispatchController controller = new DispatchController(settings, NoLicense());
+            FormThread window = Open(controller, settings);
+
+            // A place inside an area-name fence is called by the fence's name.
+            global::GPSHandler.DefaultGPSControl gps = (global::GPSHandler.DefaultGPSControl)controller.GPSController;
+            Assert.Equal("Depot", gps.Geocoder.LocationToAddress(global::GPSHandler.GeocodeAccuracyHint.Fast, new global::GPSHandler.Location(39.11, -84.51)).City);
+
+            // A met fence condition is listed until it is finished.
+            User car = new User(101, "Car 1") { isMototrboRadio = true };
+            DateTime start = DateTime.UtcNow;
+            Func<string[]> rows = () => window.Invoke(() => ((ListBox)Field<FenceConditionDockingPanel>(window.Form, "fenceConditionDockingPanel").Controls.Find("conditionList", true)[0]).Items.Cast<string>().ToArray());
+            gps.UpdateUserLocation(car, start, 39.00f, -84.51f, 30, true);
+            gps.UpdateUserLocation(car, start.AddSeconds(30), 39.11f, -84.51f, 30, true);
+            Assert.True(FormThread.Until(() => rows().Length == 1, Wait));
+            Assert.EndsWith("Depot: inside  Car 1", rows()[0]);
+            gps.UpdateUserLocation(car, start.AddSeconds(60), 39.00f, -84.51f, 30, true);
+            Assert.True(FormThread.Until(() => rows().Length == 0, Wait));
         }
     }
 }

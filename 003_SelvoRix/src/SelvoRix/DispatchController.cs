@@ -29,6 +29,7 @@ namespace SelvoRix
         private DispatchLicenseSettings license;
         private SharedClientProperties[] callClients = new SharedClientProperties[0];
         private User selectedUser;
+        private IGPSControl gpsController;
         private readonly EmergencyQueue emergencyQueue = new EmergencyQueue();
 
         public event OnSelectedUserChangedDel OnSelectedUserChanged;
@@ -84,7 +85,56 @@ namespace SelvoRix
 
         public SystemWarningList SystemWarningList { get; private set; }
 
-        public IGPSControl GPSController { get; set; }
+        /// <summary>
+        /// The GPS tracking; the geofence conditions of the one that is set come through
+        /// OnGeofenceConditionMet and OnGeofenceConditionFinished.
+        /// </summary>
+        public IGPSControl GPSController
+        {
+            get { return gpsController; }
+            set
+            {
+                if (gpsController != null)
+                {
+                    gpsController.OnGeofenceConditionMet -= GPSController_OnGeofenceConditionMet;
+                    gpsController.OnGeofenceConditionFinished -= GPSController_OnGeofenceConditionFinished;
+                }
+                gpsController = value;
+                if (gpsController != null)
+                {
+                    gpsController.OnGeofenceConditionMet += GPSController_OnGeofenceConditionMet;
+                    gpsController.OnGeofenceConditionFinished += GPSController_OnGeofenceConditionFinished;
+                }
+            }
+        }
+
+        public event ConditionMet OnGeofenceConditionMet;
+        public event ConditionFinished OnGeofenceConditionFinished;
+
+        private void GPSController_OnGeofenceConditionMet(FenceConditionState state)
+        {
+            OnGeofenceConditionMet?.Invoke(state);
+        }
+
+        private void GPSController_OnGeofenceConditionFinished(FenceConditionState state)
+        {
+            OnGeofenceConditionFinished?.Invoke(state);
+        }
+
+        /// <summary>
+        /// Gives the GPS tracking the last known place of each subscriber that the GPS licence
+        /// covers, as not current, so that a new GPS control starts from there.
+        /// </summary>
+        public void UpdateAllLicensedGpsUsers()
+        {
+            foreach (DispatchSubscriberStatus status in DispatchUserList.GetAllUserStatuses())
+            {
+                if (GPSLicenseManager.IsUserLicensed(status.User))
+                {
+                    GPSController.UpdateUserLocation(status.User, status.LastUpdated, status.Latitude, status.Longitude, status.Speed, false);
+                }
+            }
+        }
 
         public bool HistoryLoggingEnabled
         {

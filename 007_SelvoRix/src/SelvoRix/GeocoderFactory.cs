@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GPSHandler.MongoDB;
 using GPSHandler;
-using DispatchLicenseManagerLib;
 using FileLogLib;
 using MapPointInterface;
 using System.Windows.Forms;
@@ -22,7 +20,7 @@ namespace SelvoRix
         public static IReverseGeocoder GetReverseGeocoder(DispatchLicenseSettings licenseSettings, ReverseGeocodingSettings reverseGeocodingSettings, string mongoDbHost, int mongoDbPort, string mongoDbDatabaseName)
         {
             // Stays the result whenever no case below replaces it, including
-            // ReverseGeocoderType.None and any enum value the switch does not list.
+            // ReverseGeocoderType.NONE and any enum value the switch does not list.
             IReverseGeocoder reverseGeocoder = new BlankReverseGeocoder();
 
             // If demo, use the demo implementation.
@@ -38,19 +36,19 @@ namespace SelvoRix
 
             switch (type)
             {
-                case ReverseGeocoderType.None:
+                case ReverseGeocoderType.NONE:
                     break;
-                case ReverseGeocoderType.MapPoint:
+                case ReverseGeocoderType.MAPPOINT:
                     // Each product-specific adapter is built in its own non-inlined method, so the
                     // assembly behind it is only loaded when that case actually runs.
                     reverseGeocoder = GetMapPointReverseGeocoder();
                     break;
-                case ReverseGeocoderType.AeroData:
+                case ReverseGeocoderType.MONGODB:
                     // A configured database geocoder still falls back to the blank one unless the
                     // license enables reverse geocoding.
                     reverseGeocoder = TryGetMongoDBReverseGeocoder(licenseSettings, mongoDbHost, mongoDbPort, mongoDbDatabaseName);
                     break;
-                case ReverseGeocoderType.Maptitude:
+                case ReverseGeocoderType.MAPTITUDE:
                     reverseGeocoder = GetMaptitudeReverseGeocoder();
                     break;
             }
@@ -62,7 +60,7 @@ namespace SelvoRix
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         static IReverseGeocoder GetMapPointReverseGeocoder()
         {
-            return new MapPointGeocoderAdapter();
+            return new DatabaseViewer.MapPointGeocoderAdapterDBViewer();
         }
 
         //Required for cases where there is no mongoDB running, because some people have not left a mongoDB server running...

@@ -10,6 +10,8 @@ using ComponentFactory.Krypton.Ribbon;
 using ComponentFactory.Krypton.Toolkit;
 using DBManagerLib;
 using FileLogLib;
+using GPSDisplay;
+using GPSHandler;
 using LicenseManager;
 using SelvoRix.Config_Wizard.GUI;
 using Shared;
@@ -107,6 +109,10 @@ namespace SelvoRix
         private readonly DispatchFileSettings fileSettings;
         private readonly HardwareKeyPoller hardwareKeyPoller = new HardwareKeyPoller();
         private readonly KryptonDockingManager dockingManager = new KryptonDockingManager();
+        private readonly FenceConditionDockingPanel fenceConditionDockingPanel;
+        private readonly KryptonDockspaceSeparator fenceConditionSeparator = new KryptonDockspaceSeparator { Dock = DockStyle.Bottom };
+        private GPSForm mapViewer;
+        private ReverseGeocodeSelectedUser geocodeSelectedUser;
 
         /// <summary>
         /// Pages of kinds that this window does not show; they are kept so that saving the layout
@@ -120,6 +126,10 @@ namespace SelvoRix
             this.dispatchController = dispatchController;
             this.fileSettings = fileSettings;
             InitializeComponent();
+            // The fence conditions are docked under the pages.
+            fenceConditionDockingPanel = new FenceConditionDockingPanel(dispatchController) { Dock = DockStyle.Bottom, Height = 120 };
+            mainPanel.Controls.Add(fenceConditionSeparator);
+            mainPanel.Controls.Add(fenceConditionDockingPanel);
         }
 
         protected override void Dispose(bool disposing)
@@ -128,6 +138,7 @@ namespace SelvoRix
             {
                 components?.Dispose();
                 hardwareKeyPoller.Dispose();
+                geocodeSelectedUser?.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -142,6 +153,8 @@ namespace SelvoRix
             LoadPages();
             UpdateVisibilities();
             CreateCustomButtons();
+            CreateEmergencyButtons();
+            getOrCreateGeoFenceRunner();
             LicenseTimer_Tick(this, EventArgs.Empty);
         }
 
@@ -184,7 +197,11 @@ namespace SelvoRix
             if (!license.IsEqualTo(dispatchController.GetLicense()))
             {
                 dispatchController.SetLicense(license);
+                // The geocoder and the GPS tracking follow the licence.
+                getOrCreateGeoFenceRunner();
             }
+            // Fence conditions come from the GPS tracking, which the GPS option allows.
+            fenceConditionSeparator.Visible = fenceConditionDockingPanel.Visible = license.GPSOption;
         }
 
         #region Pages
@@ -275,13 +292,52 @@ namespace SelvoRix
         private void CreateCustomButtons()
         {
             CustomButtonStyle.Init();
-            foreach (ToolbarButtonConfig config in fileSettings.ToolbarButtons)
+            ToolbarButtonConfig[] configs = fileSettings.ToolbarButtons.Where(c => !IsEmergencyButton(c)).ToArray();
+            foreach (ToolbarButtonConfig config in configs)
             {
                 kryptonRibbonGroupTriple5.Items.Add(config.IsButtonGroup
                     ? (KryptonRibbonGroupItem)new CustomRibbonGroupFeature(dispatchController, config, this)
                     : new CustomRibbonFeature(config.Name, dispatchController.GetAction(config.ActionId), this));
             }
-            customButtonRibbonGroup.Visible = fileSettings.ToolbarButtons.Length > 0;
+            customButtonRibbonGroup.Visible = configs.Length > 0;
+        }
+
+        private bool IsEmergencyButton(ToolbarButtonConfig config)
+        {
+            ActionControlSettings action = fileSettings.Actions.GetActionControlSettingsById(config.ActionId);
+            return !config.IsButtonGroup && action != null && action.Function == WizardControlFunction.SendEmergency;
+        }
+
+        /// <summary>
+        /// The custom buttons that send an emergency stand in the emergency group instead.
+        /// </summary>
+        private void CreateEmergencyButtons()
+        {
+            emergencyTriple.Items.Clear();
+            foreach (ToolbarButtonConfig config in fileSettings.ToolbarButtons.Where(IsEmergencyButton))
+            {
+                emergencyTriple.Items.Add(new CustomRibbonFeature(config.Name, dispatchController.GetAction(config.ActionId), this));
+            }
+            emergencyGroup.Visible = emergencyTriple.Items.Count > 0;
+        }
+
+        #endregion
+
+        #region GPS
+
+        /// <summary>
+        /// The fences of the GPS settings that name areas: a place inside one is called by the
+        /// fence's name.
+        /// </summary>
+        private IEnumerable<IGeoFence> CreateAreaNameFences()
+        {
+            FenceConditionLogicBuilder builder = new FenceConditionLogicBuilder();
+            return fileSettings.gpsSettings.GeoFenceData.Where(f => f.isAreaName).Select(builder.CreateFenceFor).ToList();
+        }
+
+        private void mapViewer_OnReportRequest(QuickReport reportType, int hours)
+        {
+            new QuickReportBuilder(dispatchController).RunReport(reportType, hours);
         }
 
         #endregion

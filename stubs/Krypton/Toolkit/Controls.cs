@@ -60,6 +60,19 @@ namespace ComponentFactory.Krypton.Toolkit
             ApplyPalette();
         }
 
+        /// <summary>
+        /// Mono measures the text alone; the image stands before it.
+        /// </summary>
+        public override Size GetPreferredSize(Size proposedSize)
+        {
+            Size size = base.GetPreferredSize(proposedSize);
+            if (Image != null && TextImageRelation == TextImageRelation.ImageBeforeText)
+            {
+                size.Width += Image.Width;
+            }
+            return size;
+        }
+
         private void ApplyPalette()
         {
             PaletteView.ApplyButton(this, StateCommon, Enabled ? StateNormal : StateDisabled, StateTracking, StatePressed, buttonStyle.HasValue);

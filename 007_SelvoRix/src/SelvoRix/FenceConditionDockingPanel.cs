@@ -1,0 +1,56 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using ComponentFactory.Krypton.Navigator;
+using GPSHandler;
+using Shared;
+
+namespace SelvoRix
+{
+    /// <summary>
+    /// The geofence conditions that are met now: a row for each from the moment the GPS tracking
+    /// reports it met until it reports it finished.
+    /// </summary>
+    public class FenceConditionDockingPanel : KryptonPage
+    {
+        private readonly ListBox conditionList = new ListBox { Name = "conditionList", Dock = DockStyle.Fill, IntegralHeight = false };
+        private readonly Dictionary<string, string> rows = new Dictionary<string, string>();
+
+        public FenceConditionDockingPanel(DispatchController controller)
+        {
+            Text = "Fence Conditions";
+            UniqueName = "FenceConditions";
+            Controls.Add(conditionList);
+            controller.OnGeofenceConditionMet += state => UIHandler.Instance.BeginInvoke(() => AddItem(state));
+            controller.OnGeofenceConditionFinished += state => UIHandler.Instance.BeginInvoke(() => RemoveItem(state));
+        }
+
+        private void AddItem(FenceConditionState state)
+        {
+            string condition = string.IsNullOrEmpty(state.FenceCondition.userDefinedName) ? state.FenceCondition.fenceType.ToString() : state.FenceCondition.userDefinedName;
+            rows[state.UniqueID] = state.ConditionMetAt.ToLocalTime().ToString("HH:mm:ss") + "  " + state.FenceLogic.Fence.Name + ": " + condition
+                + "  " + string.Join(", ", (state.Users ?? new TurboVUi.User[0]).Select(u => u.ToDisplayString()));
+            ShowItems();
+        }
+
+        private void RemoveItem(FenceConditionState state)
+        {
+            rows.Remove(state.UniqueID);
+            ShowItems();
+        }
+
+        private void ShowItems()
+        {
+            conditionList.DataSource = rows.Values.ToList();
+        }
+
+        /// <summary>
+        /// Forgets every row, as when the fences are set up again.
+        /// </summary>
+        public void ClearAllItems()
+        {
+            rows.Clear();
+            ShowItems();
+        }
+    }
+}
