@@ -270,15 +270,13 @@ namespace SelvoRix
                 client.client.ChangeChannel(revertZone, revertChan);
             }
             EnterEmergency(clients);
-            System.Threading.Timer returnTimer = null;
-            returnTimer = new System.Threading.Timer(state =>
+            System.Threading.Tasks.Task.Delay(TimeSpan.FromSeconds(revertTimeSecs)).ContinueWith(delay =>
             {
                 foreach (SharedClientProperties client in clients)
                 {
                     client.client.ChangeChannel(returnZone, returnChan);
                 }
-                returnTimer.Dispose();
-            }, null, revertTimeSecs * 1000, System.Threading.Timeout.Infinite);
+            });
         }
 
         /// <summary>
