@@ -77,11 +77,13 @@ namespace Tests.EvraTo
         /// A subscriber that the gateways report in the contact group. (No gateway is here, so the
         /// test puts it in the list itself.)
         /// </summary>
-        private static void AddSubscriber(DispatchController controller, User user, string group)
+        private static DispatchSubscriberStatus AddSubscriber(DispatchController controller, User user, string group)
         {
             object gatewayList = typeof(DispatchSubscriberList).GetField("gatewayList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(controller.DispatchUserList);
             List<DispatchSubscriberStatus> statuses = (List<DispatchSubscriberStatus>)typeof(GatewaySubscriberList).GetField("statuses", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(gatewayList);
-            statuses.Add(new DispatchSubscriberStatus(user) { GroupNames = new[] { group }, IsAvailable = true });
+            DispatchSubscriberStatus status = new DispatchSubscriberStatus(user) { GroupNames = new[] { group }, IsAvailable = true };
+            statuses.Add(status);
+            return status;
         }
 
         private FormThread Open(DispatchController controller, DispatchFileSettings settings)
@@ -310,6 +312,30 @@ namespace Tests.EvraTo
             Assert.EndsWith("Depot: inside  Car 1", rows()[0]);
             gps.UpdateUserLocation(car, start.AddSeconds(60), 39.00f, -84.51f, 30, true);
             Assert.True(FormThread.Until(() => rows().Length == 0, Wait));
+        }
+
+        [Fact]
+        public void ANewGPSControlStartsFromTheLastPlacesOfTheLicensedSubscribers()
+        {
+            DispatchFileSettings settings = new DispatchFileSettings(settingsFile);
+            settings.gpsSettings.LicenseSubscribers = new[] { new SubscriberRangeSettings { min = 100, max = 109 } };
+            DispatchController controller = new DispatchController(settings, new DispatchLicenseSettings("1234", false, 4, false, 10, false, false, false, 0, null));
+            User car = new User(101, "Car 1") { isMototrboRadio = true };
+            User truck = new User(200, "Truck 2") { isMototrboRadio = true };
+            foreach (User user in new[] { car, truck })
+            {
+                DispatchSubscriberStatus status = AddSubscriber(controller, user, "Fire");
+                status.LastUpdated = DateTime.UtcNow;
+                status.Latitude = 39.11f;
+                status.Longitude = -84.51f;
+            }
+            global::GPSHandler.DefaultGPSControl gps = new global::GPSHandler.DefaultGPSControl(settings.gpsSettings, controller.DispatchUserList, new global::GPSHandler.NullReverseGeocoder(), root);
+            controller.GPSController = gps;
+
+            controller.UpdateAllLicensedGpsUsers();
+            Assert.NotNull(gps.GetGPSUserFor(car));
+            Assert.Null(gps.GetGPSUserFor(truck));
+            controller.Dispose();
         }
     }
 }
