@@ -150,12 +150,21 @@ namespace SelvoRix
                 WindowState = FormWindowState.Normal;
                 Bounds = new System.Drawing.Rectangle(fileSettings.left, fileSettings.top, fileSettings.width, fileSettings.height);
             }
+            ShowSettings();
+            LicenseTimer_Tick(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Shows what the settings lay out: the pages, the ribbon, the custom buttons, and the GPS
+        /// tracking with its fences.
+        /// </summary>
+        private void ShowSettings()
+        {
             LoadPages();
             UpdateVisibilities();
             CreateCustomButtons();
             CreateEmergencyButtons();
             getOrCreateGeoFenceRunner();
-            LicenseTimer_Tick(this, EventArgs.Empty);
         }
 
         private void TurboVUi_Dispatch_FormClosing(object sender, FormClosingEventArgs e)
@@ -292,6 +301,10 @@ namespace SelvoRix
         private void CreateCustomButtons()
         {
             CustomButtonStyle.Init();
+            foreach (KryptonRibbonGroupItem shown in kryptonRibbonGroupTriple5.Items.OfType<KryptonRibbonGroupCustomControl>().ToList())
+            {
+                kryptonRibbonGroupTriple5.Items.Remove(shown);
+            }
             ToolbarButtonConfig[] configs = fileSettings.ToolbarButtons.Where(c => !IsEmergencyButton(c)).ToArray();
             foreach (ToolbarButtonConfig config in configs)
             {
@@ -385,8 +398,7 @@ namespace SelvoRix
                     fileSettings.SetFilename(dialog.FileName);
                     fileSettings.LoadSettings();
                     EvraTo.Program.SetLastOpenedFile(dialog.FileName);
-                    LoadPages();
-                    UpdateVisibilities();
+                    ShowSettings();
                 }
             }
         }
@@ -405,8 +417,7 @@ namespace SelvoRix
                     fileSettings.LoadSettings();
                     fileSettings.SetFilename(ownFile);
                     fileSettings.SaveSettings();
-                    LoadPages();
-                    UpdateVisibilities();
+                    ShowSettings();
                 }
             }
         }
