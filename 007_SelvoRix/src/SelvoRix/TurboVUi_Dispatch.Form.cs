@@ -150,8 +150,9 @@ namespace SelvoRix
                 WindowState = FormWindowState.Normal;
                 Bounds = new System.Drawing.Rectangle(fileSettings.left, fileSettings.top, fileSettings.width, fileSettings.height);
             }
-            ShowSettings();
+            // The licence first, so that the GPS tracking is set up once, for the licence in force.
             LicenseTimer_Tick(this, EventArgs.Empty);
+            ShowSettings();
         }
 
         /// <summary>
@@ -206,8 +207,11 @@ namespace SelvoRix
             if (!license.IsEqualTo(dispatchController.GetLicense()))
             {
                 dispatchController.SetLicense(license);
-                // The geocoder and the GPS tracking follow the licence.
-                getOrCreateGeoFenceRunner();
+                // The geocoder and the GPS tracking, once set up, follow the licence.
+                if (dispatchController.GPSController != null)
+                {
+                    getOrCreateGeoFenceRunner();
+                }
             }
             // Fence conditions come from the GPS tracking, which the GPS option allows.
             fenceConditionSeparator.Visible = fenceConditionDockingPanel.Visible = license.GPSOption;
