@@ -1,5 +1,3 @@
-using System.Reflection;
-
 namespace SelvoRix
 {
     /// <summary>
@@ -24,12 +22,12 @@ namespace SelvoRix
 
         public string UnitsAbbreviation
         {
-            get { return typeof(DistanceUnit).GetField(OutputUnits.ToString()).GetCustomAttribute<UnitsAbberviation>().Abberviation; }
+            get { return DistanceConvertUtil.GetUnitsAbberviation(OutputUnits); }
         }
 
         public string PerHourAbbreviation
         {
-            get { return typeof(DistanceUnit).GetField(OutputUnits.ToString()).GetCustomAttribute<PerHourAbberviation>().Abberviation; }
+            get { return DistanceConvertUtil.GetPerHourAbberviation(OutputUnits); }
         }
     }
 }
