@@ -10,6 +10,13 @@ namespace GPSDisplay
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                // The blinks and the parcel updates run on timers of their own, which stop with
+                // the control however it is disposed.
+                animationGroup.Dispose();
+                parcelAndAddressUpdater?.Dispose();
+            }
             base.Dispose(disposing);
         }
 

@@ -123,6 +123,11 @@ namespace GPSDisplay
             needsDataUpdate = true;
         }
 
+        public void Dispose()
+        {
+            timer.Dispose();
+        }
+
         private void Map_OnPositionChanged(GMap.NET.PointLatLng point)
         {
             needsDataUpdate = true; 

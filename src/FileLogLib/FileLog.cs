@@ -27,7 +27,11 @@ namespace FileLogLib
 
         static FileLog()
         {
-            AppDomain.CurrentDomain.ProcessExit += (sender, e) => FlushAllFiles();
+            AppDomain.CurrentDomain.ProcessExit += (sender, e) =>
+            {
+                flushTimer.Dispose();
+                FlushAllFiles();
+            };
         }
 
         public static void Error(string message)

@@ -31,6 +31,7 @@ namespace Tests.EvraTo
         private readonly object lastOpened;
         private readonly string lastOpenedTextBefore;
         private readonly List<FormThread> windows = new List<FormThread>();
+        private readonly List<DispatchController> controllers = new List<DispatchController>();
 
         public DispatchConsoleTests()
         {
@@ -47,6 +48,8 @@ namespace Tests.EvraTo
         public void Dispose()
         {
             windows.ForEach(w => w.Close());
+            // As Program.Main does when its window has closed.
+            controllers.ForEach(c => c.Dispose());
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(KEY))
             {
                 if (lastOpened == null)
@@ -88,6 +91,7 @@ namespace Tests.EvraTo
 
         private FormThread Open(DispatchController controller, DispatchFileSettings settings)
         {
+            controllers.Add(controller);
             // As Program.Main does, on the window's thread.
             FormThread window = FormThread.Start(() =>
             {
@@ -332,10 +336,11 @@ namespace Tests.EvraTo
             global::GPSHandler.DefaultGPSControl gps = new global::GPSHandler.DefaultGPSControl(settings.gpsSettings, controller.DispatchUserList, new global::GPSHandler.NullReverseGeocoder(), root);
             controller.GPSController = gps;
 
+            controllers.Add(controller);
+
             controller.UpdateAllLicensedGpsUsers();
             Assert.NotNull(gps.GetGPSUserFor(car));
             Assert.Null(gps.GetGPSUserFor(truck));
-            controller.Dispose();
         }
     }
 }

@@ -149,7 +149,7 @@ namespace Tests.GPSDisplay
             finally
             {
                 runner.Close();
-                control.Dispose();
+                controller.Dispose();
             }
         }
     }

@@ -345,6 +345,7 @@ namespace SelvoRix
         public void Dispose()
         {
             EndCall();
+            emergencyQueue.Dispose();
             (GPSController as IDisposable)?.Dispose();
         }
     }

@@ -10,7 +10,7 @@ namespace SelvoRix
     /// Holds emergency requests per gateway client until the radio line is idle, then raises
     /// emergency for about 3 seconds and clears it.
     /// </summary>
-    public class EmergencyQueue
+    public class EmergencyQueue : IDisposable
     {
         /// <summary>
         /// In seconds; a request still pending after this long is dropped without raising
@@ -45,6 +45,14 @@ namespace SelvoRix
                 // A new request for the same client replaces the old one and restarts its timeout.
                 clientHash[client] = state;
             }
+        }
+
+        /// <summary>
+        /// Stops the checks; requests still queued are dropped.
+        /// </summary>
+        public void Dispose()
+        {
+            checkRadioStateTimer.Dispose();
         }
 
         void RunMaintenanceThread(object obj)
