@@ -20,9 +20,23 @@ namespace Tests
         private readonly ManualResetEvent closed = new ManualResetEvent(false);
         private Form form;
 
+        /// <summary>
+        /// The windows' threads that run now.
+        /// </summary>
+        private static readonly System.Collections.Generic.List<FormThread> running = new System.Collections.Generic.List<FormThread>();
+
         public static FormThread Start(Func<Form> create)
         {
+            // One window's thread at a time: a window that a test left open is ended first, since
+            // under Mono another UI thread can take the X events that this one waits for.
+            FormThread[] left;
+            lock (running)
+                left = running.ToArray();
+            foreach (FormThread old in left)
+                old.End();
             FormThread runner = new FormThread();
+            lock (running)
+                running.Add(runner);
             Thread thread = new Thread(() =>
             {
                 runner.form = create();
@@ -30,6 +44,8 @@ namespace Tests
                 runner.form.HandleCreated += (s, e) => runner.ready.Set();
                 runner.form.Load += (s, e) => runner.loaded.Set();
                 Application.Run(runner.form);
+                lock (running)
+                    running.Remove(runner);
                 runner.closed.Set();
                 runner.ready.Set();
             });
@@ -126,6 +142,25 @@ namespace Tests
             if (!IsClosed)
             {
                 form.BeginInvoke(new Action(form.Close));
+                if (!WaitClosed(TimeSpan.FromSeconds(30)))
+                    End();
+            }
+        }
+
+        /// <summary>
+        /// Ends the window's thread, whatever the window does on closing.
+        /// </summary>
+        private void End()
+        {
+            if (form != null && !IsClosed)
+            {
+                try
+                {
+                    form.BeginInvoke(new Action(Application.ExitThread));
+                }
+                catch (InvalidOperationException)
+                {
+                }
                 WaitClosed(TimeSpan.FromSeconds(30));
             }
         }

@@ -1,4 +1,5 @@
 using System.Linq;
+using Shared;
 using TurboVUi;
 
 namespace DispatchCore.UserManager
@@ -19,6 +20,35 @@ namespace DispatchCore.UserManager
         {
             this.gatewayList = gatewayList;
             ContactList = new ContactList(this);
+            gatewayList.OnStatusesChange += gatewayList_OnStatusesChange;
+            gatewayList.OnStatusesRemove += gatewayList_OnStatusesRemove;
+        }
+
+        /// <summary>
+        /// Tells the statuses that the gateways changed, on the UI thread, where the lists and
+        /// buttons that show them live: one alone through OnStatusChange, more through
+        /// OnStatusesChange.
+        /// </summary>
+        private void gatewayList_OnStatusesChange(DispatchSubscriberStatus[] statuses)
+        {
+            UIHandler.Instance.BeginInvoke(() =>
+            {
+                if (statuses.Length == 1)
+                    OnStatusChange?.Invoke(statuses[0]);
+                else
+                    OnStatusesChange?.Invoke(statuses);
+            });
+        }
+
+        private void gatewayList_OnStatusesRemove(User[] users)
+        {
+            UIHandler.Instance.BeginInvoke(() =>
+            {
+                if (users.Length == 1)
+                    OnStatusRemove?.Invoke(users[0]);
+                else
+                    OnStatusesRemove?.Invoke(users);
+            });
         }
 
         /// <summary>

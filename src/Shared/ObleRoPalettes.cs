@@ -12,5 +12,13 @@ namespace Shared
         {
             get { return false; }
         }
+
+        /// <summary>
+        /// Whether the windows use the default palette, which they do.
+        /// </summary>
+        public static bool IsDefaultPalette
+        {
+            get { return true; }
+        }
     }
 }

@@ -6,7 +6,8 @@ namespace Shared
 {
     /// <summary>
     /// Runs code on the UI thread from any thread. The program's start tells it which thread that
-    /// is; before that, or on that thread, code runs at once on the calling thread. The code goes
+    /// is; before that, on that thread, or once that thread has ended, code runs at once on the
+    /// calling thread. The code goes
     /// through a control made on that thread (under Mono, WindowsFormsSynchronizationContext always
     /// goes to the first UI thread of the process, which need not be this one).
     /// </summary>
@@ -36,7 +37,7 @@ namespace Shared
         /// </summary>
         public void Invoke(MethodInvoker method)
         {
-            if (uiControl == null || Thread.CurrentThread == uiThread)
+            if (uiControl == null || Thread.CurrentThread == uiThread || !uiThread.IsAlive)
             {
                 method();
             }
@@ -51,7 +52,7 @@ namespace Shared
         /// </summary>
         public void BeginInvoke(MethodInvoker method)
         {
-            if (uiControl == null)
+            if (uiControl == null || !uiThread.IsAlive)
             {
                 method();
             }

@@ -17,6 +17,15 @@ namespace TurboVUi
 
         public int Port { get; private set; }
 
+        /// <summary>
+        /// "host:port", or a host alone on the default port; throws on a text that names no host
+        /// or port.
+        /// </summary>
+        public static TurboVUiEndPoint Parse(string text)
+        {
+            return ObleRoClientConnectionDefinition.Parse(text).Endpoint;
+        }
+
         public bool IsEqualTo(TurboVUiEndPoint other)
         {
             return other != null && string.Equals(other.Host, Host, System.StringComparison.OrdinalIgnoreCase) && other.Port == Port;

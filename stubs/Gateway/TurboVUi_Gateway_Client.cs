@@ -1,22 +1,269 @@
 // Stand-in for the radio gateway's client library (the gateway is a host that is not here): a
-// connection to one gateway, with the members the parts call. Compiled into DispatchCore, since
-// it shares the TurboVUi types.
+// connection to one gateway, with the members the parts call. It talks to the gateway stand-in
+// (stubs/GatewayServer) over TCP in plain lines of tab-separated fields. Compiled into
+// DispatchCore, since it shares the TurboVUi types.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+
 namespace TurboVUi
 {
+    public delegate void OnConnectDel(TurboVUi_Gateway_Client client, LoginReply reply);
+    public delegate void OnGatewayChangeDel(TurboVUi_Gateway_Client client);
+
+    /// <summary>
+    /// A subscriber that the gateway reports, with the contact groups it stands in.
+    /// </summary>
+    public class GatewaySubscriber
+    {
+        public GatewaySubscriber(User user, string[] contactGroups)
+        {
+            User = user;
+            ContactGroups = contactGroups;
+        }
+
+        public User User { get; private set; }
+
+        public string[] ContactGroups { get; private set; }
+    }
+
     /// <summary>
     /// A connection to one radio gateway.
     /// </summary>
     public class TurboVUi_Gateway_Client
     {
         /// <summary>
-        /// The gateway's address.
+        /// How long a connection and the login's answer are waited for.
         /// </summary>
-        public TurboVUiEndPoint Host { get; private set; }
+        private const int TIMEOUT_MS = 5000;
+
+        private readonly string name;
+        private readonly string password;
+        private readonly object sync = new object();
+        private readonly List<GatewaySubscriber> subscribers = new List<GatewaySubscriber>();
+        private TcpClient connection;
+        private bool loggedIn;
+        private TimeSpan clockOffset;
+        private Zone[] zones = new Zone[0];
+
+        public TurboVUi_Gateway_Client(LICENSE_TYPE licenseType, TurboVUiEndPoint host, string name, string password,
+            SharedWinForms.WindowsSystemAdapter systemAdapter, TurboVUiAudioLib.WindowsAudioAdapter audioAdapter, object unused)
+        {
+            Host = host;
+            this.name = name;
+            this.password = password;
+            LoginReply = LOGIN_REPLY.NOT_CONNECTED;
+        }
+
+        /// <summary>
+        /// The gateway's answer to each login, from the client's own thread: REFUSED_NO_RESPONSE
+        /// when the gateway cannot be reached or does not answer.
+        /// </summary>
+        public event OnConnectDel OnConnect;
+
+        /// <summary>
+        /// A connection that had logged in was lost (not raised for Disconnect).
+        /// </summary>
+        public event OnGatewayChangeDel OnDisconnect;
+
+        /// <summary>
+        /// What the gateway reports (name, versions, radio, clock, zones, subscribers) changed.
+        /// </summary>
+        public event OnGatewayChangeDel OnGatewayChange;
+
+        /// <summary>
+        /// The gateway's address; a change takes effect at the next Connect.
+        /// </summary>
+        public TurboVUiEndPoint Host { get; set; }
 
         public string GatewayName { get; private set; }
 
         /// <summary>
-        /// Keys the radio to talk to the user. No gateway is here, so nothing goes on the air.
+        /// The answer to the last login; NOT_CONNECTED before the first.
+        /// </summary>
+        public LOGIN_REPLY LoginReply { get; private set; }
+
+        public ushort GatewayMajVers { get; private set; }
+
+        public ushort GatewayMinVers { get; private set; }
+
+        public ushort GatewayBuildVers { get; private set; }
+
+        /// <summary>
+        /// The firmware of the gateway's radio; empty while no radio is connected to it.
+        /// </summary>
+        public string RadioFirmwareVersion { get; private set; } = "";
+
+        /// <summary>
+        /// The gateway's clock, in UTC.
+        /// </summary>
+        public DateTime GatewayTime
+        {
+            get { return DateTime.UtcNow + clockOffset; }
+        }
+
+        public Zone[] Zones
+        {
+            get { lock (sync) return zones; }
+        }
+
+        public GatewaySubscriber[] Subscribers
+        {
+            get { lock (sync) return subscribers.ToArray(); }
+        }
+
+        /// <summary>
+        /// Connects and logs in on a thread of the client's; OnConnect tells the answer. A client
+        /// that is connecting or connected already is left as it is.
+        /// </summary>
+        public void Connect()
+        {
+            TcpClient tcp = new TcpClient();
+            lock (sync)
+            {
+                if (connection != null)
+                {
+                    return;
+                }
+                connection = tcp;
+            }
+            TurboVUiEndPoint host = Host;
+            new Thread(() => Run(tcp, host)) { IsBackground = true, Name = "Gateway " + host }.Start();
+        }
+
+        public void Disconnect()
+        {
+            TcpClient tcp;
+            lock (sync)
+            {
+                tcp = connection;
+                connection = null;
+                loggedIn = false;
+            }
+            tcp?.Close();
+        }
+
+        private void Run(TcpClient tcp, TurboVUiEndPoint host)
+        {
+            LOGIN_REPLY reply = LOGIN_REPLY.REFUSED_NO_RESPONSE;
+            LineReader reader = null;
+            try
+            {
+                if (tcp.ConnectAsync(host.Host, host.Port).Wait(TIMEOUT_MS))
+                {
+                    NetworkStream stream = tcp.GetStream();
+                    tcp.ReceiveTimeout = TIMEOUT_MS;
+                    Send(tcp, "LOGIN", password, name);
+                    reader = new LineReader(stream);
+                    string[] answer = reader.ReadLines().FirstOrDefault();
+                    if (answer != null && answer[0] == "LOGIN" && answer.Length > 1 && !Enum.TryParse(answer[1], out reply))
+                    {
+                        reply = LOGIN_REPLY.REFUSED_OTHER;
+                    }
+                    tcp.ReceiveTimeout = 0;
+                }
+            }
+            catch (Exception ex) when (ex is AggregateException || ex is IOException || ex is SocketException || ex is ObjectDisposedException || ex is InvalidOperationException)
+            {
+            }
+            lock (sync)
+            {
+                LoginReply = reply;
+                loggedIn = reply == LOGIN_REPLY.ACCEPTED && connection == tcp;
+                if (!loggedIn && connection == tcp)
+                {
+                    connection = null;
+                }
+            }
+            OnConnect?.Invoke(this, new LoginReply(reply));
+            if (reply != LOGIN_REPLY.ACCEPTED)
+            {
+                tcp.Close();
+                return;
+            }
+            try
+            {
+                // The lines that came with the answer, then each read as it comes.
+                foreach (string[] fields in reader.Buffered().Concat(reader.ReadLines()))
+                {
+                    Take(fields);
+                    if (!reader.HasBuffered)
+                    {
+                        OnGatewayChange?.Invoke(this);
+                    }
+                }
+            }
+            catch (Exception ex) when (ex is IOException || ex is ObjectDisposedException || ex is InvalidOperationException)
+            {
+            }
+            bool lost;
+            lock (sync)
+            {
+                lost = connection == tcp;
+                if (lost)
+                {
+                    connection = null;
+                    loggedIn = false;
+                }
+            }
+            tcp.Close();
+            if (lost)
+            {
+                OnDisconnect?.Invoke(this);
+            }
+        }
+
+        /// <summary>
+        /// One line of what the gateway reports.
+        /// </summary>
+        private void Take(string[] fields)
+        {
+            lock (sync)
+            {
+                switch (fields[0])
+                {
+                    case "GATEWAY" when fields.Length == 5:
+                        GatewayName = fields[1];
+                        GatewayMajVers = ushort.Parse(fields[2]);
+                        GatewayMinVers = ushort.Parse(fields[3]);
+                        GatewayBuildVers = ushort.Parse(fields[4]);
+                        break;
+                    case "CLOCK" when fields.Length == 2:
+                        clockOffset = DateTime.Parse(fields[1], null, System.Globalization.DateTimeStyles.RoundtripKind).ToUniversalTime() - DateTime.UtcNow;
+                        break;
+                    case "RADIO" when fields.Length == 2:
+                        RadioFirmwareVersion = fields[1];
+                        break;
+                    case "ZONE" when fields.Length >= 3:
+                        Zone zone = new Zone { id = ushort.Parse(fields[1]), name = fields[2], visible = true };
+                        zone.channels = fields.Skip(3).Select(c => c.Split('=')).Select(c => new Channel { id = ushort.Parse(c[0].Trim()), name = c.Last().Trim(), visible = true }).ToArray();
+                        zones = zones.Where(z => z.id != zone.id).Concat(new[] { zone }).ToArray();
+                        break;
+                    case "SUBSCRIBER" when fields.Length == 5:
+                        User user = new User(ulong.Parse(fields[1]), fields[4]) { isGroup = fields[2] == "talkgroup", isMototrboRadio = true };
+                        subscribers.RemoveAll(s => s.User.id == user.id);
+                        subscribers.Add(new GatewaySubscriber(user, fields[3].Split(',').Select(g => g.Trim()).Where(g => g.Length > 0).ToArray()));
+                        break;
+                    case "REMOVE" when fields.Length == 2:
+                        subscribers.RemoveAll(s => s.User.id == ulong.Parse(fields[1]));
+                        break;
+                }
+            }
+        }
+
+        private static void Send(TcpClient tcp, params string[] fields)
+        {
+            byte[] line = Encoding.UTF8.GetBytes(string.Join("\t", fields.Select(f => f.Replace('\t', ' ').Replace('\n', ' '))) + "\n");
+            tcp.GetStream().Write(line, 0, line.Length);
+        }
+
+        /// <summary>
+        /// Keys the radio to talk to the user. The gateway stand-in takes no calls yet, so nothing
+        /// goes on the air.
         /// </summary>
         public void BeginTransmit(User user)
         {
@@ -30,45 +277,54 @@ namespace TurboVUi
         }
 
         /// <summary>
-        /// Sends the user's radio a call alert. No gateway is here, so nothing is sent.
+        /// Sends the user's radio a call alert. The gateway stand-in takes no call alerts yet, so
+        /// nothing is sent.
         /// </summary>
         public void SendCallAlert(User user)
         {
         }
 
         /// <summary>
-        /// Asks the user's radio to answer a radio check. No gateway is here, so nothing is sent.
+        /// Asks the user's radio to answer a radio check. The gateway stand-in takes no radio
+        /// checks yet, so nothing is sent.
         /// </summary>
         public void SendRadioCheck(User user)
         {
         }
 
         /// <summary>
-        /// Sends the user's radio a text. No gateway is here, so nothing is sent.
+        /// Sends the user's radio a text. The gateway stand-in takes no texts yet, so nothing is
+        /// sent.
         /// </summary>
         public void SendTextMessage(User user, string text)
         {
         }
 
         /// <summary>
-        /// Asks the user's radio for its position. No gateway is here, so nothing is asked and no
-        /// answer comes.
+        /// Asks the user's radio for its position. The gateway stand-in takes no locate requests
+        /// yet, so nothing is asked and no answer comes.
         /// </summary>
         public void ImmediateLocationRequest(User user, bool unused)
         {
         }
 
         /// <summary>
-        /// No gateway is here, so the connection is never up.
+        /// Whether the client is logged in to its gateway.
         /// </summary>
         public bool IsConnected()
         {
-            return false;
+            lock (sync)
+            {
+                return loggedIn;
+            }
         }
 
+        /// <summary>
+        /// Whether the gateway has its radio.
+        /// </summary>
         public bool IsRadioConnected
         {
-            get { return false; }
+            get { return IsConnected() && RadioFirmwareVersion.Length > 0; }
         }
 
         public CALL_DIRECTION CallDirection
@@ -77,24 +333,84 @@ namespace TurboVUi
         }
 
         /// <summary>
-        /// Raises or clears the radio's emergency. No gateway is here, so nothing is sent.
+        /// Raises or clears the radio's emergency. The gateway stand-in takes no emergencies yet,
+        /// so nothing is sent.
         /// </summary>
         public void SetEmergencyState(bool emergency)
         {
         }
 
         /// <summary>
-        /// Presses one of the radio's programmable buttons. No gateway is here, so nothing is sent.
+        /// Presses one of the radio's programmable buttons. The gateway stand-in takes no button
+        /// presses yet, so nothing is sent.
         /// </summary>
         public void PressButton(PUI_ID button, PUI_STATE state)
         {
         }
 
         /// <summary>
-        /// Moves the radio to a zone and channel. No gateway is here, so nothing is sent.
+        /// Moves the radio to a zone and channel. The gateway stand-in takes no channel changes
+        /// yet, so nothing is sent.
         /// </summary>
         public void ChangeChannel(ushort zone, ushort channel)
         {
+        }
+
+        /// <summary>
+        /// Splits what the gateway sends into lines of tab-separated fields, and tells whether more
+        /// lines have come than were taken.
+        /// </summary>
+        private class LineReader
+        {
+            private readonly Stream stream;
+            private readonly byte[] buffer = new byte[8192];
+            private readonly MemoryStream partLine = new MemoryStream();
+            private readonly Queue<string[]> lines = new Queue<string[]>();
+
+            public LineReader(Stream stream)
+            {
+                this.stream = stream;
+            }
+
+            public bool HasBuffered
+            {
+                get { return lines.Count > 0; }
+            }
+
+            public IEnumerable<string[]> Buffered()
+            {
+                while (lines.Count > 0)
+                {
+                    yield return lines.Dequeue();
+                }
+            }
+
+            /// <summary>
+            /// The lines, read as they come, until the gateway hangs up.
+            /// </summary>
+            public IEnumerable<string[]> ReadLines()
+            {
+                int read;
+                while ((read = stream.Read(buffer, 0, buffer.Length)) > 0)
+                {
+                    for (int i = 0; i < read; i++)
+                    {
+                        if (buffer[i] == '\n')
+                        {
+                            lines.Enqueue(Encoding.UTF8.GetString(partLine.ToArray()).TrimEnd('\r').Split('\t'));
+                            partLine.SetLength(0);
+                        }
+                        else
+                        {
+                            partLine.WriteByte(buffer[i]);
+                        }
+                    }
+                    while (lines.Count > 0)
+                    {
+                        yield return lines.Dequeue();
+                    }
+                }
+            }
         }
     }
 

@@ -77,8 +77,8 @@ namespace Tests.EvraTo
         }
 
         /// <summary>
-        /// A subscriber that the gateways report in the contact group. (No gateway is here, so the
-        /// test puts it in the list itself.)
+        /// A subscriber that the gateways report in the contact group. (The window's licence check
+        /// leaves no gateway connected here, so the test puts it in the list itself.)
         /// </summary>
         private static DispatchSubscriberStatus AddSubscriber(DispatchController controller, User user, string group)
         {
@@ -238,6 +238,34 @@ namespace Tests.EvraTo
             Assert.False(micShown());
             window.Invoke(() => { Field<ToolStripMenuItem>(window.Form, "editModeToolStripMenuItem").PerformClick(); return 0; });
             Assert.True(micShown());
+        }
+
+        [Fact]
+        public void WithoutLicenceManageGatewaysKeepsTheGatewayButDoesNotConnectIt()
+        {
+            DispatchFileSettings settings = new DispatchFileSettings(settingsFile);
+            using (Tests.SelvoRix.GatewayStandIn gateway = new Tests.SelvoRix.GatewayStandIn("--password secret", Tests.SelvoRix.GatewayConnectionTests.Subscribers))
+            {
+                FormThread window = Open(new DispatchController(settings, NoLicense()), settings);
+                ClickMenu(window, "manageGatewaysToolStripMenuItem");
+                ManageGatewaysForm manage = window.WaitForForm<ManageGatewaysForm>();
+                window.Form.BeginInvoke(new Action(() => ((Button)manage.Controls.Find("addButton", true)[0]).PerformClick()));
+                AddGatewayForm dialog = window.WaitForForm<AddGatewayForm>();
+                window.Invoke(() =>
+                {
+                    dialog.Address = new ObleRoClientConnectionDefinition(gateway.Address);
+                    dialog.Password = "secret";
+                    ((Button)dialog.Controls.Find("addButton", true)[0]).PerformClick();
+                    return 0;
+                });
+
+                // The gateway is in the layout; the licence leaves it no connection.
+                Assert.True(FormThread.Until(() => settings.gateways?.Count == 1, Wait));
+                XPTable.Models.Table table = window.Invoke(() => (XPTable.Models.Table)manage.Controls.Find("table1", true)[0]);
+                Assert.True(FormThread.Until(() => window.Invoke(() => table.TableModel.Rows.Count == 1 && table.TableModel.Rows[0].Cells[4].Text == "Not enough licenses"), Wait));
+                Assert.False(gateway.Logged(l => l.Contains("login"), 2));
+                window.Invoke(() => { manage.Close(); return 0; });
+            }
         }
 
         /// <summary>

@@ -47,6 +47,11 @@ namespace SelvoRix
             return GetImage(image, ORIGINAL_SIZE, Color.Black, transparency, ColorTarget.Transparent);
         }
 
+        public static Image GetImage(CommonImageEnum image, int sizeInPixels, Color colorOverride, float transparency)
+        {
+            return GetImage(image, sizeInPixels, colorOverride, transparency, ColorTarget.Black);
+        }
+
         public static Image GetImage(CommonImageEnum image, int sizeInPixels, Color colorOverride, float transparency, ColorTarget target)
         {
             if (sizeInPixels < 0)

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using DBManagerLib;
 using DispatchCore;
 using DispatchCore.UserManager;
@@ -24,6 +25,11 @@ namespace SelvoRix
         /// </summary>
         private static readonly TimeSpan LocateTimeout = TimeSpan.FromSeconds(30);
 
+        /// <summary>
+        /// How often a gateway that the licence allows and that is not connected is tried again.
+        /// </summary>
+        private static readonly TimeSpan ReconnectInterval = TimeSpan.FromSeconds(5);
+
         private readonly DispatchFileSettings fileSettings;
         private readonly UserHash<SharedClientProperties> clientsOfUsers = new UserHash<SharedClientProperties>();
         private DispatchLicenseSettings license;
@@ -31,20 +37,27 @@ namespace SelvoRix
         private User selectedUser;
         private IGPSControl gpsController;
         private readonly EmergencyQueue emergencyQueue = new EmergencyQueue();
+        private readonly GatewaySubscriberList gatewaySubscriberList = new GatewaySubscriberList(true);
+        private readonly List<ClientHolder> clientHolders = new List<ClientHolder>();
+        private readonly Timer reconnectTimer;
 
         public event OnSelectedUserChangedDel OnSelectedUserChanged;
         public event OnDispatchHistoryEventV2Del OnDispatchHistoryEventV2;
+        public event OnClientListAddClientDel OnClientListAddClient;
+        public event OnClientListRemoveClientDel OnClientListRemoveClient;
 
         public DispatchController(DispatchFileSettings fileSettings, DispatchLicenseSettings license)
         {
             this.fileSettings = fileSettings;
             this.license = license;
-            DispatchUserList = new DispatchSubscriberList(new GatewaySubscriberList(true));
+            DispatchUserList = new DispatchSubscriberList(gatewaySubscriberList);
             MissedCallManager = new MissedCallManager();
             SystemWarningList = new SystemWarningList();
             GPSImmediateLocationRequester = new GPSImmediateLocationRequester();
             GPSLicenseManager = new GPSLicenseManager(license, fileSettings.gpsSettings);
             emergencyQueue.EmergencyQueueTimeout = fileSettings.settings.emergencyQueueTimeout;
+            reconnectTimer = new Timer(state => ReconnectGateways(), null, ReconnectInterval, ReconnectInterval);
+            ConnectGateways();
         }
 
         /// <summary>
@@ -179,6 +192,7 @@ namespace SelvoRix
         {
             this.license = license;
             GPSLicenseManager = new GPSLicenseManager(license, fileSettings.gpsSettings);
+            ConnectGateways();
         }
 
         /// <summary>
@@ -319,16 +333,179 @@ namespace SelvoRix
             GPSImmediateLocationRequester.Request(user, clients, LocateTimeout, this);
         }
 
+        #region Gateway connections
+
         /// <summary>
-        /// The connection's transmit delay, from the gateway of the settings at the client's
-        /// address; none for a client the settings do not name.
+        /// Makes the connections follow the layout's gateways: a connection for each new gateway
+        /// (a changed gateway is a new settings object), none for a gateway that has gone, and as
+        /// many connected as the licence allows, in the layout's order.
+        /// </summary>
+        public void ConnectGateways()
+        {
+            List<GatewayConnectionSettings> gateways = fileSettings.gateways ?? new List<GatewayConnectionSettings>();
+            List<ClientHolder> added = new List<ClientHolder>();
+            List<ClientHolder> removed;
+            ClientHolder[] notAllowed;
+            lock (clientHolders)
+            {
+                removed = clientHolders.Where(h => !gateways.Contains(h.Settings)).ToList();
+                clientHolders.RemoveAll(removed.Contains);
+                foreach (GatewayConnectionSettings gateway in gateways.Where(g => !clientHolders.Any(h => h.Settings == g)))
+                {
+                    TurboVUi_Gateway_Client client = new TurboVUi_Gateway_Client(LICENSE_TYPE.LICENSE_WINDOWS, new ObleRoClientConnectionDefinition(gateway.address).Endpoint,
+                        Environment.MachineName, gateway.password, new SharedWinForms.WindowsSystemAdapter(), new TurboVUiAudioLib.WindowsAudioAdapter(), null);
+                    client.OnConnect += client_OnConnect;
+                    client.OnGatewayChange += client_OnGatewayChange;
+                    client.OnDisconnect += client_OnDisconnect;
+                    new SharedClientProperties(client, gateway.properties);
+                    added.Add(new ClientHolder(gateway, client));
+                }
+                clientHolders.AddRange(added);
+                clientHolders.Sort((a, b) => gateways.IndexOf(a.Settings).CompareTo(gateways.IndexOf(b.Settings)));
+                // The licence allows its number of gateway connections.
+                for (int i = 0; i < clientHolders.Count; i++)
+                {
+                    clientHolders[i].AllowToConnect = i < license.MaxConnections;
+                }
+                notAllowed = clientHolders.Where(h => !h.AllowToConnect).ToArray();
+            }
+            foreach (ClientHolder holder in removed)
+            {
+                Disconnect(holder);
+                SharedClientProperties.GetProperties(holder.Client)?.Remove();
+                OnClientListRemoveClient?.Invoke(holder.Client);
+            }
+            foreach (ClientHolder holder in notAllowed)
+            {
+                Disconnect(holder);
+            }
+            foreach (ClientHolder holder in added)
+            {
+                OnClientListAddClient?.Invoke(holder.Client);
+            }
+            ReconnectGateways();
+        }
+
+        /// <summary>
+        /// Connects each allowed gateway that is not connected: to its primary address, or in Auto
+        /// to the secondary one after the primary failed, and back.
+        /// </summary>
+        private void ReconnectGateways()
+        {
+            ClientHolder[] holders;
+            lock (clientHolders)
+            {
+                holders = clientHolders.Where(h => h.AllowToConnect).ToArray();
+            }
+            foreach (ClientHolder holder in holders.Where(h => !h.Client.IsConnected()))
+            {
+                bool secondary = holder.PrimarySecondary == ConnectionPriSecEnum.Secondary
+                    || (holder.PrimarySecondary == ConnectionPriSecEnum.Auto && holder.TrySecondary && holder.HasSecondary);
+                holder.Client.Host = new ObleRoClientConnectionDefinition(secondary ? holder.Settings.secondaryAddress : holder.Settings.address).Endpoint;
+                holder.Client.Connect();
+            }
+        }
+
+        private void Disconnect(ClientHolder holder)
+        {
+            holder.Client.Disconnect();
+            gatewaySubscriberList.GatewayLost(holder.Client);
+        }
+
+        private ClientHolder FindClientHolder(TurboVUi_Gateway_Client client)
+        {
+            lock (clientHolders)
+            {
+                return clientHolders.FirstOrDefault(h => h.Client == client);
+            }
+        }
+
+        private void client_OnConnect(TurboVUi_Gateway_Client client, LoginReply reply)
+        {
+            ClientHolder holder = FindClientHolder(client);
+            if (holder == null)
+            {
+                // The gateway left the layout while it was being connected.
+                client.Disconnect();
+            }
+            else if (reply.response != LOGIN_REPLY.ACCEPTED)
+            {
+                // The next try goes to the other address.
+                holder.TrySecondary = !holder.TrySecondary;
+            }
+        }
+
+        /// <summary>
+        /// The gateway's subscribers reach the subscriber list; a subscriber is reached through the
+        /// first connected gateway that reports it.
+        /// </summary>
+        private void client_OnGatewayChange(TurboVUi_Gateway_Client client)
+        {
+            SharedClientProperties properties = SharedClientProperties.GetProperties(client);
+            if (properties == null || FindClientHolder(client) == null)
+            {
+                return;
+            }
+            GatewaySubscriber[] subscribers = client.Subscribers;
+            lock (clientsOfUsers)
+            {
+                foreach (GatewaySubscriber subscriber in subscribers)
+                {
+                    SharedClientProperties current = clientsOfUsers[subscriber.User];
+                    if (current == null || !current.client.IsConnected())
+                    {
+                        clientsOfUsers[subscriber.User] = properties;
+                    }
+                }
+            }
+            gatewaySubscriberList.SetGatewaySubscribers(client, subscribers);
+        }
+
+        private void client_OnDisconnect(TurboVUi_Gateway_Client client)
+        {
+            gatewaySubscriberList.GatewayLost(client);
+        }
+
+        /// <summary>
+        /// The connection's gateway; a client the layout does not name gets a gateway of default
+        /// settings, with no transmit delay.
         /// </summary>
         public ClientHolder GetClientHolder(TurboVUi_Gateway_Client client)
         {
-            string address = client.Host == null ? null : client.Host.ToString();
-            GatewayConnectionSettings gateway = (fileSettings.gateways ?? new List<GatewayConnectionSettings>()).FirstOrDefault(g => g.address == address || g.secondaryAddress == address);
-            return new ClientHolder(TimeSpan.FromMilliseconds(gateway == null ? 0 : gateway.transmitDelay));
+            return FindClientHolder(client) ?? new ClientHolder(new GatewayConnectionSettings(), client);
         }
+
+        public ClientHolder[] GetAllClientHolders()
+        {
+            lock (clientHolders)
+            {
+                return clientHolders.ToArray();
+            }
+        }
+
+        public TurboVUi_Gateway_Client[] GetAllClients()
+        {
+            return GetAllClientHolders().Select(h => h.Client).ToArray();
+        }
+
+        public TurboVUi_Gateway_Client FindClientByAddress(ObleRoClientConnectionDefinition address)
+        {
+            string endpoint = address.Endpoint.ToString();
+            return GetAllClientHolders().Where(h => new ObleRoClientConnectionDefinition(h.Settings.address).Endpoint.ToString() == endpoint
+                || (h.HasSecondary && new ObleRoClientConnectionDefinition(h.Settings.secondaryAddress).Endpoint.ToString() == endpoint)).Select(h => h.Client).FirstOrDefault();
+        }
+
+        public TurboVUi_Gateway_Client[] FindClientsByAddress(string[] addresses)
+        {
+            return addresses.Select(a => FindClientByAddress(new ObleRoClientConnectionDefinition(a))).Where(c => c != null).ToArray();
+        }
+
+        public ObleRoClientConnectionDefinition[] GetClientAddresses(TurboVUi_Gateway_Client[] clients)
+        {
+            return clients.Select(FindClientHolder).Where(h => h != null).Select(h => new ObleRoClientConnectionDefinition(h.Settings.address)).ToArray();
+        }
+
+        #endregion
 
         /// <summary>
         /// Whether the call's recording is in the history; false when history logging is off.
@@ -345,6 +522,18 @@ namespace SelvoRix
         public void Dispose()
         {
             EndCall();
+            reconnectTimer.Dispose();
+            ClientHolder[] holders;
+            lock (clientHolders)
+            {
+                holders = clientHolders.ToArray();
+                clientHolders.Clear();
+            }
+            foreach (ClientHolder holder in holders)
+            {
+                holder.Client.Disconnect();
+                SharedClientProperties.GetProperties(holder.Client)?.Remove();
+            }
             emergencyQueue.Dispose();
             (GPSController as IDisposable)?.Dispose();
         }

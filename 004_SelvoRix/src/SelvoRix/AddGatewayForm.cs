@@ -1,7 +1,7 @@
 using Shared;
 using System;
 using System.Windows.Forms;
-using ZenroBex;
+using TurboVUi;
 
 namespace SelvoRix
 {
@@ -177,7 +177,7 @@ namespace SelvoRix
                 Application.DoEvents();
 
                 // Uses only the primary address and does not check the secondary.
-                var tmpClient = new ZenroBex_Gateway_Client(LICENSE_TYPE.LICENSE_WINDOWS, Address.Endpoint, "Test", passwordTxt.Text, new SharedWinForms.WindowsSystemAdapter(), new ZenroBexAudioLib.WindowsAudioAdapter(), null);
+                var tmpClient = new TurboVUi_Gateway_Client(LICENSE_TYPE.LICENSE_WINDOWS, Address.Endpoint, "Test", passwordTxt.Text, new SharedWinForms.WindowsSystemAdapter(), new TurboVUiAudioLib.WindowsAudioAdapter(), null);
                 tmpClient.OnConnect += client_OnConnect;
 
                 try
@@ -196,7 +196,7 @@ namespace SelvoRix
         /// This may be raised off the UI thread, so all control access is marshalled through
         /// UIHandler.
         /// </summary>
-        void client_OnConnect(ZenroBex_Gateway_Client client, LoginReply reply)
+        void client_OnConnect(TurboVUi_Gateway_Client client, LoginReply reply)
         {
             UIHandler.Instance.Invoke(new MethodInvoker(() =>
             {

@@ -3,8 +3,6 @@ using System.Windows.Forms;
 using TurboVUi;
 
 namespace SelvoRix {
-	 public delegate void OnDeviceListSelectionChangedDel();
-
 	 public enum DeviceListSelectionMode {
 		  SelectSingleLine,
 		  SelectCheckboxes

@@ -410,7 +410,7 @@ namespace SelvoRix
         public void SetGatewayStatusInfo(GatewayStatusInfo[] clientStatuses, DeviceListUpdateMode updateMode)
         {
             // Skips all work in the forms designer, where there are no live gateways.
-            if (LicenseManager.UsageMode == LicenseUsageMode.Designtime) return;
+            if (System.ComponentModel.LicenseManager.UsageMode == LicenseUsageMode.Designtime) return;
 
             if (clientStatuses != null)
             {

@@ -7,6 +7,7 @@ using DispatchCore.UserManager;
 using TurboVUi;
 using SelvoRix.TabPages;
 using System.Threading;
+using Shared;
 
 namespace SelvoRix
 {
@@ -86,6 +87,27 @@ namespace SelvoRix
             flashTimer.Interval = 500;
             flashTimer.Tick += FlashTimer_Tick;
             flashTimer.Start();
+
+            // Subscribers that the gateways report or drop later come and go from the grid.
+            controller.DispatchUserList.OnStatusChange += status => CheckGridLayout();
+            controller.DispatchUserList.OnStatusesChange += statuses => CheckGridLayout();
+            controller.DispatchUserList.OnStatusRemove += user => CheckGridLayout();
+            controller.DispatchUserList.OnStatusesRemove += users => CheckGridLayout();
+        }
+
+        /// <summary>
+        /// Lays the grid out again when the contact group has more or fewer subscribers than it
+        /// shows.
+        /// </summary>
+        void CheckGridLayout()
+        {
+            UIHandler.Instance.BeginInvoke(() =>
+            {
+                if (!IsDisposed && flowPanel.Controls.Count != dispatchController.DispatchUserList.GetAllUserStatuses().Count(s => s.GroupNames.Contains(contactGroup)))
+                {
+                    AddSubscriberGridLayout();
+                }
+            });
         }
 
         void FlashTimer_Tick(object sender, EventArgs e)

@@ -14,6 +14,7 @@ using GPSDisplay;
 using GPSHandler;
 using LicenseManager;
 using SelvoRix.Config_Wizard.GUI;
+using SelvoRix.UserListDockingPanel;
 using Shared;
 
 namespace SelvoRix
@@ -111,6 +112,8 @@ namespace SelvoRix
         private readonly KryptonDockingManager dockingManager = new KryptonDockingManager();
         private readonly FenceConditionDockingPanel fenceConditionDockingPanel;
         private readonly KryptonDockspaceSeparator fenceConditionSeparator = new KryptonDockspaceSeparator { Dock = DockStyle.Bottom };
+        private readonly TurboVUiGroupListView subscriberListPanel;
+        private readonly KryptonDockspaceSeparator subscriberListSeparator = new KryptonDockspaceSeparator { Dock = DockStyle.Left };
         private GPSForm mapViewer;
         private ReverseGeocodeSelectedUser geocodeSelectedUser;
 
@@ -130,6 +133,10 @@ namespace SelvoRix
             fenceConditionDockingPanel = new FenceConditionDockingPanel(dispatchController) { Dock = DockStyle.Bottom, Height = 120 };
             mainPanel.Controls.Add(fenceConditionSeparator);
             mainPanel.Controls.Add(fenceConditionDockingPanel);
+            // The subscribers that the gateways report, by contact group, are docked beside them.
+            subscriberListPanel = new TurboVUiGroupListView(dispatchController.DispatchUserList) { Name = "subscriberListPanel", Dock = DockStyle.Left, Width = 220 };
+            mainPanel.Controls.Add(subscriberListSeparator);
+            mainPanel.Controls.Add(subscriberListPanel);
         }
 
         protected override void Dispose(bool disposing)
@@ -153,14 +160,17 @@ namespace SelvoRix
             // The licence first, so that the GPS tracking is set up once, for the licence in force.
             LicenseTimer_Tick(this, EventArgs.Empty);
             ShowSettings();
+            // The subscriber list drops what comes before it is made.
+            subscriberListPanel.ReloadList();
         }
 
         /// <summary>
-        /// Shows what the settings lay out: the pages, the ribbon, the custom buttons, and the GPS
-        /// tracking with its fences.
+        /// Shows what the settings lay out: the gateway connections, the pages, the ribbon, the
+        /// custom buttons, and the GPS tracking with its fences.
         /// </summary>
         private void ShowSettings()
         {
+            dispatchController.ConnectGateways();
             LoadPages();
             UpdateVisibilities();
             CreateCustomButtons();
@@ -498,6 +508,14 @@ namespace SelvoRix
             }
         }
 
+        private void manageGatewaysToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            using (ManageGatewaysForm form = new ManageGatewaysForm(dispatchController, fileSettings))
+            {
+                form.ShowDialog(this);
+            }
+        }
+
         private void technicalSupportToolStripMenuItem_Click(object sender, EventArgs e)
         {
             using (TechnicalSupportForm form = new TechnicalSupportForm())
@@ -540,7 +558,6 @@ namespace SelvoRix
 
         // These open windows whose parts are not in the build yet.
         private void changeUserToolStripMenuItem_Click(object sender, EventArgs e) { }
-        private void manageGatewaysToolStripMenuItem_Click(object sender, EventArgs e) { }
         private void generalToolStripMenuItem_Click(object sender, EventArgs e) { }
         private void soundConfigurationPresetsToolStripMenuItem_Click(object sender, EventArgs e) { }
         private void updateLicenseToolStripMenuItem_Click(object sender, EventArgs e) { }

@@ -204,6 +204,11 @@ namespace ComponentFactory.Krypton.Navigator
 
         private void PagesChanged()
         {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new Action(PagesChanged));
+                return;
+            }
             content.SuspendLayout();
             foreach (KryptonPage page in Pages)
             {
@@ -247,12 +252,17 @@ namespace ComponentFactory.Krypton.Navigator
         }
 
         /// <summary>
-        /// Makes the headers and buttons of the bar again.
+        /// Makes the headers and buttons of the bar again, on the navigator's own thread.
         /// </summary>
         private void ShowBar()
         {
             if (initializing)
             {
+                return;
+            }
+            if (InvokeRequired)
+            {
+                BeginInvoke(new Action(ShowBar));
                 return;
             }
             bar.SuspendLayout();

@@ -38,20 +38,20 @@ namespace SelvoRix.UserListDockingPanel {
 				this.OnGroupCreated += TurboVUiGroupListView_OnGroupCreated;
 				this.OnGroupRemoved += TurboVUiGroupListView_OnGroupRemoved;
 
-				UserGroupImage = CommonImages.GetImage(CommonImageEnum.users);
-				UserAvailableImage = CommonImages.GetImage(CommonImageEnum.checkMarkGreen);
-				UserUnavailableImage = CommonImages.GetImage(CommonImageEnum.close);
-				MobileAppUserAvailableImage = CommonImages.GetImage(CommonImageEnum.app_checkmark);
-				MobileAppUserUnavailableImage = CommonImages.GetImage(CommonImageEnum.app_return);
-				UserRecieveCallImage = CommonImages.GetImage(CommonImageEnum.in_audio, 21);
-				UserTransmitCallImage = CommonImages.GetImage(CommonImageEnum.out_audio, 21);
-				UserHangtimeImage = CommonImages.GetImage(CommonImageEnum.pause, 21);
-				UserEmergencyImage = CommonImages.GetImage(CommonImageEnum.alert, 21);
-				UserCallAlertImage = CommonImages.GetImage(CommonImageEnum.callalert, 21);
+				UserGroupImage = CommonImages.GetImage(CommonImageEnum.GroupUser);
+				UserAvailableImage = CommonImages.GetImage(CommonImageEnum.AvailableUser);
+				UserUnavailableImage = CommonImages.GetImage(CommonImageEnum.UnavailableUser);
+				MobileAppUserAvailableImage = CommonImages.GetImage(CommonImageEnum.CellPhoneActive);
+				MobileAppUserUnavailableImage = CommonImages.GetImage(CommonImageEnum.CellPhoneInactive);
+				UserRecieveCallImage = CommonImages.GetImage(CommonImageEnum.ReceiveAudioCall, 21);
+				UserTransmitCallImage = CommonImages.GetImage(CommonImageEnum.TransmitAudioCall, 21);
+				UserHangtimeImage = CommonImages.GetImage(CommonImageEnum.HangtimeMode, 21);
+				UserEmergencyImage = CommonImages.GetImage(CommonImageEnum.ReceiveEmergency, 21);
+				UserCallAlertImage = CommonImages.GetImage(CommonImageEnum.CallAlert, 21);
 
-				GPSVisible = CommonImages.GetImage(CommonImageEnum.pin, 24, Color.FromArgb(50, 50, 50), 0.8f);
-				GPSNotVisible = CommonImages.GetImage(CommonImageEnum.pinHide, 24, Color.FromArgb(50, 50, 50), 0.8f);
-				GPSVisibleIndeterminate = CommonImages.GetImage(CommonImageEnum.xWhite, 24);
+				GPSVisible = CommonImages.GetImage(CommonImageEnum.GPSVisible, 24, Color.FromArgb(50, 50, 50), 0.8f);
+				GPSNotVisible = CommonImages.GetImage(CommonImageEnum.GPSInvisible, 24, Color.FromArgb(50, 50, 50), 0.8f);
+				GPSVisibleIndeterminate = CommonImages.GetImage(CommonImageEnum.GPSVisibleIndeterminate, 24);
 
 				searchList.OnSubscriberStatusUIClicked += SubscriberListView_OnSubscriberStatusUIClicked;
 
@@ -211,7 +211,7 @@ namespace SelvoRix.UserListDockingPanel {
 				ButtonSpecAny spec = new ButtonSpecAny();
 				spec.Enabled = ButtonEnabled.Container;
 				spec.Visible = true;
-				spec.Image = CommonImages.GetImage(CommonImageEnum.settings);
+				spec.Image = CommonImages.GetImage(CommonImageEnum.Empty);
 				page.ButtonSpecs.Add(spec);
 
 				ButtonSpecHeaderGroup gpsBtn = new ButtonSpecHeaderGroup();

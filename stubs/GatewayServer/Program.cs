@@ -1,0 +1,234 @@
+// Stand-in for a radio gateway (a host that is not here): listens on 127.0.0.1 for the consoles'
+// connections in the plain-line protocol of the client stand-in (stubs/Gateway), reports its name,
+// versions, radio, clock, zones and subscribers, logs what each console sends, and takes typed
+// commands on stdin for what the gateway tells its consoles.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+
+namespace GatewayServer
+{
+    /// <summary>
+    /// <c>mono GatewayServer.exe [--port N] [--password P] [--name NAME] [--lines N]
+    /// [--firmware F] [subscriber file]</c>. The port is 48222 by default; without a password every
+    /// password is taken; with --lines, a console beyond that many is told all lines are busy.
+    /// The subscriber file, and stdin, hold lines of fields split by '|':
+    /// <c>subscriber | id | name | contact groups (split by ',') | radio or talkgroup</c>,
+    /// <c>zone | id | name | channel id = channel name | ...</c>; stdin also takes
+    /// <c>remove | id</c>, <c>radio | on</c>, <c>radio | off</c> and <c>quit</c>.
+    /// </summary>
+    public static class Program
+    {
+        private static readonly object sync = new object();
+        private static readonly List<ConsoleConnection> consoles = new List<ConsoleConnection>();
+        private static readonly List<string[]> subscribers = new List<string[]>();
+        private static readonly List<string[]> zones = new List<string[]>();
+        private static string password;
+        private static string gatewayName = "Gateway";
+        private static string firmware = "R02.10.00";
+        private static bool radioConnected = true;
+        private static int lines;
+        private static int lastConsoleId;
+
+        public static int Main(string[] args)
+        {
+            int port = 48222;
+            string file = null;
+            for (int i = 0; i < args.Length; i++)
+            {
+                string value = i + 1 < args.Length ? args[i + 1] : null;
+                switch (args[i])
+                {
+                    case "--port": port = int.Parse(value); i++; break;
+                    case "--password": password = value; i++; break;
+                    case "--name": gatewayName = value; i++; break;
+                    case "--lines": lines = int.Parse(value); i++; break;
+                    case "--firmware": firmware = value; i++; break;
+                    default: file = args[i]; break;
+                }
+            }
+            if (file != null)
+            {
+                foreach (string line in File.ReadAllLines(file))
+                {
+                    Command(line, false);
+                }
+            }
+            TcpListener listener = new TcpListener(IPAddress.Loopback, port);
+            listener.Start();
+            Console.WriteLine($"GatewayServer {gatewayName} listening on 127.0.0.1:{port}, {subscribers.Count} subscribers");
+            new Thread(() => Accept(listener)) { IsBackground = true }.Start();
+            string typed;
+            while ((typed = Console.ReadLine()) != null)
+            {
+                if (typed.Trim() == "quit")
+                {
+                    return 0;
+                }
+                Command(typed, true);
+            }
+            // Without stdin the gateway serves until it is stopped.
+            Thread.Sleep(Timeout.Infinite);
+            return 0;
+        }
+
+        private static void Accept(TcpListener listener)
+        {
+            while (true)
+            {
+                TcpClient client = listener.AcceptTcpClient();
+                new Thread(() => Serve(client)) { IsBackground = true }.Start();
+            }
+        }
+
+        /// <summary>
+        /// One console: its login, then what it sends, until it hangs up.
+        /// </summary>
+        private static void Serve(TcpClient client)
+        {
+            ConsoleConnection console = new ConsoleConnection(client, Interlocked.Increment(ref lastConsoleId));
+            try
+            {
+                string line;
+                while ((line = console.Reader.ReadLine()) != null)
+                {
+                    Console.WriteLine($"console {console.Id}: {line.Replace('\t', ' ')}");
+                    string[] fields = line.Split('\t');
+                    if (fields[0] == "LOGIN" && fields.Length >= 3)
+                    {
+                        Login(console, fields[1], fields[2]);
+                    }
+                }
+            }
+            catch (IOException)
+            {
+            }
+            lock (sync)
+            {
+                consoles.Remove(console);
+            }
+            client.Close();
+            Console.WriteLine($"console {console.Id} left");
+        }
+
+        private static void Login(ConsoleConnection console, string consolePassword, string consoleName)
+        {
+            lock (sync)
+            {
+                string reply = password != null && consolePassword != password ? "REFUSED_PASSWORD_INVALID"
+                    : lines > 0 && consoles.Count >= lines ? "ALL_LINES_BUSY"
+                    : "ACCEPTED";
+                Console.WriteLine($"console {console.Id} ({consoleName}) login: {reply}");
+                console.Send("LOGIN", reply);
+                if (reply != "ACCEPTED")
+                {
+                    return;
+                }
+                Version version = Assembly.GetExecutingAssembly().GetName().Version;
+                console.Send("GATEWAY", gatewayName, version.Major.ToString(), version.Minor.ToString(), version.Build.ToString());
+                console.Send("CLOCK", DateTime.UtcNow.ToString("o"));
+                console.Send("RADIO", radioConnected ? firmware : "");
+                foreach (string[] zone in zones)
+                {
+                    console.Send(new[] { "ZONE" }.Concat(zone).ToArray());
+                }
+                foreach (string[] subscriber in subscribers)
+                {
+                    console.Send(new[] { "SUBSCRIBER" }.Concat(subscriber).ToArray());
+                }
+                consoles.Add(console);
+            }
+        }
+
+        /// <summary>
+        /// A line of the subscriber file or of stdin; what changes is told to the consoles.
+        /// </summary>
+        private static void Command(string line, bool typed)
+        {
+            string[] fields = line.Split('|').Select(f => f.Trim()).ToArray();
+            lock (sync)
+            {
+                switch (fields[0])
+                {
+                    case "subscriber" when fields.Length == 5 && ulong.TryParse(fields[1], out _) && (fields[4] == "radio" || fields[4] == "talkgroup"):
+                        // id, kind, contact groups, name: as the consoles are told it.
+                        string[] subscriber = { fields[1], fields[4], fields[3], fields[2] };
+                        subscribers.RemoveAll(s => s[0] == subscriber[0]);
+                        subscribers.Add(subscriber);
+                        Tell(new[] { "SUBSCRIBER" }.Concat(subscriber).ToArray());
+                        break;
+                    case "remove" when fields.Length == 2 && ulong.TryParse(fields[1], out _):
+                        subscribers.RemoveAll(s => s[0] == fields[1]);
+                        Tell("REMOVE", fields[1]);
+                        break;
+                    case "zone" when fields.Length >= 3 && ushort.TryParse(fields[1], out _) && fields.Skip(3).All(c => c.Contains('=') && ushort.TryParse(c.Split('=')[0].Trim(), out _)):
+                        zones.RemoveAll(z => z[0] == fields[1]);
+                        zones.Add(fields.Skip(1).ToArray());
+                        Tell(new[] { "ZONE" }.Concat(fields.Skip(1)).ToArray());
+                        break;
+                    case "radio" when fields.Length == 2:
+                        radioConnected = fields[1] == "on";
+                        Tell("RADIO", radioConnected ? firmware : "");
+                        break;
+                    case "":
+                        break;
+                    default:
+                        if (!fields[0].StartsWith("#"))
+                        {
+                            Console.WriteLine("not understood: " + line);
+                        }
+                        return;
+                }
+            }
+            if (typed && fields[0] != "")
+            {
+                Console.WriteLine($"{fields[0]}: told {consoles.Count} consoles");
+            }
+        }
+
+        private static void Tell(params string[] fields)
+        {
+            foreach (ConsoleConnection console in consoles)
+            {
+                console.Send(fields);
+            }
+        }
+
+        /// <summary>
+        /// A console's connection: lines of tab-separated fields each way.
+        /// </summary>
+        private class ConsoleConnection
+        {
+            private readonly StreamWriter writer;
+
+            public ConsoleConnection(TcpClient client, int id)
+            {
+                Id = id;
+                NetworkStream stream = client.GetStream();
+                Reader = new StreamReader(stream, new UTF8Encoding(false));
+                writer = new StreamWriter(stream, new UTF8Encoding(false)) { AutoFlush = true, NewLine = "\n" };
+            }
+
+            public int Id { get; private set; }
+
+            public StreamReader Reader { get; private set; }
+
+            public void Send(params string[] fields)
+            {
+                try
+                {
+                    writer.WriteLine(string.Join("\t", fields));
+                }
+                catch (IOException)
+                {
+                }
+            }
+        }
+    }
+}
