@@ -51,8 +51,8 @@ namespace DispatchCore.UserManager
                     {
                         status = new DispatchSubscriberStatus(subscriber.User);
                         statuses.Add(status);
-                        changed.Add(status);
                     }
+                    // A new status always changes: it becomes available.
                     if (status != null && Update(status))
                     {
                         changed.Add(status);
@@ -67,7 +67,7 @@ namespace DispatchCore.UserManager
                     }
                 }
             }
-            Raise(changed.Distinct().ToArray(), removed.ToArray());
+            Raise(changed.ToArray(), removed.ToArray());
         }
 
         /// <summary>

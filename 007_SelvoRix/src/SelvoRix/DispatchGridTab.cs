@@ -7,7 +7,6 @@ using DispatchCore.UserManager;
 using TurboVUi;
 using SelvoRix.TabPages;
 using System.Threading;
-using Shared;
 
 namespace SelvoRix
 {
@@ -97,17 +96,14 @@ namespace SelvoRix
 
         /// <summary>
         /// Lays the grid out again when the contact group has more or fewer subscribers than it
-        /// shows.
+        /// shows. The subscriber list tells its changes on the UI thread.
         /// </summary>
         void CheckGridLayout()
         {
-            UIHandler.Instance.BeginInvoke(() =>
+            if (!IsDisposed && flowPanel.Controls.Count != dispatchController.DispatchUserList.GetAllUserStatuses().Count(s => s.GroupNames.Contains(contactGroup)))
             {
-                if (!IsDisposed && flowPanel.Controls.Count != dispatchController.DispatchUserList.GetAllUserStatuses().Count(s => s.GroupNames.Contains(contactGroup)))
-                {
-                    AddSubscriberGridLayout();
-                }
-            });
+                AddSubscriberGridLayout();
+            }
         }
 
         void FlashTimer_Tick(object sender, EventArgs e)
