@@ -17,7 +17,9 @@ namespace SelvoRix
     public enum HitTestType
     {
         INSIDE,
-        OUTSIDE
+        OUTSIDE,
+        // Any vehicle, inside or outside: what a new fence condition starts with.
+        anyVehicle
     }
 
     public interface IDistanceMeasure

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using GMap.NET;
 
 namespace SelvoRix
@@ -60,6 +61,58 @@ namespace SelvoRix
         public List<GeoFenceData> GeoFenceData
         {
             get { return new List<GeoFenceData>(geoFences); }
+        }
+
+        public GlobalGeoFenceData GlobalFence
+        {
+            get { return globalFence; }
+        }
+
+        /// <summary>
+        /// Whether the fence is the one that covers the whole map.
+        /// </summary>
+        public static bool isGlobalFence(GeoFenceData data)
+        {
+            return data is GlobalGeoFenceData;
+        }
+
+        public void AddPreset(GPSViewPreset preset)
+        {
+            InsertPreset(presets.Length, preset);
+        }
+
+        public void InsertPreset(int index, GPSViewPreset preset)
+        {
+            List<GPSViewPreset> list = PresetsCopy;
+            list.Insert(index, preset);
+            presets = list.ToArray();
+        }
+
+        public void RemovePreset(GPSViewPreset preset)
+        {
+            presets = Array.FindAll(presets, p => p != preset);
+        }
+
+        public void AddImageOverlay(ImageOverlayData overlay)
+        {
+            imageOverlays = ImageOverlayData.Concat(new[] { overlay }).ToArray();
+        }
+
+        public bool RemoveImageOverlay(ImageOverlayData overlay)
+        {
+            int count = imageOverlays.Length;
+            imageOverlays = Array.FindAll(imageOverlays, o => o != overlay);
+            return imageOverlays.Length < count;
+        }
+
+        public void AddGeofence(GeoFenceData fence)
+        {
+            geoFences = GeoFenceData.Concat(new[] { fence }).ToArray();
+        }
+
+        public void RemoveGeofence(GeoFenceData fence)
+        {
+            geoFences = Array.FindAll(geoFences, f => f != fence);
         }
 
         /// <summary>

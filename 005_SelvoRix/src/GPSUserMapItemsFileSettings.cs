@@ -48,7 +48,9 @@ namespace SelvoRix
         Bing_Satellite,
         Bing_Map,
         Bing_Hybrid,
-        OpenStreet_Map
+        OpenStreet_Map,
+        // The offline map.
+        TaxoNavTMC
     }
 
     public enum DistanceUnit

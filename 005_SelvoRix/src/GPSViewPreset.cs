@@ -38,21 +38,25 @@ namespace SelvoRix
         public double Zoom
         {
             get { return zoom; }
+            set { zoom = value; }
         }
 
         public double Lat
         {
             get { return lat; }
+            set { lat = value; }
         }
 
         public double Lng
         {
             get { return lng; }
+            set { lng = value; }
         }
 
         public string ViewName
         {
             get { return presetName; }
+            set { presetName = value; }
         }
     }
 }

@@ -1,3 +1,6 @@
+using System;
+using System.Windows.Forms;
+
 namespace SelvoRix
 {
     /// <summary>
@@ -5,5 +8,40 @@ namespace SelvoRix
     /// </summary>
     public class HotkeyFileSettings
     {
+        public HotkeyConfig[] HotKeys = new HotkeyConfig[] { };
+
+        public void AddHotkey(HotkeyConfig config)
+        {
+            Array.Resize(ref HotKeys, HotKeys.Length + 1);
+            HotKeys[HotKeys.Length - 1] = config;
+        }
+
+        public void RemoveHotkey(HotkeyConfig config)
+        {
+            HotKeys = Array.FindAll(HotKeys, h => h != config);
+        }
+    }
+
+    /// <summary>
+    /// Placeholder until the hot keys join (issue 18): a key combination and the action it runs.
+    /// </summary>
+    public class HotkeyConfig
+    {
+        public string FriendlyName = "";
+        public int Key;
+        public bool Ctrl;
+        public bool Alt;
+        public bool Shift;
+        public uint ActionId;
+
+        public HotkeyConfig(Keys key, bool ctrl, bool alt, bool shift, uint actionId)
+        {
+            throw new NotImplementedException("The hot keys join with issue 18.");
+        }
+
+        public HotkeyLib.KeyCmd keyCmd
+        {
+            get { throw new NotImplementedException("The hot keys join with issue 18."); }
+        }
     }
 }

@@ -23,6 +23,8 @@ namespace SelvoRix
                 case MapType.Bing_Map: return BingMapProvider.Instance;
                 case MapType.Bing_Hybrid: return BingHybridMapProvider.Instance;
                 case MapType.OpenStreet_Map: return OpenStreetMapProvider.Instance;
+                // The offline map's tiles are not on this machine.
+                case MapType.TaxoNavTMC: return GMapProviders.EmptyProvider;
             }
             throw new ArgumentException("Unhandled map type " + mapType);
         }

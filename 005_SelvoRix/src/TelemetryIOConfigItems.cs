@@ -5,7 +5,7 @@ namespace SelvoRix
     /// <summary>
     /// The kind of telemetry hardware a device is.
     /// </summary>
-    public enum TelemetryDeviceType { ADVANTECH, MOTOTRBO_RADIO, SPRITEBOX };
+    public enum TelemetryDeviceType { ADVANTECH, MOTOTRBO_RADIO, SPRITEBOX, xidAgent, xidIntegration, RING, STAR };
 
     public enum TelemetryIOType { Input, Output };
 

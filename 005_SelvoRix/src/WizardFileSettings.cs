@@ -41,7 +41,9 @@ namespace SelvoRix
         PButton,
         RadioCheck,
         GpsUpdate,
-        ReportProblem
+        ReportProblem,
+        // Licensed by the voice option.
+        VoiceMessage
     }
 
     /**********************************************************************************************************/
@@ -73,6 +75,10 @@ namespace SelvoRix
         DefaultContact,
         MissedCallUser,
         Intercom,
-        EmailTextAlertGroup
+        EmailTextAlertGroup,
+        // Modes that the user selection pages name.
+        Spare,
+        NewDispatcher,
+        Cancel
     }
 }

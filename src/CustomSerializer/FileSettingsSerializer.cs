@@ -61,6 +61,33 @@ namespace CustomSerializer
             new XDocument(root).Save(filename);
         }
 
+        /// <summary>
+        /// Reads the settings of another object of this class into this one, as LoadSettings reads
+        /// them from a file: the objects already in the fields are filled in place.
+        /// </summary>
+        public void LoadSettings(FileSettingsSerializer source)
+        {
+            ReadFields(this, ToXml(source));
+        }
+
+        /// <summary>
+        /// An object as the XML that SaveSettings writes for it.
+        /// </summary>
+        public static XElement ToXml(object obj)
+        {
+            XElement root = new XElement(XmlConvert.EncodeLocalName(obj.GetType().Name));
+            WriteValue(obj, obj.GetType(), root);
+            return root;
+        }
+
+        /// <summary>
+        /// A new object of the type read from what ToXml wrote.
+        /// </summary>
+        public static object FromXml(XElement element, Type type)
+        {
+            return ReadValue(element, type, null);
+        }
+
         private static FieldInfo[] SettingsFields(Type type)
         {
             return Array.FindAll(type.GetFields(BindingFlags.Public | BindingFlags.Instance),

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+
 namespace Shared
 {
     /// <summary>
@@ -19,6 +22,19 @@ namespace Shared
         public static bool IsDefaultPalette
         {
             get { return true; }
+        }
+
+        /// <summary>
+        /// The palettes to choose from, by name and description: the default one only.
+        /// </summary>
+        public static List<Tuple<string, string>> getAllPalettesAsTuples()
+        {
+            return new List<Tuple<string, string>> { Tuple.Create("Default", "Default") };
+        }
+
+        public static string GetCurrentPaletteName()
+        {
+            return "Default";
         }
     }
 }

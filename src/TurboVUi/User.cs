@@ -35,6 +35,11 @@ namespace TurboVUi
             this.name = name;
         }
 
+        public static bool IsAllCall(ulong id)
+        {
+            return id == ALL_CALL_ID;
+        }
+
         public static User CreateAllCall()
         {
             return new User(ALL_CALL_ID, "All Call");

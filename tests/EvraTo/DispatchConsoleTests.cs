@@ -20,7 +20,7 @@ namespace Tests.EvraTo
     /// The dispatch console as its user runs it: the settings file that the last-opened entry
     /// names, the main window, its menus and its grid pages.
     /// </summary>
-    public class DispatchConsoleTests : IDisposable
+    public partial class DispatchConsoleTests : IDisposable
     {
         private const string KEY = @"SOFTWARE\BraroRio\TurboVUi_Dispatch\";
         private static readonly TimeSpan Wait = TimeSpan.FromSeconds(30);

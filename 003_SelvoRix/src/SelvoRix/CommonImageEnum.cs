@@ -52,6 +52,24 @@ namespace SelvoRix
         KeyboardKey,
         TelemetryTriggers,
         TelemetryTrigger,
-        sample_marker_16x16
+        sample_marker_16x16,
+
+        // The names that the settings dialog and the wizard pages use for these icons.
+        UserDispatch24 = PCUser,
+        ObleRoFrameI31075 = GroupUser,
+        EventAssessment24 = ReceiveAudioCall,
+        GlobalPoint24 = GPSLocate,
+        GlobalLocked24 = GeoFenceCondition,
+        Graph24 = Telemetry,
+        GraphNew24 = RadioTelemetry,
+        MonitorPerformance24 = SpriteTelemetry,
+        EmailEnvelop24 = Email,
+        EventCheckIn24 = TelemetryTrigger,
+        KeyingAutomationTriggerHdpi32 = Trigger,
+        KeyboardHotKeySettings24 = KeyboardKey,
+        AddNewLetter24 = TelemetryTriggers,
+        Warning = SystemWarning,
+        ScreenDigitalPin = Telemetry,
+        PhoneExport = RadioTelemetry
     }
 }

@@ -508,6 +508,58 @@ namespace SelvoRix
             }
         }
 
+        private void generalToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            ShowSettingsEditor("General");
+        }
+
+        private void contactsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            ShowSettingsEditor("E-Mail & Text Alerts");
+        }
+
+        /// <summary>
+        /// The settings dialog on the page of that name. Apply puts the edited settings into the
+        /// console's, as Open Layout does, so that they show at once and Save writes them.
+        /// </summary>
+        private void ShowSettingsEditor(string page)
+        {
+            using (SettingsEditor.SettingsEditorForm form = new SettingsEditor.SettingsEditorForm(dispatchController, fileSettings, null,
+                dispatchController.GetLicense(), dispatchController, dispatchController.DispatchUserList))
+            {
+                form.ShowPage(page);
+                if (form.ShowDialog(this) == DialogResult.OK)
+                {
+                    fileSettings.LoadSettings(form.DispatchFileSettings);
+                    ShowSettings();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Hands a licence file to the licence manager, which keeps it when it is one, then checks
+        /// the licence again as the timer does.
+        /// </summary>
+        private void updateLicenseToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            using (OpenFileDialog dialog = new OpenFileDialog())
+            {
+                if (dialog.ShowDialog(this) != DialogResult.OK)
+                {
+                    return;
+                }
+                try
+                {
+                    DispatchLicenseManager.SetSoftwareLicense(File.ReadAllBytes(dialog.FileName));
+                }
+                catch (Exception ex)
+                {
+                    KryptonMessageBox.Show(this, "The license was refused: " + ex.Message, "Update License", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
+                LicenseTimer_Tick(this, EventArgs.Empty);
+            }
+        }
+
         private void manageGatewaysToolStripMenuItem_Click(object sender, EventArgs e)
         {
             using (ManageGatewaysForm form = new ManageGatewaysForm(dispatchController, fileSettings))
@@ -556,15 +608,14 @@ namespace SelvoRix
 
         #region Windows of later parts
 
-        // These open windows whose parts are not in the build yet.
+        // These open windows whose parts are not in the build yet. Change User: nothing reads the
+        // current dispatch user (README).
         private void changeUserToolStripMenuItem_Click(object sender, EventArgs e) { }
-        private void generalToolStripMenuItem_Click(object sender, EventArgs e) { }
         private void soundConfigurationPresetsToolStripMenuItem_Click(object sender, EventArgs e) { }
-        private void updateLicenseToolStripMenuItem_Click(object sender, EventArgs e) { }
-        private void contactsToolStripMenuItem_Click(object sender, EventArgs e) { }
         private void remoteSupportToolStripMenuItem_Click(object sender, EventArgs e) { }
         private void reportAProblemToolStripMenuItem_Click(object sender, EventArgs e) { }
         private void aRSGPSDataToolStripMenuItem_Click(object sender, EventArgs e) { }
+        // Demo Mode: the only demo behaviour is the licence's IsDemo, which a body would grant (README).
         private void startDemoModeToolStripMenuItem_Click(object sender, EventArgs e) { }
         private void stopDemoModeToolStripMenuItem_Click(object sender, EventArgs e) { }
         private void reportsButton_Click(object sender, EventArgs e) { }

@@ -5,6 +5,17 @@ namespace GPSDisplay.MapGUI
 {
     public static class GPSVehicleDisplay
     {
+        // Placeholders until the subscriber images of the GPS licensing page join (issue 19).
+        public static string[] GetAllImageBaseNames()
+        {
+            throw new System.NotImplementedException("The GPS pages join with issue 19.");
+        }
+
+        public static Image GetImage(string baseName, Color underlayColor, Color highlightColor, bool isAvailable, bool isStopped)
+        {
+            throw new System.NotImplementedException("The GPS pages join with issue 19.");
+        }
+
         /// <summary>
         /// Draws an arrow that fills the width by height box centred on (x, y), less the inset at
         /// its ends, pointing at the bearing (degrees clockwise from north). Its shaft is shaftWidth

@@ -80,7 +80,7 @@ namespace SettingsEditor
             IPEndPoint endpoint = null;
             if (!string.IsNullOrEmpty(endpointString))
             {
-                IPEndPointParser.TryParse(endpointString, 502, out endpoint);
+                IPEndPointParser.TryParse(endpointString, 502, ref endpoint);
             }
 
             return endpoint;

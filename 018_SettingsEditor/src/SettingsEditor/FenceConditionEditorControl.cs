@@ -62,9 +62,9 @@ namespace SettingsEditor
             {
                 switch (HitTest)
                 {
-                    case HitTestType.Inside:
+                    case HitTestType.INSIDE:
                         return "inside fence";
-                    case HitTestType.Outside:
+                    case HitTestType.OUTSIDE:
                         return "outside fence";
                     default:
                         throw new ArgumentException("Unhandled type " + HitTest.ToString());
@@ -89,8 +89,8 @@ namespace SettingsEditor
             this.MinimumSize = this.Size;
 
             // Hit types
-            this.cmbHitTest.Items.Add(new HitTestWrapper(HitTestType.Inside));
-            this.cmbHitTest.Items.Add(new HitTestWrapper(HitTestType.Outside));
+            this.cmbHitTest.Items.Add(new HitTestWrapper(HitTestType.INSIDE));
+            this.cmbHitTest.Items.Add(new HitTestWrapper(HitTestType.OUTSIDE));
 
             // Fence types.
 
@@ -107,14 +107,14 @@ namespace SettingsEditor
             {
                 // The "(blank)" General entry exists only for non-global fences. Index 0 is
                 // therefore General here and Stop for a global fence.
-                cmbCondition.Items.Add(new FenceTypeWrapper(FenceType.General, NumberCheck.Each, "(blank)", null)); // blank
+                cmbCondition.Items.Add(new FenceTypeWrapper(FenceType.HIT_TEST, NumberCheck.LESS_THAN, "(blank)", null)); // blank
             }
 
             this.cmbHitTest.SelectedIndex = 0;
 
-            cmbCondition.Items.Add(new FenceTypeWrapper(FenceType.Stop, NumberCheck.Any, "stopped", null)); // stopped
-            cmbCondition.Items.Add(new FenceTypeWrapper(FenceType.SlowMoving, NumberCheck.Each, "speed less than", new Control[] { spnSpeed, lblSpeed })); // speed less than
-            cmbCondition.Items.Add(new FenceTypeWrapper(FenceType.SlowMoving, NumberCheck.Any, "speed greater than", new Control[] { spnSpeed, lblSpeed })); // speed greater than
+            cmbCondition.Items.Add(new FenceTypeWrapper(FenceType.STOP, NumberCheck.GREATER_THAN, "stopped", null)); // stopped
+            cmbCondition.Items.Add(new FenceTypeWrapper(FenceType.SPEED, NumberCheck.LESS_THAN, "speed less than", new Control[] { spnSpeed, lblSpeed })); // speed less than
+            cmbCondition.Items.Add(new FenceTypeWrapper(FenceType.SPEED, NumberCheck.GREATER_THAN, "speed greater than", new Control[] { spnSpeed, lblSpeed })); // speed greater than
             cmbCondition.SelectedIndex = 0;
 
             loadUsers(subscriberList);
@@ -174,7 +174,7 @@ namespace SettingsEditor
                     // twice and needs NumberCheck as well: Each is "speed less than", Any is
                     // "speed greater than". If nothing matches, the current selection is left as
                     // it was.
-                    if ((value.FenceType == FenceType.Stop || value.FenceType == FenceType.General) && wrapper.FenceType == value.FenceType)
+                    if ((value.FenceType == FenceType.STOP || value.FenceType == FenceType.HIT_TEST) && wrapper.FenceType == value.FenceType)
                     {
                         cmbCondition.SelectedIndex = i;
                         break;
@@ -253,11 +253,11 @@ namespace SettingsEditor
 
                 // numberCheck is only written for SlowMoving. Other types keep whatever value copy
                 // brought over.
-                if (fileSettings.fenceType == FenceType.SlowMoving)
+                if (fileSettings.fenceType == FenceType.SPEED)
                 {
                     fileSettings.numberCheck = wrapper.NumberCheck;
                 }
-                if (fileSettings.fenceType == FenceType.Congested)
+                if (fileSettings.fenceType == FenceType.CONGEST)
                 {
                     fileSettings.congestedCount = cAmt;
                 }
@@ -339,12 +339,12 @@ namespace SettingsEditor
         {
             switch (gpsFileSettings.SpeedUnits)
             {
-                case DistanceUnit.English:
+                case DistanceUnit.Mile:
                     MileUnitConverter mphConverter = new MileUnitConverter();
-                    return mphConverter.Convert(speedMPH, DistanceUnit.English);
-                case DistanceUnit.Metric:
+                    return mphConverter.Convert(speedMPH, DistanceUnit.Mile);
+                case DistanceUnit.Kilometer:
                     KilometerUnitConverter kmphConverter = new KilometerUnitConverter();
-                    return kmphConverter.Convert(speedMPH, DistanceUnit.English);
+                    return kmphConverter.Convert(speedMPH, DistanceUnit.Mile);
                 default:
                     throw new NotImplementedException("Unsupported speed type " + gpsFileSettings.SpeedUnits.ToString());
             }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using SelvoRix;
+using Shared;
 
 namespace SettingsEditor
 {
@@ -76,7 +77,7 @@ namespace SettingsEditor
             {
             }
 
-            if (settings.AnalogIdMode == AnalogIdModeSetting.USE_GATEWAY_NAME)
+            if (settings.AnalogIdMode == AnalogIdModeSetting.UseGatewayName)
             {
                 useGatewayNameForAnalogCalls.Checked = true;
             } else
@@ -98,11 +99,11 @@ namespace SettingsEditor
             settings.EnableScreenCaptureOnClicks = enableScreenCapture.Checked;
 
             if (useGatewayNameForAnalogCalls.Checked) {
-                settings.AnalogIdMode = AnalogIdModeSetting.USE_GATEWAY_NAME;
+                settings.AnalogIdMode = AnalogIdModeSetting.UseGatewayName;
             }
             else {
                 // Any mode other than gateway name is saved back as the scan-alias default.
-                settings.AnalogIdMode = AnalogIdModeSetting.USE_SCAN_ALIAS_DEFAULT;
+                settings.AnalogIdMode = AnalogIdModeSetting.KeepAsUnknown;
             }
 
         }

@@ -9,7 +9,6 @@ using GMap.NET;
 
 using SelvoRix;
 using SettingsEditor.Properties;
-using GPSDisplay.MapGUI.TaxoMap;
 using GPSDisplay;
 using GPSHandler;
 
@@ -258,7 +257,7 @@ namespace SettingsEditor
             this.btnMapType.Location = new Point(3, 3);
             this.btnMapType.MapTypes = new MapType[0];
             this.btnMapType.Name = "btnMapType";
-            this.btnMapType.SelectedMapType = MapType.GoogleMap;
+            this.btnMapType.SelectedMapType = MapType.Google_Map;
             this.btnMapType.Size = new Size(109, 69);
             this.btnMapType.TabIndex = 0;
             // 
@@ -268,7 +267,7 @@ namespace SettingsEditor
             this.mapControl.Dock = DockStyle.Fill;
             this.mapControl.GPSHistoryEventMarker = ((Image)(resources.GetObject("mapControl.GPSHistoryEventMarker")));
             this.mapControl.Location = new Point(0, 0);
-            this.mapControl.MapType = MapType.GoogleMap;
+            this.mapControl.MapType = MapType.Google_Map;
             this.mapControl.Mode = AccessMode.ServerAndCache;
             this.mapControl.Name = "mapControl";
             this.mapControl.ShowLastUpdated = false;

@@ -4,7 +4,6 @@ using System.Net;
 using System.Windows.Forms;
 
 using DispatchCore.UserManager;
-using DispatchFileSettings;
 
 using Shared;
 using TurboVUi;
@@ -28,7 +27,7 @@ namespace SettingsEditor
 		public RadioTelemetrySettingsControl(SelvoRix.DispatchFileSettings settings, DispatchSubscriberList subscriberList, ObleRoClientConnectionDefinition[] endpoints)
 			: this()
 		{
-			ObleRoClientConnectionDefinition[] endpoints2 = settings.gateways;
+			ObleRoClientConnectionDefinition[] endpoints2 = settings.gateways?.ConvertAll(g => new ObleRoClientConnectionDefinition(g.address)).ToArray();
 
 			if (endpoints != null)
 			{

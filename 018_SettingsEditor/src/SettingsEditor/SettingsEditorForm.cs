@@ -6,7 +6,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using ComponentFactory.Krypton.Toolkit;
 using SelvoRix;
-using FileSettings;
+using CustomSerializer;
 using Shared;
 using SettingsEditor.UserControls;
 using HIDLib;
@@ -97,6 +97,20 @@ namespace SettingsEditor
         public DispatchFileSettings DispatchFileSettings
         {
             get { return useSettings; }
+        }
+
+        /// <summary>
+        /// Shows the page of the top node with this name, as the console's menu items ask.
+        /// </summary>
+        public void ShowPage(string name)
+        {
+            foreach (TreeNode node in settingsEditor.Nodes)
+            {
+                if (node.Text == name)
+                {
+                    settingsEditor.SelectedTreeNode = (SettingsTreeNode)node;
+                }
+            }
         }
 
         private void linkLabel_LinkClicked(object sender, EventArgs e)

@@ -46,7 +46,7 @@ namespace SettingsEditor
             cmbTelemetryDevice.Items.Clear();
             foreach (TelemetryDeviceSettings action in actions)
             {
-                if (action.deviceType == TelemetryDeviceType.Advantech)
+                if (action.deviceType == TelemetryDeviceType.ADVANTECH)
                 {
                     AdamInfo cap = new AdamInfo( AdvantechUtil.getModuleTypeFrom(action.AdamType) );
                     
@@ -141,7 +141,7 @@ namespace SettingsEditor
                     if (_license.VoiceOption == false) return false;
                     break;
 
-                case WizardControlFunction.AdvantechIo:
+                case WizardControlFunction.Telemetry:
                     if (_license.TelemetryOption == false) return false;
                     break;
             }

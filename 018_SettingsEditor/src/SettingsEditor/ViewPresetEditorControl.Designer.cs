@@ -91,7 +91,7 @@ namespace SettingsEditor
 			| System.Windows.Forms.AnchorStyles.Right)));
 			this.mapControl.GPSHistoryEventMarker = ((System.Drawing.Image)(resources.GetObject("mapControl.GPSHistoryEventMarker")));
 			this.mapControl.Location = new System.Drawing.Point(9, 74);
-			this.mapControl.MapType = SelvoRix.MapType.Street_Map;
+			this.mapControl.MapType = SelvoRix.MapType.OpenStreet_Map;
 			this.mapControl.Mode = GMap.NET.AccessMode.ServerAndCache;
 			this.mapControl.Name = "mapControl";
 			this.mapControl.ShowStatusToolbar = false;

@@ -21,7 +21,7 @@ namespace SelvoRix.Config_Wizard
 		{
 			this.settings = settings;
 
-			if (settings.ReportProblemFunction == WizardReportProblemFunctionEnum.FreeformText)
+			if (settings.ReportProblemFunction == WizardReportProblemFunctionEnum.FreeFormText)
 			{
 				freeformTextOption.Checked = true;
 				staticText.Enabled = false;
@@ -72,7 +72,7 @@ namespace SelvoRix.Config_Wizard
 			staticText.Enabled = StaticTextOption.Checked;
 			if (freeformTextOption.Checked)
 			{
-				settings.ReportProblemFunction = WizardReportProblemFunctionEnum.FreeformText;
+				settings.ReportProblemFunction = WizardReportProblemFunctionEnum.FreeFormText;
 			}
 			else if (StaticTextOption.Checked)
 			{

@@ -75,7 +75,7 @@ namespace SelvoRix.Config_Wizard
 			this.devicesListBox.EnableUpdates = false;
 			this.devicesListBox.Location = new System.Drawing.Point(20, 123);
 			this.devicesListBox.Name = "devicesListBox";
-			this.devicesListBox.SelectionMode = SelvoRix.DeviceListSelectionMode.MultiSelect;
+			this.devicesListBox.SelectionMode = SelvoRix.DeviceListSelectionMode.SelectCheckboxes;
 			this.devicesListBox.ShowGatewayOptions = false;
 			this.devicesListBox.Size = new System.Drawing.Size(313, 87);
 			this.devicesListBox.TabIndex = 1;

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Drawing;
+using TurboVUi;
 
 namespace SelvoRix.Config_Wizard
 {
@@ -32,7 +33,7 @@ namespace SelvoRix.Config_Wizard
 
 			// A mode not listed here leaves the designer default, the assigned-to-user option,
 			// checked.
-			if (settings.SelectedGatewayMode == WizardSelectGatewayMode.SelectedGateway)
+			if (settings.SelectedGatewayMode == WizardSelectGatewayMode.CurrentlySelected)
 			{
 				selectedChansOption.Checked = true;
 			}
@@ -44,7 +45,7 @@ namespace SelvoRix.Config_Wizard
 			{
 				assignedToUserOption.Checked = true;
 			}
-			else if (settings.SelectedGatewayMode == WizardSelectGatewayMode.AllGateways)
+			else if (settings.SelectedGatewayMode == WizardSelectGatewayMode.All)
 			{
 				allChannels.Checked = true;
 			}
@@ -128,11 +129,11 @@ namespace SelvoRix.Config_Wizard
 		{
 			get
 			{
-				return devicesListBox.SelectionMode == DeviceListSelectionMode.MultiSelect;
+				return devicesListBox.SelectionMode == DeviceListSelectionMode.SelectCheckboxes;
 			}
 			set
 			{
-				devicesListBox.SelectionMode = value ? DeviceListSelectionMode.MultiSelect : DeviceListSelectionMode.SingleSelect;
+				devicesListBox.SelectionMode = value ? DeviceListSelectionMode.SelectCheckboxes : DeviceListSelectionMode.SelectSingleLine;
 				// Reapplies the saved list, not the current on-screen selection, after the mode
 				// change; clientManager is null after the parameterless constructor.
 				devicesListBox.SelectedClients = clientManager.FindClientsByAddress(settings.StaticGatewayList);
@@ -160,7 +161,7 @@ namespace SelvoRix.Config_Wizard
 			// If no option is checked, the previous mode is kept.
 			if (selectedChansOption.Checked)
 			{
-				settings.SelectedGatewayMode = WizardSelectGatewayMode.SelectedGateway;
+				settings.SelectedGatewayMode = WizardSelectGatewayMode.CurrentlySelected;
 			}
 			else if (setChannelsOption.Checked)
 			{
@@ -172,7 +173,7 @@ namespace SelvoRix.Config_Wizard
 			}
 			else if (allChannels.Checked)
 			{
-				settings.SelectedGatewayMode = WizardSelectGatewayMode.AllGateways;
+				settings.SelectedGatewayMode = WizardSelectGatewayMode.All;
 			}
 
 			// update static gateway selections
@@ -203,14 +204,14 @@ namespace SelvoRix.Config_Wizard
 					success = true;
 				}
 			}
-			else if (settings.SelectedGatewayMode == WizardSelectGatewayMode.SelectedGateway)
+			else if (settings.SelectedGatewayMode == WizardSelectGatewayMode.CurrentlySelected)
 			{
 				if (AllowSelectedGatewayOption)
 				{
 					success = true;
 				}
 			}
-			else if (settings.SelectedGatewayMode == WizardSelectGatewayMode.AllGateways)
+			else if (settings.SelectedGatewayMode == WizardSelectGatewayMode.All)
 			{
 				if (AllowAllOption)
 				{

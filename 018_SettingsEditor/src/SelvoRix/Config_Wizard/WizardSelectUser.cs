@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using TurboVUi.User;
+using TurboVUi;
 using System.Linq;
 using System.Collections.Generic;
 
@@ -86,7 +86,7 @@ namespace SelvoRix.Config_Wizard
                 intercom.Checked = true;
                 selectStaticUser.Enabled = false;
             }
-            else if (settings.SelectedUserMode == WizardSelectUserMode.SelectedGridRow)
+            else if (settings.SelectedUserMode == WizardSelectUserMode.CurrentlySelected)
             {
                 selectedUser.Checked = true;
                 selectStaticUser.Enabled = false;
@@ -96,14 +96,14 @@ namespace SelvoRix.Config_Wizard
                 defaultContact.Checked = true;
                 selectStaticUser.Enabled = false;
             }
-            else if (settings.SelectedUserMode == WizardSelectUserMode.SelectedMissedCallRow)
+            else if (settings.SelectedUserMode == WizardSelectUserMode.MissedCallUser)
             {
                 missedCallUser.Checked = true;
                 selectStaticUser.Enabled = false;
             }
             // handle email/text alert group
             // check if the only selected group was deleted from the configuration
-            else if (settings.SelectedUserMode == WizardSelectUserMode.EmailTextAlerts && _contactSettings != null && (_contactSettings.contactGroups.Count > 0 && settings.EmergencyNotifications.Count > 0))
+            else if (settings.SelectedUserMode == WizardSelectUserMode.EmailTextAlertGroup && _contactSettings != null && (_contactSettings.contactGroups.Count > 0 && settings.EmergencyNotifications.Count > 0))
             {
                 emailTextAlertGroup.Checked = true;
                 emailContactList.Enabled = true;
@@ -186,7 +186,7 @@ namespace SelvoRix.Config_Wizard
             }
             else if (selectedUser.Checked)
             {
-                settings.SelectedUserMode = WizardSelectUserMode.SelectedGridRow;
+                settings.SelectedUserMode = WizardSelectUserMode.CurrentlySelected;
             }
             else if (defaultContact.Checked)
             {
@@ -194,7 +194,7 @@ namespace SelvoRix.Config_Wizard
             }
             else if (missedCallUser.Checked)
             {
-                settings.SelectedUserMode = WizardSelectUserMode.SelectedMissedCallRow;
+                settings.SelectedUserMode = WizardSelectUserMode.MissedCallUser;
             }
             else if (staticUser.Checked)
             {
@@ -202,7 +202,7 @@ namespace SelvoRix.Config_Wizard
             }
             else if (emailTextAlertGroup.Checked)
             {
-                settings.SelectedUserMode = WizardSelectUserMode.EmailTextAlerts;
+                settings.SelectedUserMode = WizardSelectUserMode.EmailTextAlertGroup;
             }
             // StaticUser and EmergencyNotifications are overwritten whatever the mode, so choosing
             // Intercom still stores the picker's user and the checked groups.
@@ -215,8 +215,8 @@ namespace SelvoRix.Config_Wizard
             // contact and intercom pass only when allowed, and e-mail needs at least one group.
             bool next = false;
             // If they are using the selected user from the tracking grid
-            if (settings.SelectedUserMode == WizardSelectUserMode.SelectedGridRow ||
-                settings.SelectedUserMode == WizardSelectUserMode.SelectedMissedCallRow)
+            if (settings.SelectedUserMode == WizardSelectUserMode.CurrentlySelected ||
+                settings.SelectedUserMode == WizardSelectUserMode.MissedCallUser)
             {
                 next = true;
             }
@@ -227,7 +227,7 @@ namespace SelvoRix.Config_Wizard
             else if (settings.SelectedUserMode == WizardSelectUserMode.StaticUser)
             {
                 // Only allow all call if allowed
-                if (settings.StaticUser.Id != 0u && settings.StaticUser.Type != UserTypeFileSettings.NONE &&
+                if (settings.StaticUser.Id != 0u && settings.StaticUser.Type != UserTypeFileSettings.None &&
                     (allowAllCall ||
                      !allowAllCall && !TurboVUi.User.IsAllCall(settings.StaticUser.Id)))
                 {
@@ -240,7 +240,7 @@ namespace SelvoRix.Config_Wizard
             {
                 next = true;
             }
-            else if (settings.SelectedUserMode == WizardSelectUserMode.EmailTextAlerts && settings.EmergencyNotifications.Count > 0)
+            else if (settings.SelectedUserMode == WizardSelectUserMode.EmailTextAlertGroup && settings.EmergencyNotifications.Count > 0)
             {
                 // only allow continuing if there are notifications
                 next = true;

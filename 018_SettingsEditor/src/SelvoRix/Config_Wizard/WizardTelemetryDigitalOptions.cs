@@ -5,12 +5,8 @@ namespace SelvoRix.Config_Wizard
     using System.Windows.Forms;
     using System.Xml.Serialization;
 
-    using LogUtil;
 
     using SelvoRix;
-    using SelvoRix.Shared;
-    using SelvoRix.Config_Wizard.Forms;
-    using SelvoRix.Config_Wizard.Helpers;
 
     using Shared;
 
@@ -49,22 +45,22 @@ namespace SelvoRix.Config_Wizard
 
             switch (settings.digitalSettings.controlType)
             {
-                case DigitalControlType.ContinuousPulse:
+                case DigitalControlType.PULSE:
                     this.panelPulseOptions.Enabled = true;
                     this.radPulse.Checked = true;
                     break;
-                case DigitalControlType.SetLow:
+                case DigitalControlType.SET_LOW:
                     this.radSetLow.Checked = true;
                     break;
-                case DigitalControlType.SetHigh:
+                case DigitalControlType.SET_HIGH:
                     this.radSetHigh.Checked = true;
                     break;
-                case DigitalControlType.Toggle:
+                case DigitalControlType.TOGGLE:
                     this.radToggle.Checked = true;
                     break;
                 // No radio is set, so the designer's default Toggle stays checked and controlType
                 // stays None until updateSettings runs.
-                case DigitalControlType.None:
+                case DigitalControlType.UNKNOWN:
                     break;
                 default:
                     throw new ArgumentException("Unhandled digital pin type.");
@@ -161,19 +157,19 @@ namespace SelvoRix.Config_Wizard
         {
             if (this.radPulse.Checked)
             {
-                this.settings.digitalSettings.controlType = DigitalControlType.ContinuousPulse;
+                this.settings.digitalSettings.controlType = DigitalControlType.PULSE;
             }
             else if (this.radSetHigh.Checked)
             {
-                this.settings.digitalSettings.controlType = DigitalControlType.SetHigh;
+                this.settings.digitalSettings.controlType = DigitalControlType.SET_HIGH;
             }
             else if (this.radSetLow.Checked)
             {
-                this.settings.digitalSettings.controlType = DigitalControlType.SetLow;
+                this.settings.digitalSettings.controlType = DigitalControlType.SET_LOW;
             }
             else if (this.radToggle.Checked)
             {
-                this.settings.digitalSettings.controlType = DigitalControlType.Toggle;
+                this.settings.digitalSettings.controlType = DigitalControlType.TOGGLE;
             }
             if (OnWizardFormChange != null) { OnWizardFormChange(true); }
         }

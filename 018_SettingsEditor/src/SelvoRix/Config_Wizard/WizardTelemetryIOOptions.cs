@@ -5,12 +5,8 @@ namespace SelvoRix.Config_Wizard
     using System.Windows.Forms;
     using System.Xml.Serialization;
     using ComponentFactory.Krypton.Toolkit;
-    using LogUtil;
 
     using SelvoRix;
-    using SelvoRix.Shared;
-    using SelvoRix.Config_Wizard.Forms;
-    using SelvoRix.Config_Wizard.Helpers;
 
 
     public partial class WizardTelemetryIOOptions : UserControl, IWizardUserControl

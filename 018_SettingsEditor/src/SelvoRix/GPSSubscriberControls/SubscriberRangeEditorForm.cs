@@ -53,7 +53,7 @@ namespace SelvoRix.GPSSubscriberControls
         // stale picker settings are not saved with it.
         if (this.cboSubscriberDisplay.SelectedIndex == 0)
         {
-          ret.VehicleType = UserDisplayVehicleType.Vehicle;
+          ret.VehicleType = UserDisplayVehicleType.Default;
           ret.ImageFileName = "";
           ret.UnderlayColor = Color.Transparent;
           ret.HighlightColor = Color.Transparent;
@@ -62,7 +62,7 @@ namespace SelvoRix.GPSSubscriberControls
         }
         else
         {
-          ret.VehicleType = UserDisplayVehicleType.Image;
+          ret.VehicleType = UserDisplayVehicleType.Custom_Image;
           ret.ImageFileName = this.cboSubscriberDisplay.Text;
           ret.UnderlayColor = this.underlayColorPicker.SelectedColor;
           ret.HighlightColor = this.highlightColorPicker.SelectedColor; ;
@@ -86,7 +86,7 @@ namespace SelvoRix.GPSSubscriberControls
       // Both IDs must lie within the spinners' 1..16776415 range.
       spnFromID.Value = min;
       spnToID.Value = max;
-      if (vehicleType == UserDisplayVehicleType.Vehicle)
+      if (vehicleType == UserDisplayVehicleType.Default)
       {
         this.cboSubscriberDisplay.SelectedIndex = 0;
       }

@@ -43,9 +43,9 @@ namespace SettingsEditor.TreeNodes
         {
             // Default condition: 60000 for its first value, no users, empty text, enter-or-leave,
             // matching any vehicle.
-            SelvoRix.FenceConditionFileSettings fenceCondition = new FenceConditionFileSettings(60000, new TurboVUi.User[0], "", FenceType.EnterOrLeave, HitTestType.anyVehicle);
+            SelvoRix.FenceConditionFileSettings fenceCondition = new FenceConditionFileSettings(60000, new TurboVUi.User[0], "", FenceType.HIT_TEST, HitTestType.anyVehicle);
 
-            fenceCondition.fenceType = FenceType.EnterOrLeave;
+            fenceCondition.fenceType = FenceType.HIT_TEST;
 
             // The condition goes into the fence data before its node is made, so the node's editor
             // works on stored data.

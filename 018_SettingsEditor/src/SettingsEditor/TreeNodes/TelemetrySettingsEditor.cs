@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using SettingsEditor.UserControls;
 using SelvoRix;
+using TurboVUi;
 using DispatchCore.UserManager;
 using System.Drawing;
 
@@ -205,15 +206,15 @@ namespace SettingsEditor.TreeNodes {
 			// Device types other than the three handled here get no node, but they stay in the
 			// settings.
 			foreach (TelemetryDeviceSettings settings in fileSettings.PinControllerSettings) {
-				if (settings.deviceType == TelemetryDeviceType.Advantech) {
+				if (settings.deviceType == TelemetryDeviceType.ADVANTECH) {
 					AdvantechTelemetryDeviceNode node = createAdvantechNode(settings);
 					AddNode(node);
 				}
-				else if (settings.deviceType == TelemetryDeviceType.IAmRadio) {
+				else if (settings.deviceType == TelemetryDeviceType.MOTOTRBO_RADIO) {
 					RadioTelemetryNode tnode = createRadioNode(settings);
 					AddNode(tnode);
 				}
-				else if (settings.deviceType == TelemetryDeviceType.SpriteBox) {
+				else if (settings.deviceType == TelemetryDeviceType.SPRITEBOX) {
 					SpriteBoxTelemetryNode tnode = createSpriteboxNode(settings);
 					AddNode(tnode);
 				}
@@ -239,7 +240,7 @@ namespace SettingsEditor.TreeNodes {
 		}
 		void addRadioTelemetryDevice() {
 			TelemetryDeviceSettings settings = createRadioTelemetrySettings();
-			settings.deviceType = TelemetryDeviceType.IAmRadio;
+			settings.deviceType = TelemetryDeviceType.MOTOTRBO_RADIO;
 			fileSettings.AddTelemetryDeviceSettings(settings);
 			
 			RadioTelemetryNode node = createRadioNode(settings);
@@ -249,7 +250,7 @@ namespace SettingsEditor.TreeNodes {
 		}
 		void addSpriteboxTelemetryDevice() {
 			TelemetryDeviceSettings settings = createNewSpriteboxTelemetrySettings();
-			settings.deviceType = TelemetryDeviceType.SpriteBox;
+			settings.deviceType = TelemetryDeviceType.SPRITEBOX;
 			fileSettings.AddTelemetryDeviceSettings(settings);
 			
 			SpriteBoxTelemetryNode node = createSpriteboxNode(settings);
@@ -309,7 +310,7 @@ namespace SettingsEditor.TreeNodes {
 			// Advantech entries are created with 502 as the second argument and their deviceType
 			// set here. The other creators pass 0.
 			TelemetryDeviceSettings settings = new TelemetryDeviceSettings("", 502);
-			settings.deviceType = TelemetryDeviceType.Advantech;
+			settings.deviceType = TelemetryDeviceType.ADVANTECH;
 			int count=1;
 			string name="<no name " + count.ToString() + ">";
 			while  (!isUniqueName(name)) {

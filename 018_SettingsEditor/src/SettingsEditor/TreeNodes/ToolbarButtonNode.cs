@@ -57,7 +57,7 @@ namespace SettingsEditor.TreeNodes
             {
                 switch (a.Function)
                 {
-                    case WizardControlFunction.VoiceTurboV2:
+                    case WizardControlFunction.AudioCall:
                         if (!license.VoiceOption)
                             return false;
                         break;
@@ -65,7 +65,7 @@ namespace SettingsEditor.TreeNodes
                         if (!license.TelemetryOption)
                             return false;
                         break;
-                    case WizardControlFunction.Text:
+                    case WizardControlFunction.TextMessage:
                         if (!license.TextOption)
                             return false;
                         break;

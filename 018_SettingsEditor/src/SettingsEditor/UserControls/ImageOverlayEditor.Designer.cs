@@ -69,7 +69,7 @@ namespace SettingsEditor.UserControls
             this.btnMapType.Location = new System.Drawing.Point(226, 3);
             this.btnMapType.MapTypes = new SelvoRix.MapType[0];
             this.btnMapType.Name = "btnMapType";
-            this.btnMapType.SelectedMapType = SelvoRix.MapType.GoogleHybridChina;
+            this.btnMapType.SelectedMapType = SelvoRix.MapType.Google_Hybrid;
             this.btnMapType.Size = new System.Drawing.Size(109, 69);
             this.btnMapType.TabIndex = 6;
             // 
@@ -78,7 +78,7 @@ namespace SettingsEditor.UserControls
             this.map.Dock = System.Windows.Forms.DockStyle.Fill;
             this.map.GPSHistoryEventMarker = ((System.Drawing.Image)(resources.GetObject("map.GPSHistoryEventMarker")));
             this.map.Location = new System.Drawing.Point(0, 80);
-            this.map.MapType = SelvoRix.MapType.GoogleHybridChina;
+            this.map.MapType = SelvoRix.MapType.Google_Hybrid;
             this.map.Mode = GMap.NET.AccessMode.ServerAndCache;
             this.map.Name = "map";
             this.map.ShowStatusToolbar = true;
