@@ -34,7 +34,7 @@ namespace TurboVUi
     /// <summary>
     /// A connection to one radio gateway.
     /// </summary>
-    public class TurboVUi_Gateway_Client
+    public class TurboVUi_Gateway_Client : SelvoRix.IClientForAudioQueue
     {
         /// <summary>
         /// How long a connection and the login's answer are waited for.
@@ -262,11 +262,29 @@ namespace TurboVUi
         }
 
         /// <summary>
-        /// Keys the radio to talk to the user. The gateway stand-in takes no calls yet, so nothing
-        /// goes on the air.
+        /// Keys the radio to talk to the user, when the gateway has its radio: the gateway hears
+        /// "TX", the user's id and name and the audio's id.
         /// </summary>
-        public void BeginTransmit(User user)
+        public TransmitResponse TransmitRequest(AUDIO_DIRECTION dir, User user, AudioID aid, OnTransmitStatusChangeDel onTransmitStatusChange)
         {
+            if (!IsRadioConnected || !SendLine("TX", user.id.ToString(), user.name ?? "", aid.ToString()))
+            {
+                return TransmitResponse.REFUSED;
+            }
+            sendAudioState = SENDAUDIOSTATE.SENDING;
+            onTransmitStatusChange?.Invoke(aid, sendAudioState);
+            return TransmitResponse.GRANTED;
+        }
+
+        /// <summary>
+        /// Samples of the transmit (16-bit mono at 11025 a second), as "AUDIO" and their base64.
+        /// </summary>
+        public void TransmitData(byte[] data, bool audioFromMicrophone)
+        {
+            if (sendAudioState == SENDAUDIOSTATE.SENDING && data.Length > 0)
+            {
+                SendLine("AUDIO", Convert.ToBase64String(data));
+            }
         }
 
         /// <summary>
@@ -274,6 +292,36 @@ namespace TurboVUi
         /// </summary>
         public void EndTransmit()
         {
+            if (sendAudioState == SENDAUDIOSTATE.SENDING)
+            {
+                sendAudioState = SENDAUDIOSTATE.IDLE;
+                SendLine("ENDTX");
+            }
+        }
+
+        public SENDAUDIOSTATE sendAudioState { get; private set; }
+
+        /// <summary>
+        /// Sends a line on the connection; false when there is none.
+        /// </summary>
+        private bool SendLine(params string[] fields)
+        {
+            lock (sync)
+            {
+                try
+                {
+                    if (connection == null || !loggedIn)
+                    {
+                        return false;
+                    }
+                    Send(connection, fields);
+                    return true;
+                }
+                catch (Exception ex) when (ex is IOException || ex is ObjectDisposedException || ex is InvalidOperationException)
+                {
+                    return false;
+                }
+            }
         }
 
         /// <summary>
@@ -329,7 +377,7 @@ namespace TurboVUi
 
         public CALL_DIRECTION CallDirection
         {
-            get { return CALL_DIRECTION.IDLE; }
+            get { return sendAudioState == SENDAUDIOSTATE.SENDING ? CALL_DIRECTION.TRANSMIT : CALL_DIRECTION.IDLE; }
         }
 
         /// <summary>
@@ -413,6 +461,29 @@ namespace TurboVUi
             }
         }
     }
+
+    public enum SENDAUDIOSTATE
+    {
+        IDLE,
+        SENDING
+    }
+
+    /// <summary>
+    /// Where a transmit goes: over the radio, or to the other consoles.
+    /// </summary>
+    public enum AUDIO_DIRECTION
+    {
+        RADIO,
+        INTERCOM
+    }
+
+    public enum TransmitResponse
+    {
+        GRANTED,
+        REFUSED
+    }
+
+    public delegate void OnTransmitStatusChangeDel(AudioID aid, SENDAUDIOSTATE state);
 
     public enum CALL_DIRECTION
     {

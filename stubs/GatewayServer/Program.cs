@@ -1,6 +1,7 @@
 // Stand-in for a radio gateway (a host that is not here): listens on 127.0.0.1 for the consoles'
 // connections in the plain-line protocol of the client stand-in (stubs/Gateway), reports its name,
-// versions, radio, clock, zones and subscribers, logs what each console sends, and takes typed
+// versions, radio, clock, zones and subscribers, logs what each console sends (a transmit as whom
+// it went to, how long and how many bytes), and takes typed
 // commands on stdin for what the gateway tells its consoles.
 using System;
 using System.Collections.Generic;
@@ -98,11 +99,28 @@ namespace GatewayServer
                 string line;
                 while ((line = console.Reader.ReadLine()) != null)
                 {
-                    Console.WriteLine($"console {console.Id}: {line.Replace('\t', ' ')}");
                     string[] fields = line.Split('\t');
+                    if (fields[0] == "AUDIO" && fields.Length == 2)
+                    {
+                        // The samples of a transmit are counted, not logged.
+                        console.TransmitBytes += Convert.FromBase64String(fields[1]).Length;
+                        continue;
+                    }
+                    Console.WriteLine($"console {console.Id}: {line.Replace('\t', ' ')}");
                     if (fields[0] == "LOGIN" && fields.Length >= 3)
                     {
                         Login(console, fields[1], fields[2]);
+                    }
+                    else if (fields[0] == "TX" && fields.Length >= 3)
+                    {
+                        console.TransmitTo = fields[1] + " (" + fields[2] + ")";
+                        console.TransmitStart = DateTime.UtcNow;
+                        console.TransmitBytes = 0;
+                    }
+                    else if (fields[0] == "ENDTX" && console.TransmitTo != null)
+                    {
+                        Console.WriteLine($"console {console.Id}: transmit to {console.TransmitTo}: {(DateTime.UtcNow - console.TransmitStart).TotalSeconds:0.0} s, {console.TransmitBytes} bytes");
+                        console.TransmitTo = null;
                     }
                 }
             }
@@ -218,6 +236,16 @@ namespace GatewayServer
             public int Id { get; private set; }
 
             public StreamReader Reader { get; private set; }
+
+            /// <summary>
+            /// The one the console transmits to (id and name), while it does; when it began, and
+            /// the bytes of its samples so far.
+            /// </summary>
+            public string TransmitTo { get; set; }
+
+            public DateTime TransmitStart { get; set; }
+
+            public long TransmitBytes { get; set; }
 
             public void Send(params string[] fields)
             {

@@ -105,9 +105,12 @@ namespace SelvoRix
             }
         }
 
+        /// <summary>
+        /// Whether one of the connections is up: a gateway that has gone takes no action.
+        /// </summary>
         protected static bool HasClient(SharedClientProperties[] clients)
         {
-            return clients != null && clients.Length > 0;
+            return clients != null && clients.Any(c => c.client.IsConnected());
         }
 
         protected static bool IsValidUser(User user)

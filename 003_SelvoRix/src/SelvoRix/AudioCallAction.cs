@@ -51,7 +51,8 @@ namespace SelvoRix
             User selectedUser = GetUserFromSettings(this.audioSettings.User, true);
             SharedClientProperties[] clients = GetClientsFromSettings(this.audioSettings.Gateways, selectedUser, true);
             WizardAudioOptionsSettings options = this.audioSettings.AudioOptions;
-            this.DispatchController.BeginCall(pttSource, clients, selectedUser, options.TransmitAfterDekey, options.WaitForFreeChannel, null);
+            this.DispatchController.BeginCall(pttSource, clients, selectedUser, options.TransmitAfterDekey, options.WaitForFreeChannel,
+                IAudioBeforeVoiceGenerator.Create(this.audioSettings.ToneBeforeVoice).CreateAudioData());
             calling = true;
         }
 

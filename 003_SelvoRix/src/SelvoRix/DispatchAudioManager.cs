@@ -1,22 +1,7 @@
 using System.Windows.Forms;
 using NAudio.Wave;
-using SlimDX.DirectInput;
 using TurboVUi;
-using ForumSystem;
-using Communications;
-using DBManager;
-using DataDispatch.Windows;
-using LogHandler;
-using TelemetryBackend;
-using DispatchCore.Telemetry;
 using GPSHandler;
-using DispatchFileSettingsLib;
-using ApplicationEnums;
-using ApplicationObjects.Alert;
-using DispatchCore.FRS;
-using DispatchCore.Audio;
-using DispatchCore.Radio.Audio;
-using TMSBackend.API;
 using DispatchCore;
 
 namespace SelvoRix

@@ -34,6 +34,10 @@ namespace SelvoRix
         private readonly UserHash<SharedClientProperties> clientsOfUsers = new UserHash<SharedClientProperties>();
         private DispatchLicenseSettings license;
         private SharedClientProperties[] callClients = new SharedClientProperties[0];
+        private readonly RadioQueueManager radioQueueManager = new RadioQueueManager();
+        private readonly TurboVUiAudioLib.TurboVUiRecorder microphone = new TurboVUiAudioLib.TurboVUiRecorder(null);
+        private readonly List<ClientAudioStream> callStreams = new List<ClientAudioStream>();
+        private bool callTransmitsAfterDekey;
         private User selectedUser;
         private IGPSControl gpsController;
         private readonly EmergencyQueue emergencyQueue = new EmergencyQueue();
@@ -57,6 +61,13 @@ namespace SelvoRix
             GPSLicenseManager = new GPSLicenseManager(license, fileSettings.gpsSettings);
             emergencyQueue.EmergencyQueueTimeout = fileSettings.settings.emergencyQueueTimeout;
             reconnectTimer = new Timer(state => ReconnectGateways(), null, ReconnectInterval, ReconnectInterval);
+            microphone.OnRecordData += data =>
+            {
+                lock (callStreams)
+                {
+                    callStreams.ForEach(stream => stream.Write(data, true));
+                }
+            };
             ConnectGateways();
         }
 
@@ -212,25 +223,69 @@ namespace SelvoRix
         }
 
         /// <summary>
-        /// Talks to the user through the connections until EndCall.
+        /// Talks to the user through the connections until EndCall: a stream in each connection's
+        /// transmit queue takes the audio before the voice, then the microphone's. It goes on the
+        /// air when its connection keys up, or, after the dekey, as a whole.
         /// </summary>
         public void BeginCall(PTTSource pttSource, SharedClientProperties[] clients, User user, bool transmitAfterDekey, bool waitForFreeChannel, byte[] preAudioData)
         {
             EndCall();
-            callClients = clients;
-            foreach (SharedClientProperties client in clients)
+            DateTime now = DateTime.UtcNow;
+            AudioID aid = new AudioID(user, (ushort)now.Millisecond, (ulong)(now - new DateTime(1970, 1, 1)).TotalSeconds);
+            lock (callStreams)
             {
-                client.client.BeginTransmit(user);
+                callClients = clients;
+                callTransmitsAfterDekey = transmitAfterDekey;
+                foreach (SharedClientProperties client in clients)
+                {
+                    RadioAudioQueue queue = radioQueueManager.GetQueue(client.client);
+                    ClientAudioStream stream = queue.CreateAudioStream(aid, user, 0, waitForFreeChannel, false);
+                    if (stream == null)
+                    {
+                        continue;
+                    }
+                    if (preAudioData != null)
+                    {
+                        stream.Write(preAudioData, false);
+                    }
+                    callStreams.Add(stream);
+                    if (!transmitAfterDekey)
+                    {
+                        queue.StartNextStream();
+                    }
+                }
             }
+            microphone.Start(aid);
         }
 
+        /// <summary>
+        /// Ends the call's audio. A stream that never went on the air leaves its queue, unless it
+        /// was to go after the dekey, which it does now.
+        /// </summary>
         public void EndCall()
         {
-            foreach (SharedClientProperties client in callClients)
+            microphone.Stop();
+            lock (callStreams)
             {
-                client.client.EndTransmit();
+                callStreams.ForEach(stream => stream.End());
+                foreach (ClientAudioStream stream in callStreams.Take(1))
+                {
+                    foreach (SharedClientProperties client in callClients)
+                    {
+                        RadioAudioQueue queue = radioQueueManager.GetQueue(client.client);
+                        if (callTransmitsAfterDekey)
+                        {
+                            queue.StartNextStream();
+                        }
+                        else
+                        {
+                            queue.RemoveAudioStream(stream.AudioID);
+                        }
+                    }
+                }
+                callStreams.Clear();
+                callClients = new SharedClientProperties[0];
             }
-            callClients = new SharedClientProperties[0];
         }
 
         public void CallAlert(User user, SharedClientProperties[] clients)
@@ -522,6 +577,7 @@ namespace SelvoRix
         public void Dispose()
         {
             EndCall();
+            microphone.Dispose();
             reconnectTimer.Dispose();
             ClientHolder[] holders;
             lock (clientHolders)

@@ -1,0 +1,80 @@
+using System;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading;
+using SelvoRix;
+using TurboVUi;
+using Xunit;
+
+namespace Tests.SelvoRix
+{
+    /// <summary>
+    /// Calls through the console's transmit queues to the gateway stand-in, which logs each
+    /// transmit: to whom, how long and how many bytes of samples (11025 16-bit samples a second).
+    /// </summary>
+    public class GatewayCallTests : IDisposable
+    {
+        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(30);
+        private readonly GatewayStandIn gateway = new GatewayStandIn("--password secret", GatewayConnectionTests.Subscribers);
+        private readonly DispatchController controller;
+
+        public GatewayCallTests()
+        {
+            DispatchFileSettings settings = new DispatchFileSettings(System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".settings"));
+            settings.gateways = new[] { GatewayConnectionTests.Gateway(gateway.Address, "secret") }.ToList();
+            ActionControlSettings call = new ActionControlSettings { UID = 7, Name = "Call Engine 1", Function = WizardControlFunction.AudioCall };
+            call.AudioSettings.User.SelectedUserMode = WizardSelectUserMode.StaticUser;
+            call.AudioSettings.User.StaticUser = new UserFileSettings { Id = 101, Type = UserTypeFileSettings.DigitalPrivate };
+            call.AudioSettings.Gateways.SelectedGatewayMode = WizardSelectGatewayMode.All;
+            call.AudioSettings.ToneBeforeVoice.Function = AudioBeforeVoiceEnum.FromToneParams;
+            settings.Actions.ActionList = settings.Actions.ActionList.Concat(new[] { call }).ToArray();
+            controller = new DispatchController(settings, GatewayConnectionTests.Licence(1));
+            Assert.True(FormThread.Until(() => controller.DispatchUserList.GetAllUserStatuses().Any(s => s.User.id == 101 && s.IsAvailable), Wait));
+        }
+
+        public void Dispose()
+        {
+            controller.Dispose();
+            gateway.Dispose();
+        }
+
+        /// <summary>
+        /// The seconds and bytes of the transmit to the subscriber that the stand-in logged.
+        /// </summary>
+        private Tuple<double, int> Transmit(string to)
+        {
+            Match logged = null;
+            Assert.True(gateway.Logged(l => (logged = Regex.Match(l, "transmit to " + Regex.Escape(to) + @": ([\d.]+) s, (\d+) bytes")).Success));
+            return Tuple.Create(double.Parse(logged.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), int.Parse(logged.Groups[2].Value));
+        }
+
+        [Fact]
+        public void AHeldCallGoesOnTheAirForAsLongAsItIsHeld()
+        {
+            // As the grid button does while it is held: the microphone's audio (silence here).
+            User engine = controller.DispatchUserList.GetAllUserStatuses().Single(s => s.User.id == 101).User;
+            controller.BeginCall(PTTSource.Other, controller.GetClientFromUser(engine), engine);
+            Thread.Sleep(2000);
+            controller.EndCall();
+            Tuple<double, int> transmit = Transmit("101 (Engine 1)");
+            Assert.InRange(transmit.Item1, 1.8, 3.0);
+            Assert.InRange(transmit.Item2, 30000, 50000);
+        }
+
+        [Fact]
+        public void ACallActionSendsItsTonesBeforeTheVoiceAndSaysSoWhenNoChannelIsLeft()
+        {
+            ActionActivator call = controller.GetAction(7);
+            call.MouseDown(PTTSource.Other);
+            Thread.Sleep(1000);
+            call.MouseUp();
+            // Three times 600 Hz then 400 Hz, 0.2 s each: 26460 bytes before the voice.
+            Assert.InRange(Transmit("101 ()").Item2, 26460 + 15000, 26460 + 30000);
+
+            gateway.Stop();
+            Assert.True(FormThread.Until(() => !SharedClientProperties.GetAllProperties().Any(c => c.client.IsConnected()), Wait));
+            ActionException refused = Assert.Throws<ActionException>(() => call.MouseDown(PTTSource.Other));
+            Assert.Equal("No channel is selected or enabled at this time.", refused.Message);
+        }
+    }
+}
