@@ -40,6 +40,15 @@ namespace DispatchCore.UserManager
             });
         }
 
+        /// <summary>
+        /// Tells a status that the console changed (a call heard or sent) as the gateways' changes
+        /// are told.
+        /// </summary>
+        public void StatusChanged(DispatchSubscriberStatus status)
+        {
+            gatewayList_OnStatusesChange(new[] { status });
+        }
+
         private void gatewayList_OnStatusesRemove(User[] users)
         {
             UIHandler.Instance.BeginInvoke(() =>

@@ -14,6 +14,9 @@ namespace TurboVUi
 {
     public delegate void OnConnectDel(TurboVUi_Gateway_Client client, LoginReply reply);
     public delegate void OnGatewayChangeDel(TurboVUi_Gateway_Client client);
+    public delegate void OnAudioStartDel(TurboVUi_Gateway_Client client, AudioID aid, User from, User to);
+    public delegate void OnAudioDataDel(TurboVUi_Gateway_Client client, AudioID aid, ushort index, byte[] data);
+    public delegate void OnAudioEndDel(TurboVUi_Gateway_Client client, AudioID aid);
 
     /// <summary>
     /// A subscriber that the gateway reports, with the contact groups it stands in.
@@ -74,6 +77,19 @@ namespace TurboVUi
         /// What the gateway reports (name, versions, radio, clock, zones, subscribers) changed.
         /// </summary>
         public event OnGatewayChangeDel OnGatewayChange;
+
+        /// <summary>
+        /// A call heard from a subscriber: its start, its samples (16-bit mono at 11025 a second,
+        /// numbered from 0) and its end.
+        /// </summary>
+        public event OnAudioStartDel OnAudioStart;
+
+        public event OnAudioDataDel OnAudioData;
+
+        public event OnAudioEndDel OnAudioEnd;
+
+        private AudioID heardCall;
+        private ushort heardIndex;
 
         /// <summary>
         /// The gateway's address; a change takes effect at the next Connect.
@@ -190,6 +206,10 @@ namespace TurboVUi
                 // The lines that came with the answer, then each read as it comes.
                 foreach (string[] fields in reader.Buffered().Concat(reader.ReadLines()))
                 {
+                    if (TakeCall(fields))
+                    {
+                        continue;
+                    }
                     Take(fields);
                     if (!reader.HasBuffered)
                     {
@@ -215,6 +235,48 @@ namespace TurboVUi
             {
                 OnDisconnect?.Invoke(this);
             }
+        }
+
+        /// <summary>
+        /// A line of a call that the gateway hears: "CALL" with the subscriber's id and the id it
+        /// calls (0: this console), "AUDIO" with samples in base64, "ENDCALL".
+        /// </summary>
+        private bool TakeCall(string[] fields)
+        {
+            if (fields[0] == "CALL" && fields.Length == 3)
+            {
+                DateTime now = DateTime.UtcNow;
+                User from = FindUser(fields[1]);
+                User to = fields[2] == "0" ? new User(0, name) { IsLocal = true } : FindUser(fields[2]);
+                heardCall = new AudioID(from, (ushort)now.Millisecond, (ulong)(now - new DateTime(1970, 1, 1)).TotalSeconds);
+                heardIndex = 0;
+                OnAudioStart?.Invoke(this, heardCall, from, to);
+            }
+            else if (fields[0] == "AUDIO" && fields.Length == 2 && heardCall != null)
+            {
+                OnAudioData?.Invoke(this, heardCall, heardIndex++, Convert.FromBase64String(fields[1]));
+            }
+            else if (fields[0] == "ENDCALL" && heardCall != null)
+            {
+                AudioID ended = heardCall;
+                heardCall = null;
+                OnAudioEnd?.Invoke(this, ended);
+            }
+            else
+            {
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// The subscriber of the id; one the gateway has not told of is known by its id alone.
+        /// </summary>
+        private User FindUser(string id)
+        {
+            ulong number = ulong.Parse(id);
+            GatewaySubscriber subscriber = Subscribers.FirstOrDefault(s => s.User.id == number);
+            return subscriber != null ? subscriber.User : new User(number, id) { isMototrboRadio = true };
         }
 
         /// <summary>

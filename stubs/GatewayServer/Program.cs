@@ -2,7 +2,7 @@
 // connections in the plain-line protocol of the client stand-in (stubs/Gateway), reports its name,
 // versions, radio, clock, zones and subscribers, logs what each console sends (a transmit as whom
 // it went to, how long and how many bytes), and takes typed
-// commands on stdin for what the gateway tells its consoles.
+// commands on stdin for what the gateway tells its consoles (a call: "call | from | file.wav [| to]").
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -194,6 +194,18 @@ namespace GatewayServer
                         radioConnected = fields[1] == "on";
                         Tell("RADIO", radioConnected ? firmware : "");
                         break;
+                    case "call" when (fields.Length == 3 || fields.Length == 4) && ulong.TryParse(fields[1], out _):
+                        // A call from the subscriber to the consoles (or to a talk group), with the
+                        // samples of a wave file.
+                        byte[] samples = ReadWave(fields[2]);
+                        if (samples == null)
+                        {
+                            Console.WriteLine("call: " + fields[2] + " is no 16-bit mono wave file at 11025 samples a second");
+                            return;
+                        }
+                        string to = fields.Length == 4 ? fields[3] : "0";
+                        new Thread(() => Call(fields[1], to, samples)) { IsBackground = true }.Start();
+                        break;
                     case "":
                         break;
                     default:
@@ -208,6 +220,71 @@ namespace GatewayServer
             {
                 Console.WriteLine($"{fields[0]}: told {consoles.Count} consoles");
             }
+        }
+
+        /// <summary>
+        /// Tells the consoles the call as it goes: "CALL" with from and to (0: the consoles), its
+        /// samples a tenth of a second at a time as "AUDIO" lines, then "ENDCALL".
+        /// </summary>
+        private static void Call(string from, string to, byte[] samples)
+        {
+            const int chunk = 2205;
+            lock (sync)
+            {
+                Tell("CALL", from, to);
+            }
+            for (int offset = 0; offset < samples.Length; offset += chunk)
+            {
+                string data = Convert.ToBase64String(samples, offset, Math.Min(chunk, samples.Length - offset));
+                lock (sync)
+                {
+                    Tell("AUDIO", data);
+                }
+                Thread.Sleep(100);
+            }
+            lock (sync)
+            {
+                Tell("ENDCALL");
+            }
+            Console.WriteLine($"call from {from}: {samples.Length} bytes told");
+        }
+
+        /// <summary>
+        /// The samples of a wave file of 16-bit mono PCM at 11025 samples a second; null for any
+        /// other file.
+        /// </summary>
+        private static byte[] ReadWave(string path)
+        {
+            try
+            {
+                using (BinaryReader reader = new BinaryReader(File.OpenRead(path)))
+                {
+                    if (new string(reader.ReadChars(4)) != "RIFF" || reader.ReadInt32() < 0 || new string(reader.ReadChars(4)) != "WAVE")
+                    {
+                        return null;
+                    }
+                    bool format = false;
+                    while (reader.BaseStream.Position + 8 <= reader.BaseStream.Length)
+                    {
+                        string id = new string(reader.ReadChars(4));
+                        int size = reader.ReadInt32();
+                        byte[] chunk = reader.ReadBytes(size + size % 2);
+                        if (id == "fmt ")
+                        {
+                            format = BitConverter.ToInt16(chunk, 0) == 1 && BitConverter.ToInt16(chunk, 2) == 1
+                                && BitConverter.ToInt32(chunk, 4) == 11025 && BitConverter.ToInt16(chunk, 14) == 16;
+                        }
+                        else if (id == "data")
+                        {
+                            return format ? chunk.Take(size).ToArray() : null;
+                        }
+                    }
+                }
+            }
+            catch (IOException)
+            {
+            }
+            return null;
         }
 
         private static void Tell(params string[] fields)

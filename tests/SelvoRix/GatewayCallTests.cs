@@ -17,10 +17,13 @@ namespace Tests.SelvoRix
         private static readonly TimeSpan Wait = TimeSpan.FromSeconds(30);
         private readonly GatewayStandIn gateway = new GatewayStandIn("--password secret", GatewayConnectionTests.Subscribers);
         private readonly DispatchController controller;
+        private readonly string root = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "calls-" + Guid.NewGuid().ToString("N"));
 
         public GatewayCallTests()
         {
-            DispatchFileSettings settings = new DispatchFileSettings(System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".settings"));
+            DispatchFileSettings settings = new DispatchFileSettings(System.IO.Path.Combine(root, "Dispatch.settings"));
+            settings.settings.HistoryLogging.Enabled = true;
+            settings.settings.HistoryLogging.Path = System.IO.Path.Combine(root, "history");
             settings.gateways = new[] { GatewayConnectionTests.Gateway(gateway.Address, "secret") }.ToList();
             ActionControlSettings call = new ActionControlSettings { UID = 7, Name = "Call Engine 1", Function = WizardControlFunction.AudioCall };
             call.AudioSettings.User.SelectedUserMode = WizardSelectUserMode.StaticUser;
@@ -36,6 +39,8 @@ namespace Tests.SelvoRix
         {
             controller.Dispose();
             gateway.Dispose();
+            if (System.IO.Directory.Exists(root))
+                System.IO.Directory.Delete(root, true);
         }
 
         /// <summary>
@@ -75,6 +80,51 @@ namespace Tests.SelvoRix
             Assert.True(FormThread.Until(() => !SharedClientProperties.GetAllProperties().Any(c => c.client.IsConnected()), Wait));
             ActionException refused = Assert.Throws<ActionException>(() => call.MouseDown(PTTSource.Other));
             Assert.Equal("No channel is selected or enabled at this time.", refused.Message);
+        }
+    
+        [Fact]
+        public void AHeardCallShowsOnItsButtonIsRecordedInTheHistoryAndIsMissedUntilAnswered()
+        {
+            // One second of a 440 Hz tone.
+            string wave = System.IO.Path.Combine(root, "call.wav");
+            System.IO.Directory.CreateDirectory(root);
+            using (NAudio.Wave.WaveFileWriter writer = new NAudio.Wave.WaveFileWriter(wave, new NAudio.Wave.WaveFormat(11025, 16, 1)))
+            {
+                byte[] samples = DSPUtility.AudioUtil.NormToRaw(new DSPUtility.WaveGenerator().Create(440, 0.5f, 11025, 1f), 16);
+                writer.Write(samples, 0, samples.Length);
+            }
+            DispatchCore.UserManager.DispatchSubscriberStatus engine = controller.DispatchUserList.GetAllUserStatuses().Single(s => s.User.id == 101);
+            AudioHistoryEventV2 heard = null;
+            controller.OnDispatchHistoryEventV2 += (client, historyEvent, dbObject) => heard = historyEvent as AudioHistoryEventV2;
+
+            gateway.Type("call | 101 | " + wave);
+            Assert.True(FormThread.Until(() => engine.IsReceiving, Wait));
+            Assert.True(FormThread.Until(() => heard != null, Wait));
+            Assert.False(engine.IsReceiving);
+            Assert.Equal(AUDIOEVENT_DIR.request, heard.audio_dir);
+
+            // The recording: the day folder of the history, named after the call's audio id.
+            string recording = controller.GetAudioFile(heard);
+            Assert.StartsWith(System.IO.Path.Combine(root, "history"), recording);
+            // All of the call's samples, in a wave file of the same format as the one sent.
+            Assert.True(FormThread.Until(() => System.IO.File.Exists(recording) && new System.IO.FileInfo(recording).Length == new System.IO.FileInfo(wave).Length, Wait));
+            using (global::DBManagerLib.DBManager history = new global::DBManagerLib.DBManager(System.IO.Path.Combine(root, "history"), new global::DBManagerLib.SQLiteDBFileFactory()))
+            {
+                Assert.True(FormThread.Until(() =>
+                {
+                    global::DBManagerLib.DatabaseQueryResult result = history.QueryDatabase(new global::DBManagerLib.SQLiteDatabaseQuery(DateTime.UtcNow.AddHours(-1), DateTime.UtcNow.AddHours(1), false, false, new string[0], new System.Collections.Generic.List<Type>()));
+                    result.Start();
+                    FormThread.Until(() => !result.IsRunning(), Wait);
+                    return Enumerable.Range(1, result.PageCount).SelectMany(p => result.GetPage(p).Records)
+                        .Any(r => r.Data is AudioHistoryEventV2 && ((AudioHistoryEventV2)r.Data).audio_id.Equals(heard.audio_id));
+                }, Wait));
+                history.Shutdown();
+            }
+
+            // No dispatcher answered it.
+            DispatchCore.MissedCall missed = controller.MissedCallManager.MissedCalls.Single();
+            Assert.Equal(101UL, missed.GetSubscriberListUser().id);
+            Assert.Same(heard, missed.AudioEvent);
         }
     }
 }

@@ -240,17 +240,8 @@ namespace DispatchCore
 
             public AudioWriterHolder(string filepath, System.IO.Stream stream)
             {
-                try
-                {
-                    if (System.IO.File.Exists(filepath))
-                    {
-                        System.IO.File.Delete(filepath);
-                    }
-                }
-                catch
-                {
-				}
-
+                // The writer has made the file anew already: deleting it here would drop the
+                // recording where an open file can be deleted.
                 this.Path = filepath;
                 // -1 lets the first packet, index 0, pass the idx > LastIndex check.
                 this.LastIndex = -1;

@@ -18,6 +18,33 @@ namespace DispatchCore
         public event Action<MissedCall> OnListItemChange;
 
         /// <summary>
+        /// A call that no dispatcher answered: a new entry, or another call of the entry from the
+        /// same source.
+        /// </summary>
+        public void AddMissedCall(MissedCall missedCall)
+        {
+            MissedCall entry;
+            lock (missedCalls)
+            {
+                entry = missedCalls.Find(m => m.HasSameSourceAs(missedCall));
+                if (entry == null)
+                {
+                    missedCalls.Add(entry = missedCall);
+                }
+                else
+                {
+                    entry.UpdateAudioEvent(missedCall.AudioEvent);
+                }
+            }
+            OnListItemChange?.Invoke(entry);
+        }
+
+        public MissedCall[] MissedCalls
+        {
+            get { lock (missedCalls) return missedCalls.ToArray(); }
+        }
+
+        /// <summary>
         /// Drops the user's missed calls.
         /// </summary>
         public void RemoveMissedCall(User user)

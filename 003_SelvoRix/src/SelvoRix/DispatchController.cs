@@ -38,6 +38,9 @@ namespace SelvoRix
         private readonly TurboVUiAudioLib.TurboVUiRecorder microphone = new TurboVUiAudioLib.TurboVUiRecorder(null);
         private readonly List<ClientAudioStream> callStreams = new List<ClientAudioStream>();
         private bool callTransmitsAfterDekey;
+        private readonly AsyncAudioWriterManager audioWriter = new AsyncAudioWriterManager();
+        private readonly Dictionary<AudioID, AudioHistoryEventV2> heardCalls = new Dictionary<AudioID, AudioHistoryEventV2>();
+        private DBManager historyDatabase;
         private User selectedUser;
         private IGPSControl gpsController;
         private readonly EmergencyQueue emergencyQueue = new EmergencyQueue();
@@ -288,6 +291,90 @@ namespace SelvoRix
             }
         }
 
+        /// <summary>
+        /// A call heard from a subscriber: its button shows it while it lasts, and with history
+        /// logging on its samples go to its recording.
+        /// </summary>
+        private void client_OnAudioStart(TurboVUi_Gateway_Client client, AudioID aid, User from, User to)
+        {
+            AudioHistoryEventV2 audioEvent = new AudioHistoryEventV2
+            {
+                timestamp = DateTime.UtcNow,
+                user = from,
+                toUser = to,
+                // A private call to this console asks the dispatcher to talk.
+                audio_dir = to.IsLocal ? AUDIOEVENT_DIR.request : to.isGroup ? AUDIOEVENT_DIR.RX_GROUP : AUDIOEVENT_DIR.RX_PRIVATE,
+                audio_id = aid,
+                gatewayName = client.GatewayName,
+                gatewayIPAddress = client.Host?.ToString()
+            };
+            lock (heardCalls)
+            {
+                heardCalls[aid] = audioEvent;
+            }
+            SetReceiving(from, true);
+            if (HistoryLoggingEnabled)
+            {
+                audioWriter.BeginAudioStream(GetAudioFile(audioEvent), aid);
+            }
+        }
+
+        private void client_OnAudioData(TurboVUi_Gateway_Client client, AudioID aid, ushort index, byte[] data)
+        {
+            if (HistoryLoggingEnabled)
+            {
+                audioWriter.WriteAudioStream(aid, index, data);
+            }
+        }
+
+        /// <summary>
+        /// The end of a heard call: it goes into the history, and a call to this console that no
+        /// dispatcher answered into the missed calls.
+        /// </summary>
+        private void client_OnAudioEnd(TurboVUi_Gateway_Client client, AudioID aid)
+        {
+            AudioHistoryEventV2 audioEvent;
+            lock (heardCalls)
+            {
+                if (!heardCalls.TryGetValue(aid, out audioEvent))
+                {
+                    return;
+                }
+                heardCalls.Remove(aid);
+            }
+            audioEvent.event_elaps = DateTime.UtcNow - audioEvent.timestamp;
+            SetReceiving(audioEvent.user, false);
+            DBObject dbObject = null;
+            if (HistoryLoggingEnabled)
+            {
+                audioWriter.EndAudioStream(aid);
+                lock (heardCalls)
+                {
+                    if (historyDatabase == null || historyDatabase.RootPath != DBHistoryPath)
+                    {
+                        historyDatabase?.Dispose();
+                        historyDatabase = new ObleRoDBManager(DBHistoryPath, new SQLiteDBFileFactory());
+                    }
+                    dbObject = historyDatabase.Insert(audioEvent.timestamp, audioEvent);
+                }
+            }
+            OnDispatchHistoryEventV2?.Invoke(client, audioEvent, dbObject);
+            if (audioEvent.audio_dir == AUDIOEVENT_DIR.request)
+            {
+                MissedCallManager.AddMissedCall(new DigitalMissedCall(audioEvent.user, audioEvent));
+            }
+        }
+
+        private void SetReceiving(User user, bool receiving)
+        {
+            DispatchSubscriberStatus status = DispatchUserList.GetUserStatus(user);
+            if (status != null)
+            {
+                status.IsReceiving = receiving;
+                DispatchUserList.StatusChanged(status);
+            }
+        }
+
         public void CallAlert(User user, SharedClientProperties[] clients)
         {
             foreach (SharedClientProperties client in clients)
@@ -412,6 +499,9 @@ namespace SelvoRix
                     client.OnConnect += client_OnConnect;
                     client.OnGatewayChange += client_OnGatewayChange;
                     client.OnDisconnect += client_OnDisconnect;
+                    client.OnAudioStart += client_OnAudioStart;
+                    client.OnAudioData += client_OnAudioData;
+                    client.OnAudioEnd += client_OnAudioEnd;
                     new SharedClientProperties(client, gateway.properties);
                     added.Add(new ClientHolder(gateway, client));
                 }
@@ -578,6 +668,8 @@ namespace SelvoRix
         {
             EndCall();
             microphone.Dispose();
+            audioWriter.Dispose();
+            historyDatabase?.Dispose();
             reconnectTimer.Dispose();
             ClientHolder[] holders;
             lock (clientHolders)
