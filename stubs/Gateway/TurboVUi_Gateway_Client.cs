@@ -17,6 +17,8 @@ namespace TurboVUi
     public delegate void OnAudioStartDel(TurboVUi_Gateway_Client client, AudioID aid, User from, User to);
     public delegate void OnAudioDataDel(TurboVUi_Gateway_Client client, AudioID aid, ushort index, byte[] data);
     public delegate void OnAudioEndDel(TurboVUi_Gateway_Client client, AudioID aid);
+    public delegate void OnCallAlertDel(TurboVUi_Gateway_Client client, User from);
+    public delegate void OnRadioCheckResponseDel(TurboVUi_Gateway_Client client, User user, bool answered);
 
     /// <summary>
     /// A subscriber that the gateway reports, with the contact groups it stands in.
@@ -87,6 +89,16 @@ namespace TurboVUi
         public event OnAudioDataDel OnAudioData;
 
         public event OnAudioEndDel OnAudioEnd;
+
+        /// <summary>
+        /// A subscriber's call alert to this console.
+        /// </summary>
+        public event OnCallAlertDel OnCallAlert;
+
+        /// <summary>
+        /// A radio's answer to a radio check, or the gateway's word that none came.
+        /// </summary>
+        public event OnRadioCheckResponseDel OnRadioCheckResponse;
 
         private AudioID heardCall;
         private ushort heardIndex;
@@ -256,6 +268,14 @@ namespace TurboVUi
             {
                 OnAudioData?.Invoke(this, heardCall, heardIndex++, Convert.FromBase64String(fields[1]));
             }
+            else if (fields[0] == "CALLALERT" && fields.Length == 2)
+            {
+                OnCallAlert?.Invoke(this, FindUser(fields[1]));
+            }
+            else if (fields[0] == "RADIOCHECK" && fields.Length == 3)
+            {
+                OnRadioCheckResponse?.Invoke(this, FindUser(fields[1]), fields[2] == "ok");
+            }
             else if (fields[0] == "ENDCALL" && heardCall != null)
             {
                 AudioID ended = heardCall;
@@ -387,19 +407,20 @@ namespace TurboVUi
         }
 
         /// <summary>
-        /// Sends the user's radio a call alert. The gateway stand-in takes no call alerts yet, so
-        /// nothing is sent.
+        /// Sends the user's radio a call alert ("CALLALERT" and its id).
         /// </summary>
         public void SendCallAlert(User user)
         {
+            SendLine("CALLALERT", user.id.ToString());
         }
 
         /// <summary>
-        /// Asks the user's radio to answer a radio check. The gateway stand-in takes no radio
-        /// checks yet, so nothing is sent.
+        /// Asks the user's radio to answer a radio check ("RADIOCHECK" and its id);
+        /// OnRadioCheckResponse tells the answer.
         /// </summary>
         public void SendRadioCheck(User user)
         {
+            SendLine("RADIOCHECK", user.id.ToString());
         }
 
         /// <summary>

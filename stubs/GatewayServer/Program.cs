@@ -194,6 +194,12 @@ namespace GatewayServer
                         radioConnected = fields[1] == "on";
                         Tell("RADIO", radioConnected ? firmware : "");
                         break;
+                    case "callalert" when fields.Length == 2 && ulong.TryParse(fields[1], out _):
+                        Tell("CALLALERT", fields[1]);
+                        break;
+                    case "radiocheck" when fields.Length == 3 && ulong.TryParse(fields[1], out _) && (fields[2] == "ok" || fields[2] == "fail"):
+                        Tell("RADIOCHECK", fields[1], fields[2]);
+                        break;
                     case "call" when (fields.Length == 3 || fields.Length == 4) && ulong.TryParse(fields[1], out _):
                         // A call from the subscriber to the consoles (or to a talk group), with the
                         // samples of a wave file.

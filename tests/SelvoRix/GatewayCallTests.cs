@@ -126,5 +126,22 @@ namespace Tests.SelvoRix
             Assert.Equal(101UL, missed.GetSubscriberListUser().id);
             Assert.Same(heard, missed.AudioEvent);
         }
+    
+        [Fact]
+        public void CallAlertAndRadioCheckGoToTheRadioAndTheirAnswersComeBack()
+        {
+            DispatchCore.UserManager.DispatchSubscriberStatus engine = controller.DispatchUserList.GetAllUserStatuses().Single(s => s.User.id == 101);
+            // As the grid button's menu sends them.
+            controller.CallAlert(engine.User, new[] { controller.GetClientFromUser(engine.User) });
+            controller.RadioCheck(engine.User, new[] { controller.GetClientFromUser(engine.User) });
+            Assert.True(gateway.Logged(l => l.EndsWith(": CALLALERT 101")));
+            Assert.True(gateway.Logged(l => l.EndsWith(": RADIOCHECK 101")));
+
+            gateway.Type("radiocheck | 101 | ok");
+            gateway.Type("callalert | 101");
+            Assert.True(FormThread.Until(() => engine.HasCallAlert, Wait));
+            FileLogLib.FileLog.FlushAllFiles();
+            Assert.Contains("Radio check of Engine 1 (101): SUCCESS", System.IO.File.ReadAllText(System.IO.Path.Combine(FileLogLib.FileLog.LogDirectory, "log.txt")));
+        }
     }
 }

@@ -6,6 +6,7 @@ using System.Threading;
 using DBManagerLib;
 using DispatchCore;
 using DispatchCore.UserManager;
+using FileLogLib;
 using GPSHandler;
 using Shared;
 using TurboVUi;
@@ -312,7 +313,7 @@ namespace SelvoRix
             {
                 heardCalls[aid] = audioEvent;
             }
-            SetReceiving(from, true);
+            SetStatus(from, status => status.IsReceiving = true);
             if (HistoryLoggingEnabled)
             {
                 audioWriter.BeginAudioStream(GetAudioFile(audioEvent), aid);
@@ -343,11 +344,43 @@ namespace SelvoRix
                 heardCalls.Remove(aid);
             }
             audioEvent.event_elaps = DateTime.UtcNow - audioEvent.timestamp;
-            SetReceiving(audioEvent.user, false);
-            DBObject dbObject = null;
+            SetStatus(audioEvent.user, status => status.IsReceiving = false);
             if (HistoryLoggingEnabled)
             {
                 audioWriter.EndAudioStream(aid);
+            }
+            RecordHistory(client, audioEvent);
+            if (audioEvent.audio_dir == AUDIOEVENT_DIR.request)
+            {
+                MissedCallManager.AddMissedCall(new DigitalMissedCall(audioEvent.user, audioEvent));
+            }
+        }
+
+        /// <summary>
+        /// A subscriber's call alert: its status shows it, and it goes into the history.
+        /// </summary>
+        private void client_OnCallAlert(TurboVUi_Gateway_Client client, User from)
+        {
+            SetStatus(from, status => status.HasCallAlert = true);
+            RecordHistory(client, new CallAlertHistoryEventV2 { timestamp = DateTime.UtcNow, user = from, toUser = new User(0, Environment.MachineName) { IsLocal = true }, gatewayName = client.GatewayName });
+        }
+
+        /// <summary>
+        /// The answer to a radio check goes to the log.
+        /// </summary>
+        private void client_OnRadioCheckResponse(TurboVUi_Gateway_Client client, User user, bool answered)
+        {
+            FileLog.Debug("Radio check of " + user.name + " (" + user.id + "): " + (answered ? CHECK_RADIO_RESPONSE.SUCCESS : CHECK_RADIO_RESPONSE.FAIL));
+        }
+
+        /// <summary>
+        /// An event into the history database when history logging is on, then to the listeners.
+        /// </summary>
+        private void RecordHistory(TurboVUi_Gateway_Client client, HistoryEventV2 historyEvent)
+        {
+            DBObject dbObject = null;
+            if (HistoryLoggingEnabled)
+            {
                 lock (heardCalls)
                 {
                     if (historyDatabase == null || historyDatabase.RootPath != DBHistoryPath)
@@ -355,22 +388,18 @@ namespace SelvoRix
                         historyDatabase?.Dispose();
                         historyDatabase = new ObleRoDBManager(DBHistoryPath, new SQLiteDBFileFactory());
                     }
-                    dbObject = historyDatabase.Insert(audioEvent.timestamp, audioEvent);
+                    dbObject = historyDatabase.Insert(historyEvent.timestamp, historyEvent);
                 }
             }
-            OnDispatchHistoryEventV2?.Invoke(client, audioEvent, dbObject);
-            if (audioEvent.audio_dir == AUDIOEVENT_DIR.request)
-            {
-                MissedCallManager.AddMissedCall(new DigitalMissedCall(audioEvent.user, audioEvent));
-            }
+            OnDispatchHistoryEventV2?.Invoke(client, historyEvent, dbObject);
         }
 
-        private void SetReceiving(User user, bool receiving)
+        private void SetStatus(User user, System.Action<DispatchSubscriberStatus> change)
         {
             DispatchSubscriberStatus status = DispatchUserList.GetUserStatus(user);
             if (status != null)
             {
-                status.IsReceiving = receiving;
+                change(status);
                 DispatchUserList.StatusChanged(status);
             }
         }
@@ -502,6 +531,8 @@ namespace SelvoRix
                     client.OnAudioStart += client_OnAudioStart;
                     client.OnAudioData += client_OnAudioData;
                     client.OnAudioEnd += client_OnAudioEnd;
+                    client.OnCallAlert += client_OnCallAlert;
+                    client.OnRadioCheckResponse += client_OnRadioCheckResponse;
                     new SharedClientProperties(client, gateway.properties);
                     added.Add(new ClientHolder(gateway, client));
                 }
