@@ -18,6 +18,23 @@ namespace TurboVUi
     public delegate void OnAudioDataDel(TurboVUi_Gateway_Client client, AudioID aid, ushort index, byte[] data);
     public delegate void OnAudioEndDel(TurboVUi_Gateway_Client client, AudioID aid);
     public delegate void OnCallAlertDel(TurboVUi_Gateway_Client client, User from);
+    public delegate void OnPatchUpdatedDel(TurboVUi_Gateway_Client sender, ulong patchId, string[] connections);
+
+    /// <summary>
+    /// The patch that the gateway's radio is in (0: none) and the connections patched with it.
+    /// </summary>
+    public class PatchUpdateMsg
+    {
+        public PatchUpdateMsg(ulong patchId, string[] connections)
+        {
+            PatchId = patchId;
+            Connections = connections;
+        }
+
+        public ulong PatchId { get; private set; }
+
+        public string[] Connections { get; private set; }
+    }
     public delegate void OnRadioCheckResponseDel(TurboVUi_Gateway_Client client, User user, bool answered);
 
     /// <summary>
@@ -99,6 +116,13 @@ namespace TurboVUi
         /// A radio's answer to a radio check, or the gateway's word that none came.
         /// </summary>
         public event OnRadioCheckResponseDel OnRadioCheckResponse;
+
+        /// <summary>
+        /// The gateway's patch changed.
+        /// </summary>
+        public event OnPatchUpdatedDel OnPatchUpdated;
+
+        public PatchUpdateMsg CurrentPatch { get; private set; }
 
         private AudioID heardCall;
         private ushort heardIndex;
@@ -275,6 +299,12 @@ namespace TurboVUi
             else if (fields[0] == "RADIOCHECK" && fields.Length == 3)
             {
                 OnRadioCheckResponse?.Invoke(this, FindUser(fields[1]), fields[2] == "ok");
+            }
+            else if (fields[0] == "PATCH" && fields.Length == 3 && ulong.TryParse(fields[1], out ulong patchId))
+            {
+                string[] connections = fields[2].Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(c => c.Trim()).ToArray();
+                CurrentPatch = new PatchUpdateMsg(patchId, connections);
+                OnPatchUpdated?.Invoke(this, patchId, connections);
             }
             else if (fields[0] == "ENDCALL" && heardCall != null)
             {

@@ -194,6 +194,9 @@ namespace GatewayServer
                         radioConnected = fields[1] == "on";
                         Tell("RADIO", radioConnected ? firmware : "");
                         break;
+                    case "patch" when (fields.Length == 2 || fields.Length == 3) && ulong.TryParse(fields[1], out _):
+                        Tell("PATCH", fields[1], fields.Length == 3 ? fields[2] : "");
+                        break;
                     case "callalert" when fields.Length == 2 && ulong.TryParse(fields[1], out _):
                         Tell("CALLALERT", fields[1]);
                         break;

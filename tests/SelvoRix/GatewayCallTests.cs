@@ -143,5 +143,21 @@ namespace Tests.SelvoRix
             FileLogLib.FileLog.FlushAllFiles();
             Assert.Contains("Radio check of Engine 1 (101): SUCCESS", System.IO.File.ReadAllText(System.IO.Path.Combine(FileLogLib.FileLog.LogDirectory, "log.txt")));
         }
+    
+        [Fact]
+        public void APatchThatTheGatewayReportsIsKeptByThePatchManager()
+        {
+            int updates = 0;
+            controller.PatchManager.OnPatchUpdate += () => updates++;
+            gateway.Type("patch | 5 | 127.0.0.1:48222, 127.0.0.1:48223");
+            Assert.True(FormThread.Until(() => updates == 1, Wait));
+            TurboVUi_Gateway_Client patched = controller.PatchManager.GetAllPatchedClients().Single();
+            Assert.Equal(new[] { "127.0.0.1:48222", "127.0.0.1:48223" }, patched.CurrentPatch.Connections);
+            Assert.Single(controller.PatchManager.GetClientsInSamePatch(SharedClientProperties.GetProperties(patched)));
+
+            gateway.Type("patch | 0");
+            Assert.True(FormThread.Until(() => updates == 2, Wait));
+            Assert.Empty(controller.PatchManager.GetAllPatchedClients());
+        }
     }
 }

@@ -64,6 +64,8 @@ namespace SelvoRix
             GPSImmediateLocationRequester = new GPSImmediateLocationRequester();
             GPSLicenseManager = new GPSLicenseManager(license, fileSettings.gpsSettings);
             emergencyQueue.EmergencyQueueTimeout = fileSettings.settings.emergencyQueueTimeout;
+            // Before the connections, so that it hears each of them.
+            PatchManager = new PatchManager(this);
             reconnectTimer = new Timer(state => ReconnectGateways(), null, ReconnectInterval, ReconnectInterval);
             microphone.OnRecordData += data =>
             {
@@ -110,6 +112,11 @@ namespace SelvoRix
         public DispatchSubscriberList DispatchUserList { get; private set; }
 
         public MissedCallManager MissedCallManager { get; private set; }
+
+        /// <summary>
+        /// The gateways' patches.
+        /// </summary>
+        public PatchManager PatchManager { get; private set; }
 
         public SystemWarningList SystemWarningList { get; private set; }
 
