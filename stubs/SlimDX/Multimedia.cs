@@ -37,9 +37,15 @@ namespace SlimDX.Multimedia
                     long next = reader.BaseStream.Position + size + (size & 1);
                     if (id == "fmt ")
                     {
-                        // Past the format tag, channels and samples per second.
-                        reader.BaseStream.Seek(8, SeekOrigin.Current);
-                        format = new WaveFormat { AverageBytesPerSecond = reader.ReadInt32(), BlockAlignment = reader.ReadInt16() };
+                        format = new WaveFormat
+                        {
+                            FormatTag = (WaveFormatTag)reader.ReadInt16(),
+                            Channels = reader.ReadInt16(),
+                            SamplesPerSecond = reader.ReadInt32(),
+                            AverageBytesPerSecond = reader.ReadInt32(),
+                            BlockAlignment = reader.ReadInt16(),
+                            BitsPerSample = reader.ReadInt16()
+                        };
                     }
                     reader.BaseStream.Seek(next, SeekOrigin.Begin);
                 }
@@ -57,7 +63,16 @@ namespace SlimDX.Multimedia
     /// </summary>
     public class WaveFormat
     {
+        public WaveFormatTag FormatTag { get; set; }
+        public short Channels { get; set; }
+        public int SamplesPerSecond { get; set; }
         public int AverageBytesPerSecond { get; set; }
         public short BlockAlignment { get; set; }
+        public short BitsPerSample { get; set; }
+    }
+
+    public enum WaveFormatTag : short
+    {
+        Pcm = 1
     }
 }
