@@ -125,3 +125,68 @@ namespace SlimDX.DirectSound
         }
     }
 }
+
+namespace SlimDX.DirectSound
+{
+    /// <summary>
+    /// A sound capture device. None is here: what it captures is silence.
+    /// </summary>
+    public class DirectSoundCapture : IDisposable
+    {
+        public DirectSoundCapture(Guid device)
+        {
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+
+    public class CaptureBufferDescription
+    {
+        public WaveFormat Format { get; set; }
+        public int BufferBytes { get; set; }
+    }
+
+    /// <summary>
+    /// A looping capture buffer: once started its capture position moves on at the format's bytes
+    /// per second, and what it holds is silence.
+    /// </summary>
+    public class CaptureBuffer : IDisposable
+    {
+        private readonly int size;
+        private readonly int bytesPerSecond;
+        private readonly Stopwatch clock = new Stopwatch();
+
+        public CaptureBuffer(DirectSoundCapture capture, CaptureBufferDescription description)
+        {
+            size = description.BufferBytes;
+            bytesPerSecond = description.Format.AverageBytesPerSecond;
+        }
+
+        public int CurrentCapturePosition
+        {
+            get { return (int)((long)(clock.Elapsed.TotalSeconds * bytesPerSecond) % size); }
+        }
+
+        public void Start(bool looping)
+        {
+            clock.Start();
+        }
+
+        public void Stop()
+        {
+            clock.Stop();
+        }
+
+        public byte[] Read(int offset, int count)
+        {
+            return new byte[count];
+        }
+
+        public void Dispose()
+        {
+            Stop();
+        }
+    }
+}

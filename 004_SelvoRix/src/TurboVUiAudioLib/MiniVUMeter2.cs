@@ -52,8 +52,8 @@ namespace TurboVUiAudioLib
             int BorderSize = 5;
             int BorderPadding = 2;
 
-            this.borderPath = Shared.RoundedRectangle.Create(0, 0, this.Width - 1, this.Height - 1, BorderSize, Shared.RoundedRectangle.RectangleCorners.All);
-            this.clipPath = Shared.RoundedRectangle.Create(BorderPadding, BorderPadding, this.Width - (BorderPadding * 2), this.Height - (BorderPadding * 2), BorderSize - 1, Shared.RoundedRectangle.RectangleCorners.All);
+            this.borderPath = Selravel.Util.RoundedRectangle.Create(0, 0, this.Width - 1, this.Height - 1, BorderSize, Selravel.Util.RoundedRectangle.RectangleCorners.All);
+            this.clipPath = Selravel.Util.RoundedRectangle.Create(BorderPadding, BorderPadding, this.Width - (BorderPadding * 2), this.Height - (BorderPadding * 2), BorderSize - 1, Selravel.Util.RoundedRectangle.RectangleCorners.All);
         }
 
         public void MonitorRecorder(TurboVUiRecorder rec)
