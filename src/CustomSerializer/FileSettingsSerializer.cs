@@ -235,6 +235,8 @@ namespace CustomSerializer
                 text = ((double)value).ToString("R", CultureInfo.InvariantCulture);
             else if (value is float)
                 text = ((float)value).ToString("R", CultureInfo.InvariantCulture);
+            else if (value is Enum)
+                text = value.ToString();
             else if (IsText(value.GetType()))
                 text = TypeDescriptor.GetConverter(value.GetType()).ConvertToInvariantString(value);
             return text != null;
@@ -247,6 +249,9 @@ namespace CustomSerializer
                 value = text;
             else if (type == typeof(DateTime))
                 value = XmlConvert.ToDateTime(text, XmlDateTimeSerializationMode.RoundtripKind);
+            else if (type.IsEnum)
+                // Also a number that names no member, as an enum written without one holds.
+                value = Enum.Parse(type, text);
             else if (IsText(type))
                 value = TypeDescriptor.GetConverter(type).ConvertFromInvariantString(text);
             else

@@ -271,5 +271,45 @@ namespace Tests.EvraTo
             Assert.Equal("Gate", edited.callboxSettings.Callboxes.Single().AvigilonAlarmName);
             Assert.Empty(settings.settings.callboxSettings.Callboxes);
         }
+    
+        [Fact]
+        public void AudioPresetsAreAddedRemovedAndTheChosenOneIsKept()
+        {
+            string audioFile = Path.Combine(DispatchController.GetAllUsersAppDataDir(), "Audio.settings");
+            byte[] before = File.Exists(audioFile) ? File.ReadAllBytes(audioFile) : null;
+            try
+            {
+                File.Delete(audioFile);
+                DispatchFileSettings settings = new DispatchFileSettings(settingsFile);
+                FormThread window = Open(new DispatchController(settings, NoLicense()), settings);
+                ClickMenu(window, "soundConfigurationPresetsToolStripMenuItem");
+                AudioPresetsForm dialog = window.WaitForForm<AudioPresetsForm>();
+                window.Invoke(() =>
+                {
+                    Button press(string name) => (Button)dialog.Controls.Find(name, true)[0];
+                    press("addButton").PerformClick();
+                    press("addButton").PerformClick();
+                    press("addButton").PerformClick();
+                    // The third goes; the second is chosen.
+                    press("removeButton").PerformClick();
+                    ((ListBox)dialog.Controls.Find("presetList", true)[0]).SelectedIndex = 1;
+                    press("okButton").PerformClick();
+                    return 0;
+                });
+                Assert.True(FormThread.Until(() => window.Invoke(() => dialog.IsDisposed), Wait));
+                AudioFileSettings saved = new AudioFileSettings(audioFile);
+                saved.LoadSettings();
+                Assert.Equal(new[] { "Preset 1", "Preset 2" }, saved.AudioPresets.Select(p => p.Name));
+                Assert.Equal(1, saved.LastSelectedPreset);
+                Assert.Equal("Microsoft Sound Mapper", saved.AudioPresets[1].OutputSelectDevice);
+            }
+            finally
+            {
+                if (before == null)
+                    File.Delete(audioFile);
+                else
+                    File.WriteAllBytes(audioFile, before);
+            }
+        }
     }
 }

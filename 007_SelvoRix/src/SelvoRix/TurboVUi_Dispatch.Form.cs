@@ -560,6 +560,19 @@ namespace SelvoRix
             }
         }
 
+        /// <summary>
+        /// The audio presets are kept in the audio settings file, as the microphone settings are.
+        /// </summary>
+        private void soundConfigurationPresetsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            AudioFileSettings audioSettings = new AudioFileSettings(Path.Combine(DispatchController.GetAllUsersAppDataDir(), "Audio.settings"));
+            audioSettings.LoadSettings();
+            using (AudioPresetsForm form = new AudioPresetsForm(audioSettings))
+            {
+                form.ShowDialog(this);
+            }
+        }
+
         private void manageGatewaysToolStripMenuItem_Click(object sender, EventArgs e)
         {
             using (ManageGatewaysForm form = new ManageGatewaysForm(dispatchController, fileSettings))
@@ -611,7 +624,6 @@ namespace SelvoRix
         // These open windows whose parts are not in the build yet. Change User: nothing reads the
         // current dispatch user (README).
         private void changeUserToolStripMenuItem_Click(object sender, EventArgs e) { }
-        private void soundConfigurationPresetsToolStripMenuItem_Click(object sender, EventArgs e) { }
         private void remoteSupportToolStripMenuItem_Click(object sender, EventArgs e) { }
         private void reportAProblemToolStripMenuItem_Click(object sender, EventArgs e) { }
         private void aRSGPSDataToolStripMenuItem_Click(object sender, EventArgs e) { }
