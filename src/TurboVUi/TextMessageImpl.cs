@@ -6,8 +6,17 @@ namespace TurboVUi
     /// <summary>
     /// A text message between the dispatcher and a subscriber, as the console keeps it.
     /// </summary>
-    public class TextMessageImpl
+    public class TextMessageImpl : TMSBackend.ITextMessage
     {
+        /// <summary>
+        /// A text that is sent or received now.
+        /// </summary>
+        public TextMessageImpl(DispatchSubscriberList userList, string text, User toUser, User fromUser, bool pending)
+            : this(userList, text, toUser, fromUser, DateTime.UtcNow, pending)
+        {
+            CreationTimestamp = SentTimestamp = ScheduledToSendAt;
+        }
+
         public TextMessageImpl(DispatchSubscriberList userList, string text, User toUser, User fromUser, DateTime scheduledToSendAt, bool pending)
         {
             UserList = userList;
@@ -28,5 +37,9 @@ namespace TurboVUi
         /// Whether the message still waits to be sent.
         /// </summary>
         public bool Pending { get; private set; }
+
+        public DateTime SentTimestamp { get; set; }
+
+        public DateTime CreationTimestamp { get; set; }
     }
 }

@@ -18,6 +18,8 @@ namespace TurboVUi
     public delegate void OnAudioDataDel(TurboVUi_Gateway_Client client, AudioID aid, ushort index, byte[] data);
     public delegate void OnAudioEndDel(TurboVUi_Gateway_Client client, AudioID aid);
     public delegate void OnCallAlertDel(TurboVUi_Gateway_Client client, User from);
+    public delegate void OnTextMessageDel(TurboVUi_Gateway_Client client, User from, string text);
+    public delegate void OnTextMessageAckDel(TurboVUi_Gateway_Client client, ushort tmsId, bool delivered);
     public delegate void OnPatchUpdatedDel(TurboVUi_Gateway_Client sender, ulong patchId, string[] connections);
 
     /// <summary>
@@ -116,6 +118,19 @@ namespace TurboVUi
         /// A radio's answer to a radio check, or the gateway's word that none came.
         /// </summary>
         public event OnRadioCheckResponseDel OnRadioCheckResponse;
+
+        /// <summary>
+        /// A text from a subscriber to this console.
+        /// </summary>
+        public event OnTextMessageDel OnTextMessage;
+
+        /// <summary>
+        /// Whether a text that this console sent reached the radio, by the id that SendTextMessage
+        /// gave it.
+        /// </summary>
+        public event OnTextMessageAckDel OnTextMessageAck;
+
+        private ushort lastTmsId;
 
         /// <summary>
         /// The gateway's patch changed.
@@ -292,6 +307,14 @@ namespace TurboVUi
             {
                 OnAudioData?.Invoke(this, heardCall, heardIndex++, Convert.FromBase64String(fields[1]));
             }
+            else if (fields[0] == "TEXT" && fields.Length == 3)
+            {
+                OnTextMessage?.Invoke(this, FindUser(fields[1]), fields[2]);
+            }
+            else if (fields[0] == "TEXTACK" && fields.Length == 3 && ushort.TryParse(fields[1], out ushort tmsId))
+            {
+                OnTextMessageAck?.Invoke(this, tmsId, fields[2] == "ok");
+            }
             else if (fields[0] == "CALLALERT" && fields.Length == 2)
             {
                 OnCallAlert?.Invoke(this, FindUser(fields[1]));
@@ -454,11 +477,18 @@ namespace TurboVUi
         }
 
         /// <summary>
-        /// Sends the user's radio a text. The gateway stand-in takes no texts yet, so nothing is
-        /// sent.
+        /// Sends the user's radio a text ("TEXT", its id, the text's id and the text); the id
+        /// comes back with OnTextMessageAck.
         /// </summary>
-        public void SendTextMessage(User user, string text)
+        public ushort SendTextMessage(User user, string text)
         {
+            ushort tmsId;
+            lock (sync)
+            {
+                tmsId = ++lastTmsId;
+            }
+            SendLine("TEXT", user.id.ToString(), tmsId.ToString(), text);
+            return tmsId;
         }
 
         /// <summary>

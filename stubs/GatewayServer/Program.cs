@@ -111,6 +111,11 @@ namespace GatewayServer
                     {
                         Login(console, fields[1], fields[2]);
                     }
+                    else if (fields[0] == "TEXT" && fields.Length == 4)
+                    {
+                        // The radio has the text.
+                        console.Send("TEXTACK", fields[2], "ok");
+                    }
                     else if (fields[0] == "TX" && fields.Length >= 3)
                     {
                         console.TransmitTo = fields[1] + " (" + fields[2] + ")";
@@ -196,6 +201,9 @@ namespace GatewayServer
                         break;
                     case "patch" when (fields.Length == 2 || fields.Length == 3) && ulong.TryParse(fields[1], out _):
                         Tell("PATCH", fields[1], fields.Length == 3 ? fields[2] : "");
+                        break;
+                    case "text" when fields.Length == 3 && ulong.TryParse(fields[1], out _):
+                        Tell("TEXT", fields[1], fields[2]);
                         break;
                     case "callalert" when fields.Length == 2 && ulong.TryParse(fields[1], out _):
                         Tell("CALLALERT", fields[1]);

@@ -53,6 +53,25 @@ namespace Tests.SelvoRix
             return Tuple.Create(double.Parse(logged.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), int.Parse(logged.Groups[2].Value));
         }
 
+        /// <summary>
+        /// The events of the last hour that the history database holds, as the Archive Viewer
+        /// queries them.
+        /// </summary>
+        private object[] History()
+        {
+            if (!System.IO.Directory.Exists(System.IO.Path.Combine(root, "history")))
+                return new object[0];
+            using (global::DBManagerLib.DBManager history = new global::DBManagerLib.DBManager(System.IO.Path.Combine(root, "history"), new global::DBManagerLib.SQLiteDBFileFactory()))
+            {
+                global::DBManagerLib.DatabaseQueryResult result = history.QueryDatabase(new global::DBManagerLib.SQLiteDatabaseQuery(DateTime.UtcNow.AddHours(-1), DateTime.UtcNow.AddHours(1), false, false, new string[0], new System.Collections.Generic.List<Type>()));
+                result.Start();
+                FormThread.Until(() => !result.IsRunning(), Wait);
+                object[] events = Enumerable.Range(1, result.PageCount).SelectMany(p => result.GetPage(p).Records).Select(r => r.Data).ToArray();
+                history.Shutdown();
+                return events;
+            }
+        }
+
         [Fact]
         public void AHeldCallGoesOnTheAirForAsLongAsItIsHeld()
         {
@@ -108,18 +127,7 @@ namespace Tests.SelvoRix
             Assert.StartsWith(System.IO.Path.Combine(root, "history"), recording);
             // All of the call's samples, in a wave file of the same format as the one sent.
             Assert.True(FormThread.Until(() => System.IO.File.Exists(recording) && new System.IO.FileInfo(recording).Length == new System.IO.FileInfo(wave).Length, Wait));
-            using (global::DBManagerLib.DBManager history = new global::DBManagerLib.DBManager(System.IO.Path.Combine(root, "history"), new global::DBManagerLib.SQLiteDBFileFactory()))
-            {
-                Assert.True(FormThread.Until(() =>
-                {
-                    global::DBManagerLib.DatabaseQueryResult result = history.QueryDatabase(new global::DBManagerLib.SQLiteDatabaseQuery(DateTime.UtcNow.AddHours(-1), DateTime.UtcNow.AddHours(1), false, false, new string[0], new System.Collections.Generic.List<Type>()));
-                    result.Start();
-                    FormThread.Until(() => !result.IsRunning(), Wait);
-                    return Enumerable.Range(1, result.PageCount).SelectMany(p => result.GetPage(p).Records)
-                        .Any(r => r.Data is AudioHistoryEventV2 && ((AudioHistoryEventV2)r.Data).audio_id.Equals(heard.audio_id));
-                }, Wait));
-                history.Shutdown();
-            }
+            Assert.True(FormThread.Until(() => History().OfType<AudioHistoryEventV2>().Any(a => a.audio_id.Equals(heard.audio_id)), Wait));
 
             // No dispatcher answered it.
             DispatchCore.MissedCall missed = controller.MissedCallManager.MissedCalls.Single();
@@ -158,6 +166,29 @@ namespace Tests.SelvoRix
             gateway.Type("patch | 0");
             Assert.True(FormThread.Until(() => updates == 2, Wait));
             Assert.Empty(controller.PatchManager.GetAllPatchedClients());
+        }
+    
+        [Fact]
+        public void TextsAreAcknowledgedReceivedAndKeptAcrossARestart()
+        {
+            DispatchCore.UserManager.DispatchSubscriberStatus engine = controller.DispatchUserList.GetAllUserStatuses().Single(s => s.User.id == 101);
+            controller.SendTextMessage(engine.User, new[] { controller.GetClientFromUser(engine.User) }, "return to station");
+            Assert.True(gateway.Logged(l => l.EndsWith(": TEXT 101 1 return to station")));
+            Assert.True(FormThread.Until(() => controller.TMSHistory.Messages.Any(m => m.Message.Text == "return to station" && m.Status == TMSBackend.TextMessageStatus.ACKNOWLEDGED), Wait));
+
+            gateway.Type("text | 101 | on scene");
+            Assert.True(FormThread.Until(() => controller.TMSHistory.Messages.Any(m => m.Message.Text == "on scene" && m.Status == TMSBackend.TextMessageStatus.RECEIVED && m.Message.FromUser.id == 101), Wait));
+
+            // The next start of the console reloads them from the history database.
+            Assert.True(FormThread.Until(() => History().OfType<TextHistoryEventV2>().Count() == 2, Wait));
+            DispatchFileSettings again = new DispatchFileSettings(System.IO.Path.Combine(root, "Dispatch.settings"));
+            again.settings.HistoryLogging.Enabled = true;
+            again.settings.HistoryLogging.Path = System.IO.Path.Combine(root, "history");
+            using (DispatchController restarted = new DispatchController(again, GatewayConnectionTests.Licence(0)))
+            {
+                Assert.True(FormThread.Until(() => restarted.TMSHistory.Messages.Select(m => m.Message.Text).OrderBy(t => t).SequenceEqual(new[] { "on scene", "return to station" })
+                    && restarted.TMSHistory.Messages.All(m => m.Status == TMSBackend.TextMessageStatus.RECEIVED_OUT_OF_RANGE), Wait));
+            }
         }
     }
 }

@@ -9,6 +9,7 @@ using DispatchCore.UserManager;
 using FileLogLib;
 using GPSHandler;
 using Shared;
+using TMSBackend;
 using TurboVUi;
 
 namespace SelvoRix
@@ -41,6 +42,7 @@ namespace SelvoRix
         private bool callTransmitsAfterDekey;
         private readonly AsyncAudioWriterManager audioWriter = new AsyncAudioWriterManager();
         private readonly Dictionary<AudioID, AudioHistoryEventV2> heardCalls = new Dictionary<AudioID, AudioHistoryEventV2>();
+        private readonly Dictionary<TextMessageUniqueKey, PendingTextInfo> pendingTexts = new Dictionary<TextMessageUniqueKey, PendingTextInfo>();
         private DBManager historyDatabase;
         private User selectedUser;
         private IGPSControl gpsController;
@@ -67,6 +69,11 @@ namespace SelvoRix
             // Before the connections, so that it hears each of them.
             PatchManager = new PatchManager(this);
             reconnectTimer = new Timer(state => ReconnectGateways(), null, ReconnectInterval, ReconnectInterval);
+            // A history folder that is not made yet holds no texts.
+            if (HistoryLoggingEnabled && Directory.Exists(DBHistoryPath))
+            {
+                new TMSHistoryPopulator(HistoryDatabase, TMSHistory, DispatchUserList).PopulateTMSHistory();
+            }
             microphone.OnRecordData += data =>
             {
                 lock (callStreams)
@@ -369,7 +376,7 @@ namespace SelvoRix
         private void client_OnCallAlert(TurboVUi_Gateway_Client client, User from)
         {
             SetStatus(from, status => status.HasCallAlert = true);
-            RecordHistory(client, new CallAlertHistoryEventV2 { timestamp = DateTime.UtcNow, user = from, toUser = new User(0, Environment.MachineName) { IsLocal = true }, gatewayName = client.GatewayName });
+            RecordHistory(client, new CallAlertHistoryEventV2 { timestamp = DateTime.UtcNow, user = from, toUser = ConsoleUser, gatewayName = client.GatewayName });
         }
 
         /// <summary>
@@ -385,8 +392,16 @@ namespace SelvoRix
         /// </summary>
         private void RecordHistory(TurboVUi_Gateway_Client client, HistoryEventV2 historyEvent)
         {
-            DBObject dbObject = null;
-            if (HistoryLoggingEnabled)
+            DBObject dbObject = HistoryLoggingEnabled ? HistoryDatabase.Insert(historyEvent.timestamp, historyEvent) : null;
+            OnDispatchHistoryEventV2?.Invoke(client, historyEvent, dbObject);
+        }
+
+        /// <summary>
+        /// The history database in the folder that the settings name now.
+        /// </summary>
+        private DBManager HistoryDatabase
+        {
+            get
             {
                 lock (heardCalls)
                 {
@@ -395,10 +410,9 @@ namespace SelvoRix
                         historyDatabase?.Dispose();
                         historyDatabase = new ObleRoDBManager(DBHistoryPath, new SQLiteDBFileFactory());
                     }
-                    dbObject = historyDatabase.Insert(historyEvent.timestamp, historyEvent);
+                    return historyDatabase;
                 }
             }
-            OnDispatchHistoryEventV2?.Invoke(client, historyEvent, dbObject);
         }
 
         private void SetStatus(User user, System.Action<DispatchSubscriberStatus> change)
@@ -427,9 +441,59 @@ namespace SelvoRix
             }
         }
 
+        /// <summary>
+        /// Sends the text; it stays pending in the text history until the gateway acknowledges it.
+        /// </summary>
         public void SendTextMessage(User user, SharedClientProperties client, string text)
         {
-            client.client.SendTextMessage(user, text);
+            TextMessageImpl message = new TextMessageImpl(DispatchUserList, text, user, ConsoleUser, true);
+            // The acknowledgement, which can come at once, waits until the text is pending.
+            lock (pendingTexts)
+            {
+                ushort tmsId = client.client.SendTextMessage(user, text);
+                pendingTexts[new TextMessageUniqueKey(client.client, tmsId)] = new PendingTextInfo(message, client.client, tmsId);
+                TMSHistory.AddOrUpdate(new[] { new TextMessageWithStatus(message, TextMessageStatus.PENDING) });
+            }
+            RecordHistory(client.client, new TextHistoryEventV2 { timestamp = message.SentTimestamp, user = ConsoleUser, toUser = user, text = text, gatewayName = client.client.GatewayName });
+        }
+
+        private void client_OnTextMessageAck(TurboVUi_Gateway_Client client, ushort tmsId, bool delivered)
+        {
+            PendingTextInfo pending;
+            lock (pendingTexts)
+            {
+                TextMessageUniqueKey key = new TextMessageUniqueKey(client, tmsId);
+                if (!pendingTexts.TryGetValue(key, out pending))
+                {
+                    return;
+                }
+                pendingTexts.Remove(key);
+            }
+            TMSHistory.AddOrUpdate(new[] { new TextMessageWithStatus(pending.message, delivered ? TextMessageStatus.ACKNOWLEDGED : TextMessageStatus.FAILED) });
+        }
+
+        /// <summary>
+        /// A text from a subscriber goes into the text history and the history database.
+        /// </summary>
+        private void client_OnTextMessage(TurboVUi_Gateway_Client client, User from, string text)
+        {
+            TextMessageImpl message = new TextMessageImpl(DispatchUserList, text, ConsoleUser, from, false);
+            TMSHistory.AddOrUpdate(new[] { new TextMessageWithStatus(message, TextMessageStatus.RECEIVED) });
+            RecordHistory(client, new TextHistoryEventV2 { timestamp = message.SentTimestamp, user = from, toUser = ConsoleUser, text = text, gatewayName = client.GatewayName });
+        }
+
+        /// <summary>
+        /// The texts of the console, sent and received; at the start, those of the last 30 days
+        /// that the history database holds.
+        /// </summary>
+        public TMSHistory TMSHistory { get; private set; } = new TMSHistory();
+
+        /// <summary>
+        /// This console, as the one that texts and calls go to and come from.
+        /// </summary>
+        private static User ConsoleUser
+        {
+            get { return new User(0, Environment.MachineName) { IsLocal = true }; }
         }
 
         public void SendTextMessage(User user, SharedClientProperties[] clients, string text)
@@ -539,6 +603,8 @@ namespace SelvoRix
                     client.OnAudioData += client_OnAudioData;
                     client.OnAudioEnd += client_OnAudioEnd;
                     client.OnCallAlert += client_OnCallAlert;
+                    client.OnTextMessage += client_OnTextMessage;
+                    client.OnTextMessageAck += client_OnTextMessageAck;
                     client.OnRadioCheckResponse += client_OnRadioCheckResponse;
                     new SharedClientProperties(client, gateway.properties);
                     added.Add(new ClientHolder(gateway, client));

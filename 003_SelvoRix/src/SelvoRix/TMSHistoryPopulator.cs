@@ -42,7 +42,7 @@ namespace SelvoRix
             // The start is truncated to midnight, so the window covers the full calendar day
             // thirty days back plus today (up to 31 days).
             var beginTime = endTime.AddDays(-1 * MaxDaysToQuery).Date;
-            var query = new SQLiteDatabaseQuery(beginTime, endTime, true, false, new string[] { }, new Type[] { typeof(TextHistoryEventV2) }, OrderType.OLDEST_FIRST);
+            var query = new SQLiteDatabaseQuery(beginTime, endTime, true, false, new string[] { }, new Type[] { typeof(TextHistoryEventV2) }, OrderType.ASCENDING);
 
             DatabaseQueryResult result = dbManager.QueryDatabase(query);
             result.OnQueryComplete += result_OnQueryComplete;
