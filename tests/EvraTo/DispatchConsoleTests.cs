@@ -337,7 +337,7 @@ namespace Tests.EvraTo
             // A met fence condition is listed until it is finished.
             User car = new User(101, "Car 1") { isMototrboRadio = true };
             DateTime start = DateTime.UtcNow;
-            Func<string[]> rows = () => window.Invoke(() => ((ListBox)Field<FenceConditionDockingPanel>(window.Form, "fenceConditionDockingPanel").Controls.Find("conditionList", true)[0]).Items.Cast<string>().ToArray());
+            Func<string[]> rows = () => window.Invoke(() => ((System.Windows.Forms.ListBox)Field<FenceConditionDockingPanel>(window.Form, "fenceConditionDockingPanel").Controls.Find("conditionList", true)[0]).Items.Cast<string>().ToArray());
             gps.UpdateUserLocation(car, start, 39.00f, -84.51f, 30, true);
             gps.UpdateUserLocation(car, start.AddSeconds(30), 39.11f, -84.51f, 30, true);
             Assert.True(FormThread.Until(() => rows().Length == 1, Wait));

@@ -292,7 +292,7 @@ namespace Tests.EvraTo
                     press("addButton").PerformClick();
                     // The third goes; the second is chosen.
                     press("removeButton").PerformClick();
-                    ((ListBox)dialog.Controls.Find("presetList", true)[0]).SelectedIndex = 1;
+                    ((System.Windows.Forms.ListBox)dialog.Controls.Find("presetList", true)[0]).SelectedIndex = 1;
                     press("okButton").PerformClick();
                     return 0;
                 });

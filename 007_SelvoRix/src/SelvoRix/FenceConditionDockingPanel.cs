@@ -13,7 +13,7 @@ namespace SelvoRix
     /// </summary>
     public class FenceConditionDockingPanel : KryptonPage
     {
-        private readonly ListBox conditionList = new ListBox { Name = "conditionList", Dock = DockStyle.Fill, IntegralHeight = false };
+        private readonly System.Windows.Forms.ListBox conditionList = new System.Windows.Forms.ListBox { Name = "conditionList", Dock = DockStyle.Fill, IntegralHeight = false };
         private readonly Dictionary<string, string> rows = new Dictionary<string, string>();
 
         public FenceConditionDockingPanel(DispatchController controller)

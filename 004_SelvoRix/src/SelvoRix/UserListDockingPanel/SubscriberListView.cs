@@ -48,7 +48,7 @@ namespace SelvoRix.UserListDockingPanel
     /// order, sorted by availability, then name. A click on a status icon is told through
     /// OnSubscriberStatusUIClicked, after a check icon flipped when AllowSingleClickCheck.
     /// </summary>
-    public class SubscriberListView : ListBox
+    public class SubscriberListView : System.Windows.Forms.ListBox
     {
         private const int IconSize = 20;
         private readonly List<SubscriberItem> items = new List<SubscriberItem>();
