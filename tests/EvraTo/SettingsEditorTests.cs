@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using SelvoRix;
 using SettingsEditor;
@@ -310,6 +311,24 @@ namespace Tests.EvraTo
                 else
                     File.WriteAllBytes(audioFile, before);
             }
+        }
+    
+        [Fact]
+        public void ViewReportsAsksTheHoursAndShowsTheReport()
+        {
+            DispatchFileSettings settings = new DispatchFileSettings(settingsFile);
+            FormThread window = Open(new DispatchController(settings, NoLicense()), settings);
+            // The Stop Quick Report item of the button's menu.
+            window.Form.BeginInvoke(new Action(() => typeof(TurboVUi_Dispatch).GetMethod("AskAndRunReport", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(window.Form, new object[] { "Stop Quick Report", global::GPSDisplay.QuickReport.Stop })));
+            global::GPSDisplay.QuickReportsTimeDialog hours = window.WaitForForm<global::GPSDisplay.QuickReportsTimeDialog>();
+            window.Form.BeginInvoke(new Action(() =>
+            {
+                ((NumericUpDown)hours.Controls.Find("hours", true)[0]).Value = 6;
+                ((Button)hours.Controls.Find("btnOK", true)[0]).PerformClick();
+            }));
+            Assert.True(FormThread.Until(() => window.Invoke(() => Application.OpenForms.Cast<Form>().Any(f => f.Text == "Stop Quick Report, last 6 hours")), Wait));
+            window.Invoke(() => { Application.OpenForms.Cast<Form>().First(f => f.Text == "Stop Quick Report, last 6 hours").Close(); return 0; });
         }
     }
 }

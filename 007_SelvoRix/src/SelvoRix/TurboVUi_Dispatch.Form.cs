@@ -362,6 +362,30 @@ namespace SelvoRix
             return fileSettings.gpsSettings.GeoFenceData.Where(f => f.isAreaName).Select(builder.CreateFenceFor).ToList();
         }
 
+        /// <summary>
+        /// View Reports: the map's quick reports, a location or a stop report over the hours that
+        /// the time dialog asks.
+        /// </summary>
+        private void reportsButton_Click(object sender, EventArgs e)
+        {
+            ContextMenuStrip menu = new ContextMenuStrip { Name = "reportsMenu" };
+            menu.Items.Add("Location Quick Report", null, (s, a) => AskAndRunReport(((ToolStripItem)s).Text, QuickReport.Location));
+            menu.Items.Add("Stop Quick Report", null, (s, a) => AskAndRunReport(((ToolStripItem)s).Text, QuickReport.Stop));
+            menu.Closed += (s, a) => BeginInvoke((MethodInvoker)menu.Dispose);
+            menu.Show(this, PointToClient(Cursor.Position));
+        }
+
+        private void AskAndRunReport(string title, QuickReport reportType)
+        {
+            using (QuickReportsTimeDialog dialog = new QuickReportsTimeDialog { Text = title })
+            {
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    mapViewer_OnReportRequest(reportType, dialog.HoursHistoryToExamine);
+                }
+            }
+        }
+
         private void mapViewer_OnReportRequest(QuickReport reportType, int hours)
         {
             new QuickReportBuilder(dispatchController).RunReport(reportType, hours);
@@ -630,7 +654,6 @@ namespace SelvoRix
         // Demo Mode: the only demo behaviour is the licence's IsDemo, which a body would grant (README).
         private void startDemoModeToolStripMenuItem_Click(object sender, EventArgs e) { }
         private void stopDemoModeToolStripMenuItem_Click(object sender, EventArgs e) { }
-        private void reportsButton_Click(object sender, EventArgs e) { }
 
         #endregion
     }
