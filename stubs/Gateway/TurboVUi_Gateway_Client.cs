@@ -18,6 +18,30 @@ namespace TurboVUi
     public delegate void OnAudioDataDel(TurboVUi_Gateway_Client client, AudioID aid, ushort index, byte[] data);
     public delegate void OnAudioEndDel(TurboVUi_Gateway_Client client, AudioID aid);
     public delegate void OnCallAlertDel(TurboVUi_Gateway_Client client, User from);
+    public delegate void OnGPSDataMsgDel(TurboVUi_Gateway_Client sender, GPSDataMsg msg);
+    public delegate void OnARSDataMsgDel(TurboVUi_Gateway_Client sender, ARSDataMsg msg);
+
+    /// <summary>
+    /// A position that a radio reported through the gateway.
+    /// </summary>
+    public class GPSDataMsg
+    {
+        public User user;
+        public DateTime time;
+        public float lat;
+        public float lon;
+        public float speed;
+    }
+
+    /// <summary>
+    /// A radio's presence on the system (ARS): registered when it comes on, gone when it goes.
+    /// </summary>
+    public class ARSDataMsg
+    {
+        public User user;
+        public DateTime time;
+        public bool present;
+    }
     public delegate void OnTextMessageDel(TurboVUi_Gateway_Client client, User from, string text);
     public delegate void OnTextMessageAckDel(TurboVUi_Gateway_Client client, ushort tmsId, bool delivered);
     public delegate void OnPatchUpdatedDel(TurboVUi_Gateway_Client sender, ulong patchId, string[] connections);
@@ -118,6 +142,10 @@ namespace TurboVUi
         /// A radio's answer to a radio check, or the gateway's word that none came.
         /// </summary>
         public event OnRadioCheckResponseDel OnRadioCheckResponse;
+
+        public event OnGPSDataMsgDel OnGPSDataMsg;
+
+        public event OnARSDataMsgDel OnARSDataMsg;
 
         /// <summary>
         /// A text from a subscriber to this console.
@@ -314,6 +342,15 @@ namespace TurboVUi
             else if (fields[0] == "TEXTACK" && fields.Length == 3 && ushort.TryParse(fields[1], out ushort tmsId))
             {
                 OnTextMessageAck?.Invoke(this, tmsId, fields[2] == "ok");
+            }
+            else if (fields[0] == "GPS" && fields.Length == 5)
+            {
+                System.Globalization.CultureInfo invariant = System.Globalization.CultureInfo.InvariantCulture;
+                OnGPSDataMsg?.Invoke(this, new GPSDataMsg { user = FindUser(fields[1]), time = DateTime.UtcNow, lat = float.Parse(fields[2], invariant), lon = float.Parse(fields[3], invariant), speed = float.Parse(fields[4], invariant) });
+            }
+            else if (fields[0] == "ARS" && fields.Length == 3)
+            {
+                OnARSDataMsg?.Invoke(this, new ARSDataMsg { user = FindUser(fields[1]), time = DateTime.UtcNow, present = fields[2] == "on" });
             }
             else if (fields[0] == "CALLALERT" && fields.Length == 2)
             {

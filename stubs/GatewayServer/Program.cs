@@ -205,6 +205,12 @@ namespace GatewayServer
                     case "text" when fields.Length == 3 && ulong.TryParse(fields[1], out _):
                         Tell("TEXT", fields[1], fields[2]);
                         break;
+                    case "gps" when fields.Length == 5 && ulong.TryParse(fields[1], out _) && fields.Skip(2).All(f => double.TryParse(f, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out _)):
+                        Tell("GPS", fields[1], fields[2], fields[3], fields[4]);
+                        break;
+                    case "ars" when fields.Length == 3 && ulong.TryParse(fields[1], out _) && (fields[2] == "on" || fields[2] == "off"):
+                        Tell("ARS", fields[1], fields[2]);
+                        break;
                     case "callalert" when fields.Length == 2 && ulong.TryParse(fields[1], out _):
                         Tell("CALLALERT", fields[1]);
                         break;

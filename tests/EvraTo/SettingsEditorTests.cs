@@ -330,5 +330,18 @@ namespace Tests.EvraTo
             Assert.True(FormThread.Until(() => window.Invoke(() => Application.OpenForms.Cast<Form>().Any(f => f.Text == "Stop Quick Report, last 6 hours")), Wait));
             window.Invoke(() => { Application.OpenForms.Cast<Form>().First(f => f.Text == "Stop Quick Report, last 6 hours").Close(); return 0; });
         }
+    
+        [Fact]
+        public void TestDataShowsWhatTheGatewaysReported()
+        {
+            DispatchFileSettings settings = new DispatchFileSettings(settingsFile);
+            FormThread window = Open(new DispatchController(settings, NoLicense()), settings);
+            ClickMenu(window, "aRSGPSToolStripMenuItem");
+            Form testData = null;
+            Assert.True(FormThread.Until(() => (testData = window.Invoke(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Test Data"))) != null, Wait));
+            // No gateway is connected here: both lists are empty.
+            Assert.Equal(0, window.Invoke(() => ((ListView)testData.Controls.Find("gpsData", true)[0]).Items.Count + ((ListView)testData.Controls.Find("arsData", true)[0]).Items.Count));
+            window.Invoke(() => { testData.Close(); return 0; });
+        }
     }
 }

@@ -190,5 +190,18 @@ namespace Tests.SelvoRix
                     && restarted.TMSHistory.Messages.All(m => m.Status == TMSBackend.TextMessageStatus.RECEIVED_OUT_OF_RANGE), Wait));
             }
         }
+    
+        [Fact]
+        public void PositionsAndPresencesFromTheGatewayReachTheStatusesTheHistoryAndTestData()
+        {
+            DispatchCore.UserManager.DispatchSubscriberStatus engine = controller.DispatchUserList.GetAllUserStatuses().Single(s => s.User.id == 101);
+            DispatchCore.UserManager.DispatchSubscriberStatus other = controller.DispatchUserList.GetAllUserStatuses().Single(s => s.User.id == 102);
+            gateway.Type("gps | 101 | 39.1 | -84.5 | 25");
+            gateway.Type("ars | 102 | off");
+            Assert.True(FormThread.Until(() => Math.Abs(engine.Latitude - 39.1f) < 0.001 && engine.Speed == 25 && !other.IsAvailable, Wait));
+            Assert.Equal(101UL, controller.GPSData.GetAllGPS().Single().user.id);
+            Assert.False(controller.ARSData.GetAllARS().Single().present);
+            Assert.True(FormThread.Until(() => History().OfType<GPSHistoryEventV2>().Any(g => g.user.id == 101 && Math.Abs(g.lon + 84.5f) < 0.001), Wait));
+        }
     }
 }

@@ -68,6 +68,8 @@ namespace SelvoRix
             emergencyQueue.EmergencyQueueTimeout = fileSettings.settings.emergencyQueueTimeout;
             // Before the connections, so that it hears each of them.
             PatchManager = new PatchManager(this);
+            GPSData.OnGPSAddData += GPSData_OnGPSAddData;
+            ARSData.OnARSAddData += ARSData_OnARSAddData;
             reconnectTimer = new Timer(state => ReconnectGateways(), null, ReconnectInterval, ReconnectInterval);
             // A history folder that is not made yet holds no texts.
             if (HistoryLoggingEnabled && Directory.Exists(DBHistoryPath))
@@ -380,6 +382,41 @@ namespace SelvoRix
         }
 
         /// <summary>
+        /// The positions and presences that the gateways reported, for Help > Test Data.
+        /// </summary>
+        public GPSDataController GPSData { get; private set; } = new GPSDataController();
+
+        public ARSDataController ARSData { get; private set; } = new ARSDataController();
+
+        /// <summary>
+        /// A radio's position: its status, the GPS tracking when the licence counts the radio, and
+        /// the history.
+        /// </summary>
+        private void GPSData_OnGPSAddData(GPSDataMsg msg)
+        {
+            SetStatus(msg.user, status =>
+            {
+                status.LastUpdated = msg.time;
+                status.Latitude = msg.lat;
+                status.Longitude = msg.lon;
+                status.Speed = msg.speed;
+            });
+            if (GPSController != null && GPSLicenseManager.IsUserLicensed(msg.user))
+            {
+                GPSController.UpdateUserLocation(msg.user, msg.time, msg.lat, msg.lon, msg.speed, true);
+            }
+            RecordHistory(null, new GPSHistoryEventV2(msg.time, msg.user, 0, 0, msg.lat, msg.lon, msg.speed));
+        }
+
+        /// <summary>
+        /// A radio that registers is available; one that leaves is not.
+        /// </summary>
+        private void ARSData_OnARSAddData(ARSDataMsg msg)
+        {
+            SetStatus(msg.user, status => status.IsAvailable = msg.present);
+        }
+
+        /// <summary>
         /// The answer to a radio check goes to the log.
         /// </summary>
         private void client_OnRadioCheckResponse(TurboVUi_Gateway_Client client, User user, bool answered)
@@ -395,6 +432,7 @@ namespace SelvoRix
             DBObject dbObject = HistoryLoggingEnabled ? HistoryDatabase.Insert(historyEvent.timestamp, historyEvent) : null;
             OnDispatchHistoryEventV2?.Invoke(client, historyEvent, dbObject);
         }
+
 
         /// <summary>
         /// The history database in the folder that the settings name now.
@@ -603,6 +641,8 @@ namespace SelvoRix
                     client.OnAudioData += client_OnAudioData;
                     client.OnAudioEnd += client_OnAudioEnd;
                     client.OnCallAlert += client_OnCallAlert;
+                    GPSData.AddGateway(client);
+                    ARSData.AddGateway(client);
                     client.OnTextMessage += client_OnTextMessage;
                     client.OnTextMessageAck += client_OnTextMessageAck;
                     client.OnRadioCheckResponse += client_OnRadioCheckResponse;

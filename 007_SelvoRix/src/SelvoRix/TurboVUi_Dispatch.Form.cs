@@ -597,6 +597,35 @@ namespace SelvoRix
             }
         }
 
+        /// <summary>
+        /// Help > Test Data: the positions and presences that the gateways reported.
+        /// </summary>
+        private void aRSGPSDataToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            ListView gps = new ListView { Name = "gpsData", Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true };
+            foreach (string column in new[] { "Time", "User", "Latitude", "Longitude", "Speed" })
+            {
+                gps.Columns.Add(column, 120);
+            }
+            foreach (TurboVUi.GPSDataMsg msg in dispatchController.GPSData.GetAllGPS())
+            {
+                gps.Items.Add(new ListViewItem(new[] { msg.time.ToLocalTime().ToString(), msg.user.ToDisplayString(), msg.lat.ToString("0.00000"), msg.lon.ToString("0.00000"), msg.speed.ToString("0") }));
+            }
+            ListView ars = new ListView { Name = "arsData", Dock = DockStyle.Bottom, Height = 140, View = View.Details, FullRowSelect = true };
+            foreach (string column in new[] { "Time", "User", "Present" })
+            {
+                ars.Columns.Add(column, 120);
+            }
+            foreach (TurboVUi.ARSDataMsg msg in dispatchController.ARSData.GetAllARS())
+            {
+                ars.Items.Add(new ListViewItem(new[] { msg.time.ToLocalTime().ToString(), msg.user.ToDisplayString(), msg.present ? "Yes" : "No" }));
+            }
+            Form form = new Form { Text = "Test Data", Width = 640, Height = 420 };
+            form.Controls.Add(gps);
+            form.Controls.Add(ars);
+            form.Show(this);
+        }
+
         private void manageGatewaysToolStripMenuItem_Click(object sender, EventArgs e)
         {
             using (ManageGatewaysForm form = new ManageGatewaysForm(dispatchController, fileSettings))
@@ -650,7 +679,6 @@ namespace SelvoRix
         private void changeUserToolStripMenuItem_Click(object sender, EventArgs e) { }
         private void remoteSupportToolStripMenuItem_Click(object sender, EventArgs e) { }
         private void reportAProblemToolStripMenuItem_Click(object sender, EventArgs e) { }
-        private void aRSGPSDataToolStripMenuItem_Click(object sender, EventArgs e) { }
         // Demo Mode: the only demo behaviour is the licence's IsDemo, which a body would grant (README).
         private void startDemoModeToolStripMenuItem_Click(object sender, EventArgs e) { }
         private void stopDemoModeToolStripMenuItem_Click(object sender, EventArgs e) { }
