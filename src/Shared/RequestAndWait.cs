@@ -20,6 +20,7 @@ namespace Shared
     {
         private readonly object sync = new object();
         private Timer timer;
+        private DateTime deadline;
 
         public event Action<RequestAndWaitState, T> OnStateChange;
 
@@ -34,6 +35,7 @@ namespace Shared
                 Timer waiting = null;
                 waiting = new Timer(state => End(RequestAndWaitState.Timeout, default(T), waiting), null, timeout, Timeout.InfiniteTimeSpan);
                 timer = waiting;
+                deadline = DateTime.UtcNow + timeout;
             }
             OnStateChange?.Invoke(RequestAndWaitState.Requesting, default(T));
         }
@@ -41,6 +43,22 @@ namespace Shared
         /// <summary>
         /// Ends the wait with the response; a response that comes while nothing waits is dropped.
         /// </summary>
+        /// <summary>
+        /// Whether a request waits for its answer.
+        /// </summary>
+        public bool IsRequesting
+        {
+            get { lock (sync) return timer != null; }
+        }
+
+        /// <summary>
+        /// How long the request that waits has left before it times out.
+        /// </summary>
+        public TimeSpan TimeLeftForRequest
+        {
+            get { lock (sync) return timer == null ? TimeSpan.Zero : deadline - DateTime.UtcNow; }
+        }
+
         public void SetResponse(T response)
         {
             End(RequestAndWaitState.Success, response, null);

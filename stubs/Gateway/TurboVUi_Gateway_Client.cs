@@ -529,11 +529,12 @@ namespace TurboVUi
         }
 
         /// <summary>
-        /// Asks the user's radio for its position. The gateway stand-in takes no locate requests
-        /// yet, so nothing is asked and no answer comes.
+        /// Asks the user's radio for its position ("LOCATE" and its id); the answer comes as a
+        /// position (OnGPSDataMsg), if the radio gives one.
         /// </summary>
         public void ImmediateLocationRequest(User user, bool unused)
         {
+            SendLine("LOCATE", user.id.ToString());
         }
 
         /// <summary>

@@ -30,6 +30,12 @@ namespace GatewayServer
         private static readonly List<ConsoleConnection> consoles = new List<ConsoleConnection>();
         private static readonly List<string[]> subscribers = new List<string[]>();
         private static readonly List<string[]> zones = new List<string[]>();
+
+        /// <summary>
+        /// The last position given for each subscriber (lat, lon, speed), which a locate request
+        /// gets.
+        /// </summary>
+        private static readonly Dictionary<string, string[]> positions = new Dictionary<string, string[]>();
         private static string password;
         private static string gatewayName = "Gateway";
         private static string firmware = "R02.10.00";
@@ -115,6 +121,21 @@ namespace GatewayServer
                     {
                         // The radio has the text.
                         console.Send("TEXTACK", fields[2], "ok");
+                    }
+                    else if (fields[0] == "LOCATE" && fields.Length == 2)
+                    {
+                        // The radio answers with the last position it was given, if any, after the
+                        // half second that an answer over the air takes.
+                        string[] position;
+                        lock (sync)
+                        {
+                            positions.TryGetValue(fields[1], out position);
+                        }
+                        if (position != null)
+                        {
+                            string radio = fields[1];
+                            new Thread(() => { Thread.Sleep(500); console.Send(new[] { "GPS", radio }.Concat(position).ToArray()); }) { IsBackground = true }.Start();
+                        }
                     }
                     else if (fields[0] == "TX" && fields.Length >= 3)
                     {
@@ -206,6 +227,7 @@ namespace GatewayServer
                         Tell("TEXT", fields[1], fields[2]);
                         break;
                     case "gps" when fields.Length == 5 && ulong.TryParse(fields[1], out _) && fields.Skip(2).All(f => double.TryParse(f, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out _)):
+                        positions[fields[1]] = fields.Skip(2).ToArray();
                         Tell("GPS", fields[1], fields[2], fields[3], fields[4]);
                         break;
                     case "ars" when fields.Length == 3 && ulong.TryParse(fields[1], out _) && (fields[2] == "on" || fields[2] == "off"):

@@ -203,5 +203,29 @@ namespace Tests.SelvoRix
             Assert.False(controller.ARSData.GetAllARS().Single().present);
             Assert.True(FormThread.Until(() => History().OfType<GPSHistoryEventV2>().Any(g => g.user.id == 101 && Math.Abs(g.lon + 84.5f) < 0.001), Wait));
         }
+    
+        [Fact]
+        public void ALocateRequestIsAnsweredWithTheRadiosPositionOrTimesOut()
+        {
+            DispatchCore.UserManager.DispatchSubscriberStatus engine = controller.DispatchUserList.GetAllUserStatuses().Single(s => s.User.id == 101);
+            DispatchCore.UserManager.DispatchSubscriberStatus other = controller.DispatchUserList.GetAllUserStatuses().Single(s => s.User.id == 102);
+            gateway.Type("gps | 101 | 39.2 | -84.4 | 0");
+            Assert.True(FormThread.Until(() => Math.Abs(engine.Latitude - 39.2f) < 0.001, Wait));
+            Shared.RequestAndWaitState last = Shared.RequestAndWaitState.Requesting;
+            GPSHistoryEventV2 answer = null;
+            controller.GPSImmediateLocationRequester.OnStateChange += (state, response) => { last = state; answer = response; };
+
+            controller.GPSImmediateLocate(engine.User);
+            Assert.True(FormThread.Until(() => last == Shared.RequestAndWaitState.Success, Wait));
+            Assert.True(gateway.Logged(l => l.EndsWith(": LOCATE 101")));
+            Assert.Equal(-84.4f, answer.lon, 3);
+
+            // The stand-in knows no position of this radio: no answer comes.
+            controller.GPSImmediateLocationRequester.Request(other.User, new[] { controller.GetClientFromUser(other.User) }, TimeSpan.FromSeconds(5), controller);
+            Assert.True(controller.GPSImmediateLocationRequester.IsRequesting);
+            Assert.InRange(controller.GPSImmediateLocationRequester.TimeLeftForRequest.TotalSeconds, 0.1, 5);
+            Assert.True(FormThread.Until(() => last == Shared.RequestAndWaitState.Timeout, Wait));
+            Assert.False(controller.GPSImmediateLocationRequester.IsRequesting);
+        }
     }
 }

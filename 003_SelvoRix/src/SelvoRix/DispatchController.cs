@@ -405,7 +405,10 @@ namespace SelvoRix
             {
                 GPSController.UpdateUserLocation(msg.user, msg.time, msg.lat, msg.lon, msg.speed, true);
             }
-            RecordHistory(null, new GPSHistoryEventV2(msg.time, msg.user, 0, 0, msg.lat, msg.lon, msg.speed));
+            GPSHistoryEventV2 position = new GPSHistoryEventV2(msg.time, msg.user, 0, 0, msg.lat, msg.lon, msg.speed);
+            // The answer of a locate request, when one waits for this radio.
+            GPSImmediateLocationRequester.SetResponse(position);
+            RecordHistory(null, position);
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace SelvoRix
         System.Diagnostics.Stopwatch stopWatch = new System.Diagnostics.Stopwatch();
         private GPSImmediateLocationRequester requester;
         private Control invokeObj;
-        public Image NormalGPSLocateImage { get; set; } = CommonImages.GetImage(CommonImageEnum.EntireTeam);
+        public Image NormalGPSLocateImage { get; set; } = CommonImages.GetImage(CommonImageEnum.GPSLocate);
         private RequestAndWaitState lastState;
         string normalText = "";
 
@@ -91,7 +91,7 @@ namespace SelvoRix
                                                                       if (lastState == RequestAndWaitState.Requesting)
                                                                       {
                                                                           Visible = true;
-                                                                          ImageLarge = CommonImages.GetImage(CommonImageEnum.GPSSearchingCircle);
+                                                                          ImageLarge = CommonImages.GetImage(CommonImageEnum.GPSLocateRequesting);
                                                                           TextLine1 = requester.User.ToString();
                                                                           // Shows whole seconds left. For example, 12.6 s left
                                                                           // is shown as "(13)".
@@ -99,17 +99,17 @@ namespace SelvoRix
                                                                       }
                                                                       else if (lastState == RequestAndWaitState.Failed)
                                                                       {
-                                                                          ImageLarge = CommonImages.GetImage(CommonImageEnum.EntireTeam_DISABLED);
+                                                                          ImageLarge = CommonImages.GetImage(CommonImageEnum.GPSLocateSuccess);
                                                                           TextLine2 = "";
                                                                       }
                                                                       else if (lastState == RequestAndWaitState.Success)
                                                                       {
-                                                                          ImageLarge = CommonImages.GetImage(CommonImageEnum.EntireTeam_DISABLED);
+                                                                          ImageLarge = CommonImages.GetImage(CommonImageEnum.GPSLocateSuccess);
                                                                           TextLine2 = "";
                                                                       }
                                                                       else if (lastState == RequestAndWaitState.Timeout)
                                                                       {
-                                                                          ImageLarge = CommonImages.GetImage(CommonImageEnum.EntireTeam_TIMEOUT);
+                                                                          ImageLarge = CommonImages.GetImage(CommonImageEnum.GPSLocateFail);
                                                                           TextLine2 = "";
                                                                       }
                                                                   }
