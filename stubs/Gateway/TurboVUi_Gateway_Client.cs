@@ -18,6 +18,7 @@ namespace TurboVUi
     public delegate void OnAudioDataDel(TurboVUi_Gateway_Client client, AudioID aid, ushort index, byte[] data);
     public delegate void OnAudioEndDel(TurboVUi_Gateway_Client client, AudioID aid);
     public delegate void OnCallAlertDel(TurboVUi_Gateway_Client client, User from);
+    public delegate void OnEmergencyReceiveDel(TurboVUi_Gateway_Client client, User user);
     public delegate void OnGPSDataMsgDel(TurboVUi_Gateway_Client sender, GPSDataMsg msg);
     public delegate void OnARSDataMsgDel(TurboVUi_Gateway_Client sender, ARSDataMsg msg);
 
@@ -144,6 +145,11 @@ namespace TurboVUi
         public event OnRadioCheckResponseDel OnRadioCheckResponse;
 
         public event OnGPSDataMsgDel OnGPSDataMsg;
+
+        /// <summary>
+        /// A subscriber's emergency.
+        /// </summary>
+        public event OnEmergencyReceiveDel OnEmergencyReceive;
 
         public event OnARSDataMsgDel OnARSDataMsg;
 
@@ -351,6 +357,10 @@ namespace TurboVUi
             else if (fields[0] == "ARS" && fields.Length == 3)
             {
                 OnARSDataMsg?.Invoke(this, new ARSDataMsg { user = FindUser(fields[1]), time = DateTime.UtcNow, present = fields[2] == "on" });
+            }
+            else if (fields[0] == "EMERGENCY" && fields.Length == 2)
+            {
+                OnEmergencyReceive?.Invoke(this, FindUser(fields[1]));
             }
             else if (fields[0] == "CALLALERT" && fields.Length == 2)
             {
@@ -570,11 +580,19 @@ namespace TurboVUi
         }
 
         /// <summary>
-        /// Presses one of the radio's programmable buttons. The gateway stand-in takes no button
-        /// presses yet, so nothing is sent.
+        /// Presses one of the radio's buttons ("BUTTON", the button and how).
         /// </summary>
         public void PressButton(PUI_ID button, PUI_STATE state)
         {
+            SendLine("BUTTON", button.ToString(), state.ToString());
+        }
+
+        /// <summary>
+        /// Restarts the gateway's radio ("RESET").
+        /// </summary>
+        public void ResetRadio()
+        {
+            SendLine("RESET");
         }
 
         /// <summary>
@@ -681,12 +699,16 @@ namespace TurboVUi
         PUI_P_BUTTON_1,
         PUI_P_BUTTON_2,
         PUI_P_BUTTON_3,
-        PUI_P_BUTTON_4
+        PUI_P_BUTTON_4,
+        BUTTON_EMERGENCY,
+        BUTTON_TOUCH_P4_BACK
     }
 
     public enum PUI_STATE
     {
         PUI_STATE_P_BUTTON_PRESS,
-        PUI_STATE_P_BUTTON_HOLD
+        PUI_STATE_P_BUTTON_HOLD,
+        PRESS_AND_RELEASE,
+        PRESS_ONLY
     }
 }

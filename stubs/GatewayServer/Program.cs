@@ -233,6 +233,9 @@ namespace GatewayServer
                     case "ars" when fields.Length == 3 && ulong.TryParse(fields[1], out _) && (fields[2] == "on" || fields[2] == "off"):
                         Tell("ARS", fields[1], fields[2]);
                         break;
+                    case "emergency" when fields.Length == 2 && ulong.TryParse(fields[1], out _):
+                        Tell("EMERGENCY", fields[1]);
+                        break;
                     case "callalert" when fields.Length == 2 && ulong.TryParse(fields[1], out _):
                         Tell("CALLALERT", fields[1]);
                         break;

@@ -17,11 +17,12 @@ namespace Tests.SelvoRix
         private static readonly TimeSpan Wait = TimeSpan.FromSeconds(30);
         private readonly GatewayStandIn gateway = new GatewayStandIn("--password secret", GatewayConnectionTests.Subscribers);
         private readonly DispatchController controller;
+        private readonly DispatchFileSettings settings;
         private readonly string root = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "calls-" + Guid.NewGuid().ToString("N"));
 
         public GatewayCallTests()
         {
-            DispatchFileSettings settings = new DispatchFileSettings(System.IO.Path.Combine(root, "Dispatch.settings"));
+            settings = new DispatchFileSettings(System.IO.Path.Combine(root, "Dispatch.settings"));
             settings.settings.HistoryLogging.Enabled = true;
             settings.settings.HistoryLogging.Path = System.IO.Path.Combine(root, "history");
             settings.gateways = new[] { GatewayConnectionTests.Gateway(gateway.Address, "secret") }.ToList();
@@ -226,6 +227,28 @@ namespace Tests.SelvoRix
             Assert.InRange(controller.GPSImmediateLocationRequester.TimeLeftForRequest.TotalSeconds, 0.1, 5);
             Assert.True(FormThread.Until(() => last == Shared.RequestAndWaitState.Timeout, Wait));
             Assert.False(controller.GPSImmediateLocationRequester.IsRequesting);
+        }
+    
+        [Fact]
+        public void AnEmergencyIsAnAlertUntilClearedAndClearingDoesWhatTheSettingsSay()
+        {
+            DispatchCore.UserManager.DispatchSubscriberStatus engine = controller.DispatchUserList.GetAllUserStatuses().Single(s => s.User.id == 101);
+            settings.settings.emergencyClearedAction = EmergencyClearedOpt.BackAndP4;
+            User heard = null;
+            controller.OnEmergencyReceive += (client, user) => heard = user;
+
+            gateway.Type("emergency | 101");
+            Assert.True(FormThread.Until(() => engine.HasEmergency && heard != null, Wait));
+            UserAlert alert = controller.Alerts.Single();
+            Assert.Equal(101UL, alert.User.id);
+            Assert.True(FormThread.Until(() => History().OfType<EmergencyHistoryEventV2>().Any(e => e.user.id == 101), Wait));
+
+            controller.ClearEmergency(alert);
+            Assert.False(engine.HasEmergency);
+            Assert.Empty(controller.Alerts);
+            // Back and P4: the emergency button pressed and let go, then P4's back pressed.
+            Assert.True(gateway.Logged(l => l.EndsWith(": BUTTON BUTTON_EMERGENCY PRESS_AND_RELEASE")));
+            Assert.True(gateway.Logged(l => l.EndsWith(": BUTTON BUTTON_TOUCH_P4_BACK PRESS_ONLY")));
         }
     }
 }

@@ -56,6 +56,12 @@ namespace SelvoRix
         public event OnClientListAddClientDel OnClientListAddClient;
         public event OnClientListRemoveClientDel OnClientListRemoveClient;
 
+        /// <summary>
+        /// A subscriber's emergency, and its alert cleared.
+        /// </summary>
+        public event OnEmergencyReceiveDel OnEmergencyReceive;
+        public event System.Action<UserAlert> OnEmergencyCleared;
+
         public DispatchController(DispatchFileSettings fileSettings, DispatchLicenseSettings license)
         {
             this.fileSettings = fileSettings;
@@ -419,6 +425,51 @@ namespace SelvoRix
             SetStatus(msg.user, status => status.IsAvailable = msg.present);
         }
 
+        private readonly List<UserAlert> alerts = new List<UserAlert>();
+
+        /// <summary>
+        /// The emergencies that no dispatcher has cleared.
+        /// </summary>
+        public UserAlert[] Alerts
+        {
+            get { lock (alerts) return alerts.ToArray(); }
+        }
+
+        /// <summary>
+        /// A subscriber's emergency: an alert until a dispatcher clears it, its status, and the
+        /// history.
+        /// </summary>
+        private void client_OnEmergencyReceive(TurboVUi_Gateway_Client client, User user)
+        {
+            lock (alerts)
+            {
+                alerts.Add(new UserAlert(user, UserAlertType.Emergency, client));
+            }
+            SetStatus(user, status => status.HasEmergency = true);
+            RecordHistory(client, new EmergencyHistoryEventV2 { timestamp = DateTime.UtcNow, user = user, gatewayName = client.GatewayName });
+            OnEmergencyReceive?.Invoke(client, user);
+        }
+
+        /// <summary>
+        /// Clears the alert, and does to the radio what the settings say clearing does.
+        /// </summary>
+        public void ClearEmergency(UserAlert alert)
+        {
+            lock (alerts)
+            {
+                if (!alerts.Remove(alert))
+                {
+                    return;
+                }
+            }
+            SetStatus(alert.User, status => status.HasEmergency = false);
+            EmergencyRemovedAction action = fileSettings.settings.emergencyClearedAction == EmergencyClearedOpt.RebootRadio ? new RebootEmergencyRemovedAction()
+                : fileSettings.settings.emergencyClearedAction == EmergencyClearedOpt.BackAndP4 ? new BackP4EmergencyRemovedAction()
+                : (EmergencyRemovedAction)new MockEmergencyRemovedAction();
+            action.PerformEmergencyRemoved(alert);
+            OnEmergencyCleared?.Invoke(alert);
+        }
+
         /// <summary>
         /// The answer to a radio check goes to the log.
         /// </summary>
@@ -644,6 +695,7 @@ namespace SelvoRix
                     client.OnAudioData += client_OnAudioData;
                     client.OnAudioEnd += client_OnAudioEnd;
                     client.OnCallAlert += client_OnCallAlert;
+                    client.OnEmergencyReceive += client_OnEmergencyReceive;
                     GPSData.AddGateway(client);
                     ARSData.AddGateway(client);
                     client.OnTextMessage += client_OnTextMessage;

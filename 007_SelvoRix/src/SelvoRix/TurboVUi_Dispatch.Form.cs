@@ -137,6 +137,18 @@ namespace SelvoRix
             subscriberListPanel = new TurboVUiGroupListView(dispatchController.DispatchUserList) { Name = "subscriberListPanel", Dock = DockStyle.Left, Width = 220 };
             mainPanel.Controls.Add(subscriberListSeparator);
             mainPanel.Controls.Add(subscriberListPanel);
+            dispatchController.OnEmergencyReceive += dispatchController_OnEmergencyReceive;
+            dispatchController.OnEmergencyCleared += dispatchController_OnEmergencyCleared;
+        }
+
+        private void dispatchController_OnEmergencyReceive(TurboVUi.TurboVUi_Gateway_Client client, TurboVUi.User user)
+        {
+            UIHandler.Instance.BeginInvoke(CreateEmergencyButtons);
+        }
+
+        private void dispatchController_OnEmergencyCleared(UserAlert alert)
+        {
+            UIHandler.Instance.BeginInvoke(CreateEmergencyButtons);
         }
 
         protected override void Dispose(bool disposing)
@@ -145,6 +157,8 @@ namespace SelvoRix
             {
                 components?.Dispose();
                 hardwareKeyPoller.Dispose();
+                dispatchController.OnEmergencyReceive -= dispatchController_OnEmergencyReceive;
+                dispatchController.OnEmergencyCleared -= dispatchController_OnEmergencyCleared;
                 geocodeSelectedUser?.Dispose();
             }
             base.Dispose(disposing);
@@ -336,7 +350,8 @@ namespace SelvoRix
         }
 
         /// <summary>
-        /// The custom buttons that send an emergency stand in the emergency group instead.
+        /// The custom buttons that send an emergency stand in the emergency group instead, and so
+        /// do the subscribers' emergencies, each until a click clears it.
         /// </summary>
         private void CreateEmergencyButtons()
         {
@@ -344,6 +359,12 @@ namespace SelvoRix
             foreach (ToolbarButtonConfig config in fileSettings.ToolbarButtons.Where(IsEmergencyButton))
             {
                 emergencyTriple.Items.Add(new CustomRibbonFeature(config.Name, dispatchController.GetAction(config.ActionId), this));
+            }
+            foreach (UserAlert alert in dispatchController.Alerts)
+            {
+                KryptonRibbonGroupButton clear = new KryptonRibbonGroupButton { TextLine1 = "Clear Emergency", TextLine2 = alert.User.ToDisplayString(), ImageLarge = CommonImages.GetImage(CommonImageEnum.ReceiveEmergency) };
+                clear.Click += (s, e) => dispatchController.ClearEmergency(alert);
+                emergencyTriple.Items.Add(clear);
             }
             emergencyGroup.Visible = emergencyTriple.Items.Count > 0;
         }
