@@ -20,6 +20,14 @@ namespace TurboVUi
             this.seconds = seconds;
         }
 
+        /// <summary>
+        /// The id of the speaker's call that begins at the time (UTC).
+        /// </summary>
+        public AudioID(User user, System.DateTime time)
+            : this(user, (ushort)time.Millisecond, (ulong)(time - new System.DateTime(1970, 1, 1)).TotalSeconds)
+        {
+        }
+
         public override bool Equals(object obj)
         {
             AudioID other = obj as AudioID;

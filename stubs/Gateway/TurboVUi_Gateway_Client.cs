@@ -330,10 +330,9 @@ namespace TurboVUi
         {
             if (fields[0] == "CALL" && fields.Length == 3)
             {
-                DateTime now = DateTime.UtcNow;
                 User from = FindUser(fields[1]);
                 User to = fields[2] == "0" ? new User(0, name) { IsLocal = true } : FindUser(fields[2]);
-                heardCall = new AudioID(from, (ushort)now.Millisecond, (ulong)(now - new DateTime(1970, 1, 1)).TotalSeconds);
+                heardCall = new AudioID(from, DateTime.UtcNow);
                 heardIndex = 0;
                 OnAudioStart?.Invoke(this, heardCall, from, to);
             }

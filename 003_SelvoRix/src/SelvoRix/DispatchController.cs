@@ -256,8 +256,7 @@ namespace SelvoRix
         public void BeginCall(PTTSource pttSource, SharedClientProperties[] clients, User user, bool transmitAfterDekey, bool waitForFreeChannel, byte[] preAudioData)
         {
             EndCall();
-            DateTime now = DateTime.UtcNow;
-            AudioID aid = new AudioID(user, (ushort)now.Millisecond, (ulong)(now - new DateTime(1970, 1, 1)).TotalSeconds);
+            AudioID aid = new AudioID(user, DateTime.UtcNow);
             lock (callStreams)
             {
                 callClients = clients;
@@ -294,8 +293,10 @@ namespace SelvoRix
             lock (callStreams)
             {
                 callStreams.ForEach(stream => stream.End());
-                foreach (ClientAudioStream stream in callStreams.Take(1))
+                if (callStreams.Count > 0)
                 {
+                    // The call's streams share one audio id.
+                    AudioID aid = callStreams[0].AudioID;
                     foreach (SharedClientProperties client in callClients)
                     {
                         RadioAudioQueue queue = radioQueueManager.GetQueue(client.client);
@@ -305,7 +306,7 @@ namespace SelvoRix
                         }
                         else
                         {
-                            queue.RemoveAudioStream(stream.AudioID);
+                            queue.RemoveAudioStream(aid);
                         }
                     }
                 }

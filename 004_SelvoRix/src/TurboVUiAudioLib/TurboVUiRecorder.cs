@@ -1,5 +1,4 @@
 using System;
-using System.Threading;
 using TurboVUi;
 
 namespace TurboVUiAudioLib
@@ -15,14 +14,13 @@ namespace TurboVUiAudioLib
     public delegate void OnRecordDataDel(byte[] data);
 
     /// <summary>
-    /// The microphone of a call: from Start to Stop it hands on a tenth of a second of audio at a
-    /// time (mono, 16 bits at 11025 samples a second). The sound devices of Windows are not here:
-    /// the wave-in stand-in finds no device, so the audio is silence.
+    /// The microphone of a call: from Start to Stop it hands on what its capture device records,
+    /// a tenth of a second at a time (mono, 16 bits at 11025 samples a second). The sound devices
+    /// of Windows are not here: the capture stand-in records silence.
     /// </summary>
     public class TurboVUiRecorder : IDisposable
     {
-        private const int CHUNK_MS = 100;
-        private Timer timer;
+        private SlimDirectSoundAudio.DSRecorder recorder;
         private AudioID audioId;
 
         public TurboVUiRecorder(object deviceId)
@@ -45,7 +43,20 @@ namespace TurboVUiAudioLib
                 Stop();
                 audioId = aid;
                 state = RECORDERSTATE.RECORDING;
-                timer = new Timer(_ => OnRecordData?.Invoke(new byte[11025 * 2 * CHUNK_MS / 1000]), null, CHUNK_MS, CHUNK_MS);
+                SlimDX.Multimedia.WaveFormat format = new SlimDX.Multimedia.WaveFormat
+                {
+                    FormatTag = SlimDX.Multimedia.WaveFormatTag.Pcm,
+                    SamplesPerSecond = 11025,
+                    BitsPerSample = 16,
+                    Channels = 1,
+                    BlockAlignment = 2,
+                    AverageBytesPerSecond = 11025 * 2
+                };
+                Guid device = DeviceId is DirectSoundInputDevice ? ((DirectSoundInputDevice)DeviceId).Device.DirectSoundId : Guid.Empty;
+                // A buffer of a second, read ten times a turn.
+                recorder = new SlimDirectSoundAudio.DSRecorder(device, format, 10, TimeSpan.FromSeconds(1), SlimDirectSoundAudio.ThreadPoolNotificationManager.Instance);
+                recorder.OnRecordData += data => OnRecordData?.Invoke(data);
+                recorder.Start();
             }
             OnRecorderStateChange?.Invoke(state, aid);
         }
@@ -54,12 +65,12 @@ namespace TurboVUiAudioLib
         {
             lock (this)
             {
-                if (timer == null)
+                if (recorder == null)
                 {
                     return;
                 }
-                timer.Dispose();
-                timer = null;
+                recorder.Dispose();
+                recorder = null;
                 state = RECORDERSTATE.STOPPED;
             }
             OnRecorderStateChange?.Invoke(state, audioId);
