@@ -207,6 +207,14 @@ namespace TurboVUi
             get { return DateTime.UtcNow + clockOffset; }
         }
 
+        /// <summary>
+        /// The zone and channel of the gateway's radio: the gateway stand-in reports neither, so
+        /// they are empty.
+        /// </summary>
+        public string ZoneName { get; private set; } = "";
+
+        public string ChannelName { get; private set; } = "";
+
         public Zone[] Zones
         {
             get { lock (sync) return zones; }

@@ -78,7 +78,7 @@ namespace Tests.GPSHandler
             Assert.Single(control.GPSUsers);
         }
 
-        private static GeoFenceData Square(string name, double lat, double lng, double size, params FenceConditionFileSettings[] conditions)
+        internal static GeoFenceData Square(string name, double lat, double lng, double size, params FenceConditionFileSettings[] conditions)
         {
             GeoFenceData fence = new GeoFenceData(name, System.Drawing.Color.Red, new[]
             {

@@ -12,17 +12,23 @@ namespace Tests.SelvoRix
     /// Calls through the console's transmit queues to the gateway stand-in, which logs each
     /// transmit: to whom, how long and how many bytes of samples (11025 16-bit samples a second).
     /// </summary>
-    public class GatewayCallTests : IDisposable
+    public class GatewayCallTests : IDisposable, IClassFixture<MailHost>
     {
         private static readonly TimeSpan Wait = TimeSpan.FromSeconds(30);
         private readonly GatewayStandIn gateway = new GatewayStandIn("--password secret", GatewayConnectionTests.Subscribers);
         private readonly DispatchController controller;
         private readonly DispatchFileSettings settings;
+        private readonly MailHost mail;
         private readonly string root = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "calls-" + Guid.NewGuid().ToString("N"));
 
-        public GatewayCallTests()
+        public GatewayCallTests(MailHost mail)
         {
+            this.mail = mail;
             settings = new DispatchFileSettings(System.IO.Path.Combine(root, "Dispatch.settings"));
+            settings.ContactSettings.smtpClientSettings.mailServer = "127.0.0.1";
+            settings.ContactSettings.smtpClientSettings.port = mail.SmtpPort;
+            settings.ContactSettings.smtpClientSettings.username = "dispatch";
+            settings.ContactSettings.smtpClientSettings.senderEmailAddress = "console@example.com";
             settings.settings.HistoryLogging.Enabled = true;
             settings.settings.HistoryLogging.Path = System.IO.Path.Combine(root, "history");
             settings.gateways = new[] { GatewayConnectionTests.Gateway(gateway.Address, "secret") }.ToList();
@@ -73,6 +79,21 @@ namespace Tests.SelvoRix
             }
         }
 
+        /// <summary>
+        /// A wave file of a 440 Hz tone as long as this.
+        /// </summary>
+        private string Wave(float seconds)
+        {
+            string wave = System.IO.Path.Combine(root, "call" + seconds + ".wav");
+            System.IO.Directory.CreateDirectory(root);
+            using (NAudio.Wave.WaveFileWriter writer = new NAudio.Wave.WaveFileWriter(wave, new NAudio.Wave.WaveFormat(11025, 16, 1)))
+            {
+                byte[] samples = DSPUtility.AudioUtil.NormToRaw(new DSPUtility.WaveGenerator().Create(440, 0.5f, 11025, seconds), 16);
+                writer.Write(samples, 0, samples.Length);
+            }
+            return wave;
+        }
+
         [Fact]
         public void AHeldCallGoesOnTheAirForAsLongAsItIsHeld()
         {
@@ -105,14 +126,7 @@ namespace Tests.SelvoRix
         [Fact]
         public void AHeardCallShowsOnItsButtonIsRecordedInTheHistoryAndIsMissedUntilAnswered()
         {
-            // One second of a 440 Hz tone.
-            string wave = System.IO.Path.Combine(root, "call.wav");
-            System.IO.Directory.CreateDirectory(root);
-            using (NAudio.Wave.WaveFileWriter writer = new NAudio.Wave.WaveFileWriter(wave, new NAudio.Wave.WaveFormat(11025, 16, 1)))
-            {
-                byte[] samples = DSPUtility.AudioUtil.NormToRaw(new DSPUtility.WaveGenerator().Create(440, 0.5f, 11025, 1f), 16);
-                writer.Write(samples, 0, samples.Length);
-            }
+            string wave = Wave(1);
             DispatchCore.UserManager.DispatchSubscriberStatus engine = controller.DispatchUserList.GetAllUserStatuses().Single(s => s.User.id == 101);
             AudioHistoryEventV2 heard = null;
             controller.OnDispatchHistoryEventV2 += (client, historyEvent, dbObject) => heard = historyEvent as AudioHistoryEventV2;
@@ -249,6 +263,67 @@ namespace Tests.SelvoRix
             // Back and P4: the emergency button pressed and let go, then P4's back pressed.
             Assert.True(gateway.Logged(l => l.EndsWith(": BUTTON BUTTON_EMERGENCY PRESS_AND_RELEASE")));
             Assert.True(gateway.Logged(l => l.EndsWith(": BUTTON BUTTON_TOUCH_P4_BACK PRESS_ONLY")));
+        }
+
+        [Fact]
+        public void EmergenciesAndFenceConditionsAreMailedToTheirContactGroups()
+        {
+            string chief = Guid.NewGuid().ToString("N") + "@example.com";
+            settings.ContactSettings.contactGroups.Add(new ContactGroup(3, "Chiefs") { contacts = { new SettingsContact { emailAddress = chief } } });
+            settings.settings.EmergencyNotifications.Add(3);
+            Assert.True(FormThread.Until(() => controller.MailManager.MailClient is AlertMailkitClient, Wait));
+
+            gateway.Type("emergency | 101");
+            Assert.True(FormThread.Until(() => mail.MessagesTo(chief).Length == 1, Wait));
+            Assert.StartsWith("ObleRo Emergency Notification\nReceived emergency from radio: ", mail.MessagesTo(chief)[0]);
+
+            // Entering a fence whose condition names the group, as the GPS tracking reports it.
+            FenceConditionFileSettings inside = new FenceConditionFileSettings(0, new User[0], "inside", FenceType.HIT_TEST, HitTestType.INSIDE) { contactGroupUIDs = { 3 } };
+            settings.gpsSettings.geoFences = new[] { Tests.GPSHandler.GPSTrackingTests.Square("Depot", 39.10, -84.52, 0.02, inside) };
+            controller.GPSController = new global::GPSHandler.DefaultGPSControl(settings.gpsSettings, controller.DispatchUserList, new global::GPSHandler.NullReverseGeocoder(), root);
+            User engine = new User(101, "Engine 1") { isMototrboRadio = true };
+            controller.GPSController.UpdateUserLocation(engine, DateTime.UtcNow.AddSeconds(-30), 39.00f, -84.51f, 30, true);
+            controller.GPSController.UpdateUserLocation(engine, DateTime.UtcNow, 39.11f, -84.51f, 30, true);
+            Assert.True(FormThread.Until(() => mail.MessagesTo(chief).Any(m => m.Contains("On Geo-Fence: Depot")), Wait));
+        }
+
+        [Fact]
+        public void ATextActionToContactGroupsGoesByMail()
+        {
+            settings.ContactSettings.contactGroups.Add(new ContactGroup(4, "Crew") { contacts = { new SettingsContact { contactType = ContactType.Mobile, phoneNumber = "5551234567", customSMS = "sms.example.com" } } });
+            ActionControlSettings text = new ActionControlSettings { UID = 8, Name = "Page the crew", Function = WizardControlFunction.TextMessage };
+            text.TextSettings.User.SelectedUserMode = WizardSelectUserMode.EmailTextAlertGroup;
+            text.TextSettings.User.EmergencyNotifications.Add(4);
+            text.TextSettings.TextOptions.TextFunction = WizardTextFunctionEnum.StaticText;
+            text.TextSettings.TextOptions.StaticText = "Meet at the depot";
+            settings.Actions.ActionList = settings.Actions.ActionList.Concat(new[] { text }).ToArray();
+            Assert.True(FormThread.Until(() => controller.MailManager.MailClient is AlertMailkitClient, Wait));
+
+            controller.GetAction(8).MouseUp();
+            Assert.True(FormThread.Until(() => mail.MessagesTo("5551234567@sms.example.com").Contains("ObleRo Notification\nMeet at the depot"), Wait));
+        }
+
+        [Fact]
+        public void ACallFromACallboxTriggersItsAvigilonAlarmUnlessShorterThanTheIgnoreTime()
+        {
+            using (GatewayStandIn avigilon = new GatewayStandIn("AvigilonServer", "--password pw", new[] { "Front Gate", "Loading Dock" }))
+            {
+                settings.settings.avigilonSettings.Port = avigilon.Port;
+                settings.settings.avigilonSettings.Password = "pw";
+                settings.settings.callboxSettings.Callboxes = new[] { new Callbox { RadioId = 101, AvigilonAlarmName = "Loading Dock", AvigilonAlarmNote = "Callbox at the dock" } };
+                settings.settings.callboxSettings.IgnoreShortCalls = true;
+                settings.settings.callboxSettings.IgnoreCallTime = 1;
+                int heard = 0;
+                controller.OnDispatchHistoryEventV2 += (client, historyEvent, dbObject) => { if (historyEvent is AudioHistoryEventV2) heard++; };
+
+                gateway.Type("call | 101 | " + Wave(0.5f));
+                Assert.True(FormThread.Until(() => heard == 1, Wait));
+                Assert.False(avigilon.Logged(l => l.Contains("triggered"), 1.5));
+
+                gateway.Type("call | 101 | " + Wave(2));
+                Assert.True(avigilon.Logged(l => l == "alarm 2 (Loading Dock) triggered: Callbox at the dock"));
+                Assert.True(avigilon.Logged(l => l == "logout"));
+            }
         }
     }
 }

@@ -9,18 +9,25 @@ using System.Threading;
 namespace Tests.SelvoRix
 {
     /// <summary>
-    /// The gateway stand-in (stubs/GatewayServer) on a port of its own, with a subscriber file of
-    /// the given lines; what it logs is kept, and commands are typed on its stdin.
+    /// The gateway stand-in (stubs/GatewayServer), or another stand-in program of stubs/, on a port
+    /// of its own, with a file of the given lines (the gateway's subscribers, the Avigilon server's
+    /// alarms); what it logs is kept, and commands are typed on its stdin.
     /// </summary>
     internal sealed class GatewayStandIn : IDisposable
     {
         private readonly string file = Path.GetTempFileName();
         private readonly List<string> log = new List<string>();
         private readonly string arguments;
+        private readonly string program;
         private Process process;
 
-        public GatewayStandIn(string options, params string[] lines)
+        public GatewayStandIn(string options, params string[] lines) : this("GatewayServer", options, lines)
         {
+        }
+
+        public GatewayStandIn(string program, string options, string[] lines)
+        {
+            this.program = program;
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             Port = ((IPEndPoint)listener.LocalEndpoint).Port;
@@ -42,14 +49,25 @@ namespace Tests.SelvoRix
         /// </summary>
         public void Start()
         {
-            string root = typeof(GatewayStandIn).Assembly.Location;
-            while (!File.Exists(Path.Combine(root, "Dispatch.sln")))
-                root = Path.GetDirectoryName(root);
-            process = new Process { StartInfo = new ProcessStartInfo("mono", $"\"{Path.Combine(root, "stubs/GatewayServer/bin/Debug/net48/GatewayServer.exe")}\" {arguments}") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardInput = true } };
+            process = new Process { StartInfo = new ProcessStartInfo("mono", $"\"{Path.Combine(Root, "stubs", program, "bin/Debug/net48", program + ".exe")}\" {arguments}") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardInput = true } };
             process.OutputDataReceived += (s, e) => { lock (log) if (e.Data != null) log.Add(e.Data); };
             process.Start();
             process.BeginOutputReadLine();
             Assert(line => line.Contains("listening"));
+        }
+
+        /// <summary>
+        /// The folder of Dispatch.sln.
+        /// </summary>
+        public static string Root
+        {
+            get
+            {
+                string root = typeof(GatewayStandIn).Assembly.Location;
+                while (!File.Exists(Path.Combine(root, "Dispatch.sln")))
+                    root = Path.GetDirectoryName(root);
+                return root;
+            }
         }
 
         /// <summary>

@@ -35,12 +35,10 @@ namespace SelvoRix
         {
             client = new MailKit.Net.Smtp.SmtpClient();
 
-            // Both branches connect with SslOnConnect, so enableSSL has no effect on the
-            // connection.
             if (enableSSL)
                 client.Connect(host, port, SecureSocketOptions.SslOnConnect);
             else
-                client.Connect(host, port, SecureSocketOptions.SslOnConnect);
+                client.Connect(host, port, SecureSocketOptions.None);
 
             client.CheckCertificateRevocation = false; // prevents slow connections
 

@@ -53,8 +53,8 @@ namespace SelvoRix
             // along with it.
             MailClient = client;
 
-            controller.OnFenceConditionMet += new OnFenceConditionMetDel(controller_OnFenceConditionMet);
-            controller.OnConditionFinished += new ConditionFinished(controller_OnConditionFinished);
+            controller.OnGeofenceConditionMet += new ConditionMet(controller_OnFenceConditionMet);
+            controller.OnGeofenceConditionFinished += new ConditionFinished(controller_OnConditionFinished);
             controller.OnEmergencyReceive += new OnEmergencyReceiveDel(Controller_OnEmergencyReceive);
         }
 
@@ -99,8 +99,8 @@ namespace SelvoRix
         {
             // Removing a new delegate works because delegates that wrap the same method on the
             // same instance compare equal.
-            controller.OnFenceConditionMet -= new OnFenceConditionMetDel(controller_OnFenceConditionMet);
-            controller.OnConditionFinished -= new ConditionFinished(controller_OnConditionFinished);
+            controller.OnGeofenceConditionMet -= new ConditionMet(controller_OnFenceConditionMet);
+            controller.OnGeofenceConditionFinished -= new ConditionFinished(controller_OnConditionFinished);
             controller.OnEmergencyReceive -= new OnEmergencyReceiveDel(Controller_OnEmergencyReceive);
         }
 
@@ -149,7 +149,7 @@ namespace SelvoRix
             return contacts;
         }
 
-        void controller_OnFenceConditionMet(FenceConditionState state, DBObject dbobject)
+        void controller_OnFenceConditionMet(FenceConditionState state)
         {
             lock (ongoingConditionMap)
             {
@@ -203,9 +203,9 @@ namespace SelvoRix
         {
             switch (hitTest)
             {
-                case HitTestType.Inside:
+                case HitTestType.INSIDE:
                     return "Inside";
-                case HitTestType.Outside:
+                case HitTestType.OUTSIDE:
                     return "Outside";
             }
             // Any hit test other than Inside or Outside throws, and the subject is never built.
@@ -216,11 +216,11 @@ namespace SelvoRix
         {
             switch (type)
             {
-                case FenceType.Speeding:
+                case FenceType.SPEED:
                     return "Speeding";
-                case FenceType.Stop:
+                case FenceType.STOP:
                     return "Stopped";
-                case FenceType.User:
+                case FenceType.HIT_TEST:
                     // User fences add no type word; the hit test alone describes them.
                     return "";
             }

@@ -50,6 +50,8 @@ namespace SelvoRix
         private readonly GatewaySubscriberList gatewaySubscriberList = new GatewaySubscriberList(true);
         private readonly List<ClientHolder> clientHolders = new List<ClientHolder>();
         private readonly Timer reconnectTimer;
+        private readonly CallboxManager callboxManager;
+        private string mailServerSettings;
 
         public event OnSelectedUserChangedDel OnSelectedUserChanged;
         public event OnDispatchHistoryEventV2Del OnDispatchHistoryEventV2;
@@ -74,6 +76,10 @@ namespace SelvoRix
             emergencyQueue.EmergencyQueueTimeout = fileSettings.settings.emergencyQueueTimeout;
             // Before the connections, so that it hears each of them.
             PatchManager = new PatchManager(this);
+            MailManager = new AlertMailManager(this, new NullEmailClient(), fileSettings.ContactSettings);
+            MailManager.OnFailedToSendMail += (message, e) => SystemWarningList.SetWarning(SystemWarningType.FailedToSendAlertMail, message);
+            ConnectMailServer();
+            callboxManager = new CallboxManager(new Avigilon(fileSettings.settings.avigilonSettings));
             GPSData.OnGPSAddData += GPSData_OnGPSAddData;
             ARSData.OnARSAddData += ARSData_OnARSAddData;
             reconnectTimer = new Timer(state => ReconnectGateways(), null, ReconnectInterval, ReconnectInterval);
@@ -134,6 +140,57 @@ namespace SelvoRix
         public PatchManager PatchManager { get; private set; }
 
         public SystemWarningList SystemWarningList { get; private set; }
+
+        /// <summary>
+        /// Mails the contact groups of the settings on emergencies and fence conditions, through
+        /// the SMTP server of the contact settings.
+        /// </summary>
+        public AlertMailManager MailManager { get; private set; }
+
+        /// <summary>
+        /// The contact groups that an emergency is mailed to.
+        /// </summary>
+        public List<int> EmergencyNotificationIds
+        {
+            get { return fileSettings.settings.EmergencyNotifications; }
+        }
+
+        /// <summary>
+        /// Connects the alert mail to the SMTP server of the contact settings when they have
+        /// changed, away from the caller's thread; with no server named, alerts go nowhere. A
+        /// server that cannot be reached stands as a system warning.
+        /// </summary>
+        public void ConnectMailServer()
+        {
+            SMTPClientSettings smtp = fileSettings.ContactSettings.smtpClientSettings;
+            string settings = CustomSerializer.FileSettingsSerializer.ToXml(smtp).ToString();
+            if (settings == mailServerSettings)
+            {
+                return;
+            }
+            mailServerSettings = settings;
+            if (string.IsNullOrEmpty(smtp.mailServer))
+            {
+                MailManager.MailClient = new NullEmailClient();
+                return;
+            }
+            string sender = smtp.senderEmailAddress, server = smtp.mailServer, username = smtp.username, password = smtp.password;
+            int port = smtp.port;
+            bool enableSSL = smtp.enableSSL;
+            System.Threading.Tasks.Task.Run(() =>
+            {
+                try
+                {
+                    MailManager.MailClient = new AlertMailkitClient(sender, server, port, username, password, enableSSL);
+                    SystemWarningList.Clear(SystemWarningType.FailedToSendAlertMail);
+                }
+                catch (Exception e)
+                {
+                    FileLog.Error("Could not connect to the mail server " + server + ": " + e);
+                    SystemWarningList.SetWarning(SystemWarningType.FailedToSendAlertMail, "Could not connect to the mail server " + server + ": " + e.Message);
+                }
+            });
+        }
 
         /// <summary>
         /// The GPS tracking; the geofence conditions of the one that is set come through
@@ -337,6 +394,11 @@ namespace SelvoRix
                 heardCalls[aid] = audioEvent;
             }
             SetStatus(from, status => status.IsReceiving = true);
+            // A call from a callbox of the settings raises its alarm.
+            CallboxSettings callboxSettings = fileSettings.settings.callboxSettings;
+            callboxManager.Callboxes = callboxSettings.Callboxes;
+            callboxManager.IgnoreCallTime = TimeSpan.FromSeconds(callboxSettings.IgnoreShortCalls ? callboxSettings.IgnoreCallTime : 0);
+            callboxManager.StartAudioEvent(client, audioEvent);
             if (HistoryLoggingEnabled)
             {
                 audioWriter.BeginAudioStream(GetAudioFile(audioEvent), aid);
@@ -368,6 +430,7 @@ namespace SelvoRix
             }
             audioEvent.event_elaps = DateTime.UtcNow - audioEvent.timestamp;
             SetStatus(audioEvent.user, status => status.IsReceiving = false);
+            callboxManager.EndAudioEvent(client, audioEvent);
             if (HistoryLoggingEnabled)
             {
                 audioWriter.EndAudioStream(aid);
@@ -639,7 +702,10 @@ namespace SelvoRix
             switch (settings == null ? WizardControlFunction.None : settings.Function)
             {
                 case WizardControlFunction.AudioCall: return new AudioCallAction(settings, this);
-                case WizardControlFunction.TextMessage: return new TextAction(settings, this);
+                case WizardControlFunction.TextMessage:
+                    // A text to the contact groups goes by mail.
+                    return settings.TextSettings.User.SelectedUserMode == WizardSelectUserMode.EmailTextAlertGroup
+                        ? new EmailTextMessageAction(settings, this, fileSettings.ContactSettings) : (ActionActivator)new TextAction(settings, this);
                 case WizardControlFunction.SendEmergency: return new SendEmergencyAction(settings, this);
                 case WizardControlFunction.PButton: return new PButtonAction(settings, this);
                 case WizardControlFunction.RadioCheck: return new RadioCheckAction(settings, this);
@@ -883,6 +949,7 @@ namespace SelvoRix
                 SharedClientProperties.GetProperties(holder.Client)?.Remove();
             }
             emergencyQueue.Dispose();
+            MailManager.Dispose();
             (GPSController as IDisposable)?.Dispose();
         }
     }

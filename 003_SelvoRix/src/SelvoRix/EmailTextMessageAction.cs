@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using TVUCore;
 
 namespace SelvoRix
 {
@@ -63,11 +62,11 @@ namespace SelvoRix
 
                     // If the text function is neither Static nor Prompt, the message goes out with
                     // empty text.
-                    if(textSettings.TextOptions.TextFunction == WizardTextFunctionEnum.Static)
+                    if(textSettings.TextOptions.TextFunction == WizardTextFunctionEnum.StaticText)
                     {
                         text = textSettings.TextOptions.StaticText;
                     }
-                    else if (textSettings.TextOptions.TextFunction == WizardTextFunctionEnum.Prompt)
+                    else if (textSettings.TextOptions.TextFunction == WizardTextFunctionEnum.FreeFormText)
                     {
                         //show prompt for text
                         SendTextForm form = new SendTextForm();
