@@ -46,15 +46,16 @@ namespace GPSDisplay
                 // the unit.
                 if(status.Status == "Active" && status.Location.speed != 0)
                 {
-                    var converted = converter.Convert(status.Location.speed);
+                    var converted = converter.Convert(status.Location.speed, DistanceUnit.Kilometer);
 
-                    speedDisplay = Math.Round(converted.speed,1) + " " + converted.units;
+                    speedDisplay = Math.Round(converted,1) + " " + converter.PerHourAbbreviation;
                 }
 
                 // An "APRS" source maps to Source.RF; any other source string maps to Source.Both.
                 var srcToUse = (status.Source == "APRS") ? Source.RF : Source.Both;
                 // The cell order must match the column order added in the constructor: name,
                 // updated, location, status, speed.
+                this.Cells.Clear();
                 this.Cells.AddRange(new Cell[]
                 {
                         new Cell(status.User.name),

@@ -33,7 +33,13 @@ namespace GPSHandler
             idleTime = TimeSpan.Zero;
             lastGPSEvent = null;
             lastGPSEvent = evt;
+            UpdatedAt = evt.timestamp;
         }
+
+        /// <summary>
+        /// The time of the last event, moving or not.
+        /// </summary>
+        public DateTime UpdatedAt { get; private set; }
 
         public Address Address
         {
@@ -128,6 +134,7 @@ namespace GPSHandler
 
             // Speed is taken from every event, whether it is discarded or not.
             SpeedKph = evt.speed;
+            UpdatedAt = evt.timestamp;
         }
     }
 }

@@ -256,9 +256,48 @@ namespace GPSHandler
             get { return status.Lat; }
         }
 
+        /// <summary>
+        /// "Stopped" while the user stands still, else "Active".
+        /// </summary>
+        public string Status
+        {
+            get { return IsStopped ? "Stopped" : "Active"; }
+        }
+
+        /// <summary>
+        /// The last position, with the last speed.
+        /// </summary>
+        public SubscriberLocation Location
+        {
+            get { return new SubscriberLocation { Lat = status.Lat, Lng = status.Lon, speed = status.SpeedKph }; }
+        }
+
+        /// <summary>
+        /// Where the positions come from: the radio gateways.
+        /// </summary>
+        public string Source
+        {
+            get { return "Gateway"; }
+        }
+
+        public DateTime UpdatedAt
+        {
+            get { return status.UpdatedAt; }
+        }
+
         public float Lon
         {
             get { return status.Lon; }
         }
+    }
+
+    /// <summary>
+    /// A position in degrees, and the speed there in km/h.
+    /// </summary>
+    public class SubscriberLocation
+    {
+        public float Lat;
+        public float Lng;
+        public double speed;
     }
 }

@@ -235,6 +235,13 @@ namespace XPTable.Models
             }
         }
 
+        public void Clear()
+        {
+            cells.ForEach(cell => cell.Row = null);
+            cells.Clear();
+            owner.OnChanged();
+        }
+
         internal int IndexOf(Cell cell)
         {
             return cells.IndexOf(cell);

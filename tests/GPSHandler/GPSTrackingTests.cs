@@ -153,5 +153,27 @@ namespace Tests.GPSHandler
             restarted.RemovePlacemarker(found.PlacemarkerData);
             Assert.Empty(Create(new GPSFileSettings()).GetPlacemarkers());
         }
+
+        [Fact]
+        public void TheGPSStatusTableShowsEachSubscribersLatestStatusAndSearches()
+        {
+            DefaultGPSControl control = Create(new GPSFileSettings());
+            using (global::GPSDisplay.SubscriberGPSStatusControl table = new global::GPSDisplay.SubscriberGPSStatusControl(control.SubscriberGPSStatusManager, new KilometerUnitConverter()))
+            {
+                XPTable.Models.TableModel rows = table.Controls.Find("gpsStatusTable", true).OfType<XPTable.Models.Table>().Single().TableModel;
+                control.UpdateUserLocation(Radio(101, "Car 1"), Start, 39.10f, -84.51f, 30, true);
+                control.UpdateUserLocation(Radio(102, "Truck 2"), Start, 39.20f, -84.51f, 20, true);
+                control.UpdateUserLocation(Radio(101, "Car 1"), Start.AddSeconds(30), 39.11f, -84.51f, 40, true);
+
+                // One row a subscriber, holding its last report.
+                Assert.Equal(2, rows.Rows.Count);
+                XPTable.Models.Row car = rows.Rows.Cast<XPTable.Models.Row>().Single(r => r.Cells[0].Text == "Car 1");
+                Assert.Equal(new[] { "Car 1", "39.11,-84.51", "Active" }, new[] { car.Cells[0].Text, car.Cells[2].Text, car.Cells[3].Text });
+                Assert.StartsWith("40 ", car.Cells[4].Text);
+
+                table.Controls.Find("txtSearch", true).Single().Text = " TRUCK ";
+                Assert.Equal("Truck 2", rows.Rows.Cast<XPTable.Models.Row>().Single().Cells[0].Text);
+            }
+        }
     }
 }
