@@ -23,7 +23,7 @@ namespace SelvoRix
     }
 
     /// <summary>
-    /// Placeholder until the hot keys join (issue 18): a key combination and the action it runs.
+    /// A key combination and the action it runs.
     /// </summary>
     public class HotkeyConfig
     {
@@ -36,12 +36,17 @@ namespace SelvoRix
 
         public HotkeyConfig(Keys key, bool ctrl, bool alt, bool shift, uint actionId)
         {
-            throw new NotImplementedException("The hot keys join with issue 18.");
+            Key = (int)key;
+            Ctrl = ctrl;
+            Alt = alt;
+            Shift = shift;
+            ActionId = actionId;
+            FriendlyName = keyCmd.GetName();
         }
 
         public HotkeyLib.KeyCmd keyCmd
         {
-            get { throw new NotImplementedException("The hot keys join with issue 18."); }
+            get { return new HotkeyLib.KeyCmd { Key = (Keys)Key, Ctrl = Ctrl, Alt = Alt, Shift = Shift }; }
         }
     }
 }

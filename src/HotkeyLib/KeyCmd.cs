@@ -1,9 +1,10 @@
-using System;
 using System.Windows.Forms;
 
-// Placeholder until the hot keys join (issue 18): the members the settings dialog calls.
 namespace HotkeyLib
 {
+    /// <summary>
+    /// A key combination: a key with any of Ctrl, Alt and Shift.
+    /// </summary>
     public class KeyCmd
     {
         public Keys Key { get; set; }
@@ -11,9 +12,13 @@ namespace HotkeyLib
         public bool Alt { get; set; }
         public bool Shift { get; set; }
 
+        /// <summary>
+        /// The combination as it is written, for example "Ctrl+Alt+F13"; one name for each
+        /// combination.
+        /// </summary>
         public string GetName()
         {
-            throw new NotImplementedException("The hot keys join with issue 18.");
+            return (Ctrl ? "Ctrl+" : "") + (Alt ? "Alt+" : "") + (Shift ? "Shift+" : "") + Key;
         }
     }
 }

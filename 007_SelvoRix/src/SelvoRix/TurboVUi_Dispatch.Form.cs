@@ -109,6 +109,7 @@ namespace SelvoRix
         private readonly DispatchController dispatchController;
         private readonly DispatchFileSettings fileSettings;
         private readonly HardwareKeyPoller hardwareKeyPoller = new HardwareKeyPoller();
+        private readonly HIDLib.HIDButtonManager hidButtonManager = new HIDLib.HIDButtonManager();
         private readonly KryptonDockingManager dockingManager = new KryptonDockingManager();
         private readonly FenceConditionDockingPanel fenceConditionDockingPanel;
         private readonly KryptonDockspaceSeparator fenceConditionSeparator = new KryptonDockspaceSeparator { Dock = DockStyle.Bottom };
@@ -139,6 +140,25 @@ namespace SelvoRix
             mainPanel.Controls.Add(subscriberListPanel);
             dispatchController.OnEmergencyReceive += dispatchController_OnEmergencyReceive;
             dispatchController.OnEmergencyCleared += dispatchController_OnEmergencyCleared;
+            // The hot keys work while the console has the focus.
+            KeyPreview = true;
+            KeyDown += TurboVUi_Dispatch_KeyDown;
+            KeyUp += TurboVUi_Dispatch_KeyUp;
+            // So do the buttons of the USB devices.
+            hidButtonManager.OnButtonDown += (device, button) => UIHandler.Instance.BeginInvoke(() =>
+            {
+                ActionActivator action = dispatchController.GetAction(fileSettings.UsbHidButtonConfig.Where(c => c.vid == device.VendorId && c.pid == device.ProductId && c.buttonName == button.Name).Select(c => c.ActionId).FirstOrDefault());
+                heldUsbButtons[button] = action;
+                RunAction(() => { if (action.ImplementsMouseDown) action.MouseDown(PTTSource.Other); });
+            });
+            hidButtonManager.OnButtonUp += (device, button) => UIHandler.Instance.BeginInvoke(() =>
+            {
+                ActionActivator action;
+                if (heldUsbButtons.TryGetValue(button, out action) && heldUsbButtons.Remove(button))
+                {
+                    RunAction(() => { if (action.ImplementsMouseUp) action.MouseUp(); });
+                }
+            });
         }
 
         private void dispatchController_OnEmergencyReceive(TurboVUi.TurboVUi_Gateway_Client client, TurboVUi.User user)
@@ -157,6 +177,7 @@ namespace SelvoRix
             {
                 components?.Dispose();
                 hardwareKeyPoller.Dispose();
+                hidButtonManager.Dispose();
                 dispatchController.OnEmergencyReceive -= dispatchController_OnEmergencyReceive;
                 dispatchController.OnEmergencyCleared -= dispatchController_OnEmergencyCleared;
                 geocodeSelectedUser?.Dispose();
@@ -174,6 +195,7 @@ namespace SelvoRix
             // The licence first, so that the GPS tracking is set up once, for the licence in force.
             LicenseTimer_Tick(this, EventArgs.Empty);
             ShowSettings();
+            hidButtonManager.Start();
             // The subscriber list drops what comes before it is made.
             subscriberListPanel.ReloadList();
         }
@@ -368,6 +390,62 @@ namespace SelvoRix
                 emergencyTriple.Items.Add(clear);
             }
             emergencyGroup.Visible = emergencyTriple.Items.Count > 0;
+        }
+
+        /// <summary>
+        /// The actions of the hot keys that are held down, by key.
+        /// </summary>
+        private readonly Dictionary<Keys, ActionActivator> heldHotkeys = new Dictionary<Keys, ActionActivator>();
+
+        /// <summary>
+        /// The actions of the USB buttons that are held down.
+        /// </summary>
+        private readonly Dictionary<HIDLib.HIDButtonConfig, ActionActivator> heldUsbButtons = new Dictionary<HIDLib.HIDButtonConfig, ActionActivator>();
+
+        /// <summary>
+        /// A hot key's combination runs its action as its button would: pressed while the key is
+        /// down, let go when it is released.
+        /// </summary>
+        private void TurboVUi_Dispatch_KeyDown(object sender, KeyEventArgs e)
+        {
+            string pressed = new HotkeyLib.KeyCmd { Key = e.KeyCode, Ctrl = e.Control, Alt = e.Alt, Shift = e.Shift }.GetName();
+            HotkeyConfig hotkey = fileSettings.HotkeyFileSettings.HotKeys.FirstOrDefault(h => h != null && h.keyCmd.GetName() == pressed);
+            if (hotkey == null || heldHotkeys.ContainsKey(e.KeyCode))
+            {
+                // Not a hot key, or the key's repeat while it is held.
+                e.Handled = hotkey != null;
+                return;
+            }
+            e.Handled = true;
+            ActionActivator action = dispatchController.GetAction(hotkey.ActionId);
+            heldHotkeys[e.KeyCode] = action;
+            RunAction(() => { if (action.ImplementsMouseDown) action.MouseDown(PTTSource.Other); });
+        }
+
+        private void TurboVUi_Dispatch_KeyUp(object sender, KeyEventArgs e)
+        {
+            ActionActivator action;
+            if (heldHotkeys.TryGetValue(e.KeyCode, out action))
+            {
+                heldHotkeys.Remove(e.KeyCode);
+                e.Handled = true;
+                RunAction(() => { if (action.ImplementsMouseUp) action.MouseUp(); });
+            }
+        }
+
+        /// <summary>
+        /// An action that fails says why, as a custom button's does.
+        /// </summary>
+        private void RunAction(System.Action run)
+        {
+            try
+            {
+                run();
+            }
+            catch (Exception ex)
+            {
+                KryptonMessageBox.Show(this, ex.Message, "Action", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
 
         #endregion
@@ -570,7 +648,7 @@ namespace SelvoRix
         /// </summary>
         private void ShowSettingsEditor(string page)
         {
-            using (SettingsEditor.SettingsEditorForm form = new SettingsEditor.SettingsEditorForm(dispatchController, fileSettings, null,
+            using (SettingsEditor.SettingsEditorForm form = new SettingsEditor.SettingsEditorForm(dispatchController, fileSettings, hidButtonManager,
                 dispatchController.GetLicense(), dispatchController, dispatchController.DispatchUserList))
             {
                 form.ShowPage(page);

@@ -92,11 +92,17 @@ namespace SettingsEditor
 				}
 				string clicked = item;
 				KryptonButton button = new KryptonButton { Text = item, AutoSize = true };
+				// A dimension of 0 is the button's own.
 				Size size = node.GetMenuItemSize(item);
-				if (!size.IsEmpty)
+				if (size.Width > 0)
 				{
 					button.AutoSize = false;
-					button.Size = size;
+					button.Width = size.Width;
+				}
+				if (size.Height > 0)
+				{
+					button.AutoSize = false;
+					button.Height = size.Height;
 				}
 				button.Click += (s, e) => RunMenuItem(node, clicked);
 				menuButtons.Controls.Add(button);

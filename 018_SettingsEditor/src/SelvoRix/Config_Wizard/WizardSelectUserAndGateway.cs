@@ -15,6 +15,7 @@ namespace SelvoRix.Config_Wizard
         private WizardSelectUserSettings userSettings;             
         private WizardSelectGatewaySettings gatewaySettings;       
         private IClientManagerReadOnlyInterface clientManager;
+        private WizardSelectGateway child;
 
         /// <summary>
         /// Constructor that takes the contact settings to use.
@@ -72,9 +73,11 @@ namespace SelvoRix.Config_Wizard
         public IWizardUserControl[] GetNextWizardControls()
         {
             // The child shares the same gatewaySettings instance, so its selection is written
-            // straight into the settings this control was given.
-            WizardSelectGateway child = new WizardSelectGateway(
-                 gatewaySettings, clientManager);
+            // straight into the settings this control was given. It is made once: the wizard asks
+            // for the next pages at each change, and its gateway list polls while it lives.
+            if (child == null)
+                child = new WizardSelectGateway(
+                     gatewaySettings, clientManager);
 
             // A new operator as well as a shared "Spare" console should not ask for gateway
             if (userSettings.SelectedUserMode == WizardSelectUserMode.Spare ||

@@ -145,7 +145,7 @@ namespace SettingsEditor.TreeNodes
                             break;
                         case 3:
                             KryptonMessageBox.Show("Unable to generate new unique hotkey.");
-                            break;
+                            throw new InvalidOperationException("Unable to generate new unique hotkey.");
                     }
                     _ct++;
                 }

@@ -17,6 +17,7 @@ namespace SettingsEditor.TreeNodes
         const string GroupNew = "New Group";
         private ActionsSettings actions;
         private DispatchFileSettings dispatchSettings;
+        private readonly List<ToolbarButtonConfig> hiddenButtons = new List<ToolbarButtonConfig>();
 
         public ToolbarButtonsRootNode(String name, DispatchFileSettings dispatchSettings, DispatchLicenseSettings license, string imageKey)
             : base(name, new ToolbarSettingsControl(license), dispatchSettings, false)
@@ -42,6 +43,10 @@ namespace SettingsEditor.TreeNodes
                     {
                         AddNewButton(config);
                     }
+                }
+                else
+                {
+                    hiddenButtons.Add(config);
                 }
             }
         }
@@ -175,8 +180,8 @@ namespace SettingsEditor.TreeNodes
         }
 
         /// <summary>
-        /// Replaces ToolbarButtons as a whole. Node order becomes the saved order, and only configs
-        /// that have a node here are kept.
+        /// Replaces ToolbarButtons as a whole. Node order becomes the saved order; the buttons that
+        /// the licence hides from the tree follow them.
         /// </summary>
         public void CommitNodeListToConfig()
         {
@@ -194,6 +199,7 @@ namespace SettingsEditor.TreeNodes
                 }
             }
 
+            list.AddRange(hiddenButtons);
             dispatchSettings.ToolbarButtons = list.ToArray();
         }
     }

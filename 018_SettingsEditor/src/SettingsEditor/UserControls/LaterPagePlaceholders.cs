@@ -9,14 +9,6 @@ using SelvoRix;
 // nodes call. Each page says which step brings it; it edits nothing.
 namespace SettingsEditor.UserControls
 {
-    public class ActionsSettingsControl : EmptySettingsControl, ISettingsControl<ActionsSettings>
-    {
-        public ActionsSettingsControl(IClientManagerReadOnlyInterface clientManager, DispatchFileSettings settings, DispatchLicenseSettings license, ContactSettings contactSettings)
-            : base("The Actions page and the action wizard join with issue 18.") { }
-        public void SettingsToForm(ActionsSettings settings) { }
-        public void FormToSettings(ActionsSettings settings) { }
-    }
-
     public class GPSLicensedSubscribersSettingsControl : EmptySettingsControl, ISettingsControl<GPSFileSettings>
     {
         public GPSLicensedSubscribersSettingsControl(int MaxGPSLicensedSubscribers) : base(LaterPages.GPS) { }
@@ -48,25 +40,10 @@ namespace SettingsEditor.UserControls
         public void FormToSettings(GeoFenceRouteData settings) { }
     }
 
-    public class HotkeySettingsControl : EmptySettingsControl, ISettingsControl<HotkeyConfig>
-    {
-        public event EventHandler<KeyChangedEventArgs> KeyCmdChanged;
-        public HotkeySettingsControl(ActionsSettings actions, DispatchLicenseSettings license, DispatchFileSettings settings) : base(LaterPages.Hotkeys) { }
-        public void SettingsToForm(HotkeyConfig settings) { }
-        public void FormToSettings(HotkeyConfig settings) { }
-    }
-
-    public class KeyChangedEventArgs : EventArgs
-    {
-        public HotkeyLib.KeyCmd keyCmd;
-    }
-
     internal static class LaterPages
     {
         public const string GPS = "The GPS pages join with issue 19.";
         public const string Telemetry = "The telemetry pages join with issue 19.";
-        public const string Hotkeys = "The hot keys join with issue 18.";
-        public const string Toolbar = "The toolbar buttons join with issue 18.";
     }
 
 }
@@ -74,27 +51,6 @@ namespace SettingsEditor.UserControls
 namespace SettingsEditor
 {
     using SettingsEditor.UserControls;
-
-    public class ToolbarSettingsControl : EmptySettingsControl, ISettingsControl<DispatchFileSettings>
-    {
-        public ToolbarSettingsControl(DispatchLicenseSettings license) : base(LaterPages.Toolbar) { }
-        public void SettingsToForm(DispatchFileSettings settings) { }
-        public void FormToSettings(DispatchFileSettings settings) { }
-    }
-
-    public class ToolbarButtonSettingsControl : EmptySettingsControl, ISettingsControl<ToolbarButtonConfig>
-    {
-        public ToolbarButtonSettingsControl(ActionsSettings actions) : base(LaterPages.Toolbar) { }
-        public void SettingsToForm(ToolbarButtonConfig settings) { }
-        public void FormToSettings(ToolbarButtonConfig settings) { }
-    }
-
-    public class UsbButtonActionSettingsControl : EmptySettingsControl, ISettingsControl<USBHidButtonConfig>
-    {
-        public UsbButtonActionSettingsControl(ActionsSettings actions, DispatchLicenseSettings license) : base("The USB buttons join with issue 18.") { }
-        public void SettingsToForm(USBHidButtonConfig settings) { }
-        public void FormToSettings(USBHidButtonConfig settings) { }
-    }
 
     public class GPSSettingsRootControl : EmptySettingsControl, ISettingsControl<GPSFileSettings>
     {
@@ -147,15 +103,6 @@ namespace GPSDisplay
     {
         public MapType type;
         public MapTypeWrapper(MapType type) { this.type = type; }
-    }
-}
-
-namespace SelvoRix.Config_Wizard
-{
-    public class SelectSubscriberCtrl : UserControl
-    {
-        public event MethodInvoker OnSubscriberSelected;
-        public TurboVUi.User SelectedUser { get; set; }
     }
 }
 
