@@ -17,9 +17,7 @@ namespace SelvoRix
     public enum HitTestType
     {
         INSIDE,
-        OUTSIDE,
-        // Any vehicle, inside or outside: what a new fence condition starts with.
-        anyVehicle
+        OUTSIDE
     }
 
     public interface IDistanceMeasure

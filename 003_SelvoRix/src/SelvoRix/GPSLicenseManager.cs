@@ -9,17 +9,17 @@ namespace SelvoRix
     public class GPSLicenseManager
     {
         private readonly ulong maxSubscribers;
-        private readonly SubscriberRangeSettings[] ranges;
+        private readonly GPSFileSettings settings;
 
         public GPSLicenseManager(DispatchLicenseSettings license, GPSFileSettings settings)
         {
             maxSubscribers = (ulong)System.Math.Max(0, license.MaxGPSLicensedSubscribers);
-            ranges = settings.LicenseSubscribers;
+            this.settings = settings;
         }
 
         public bool AnySubscribersLicensed
         {
-            get { return maxSubscribers > 0 && ranges.Length > 0; }
+            get { return maxSubscribers > 0 && settings.LicenseSubscribers.Length > 0; }
         }
 
         /// <summary>
@@ -29,7 +29,8 @@ namespace SelvoRix
         public bool IsUserLicensed(User user)
         {
             ulong before = 0;
-            foreach (SubscriberRangeSettings range in ranges)
+            // The ranges that the settings hold now, as the settings dialog's Apply leaves them.
+            foreach (SubscriberRangeSettings range in settings.LicenseSubscribers)
             {
                 if (user.id >= 0 && (ulong)user.id >= range.min && (ulong)user.id <= range.max)
                 {

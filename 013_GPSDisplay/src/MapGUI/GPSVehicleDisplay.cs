@@ -5,15 +5,22 @@ namespace GPSDisplay.MapGUI
 {
     public static class GPSVehicleDisplay
     {
-        // Placeholders until the subscriber images of the GPS licensing page join (issue 19).
+        /// <summary>
+        /// The names of the subscriber images that a licensed range can show instead of the default
+        /// marker. The image set is missing art, so there are none.
+        /// </summary>
         public static string[] GetAllImageBaseNames()
         {
-            throw new System.NotImplementedException("The GPS pages join with issue 19.");
+            return new string[0];
         }
 
+        /// <summary>
+        /// The subscriber image of this name in its colours; null for a name the set does not hold,
+        /// such as "Default".
+        /// </summary>
         public static Image GetImage(string baseName, Color underlayColor, Color highlightColor, bool isAvailable, bool isStopped)
         {
-            throw new System.NotImplementedException("The GPS pages join with issue 19.");
+            return null;
         }
 
         /// <summary>

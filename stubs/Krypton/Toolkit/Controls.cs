@@ -682,12 +682,12 @@ namespace ComponentFactory.Krypton.Toolkit
     {
         public KryptonGroupBox()
         {
-            Panel = new Panel { Dock = DockStyle.Fill };
+            Panel = new KryptonPanel { Dock = DockStyle.Fill };
             Controls.Add(Panel);
             Values = new GroupBoxValues(this);
         }
 
-        public Panel Panel { get; }
+        public KryptonPanel Panel { get; }
         public GroupBoxValues Values { get; }
 
         void ISupportInitialize.BeginInit()
@@ -709,7 +709,7 @@ namespace ComponentFactory.Krypton.Toolkit
 
         public KryptonHeaderGroup()
         {
-            Panel = new Panel { Dock = DockStyle.Fill };
+            Panel = new KryptonPanel { Dock = DockStyle.Fill };
             var header = new Panel { Dock = DockStyle.Top, Height = 26, BackColor = SystemColors.ControlLight };
             header.Controls.Add(heading);
             header.Controls.Add(specs);
@@ -719,7 +719,7 @@ namespace ComponentFactory.Krypton.Toolkit
             ButtonSpecs.Changed += (s, e) => ShowSpecs();
         }
 
-        public Panel Panel { get; }
+        public KryptonPanel Panel { get; }
         public ButtonSpecCollection<ButtonSpecHeaderGroup> ButtonSpecs { get; }
 
         /// <summary>

@@ -154,7 +154,7 @@ namespace ComponentFactory.Krypton.Toolkit
         private float colorAngle = -1;
         private PaletteColorStyle colorStyle;
         private int width = -1;
-        private int rounding = -1;
+        private float rounding = -1;
         private PaletteDrawBorders? drawBorders;
         private PaletteGraphicsHint graphicsHint;
         private PaletteImageStyle imageStyle;
@@ -172,7 +172,7 @@ namespace ComponentFactory.Krypton.Toolkit
         public float ColorAngle { get { return colorAngle; } set { colorAngle = value; Changed(); } }
         public PaletteColorStyle ColorStyle { get { return colorStyle; } set { colorStyle = value; Changed(); } }
         public int Width { get { return width; } set { width = value; Changed(); } }
-        public int Rounding { get { return rounding; } set { rounding = value; Changed(); } }
+        public float Rounding { get { return rounding; } set { rounding = value; Changed(); } }
         public PaletteDrawBorders DrawBorders { get { return drawBorders ?? PaletteDrawBorders.All; } set { drawBorders = value; Changed(); } }
         public PaletteGraphicsHint GraphicsHint { get { return graphicsHint; } set { graphicsHint = value; Changed(); } }
         public PaletteImageStyle ImageStyle { get { return imageStyle; } set { imageStyle = value; Changed(); } }

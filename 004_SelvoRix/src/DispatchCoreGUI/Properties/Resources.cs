@@ -16,5 +16,6 @@ namespace DispatchCoreGUI.Properties
         internal static Bitmap volume_low => (Bitmap)resources.GetObject("volume_low");
         internal static Bitmap volume_mid => (Bitmap)resources.GetObject("volume_mid");
         internal static Bitmap volume_high => (Bitmap)resources.GetObject("volume_high");
+        internal static Bitmap checker_tile => (Bitmap)resources.GetObject("checker_tile");
     }
 }

@@ -155,9 +155,11 @@ namespace SelvoRix.GPSSubscriberControls {
                         if (DialogResult.OK == form.ShowDialog()) {
                             Range newRange = form.GetRange();
                             // The old range leaves the collection before the edited one is added,
-                            // so the two never sit in it together.
+                            // so the two never sit in it together; it comes back when the edited
+                            // one is refused.
                             this.ranges.Remove(range);
-                            this.ranges.Add(newRange);
+                            if (!this.ranges.Add(newRange))
+                                this.ranges.Add(range);
                             UpdateRangeList();
                             IsDirty = true;
                         }

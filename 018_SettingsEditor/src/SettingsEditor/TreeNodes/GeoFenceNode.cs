@@ -69,7 +69,7 @@ namespace SettingsEditor.TreeNodes
         void newCondition_Click(object sender, EventArgs e)
         {
             // New polygon conditions default to Enter, unlike the global fence's enter-or-leave.
-            SelvoRix.FenceConditionFileSettings fenceCondition = new FenceConditionFileSettings(60000, new TurboVUi.User[0], "", FenceType.HIT_TEST, HitTestType.anyVehicle);
+            SelvoRix.FenceConditionFileSettings fenceCondition = new FenceConditionFileSettings(60000, new TurboVUi.User[0], "", FenceType.HIT_TEST, HitTestType.INSIDE);
 
             geofenceData.AddFenceCondition(fenceCondition);
             FenceConditionNode node = new FenceConditionNode(settings, contactSettings, subscriberList, fenceCondition, SettingsObject);

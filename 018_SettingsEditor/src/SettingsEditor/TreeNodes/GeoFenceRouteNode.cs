@@ -68,7 +68,7 @@ namespace SettingsEditor.TreeNodes
         void newCondition_Click(object sender, EventArgs e)
         {
             // New route conditions default to Enter and any vehicle, and are selected once added.
-            SelvoRix.FenceConditionFileSettings fenceCondition = new FenceConditionFileSettings(60000, new TurboVUi.User[0], "", FenceType.HIT_TEST, HitTestType.anyVehicle);
+            SelvoRix.FenceConditionFileSettings fenceCondition = new FenceConditionFileSettings(60000, new TurboVUi.User[0], "", FenceType.HIT_TEST, HitTestType.INSIDE);
 
             routeData.AddFenceCondition(fenceCondition);
             FenceConditionNode node = new FenceConditionNode(settings, contactSettings, subscriberList, fenceCondition, SettingsObject);

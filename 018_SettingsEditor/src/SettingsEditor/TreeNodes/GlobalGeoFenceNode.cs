@@ -41,9 +41,9 @@ namespace SettingsEditor.TreeNodes
 
         private void addFenceCondition()
         {
-            // Default condition: 60000 for its first value, no users, empty text, enter-or-leave,
-            // matching any vehicle.
-            SelvoRix.FenceConditionFileSettings fenceCondition = new FenceConditionFileSettings(60000, new TurboVUi.User[0], "", FenceType.HIT_TEST, HitTestType.anyVehicle);
+            // Default condition: 60000 for its first value, no users, empty text, inside, which
+            // every vehicle is for this fence.
+            SelvoRix.FenceConditionFileSettings fenceCondition = new FenceConditionFileSettings(60000, new TurboVUi.User[0], "", FenceType.HIT_TEST, HitTestType.INSIDE);
 
             fenceCondition.fenceType = FenceType.HIT_TEST;
 
