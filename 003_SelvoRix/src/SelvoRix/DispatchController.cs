@@ -80,6 +80,8 @@ namespace SelvoRix
             MailManager.OnFailedToSendMail += (message, e) => SystemWarningList.SetWarning(SystemWarningType.FailedToSendAlertMail, message);
             ConnectMailServer();
             callboxManager = new CallboxManager(new Avigilon(fileSettings.settings.avigilonSettings));
+            TelemetryManager = new TelemetryManager(RunTelemetryTrigger);
+            ConfigureTelemetry();
             GPSData.OnGPSAddData += GPSData_OnGPSAddData;
             ARSData.OnARSAddData += ARSData_OnARSAddData;
             reconnectTimer = new Timer(state => ReconnectGateways(), null, ReconnectInterval, ReconnectInterval);
@@ -146,6 +148,49 @@ namespace SelvoRix
         /// the SMTP server of the contact settings.
         /// </summary>
         public AlertMailManager MailManager { get; private set; }
+
+        /// <summary>
+        /// The telemetry devices of the settings and their triggers.
+        /// </summary>
+        public TelemetryManager TelemetryManager { get; private set; }
+
+        /// <summary>
+        /// Opens the telemetry devices that the settings name now, and sets up their triggers.
+        /// </summary>
+        public void ConfigureTelemetry()
+        {
+            TelemetryManager.Configure(fileSettings.telemetrySettings, fileSettings.TelemetryTriggerFileSettings);
+        }
+
+        /// <summary>
+        /// A telemetry trigger runs its action as a button would: pressed, and let go after the
+        /// trigger's duration when the action has both.
+        /// </summary>
+        private void RunTelemetryTrigger(TelemetryTriggerConfig trigger)
+        {
+            FileLog.Debug("Telemetry trigger " + trigger.FriendlyName + " runs action " + trigger.ActionId);
+            Shared.UIHandler.Instance.BeginInvoke(() =>
+            {
+                try
+                {
+                    ActionActivator action = GetAction(trigger.ActionId);
+                    if (action.ImplementsMouseDown)
+                    {
+                        action.MouseDown(PTTSource.Other);
+                        if (action.ImplementsMouseUp)
+                            System.Threading.Tasks.Task.Delay(Math.Max(0, trigger.actionDurationMs)).ContinueWith(delay => Shared.UIHandler.Instance.BeginInvoke(action.MouseUp));
+                    }
+                    else if (action.ImplementsMouseUp)
+                    {
+                        action.MouseUp();
+                    }
+                }
+                catch (Exception e)
+                {
+                    FileLog.Error("Telemetry trigger " + trigger.FriendlyName + ": " + e.Message);
+                }
+            });
+        }
 
         /// <summary>
         /// The contact groups that an emergency is mailed to.
@@ -692,9 +737,8 @@ namespace SelvoRix
         }
 
         /// <summary>
-        /// The action of the settings' action list with this id; an id that names none, and the
-        /// telemetry outputs (their devices are not in the build yet), get the action that does
-        /// nothing.
+        /// The action of the settings' action list with this id; an id that names none gets the
+        /// action that does nothing.
         /// </summary>
         public ActionActivator GetAction(uint actionId)
         {
@@ -711,6 +755,7 @@ namespace SelvoRix
                 case WizardControlFunction.RadioCheck: return new RadioCheckAction(settings, this);
                 case WizardControlFunction.GpsUpdate: return new GpsUpdateAction(settings, this);
                 case WizardControlFunction.ReportProblem: return new ReportProblemAction(settings, this);
+                case WizardControlFunction.Telemetry: return new TelemetryCustomAction(settings, this);
                 default: return new EmptyAction(this);
             }
         }
@@ -950,6 +995,7 @@ namespace SelvoRix
             }
             emergencyQueue.Dispose();
             MailManager.Dispose();
+            TelemetryManager.Dispose();
             (GPSController as IDisposable)?.Dispose();
         }
     }

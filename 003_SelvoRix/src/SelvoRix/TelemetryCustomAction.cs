@@ -82,20 +82,20 @@ namespace SelvoRix
              if (pin == null)
                  throw new Exception(string.Format("Pin {0} is not availabled on device: ",telemSettings.pin) + telemSettings.SelectedDevice);
 
-             if (telemSettings.digitalSettings.controlType == DigitalControlType.Toggle)
+             if (telemSettings.digitalSettings.controlType == DigitalControlType.TOGGLE)
                  pin.Toggle();
              else
              {
-                 if (telemSettings.digitalSettings.controlType == DigitalControlType.Latch)
+                 if (telemSettings.digitalSettings.controlType == DigitalControlType.SET_HIGH)
                  {
                      ((IWriteablePin<bool>)pin).WriteValue(true);
                  } 
              }
-             if (telemSettings.digitalSettings.controlType == DigitalControlType.Momentary)
+             if (telemSettings.digitalSettings.controlType == DigitalControlType.SET_LOW)
              {
                  ((IWriteablePin<bool>)pin).WriteValue(false);
              }
-             if (telemSettings.digitalSettings.controlType == DigitalControlType.Pulse)
+             if (telemSettings.digitalSettings.controlType == DigitalControlType.PULSE)
              {
                  // Pulse level and length come from the settings; for example, a secondsPulse of 2
                  // gives a two-second pulse.

@@ -201,13 +201,14 @@ namespace SelvoRix
         }
 
         /// <summary>
-        /// Shows what the settings lay out: the gateway connections, the mail server, the pages, the
-        /// ribbon, the custom buttons, and the GPS tracking with its fences.
+        /// Shows what the settings lay out: the gateway connections, the mail server, the telemetry
+        /// devices, the pages, the ribbon, the custom buttons, and the GPS tracking with its fences.
         /// </summary>
         private void ShowSettings()
         {
             dispatchController.ConnectGateways();
             dispatchController.ConnectMailServer();
+            dispatchController.ConfigureTelemetry();
             LoadPages();
             UpdateVisibilities();
             CreateCustomButtons();

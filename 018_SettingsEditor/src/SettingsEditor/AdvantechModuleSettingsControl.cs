@@ -178,6 +178,9 @@ namespace SettingsEditor
             }
             catch
             {
+                // A device that did not open has no model to report.
+                device?.Dispose();
+                device = null;
             }
 
             if (device != null)
@@ -414,6 +417,7 @@ namespace SettingsEditor
             this.lblError = new ComponentFactory.Krypton.Toolkit.KryptonLabel();
             this.toolTip = new System.Windows.Forms.ToolTip(this.components);
             this.btnPing = new ComponentFactory.Krypton.Toolkit.KryptonButton();
+            this.btnDetectModuleType = new ComponentFactory.Krypton.Toolkit.KryptonButton();
             this.tableLayoutPanel1 = new System.Windows.Forms.TableLayoutPanel();
             ((System.ComponentModel.ISupportInitialize)(this.cmbModuleType)).BeginInit();
             this.tableLayoutPanel1.SuspendLayout();
@@ -645,6 +649,15 @@ namespace SettingsEditor
             this.btnPing.Values.Text = "Ping Module";
             this.btnPing.Click += new System.EventHandler(this.btnPing_Click);
             // 
+            // btnDetectModuleType
+            // 
+            this.btnDetectModuleType.Location = new System.Drawing.Point(272, 92);
+            this.btnDetectModuleType.Name = "btnDetectModuleType";
+            this.btnDetectModuleType.Size = new System.Drawing.Size(200, 25);
+            this.btnDetectModuleType.TabIndex = 7;
+            this.btnDetectModuleType.Values.Text = "Detect Module Type";
+            this.btnDetectModuleType.Click += new System.EventHandler(this.btnDetectModuleType_Click);
+            // 
             // tableLayoutPanel1
             // 
             this.tableLayoutPanel1.ColumnCount = 2;
@@ -677,6 +690,7 @@ namespace SettingsEditor
             this.Controls.Add(this.lblError);
             this.Controls.Add(this.cmbModuleType);
             this.Controls.Add(this.btnPing);
+            this.Controls.Add(this.btnDetectModuleType);
             this.Controls.Add(this.spnPollFrequency);
             this.Controls.Add(this.kryptonLabel3);
             this.Controls.Add(this.kryptonLabel2);
@@ -712,6 +726,7 @@ namespace SettingsEditor
         private ComponentFactory.Krypton.Toolkit.KryptonLabel lblError;
         private ToolTip toolTip;
         private ComponentFactory.Krypton.Toolkit.KryptonButton btnPing;
+        private ComponentFactory.Krypton.Toolkit.KryptonButton btnDetectModuleType;
         private TableLayoutPanel tableLayoutPanel1;
     }
 

@@ -64,6 +64,10 @@ namespace SettingsEditor
                 {
                     cmbTelemetryDevice.Items.Add(
                         new DigitalPinDisplaySettingsControl.TelemetryDeviceWrapper(action, 5, 5));
+                } else if (action.deviceType == TelemetryDeviceType.SPRITEBOX || action.deviceType == TelemetryDeviceType.MOTOTRBO_RADIO)
+                {
+                    // The IO Modules page adds these, but no pins of theirs are known: they offer
+                    // none to a trigger.
                 } else
                 {
                     throw new NotImplementedException($"Unknown device type {action.deviceType.ToString()}");
@@ -267,11 +271,11 @@ namespace SettingsEditor
 
             cmbPinNumber.Items.Clear();
 
-            //we only need to check the output pins
-            int numberOfInDigitalPins = ( (DigitalPinDisplaySettingsControl.TelemetryDeviceWrapper)cmbTelemetryDevice.SelectedItem).DigitalOutputs;
+            // A trigger watches an input, so the input pins are offered.
+            int numberOfInDigitalPins = ( (DigitalPinDisplaySettingsControl.TelemetryDeviceWrapper)cmbTelemetryDevice.SelectedItem).DigitalInputs;
 
-            // Only output pins are offered. A device with no outputs, such as the xidAgent entry,
-            // leaves the list empty and disabled, and getSelectedPin then returns -1.
+            // A device with no inputs leaves the list empty and disabled, and getSelectedPin then
+            // returns -1.
             if (numberOfInDigitalPins > 0)
             {
                 cmbPinNumber.Enabled = true;

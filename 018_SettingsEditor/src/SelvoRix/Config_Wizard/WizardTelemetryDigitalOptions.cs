@@ -73,6 +73,8 @@ namespace SelvoRix.Config_Wizard
             if (seconds < .1)
                 seconds = .1;
             this.spnPulseTime.Value = (decimal)seconds;
+            // The length shown is the one kept, also when the spinner is not moved.
+            settings.digitalSettings.pulseOptions.secondsPulse = seconds;
 
             this.radPulseHigh.Checked = settings.digitalSettings.pulseOptions.highOrLow;
             this.radPulseLow.Checked = !settings.digitalSettings.pulseOptions.highOrLow;

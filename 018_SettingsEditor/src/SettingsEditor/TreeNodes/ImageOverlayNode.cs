@@ -11,7 +11,7 @@ namespace SettingsEditor.TreeNodes {
 		ToolStripButton deleteItm;
 		public ImageOverlayNode(GPSFileSettings settings, ImageOverlayData data, string imageKey): base(data.ImagePath, new UserControls.ImageOverlayEditor(settings, data), data) {
 			string text = data.ImagePath;
-			if (data.ImagePath!="<No Image") {
+			if (data.ImagePath!="<No Image>") {
 				// Path.GetFileName throws on a path with invalid characters. In that case the
 				// label keeps the full stored string.
 				try {

@@ -415,6 +415,15 @@ namespace SettingsEditor.TreeNodes
             deleteNode();
         }
 
+        /// <summary>
+        /// The new label is the trigger's name.
+        /// </summary>
+        public override bool OnLabelEdit(string newLabel)
+        {
+            settings.FriendlyName = newLabel;
+            return true;
+        }
+
         public override void OnKeyDown(KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Delete || e.KeyCode == Keys.Back)

@@ -139,7 +139,7 @@ namespace SettingsEditor.TreeNodes {
 		/// </summary>
 		bool isUniqueName(string name) {
 			bool unique = true;
-			foreach (TelemetryDeviceSettings setting in fileSettings.PinControllerSettings) {
+			foreach (DigitalPinControlConfig setting in fileSettings.digitalPinConfig) {
 				if (setting.FriendlyName == name) {
 					unique = false;
 					break;

@@ -1,7 +1,3 @@
-using System;
-using System.Drawing;
-using System.Windows.Forms;
-using DispatchCore.UserManager;
 using GPSHandler;
 using SelvoRix;
 
@@ -20,26 +16,6 @@ namespace SettingsEditor.UserControls
     internal static class LaterPages
     {
         public const string GPS = "The GPS pages join with issue 19.";
-        public const string Telemetry = "The telemetry pages join with issue 19.";
     }
 
-}
-
-namespace SettingsEditor
-{
-    using SettingsEditor.UserControls;
-
-    public class DigitalPinDisplaySettingsControl : EmptySettingsControl, ISettingsControl<DigitalPinControlConfig>
-    {
-        public DigitalPinDisplaySettingsControl(TelemetryFileSettings settings) : base(LaterPages.Telemetry) { }
-        public void SettingsToForm(DigitalPinControlConfig settings) { }
-        public void FormToSettings(DigitalPinControlConfig settings) { }
-
-        public class TelemetryDeviceWrapper
-        {
-            public TelemetryDeviceSettings device;
-            public int DigitalOutputs;
-            public TelemetryDeviceWrapper(TelemetryDeviceSettings device, int inputs, int outputs) { }
-        }
-    }
 }
