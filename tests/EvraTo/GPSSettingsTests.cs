@@ -15,7 +15,7 @@ namespace Tests.EvraTo
     public partial class DispatchConsoleTests
     {
         [Fact]
-        public void AFenceWithAConditionMadeInTheGPSPagesIsMetByAPositionFromTheGateway()
+        public void FencesWithConditionsMadeInTheGPSPagesAreMetByPositionsFromTheGateway()
         {
             using (Tests.SelvoRix.GatewayStandIn gateway = new Tests.SelvoRix.GatewayStandIn("", Tests.SelvoRix.GatewayConnectionTests.Subscribers))
             {
@@ -63,12 +63,26 @@ namespace Tests.EvraTo
                 });
                 // Met as soon as the subscriber is inside.
                 window.Invoke(() => ((NumericUpDown)condition.Controls.Find("spnTimeInState", true)[0]).Value = 0);
+                // A route fence along a road, with a condition on it too.
+                ShowNode(window, dialog, "Geo-fences");
+                RunMenuItem(window, dialog, "Add Route");
+                Control route = window.Invoke(() => Editor(dialog).SelectedTreeNode.GetSettingsControl());
+                window.Invoke(() =>
+                {
+                    route.Controls.Find("name", true)[0].Text = "Main Street";
+                    route.Controls.Find("waypoints", true)[0].Text = "39.30, -84.52\n39.30, -84.40";
+                    return 0;
+                });
+                Assert.Equal("Main Street", window.Invoke(() => Editor(dialog).SelectedTreeNode.Text));
+                window.Invoke(() => { Editor(dialog).SelectedTreeNode.ContextMenuStrip.Items.Cast<ToolStripItem>().First(i => i.Text == "New Condition").PerformClick(); return 0; });
+                Control onRoute = window.Invoke(() => Editor(dialog).SelectedTreeNode.GetSettingsControl());
+                window.Invoke(() => ((NumericUpDown)onRoute.Controls.Find("spnTimeInState", true)[0]).Value = 0);
                 window.Invoke(() => { ((Button)dialog.Controls.Find("saveButton", true)[0]).PerformClick(); dialog.Close(); return 0; });
                 Assert.True(window.WaitClosed(Wait));
 
                 settings.LoadSettings(dialog.DispatchFileSettings);
                 Assert.Single(settings.gpsSettings.presets);
-                Assert.Equal(HitTestType.INSIDE, settings.gpsSettings.GeoFenceData.Single().fenceConditionData.Single().HitTest);
+                Assert.Equal(HitTestType.INSIDE, settings.gpsSettings.GeoFenceData.First().fenceConditionData.Single().HitTest);
 
                 // The console's GPS tracking on the new settings, as Apply sets it up.
                 controller.GPSController = new DefaultGPSControl(settings.gpsSettings, controller.DispatchUserList, new NullReverseGeocoder(), root);
@@ -78,6 +92,8 @@ namespace Tests.EvraTo
                 gateway.Type("gps | 101 | 39.00 | -84.51 | 30");
                 gateway.Type("gps | 101 | 39.11 | -84.51 | 30");
                 Assert.True(FormThread.Until(() => { lock (met) return met.Contains("Depot 101"); }, Wait));
+                gateway.Type("gps | 101 | 39.301 | -84.45 | 30");
+                Assert.True(FormThread.Until(() => { lock (met) return met.Contains("Main Street 101"); }, Wait));
             }
         }
 

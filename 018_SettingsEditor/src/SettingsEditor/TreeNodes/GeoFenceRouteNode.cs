@@ -29,6 +29,7 @@ namespace SettingsEditor.TreeNodes
             ImageKey = "Fence";
             this.subscriberList = subscriberList;
             this.routeData = routeData;
+            ((UserControls.GeoFenceRouteEditorControl)GetSettingsControl()).OnRenamed += new Rename(control_OnRenamed);
             // Condition nodes are built from the constructor arguments before the fields are set.
             foreach (var condition in routeData.fenceConditionData)
             {

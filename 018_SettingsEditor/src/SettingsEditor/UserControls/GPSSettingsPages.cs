@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using ComponentFactory.Krypton.Toolkit;
 using GMap.NET;
+using GPSHandler;
 using SelvoRix;
 
 namespace SettingsEditor
@@ -191,6 +192,97 @@ namespace SettingsEditor.UserControls
                     points.Add(new PointDoubleData(lat, lng));
             }
             settings.pointAry = points.ToArray();
+        }
+    }
+
+    /// <summary>
+    /// A route fence's page: its name, colour, how far from the route it reaches, and its
+    /// waypoints, one "latitude, longitude" a line. The route runs straight between them until
+    /// the route service answers with the roads between each two.
+    /// </summary>
+    public class GeoFenceRouteEditorControl : SettingsPage, ISettingsControl<GeoFenceRouteData>
+    {
+        private readonly RouteRequestManager routes;
+        private readonly KryptonTextBox name;
+        private readonly ColorPicker color;
+        private readonly KryptonNumericUpDown width;
+        private readonly KryptonTextBox waypoints;
+
+        public event Rename OnRenamed;
+
+        public GeoFenceRouteEditorControl(GPSFileSettings settings, RouteRequestManager routeRequestManager, GeoFenceRouteData data)
+        {
+            routes = routeRequestManager;
+            name = AddText("Name");
+            name.Name = "name";
+            color = AddRow("Colour", new ColorPicker { Height = 40 });
+            width = AddNumber("Reaches from the route (km)", 0, 100);
+            width.DecimalPlaces = 3;
+            waypoints = AddRow("Waypoints (latitude, longitude)", new KryptonTextBox { Name = "waypoints", Multiline = true, Height = 160, ScrollBars = ScrollBars.Vertical });
+            name.TextChanged += (sender, e) => OnRenamed?.Invoke(name.Text);
+        }
+
+        public void SetFenceName(string name)
+        {
+            this.name.Text = name;
+        }
+
+        public void SettingsToForm(GeoFenceRouteData settings)
+        {
+            name.Text = settings.Name;
+            color.SelectedColor = settings.color;
+            width.Value = (decimal)Math.Max(0, Math.Min(100, settings.SizeInKilometers));
+            List<RouteData> segments = settings.RouteSegmentsCopy;
+            IEnumerable<PointDoubleData> ends = segments.Where(r => r.points.Length > 0).Select(r => r.points[0])
+                .Concat(segments.Where(r => r.points.Length > 0).Select(r => r.points[r.points.Length - 1]).Reverse().Take(1));
+            waypoints.Text = string.Join(Environment.NewLine, ends.Select(p => p.x.ToString(CultureInfo.InvariantCulture) + ", " + p.y.ToString(CultureInfo.InvariantCulture)));
+        }
+
+        /// <summary>
+        /// A line that is not two numbers is left out. Each leg between two waypoints is asked of
+        /// the route service, whose answer replaces the straight leg.
+        /// </summary>
+        public void FormToSettings(GeoFenceRouteData settings)
+        {
+            settings.Name = name.Text;
+            settings.color = color.SelectedColor;
+            settings.SizeInKilometers = (double)width.Value;
+            List<PointDoubleData> points = new List<PointDoubleData>();
+            foreach (string line in waypoints.Text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] parts = line.Split(',');
+                double lat, lng;
+                if (parts.Length == 2 && double.TryParse(parts[0], NumberStyles.Float, CultureInfo.InvariantCulture, out lat) && double.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out lng))
+                    points.Add(new PointDoubleData(lat, lng));
+            }
+            List<RouteData> segments = Enumerable.Range(0, Math.Max(0, points.Count - 1)).Select(i => new RouteData(new List<PointDoubleData> { points[i], points[i + 1] })).ToList();
+            SetSegments(settings, segments);
+            for (int i = 0; i < segments.Count; i++)
+            {
+                PointDoubleData from = points[i], to = points[i + 1];
+                GPSRoute leg = new GPSRoute(new List<TimestampGPSPoint> { new TimestampGPSPoint(from.x, from.y, DateTime.UtcNow, null), new TimestampGPSPoint(to.x, to.y, DateTime.UtcNow, null) });
+                routes.RequestRoute(new RouteRequest(leg, (route, request) =>
+                {
+                    if (route == null || route.Points.Count < 2)
+                        return;
+                    lock (settings)
+                    {
+                        List<RouteData> now = settings.RouteSegmentsCopy;
+                        int index = (int)request.State;
+                        if (index < now.Count && now[index] == segments[index])
+                        {
+                            now[index] = new RouteData(route.Points);
+                            SetSegments(settings, now);
+                        }
+                    }
+                }, i));
+            }
+        }
+
+        private static void SetSegments(GeoFenceRouteData settings, List<RouteData> segments)
+        {
+            settings.RouteSegmentsCopy = segments;
+            settings.Points = segments.SelectMany(s => s.Points).Select(p => new PointDoubleData(p)).ToList();
         }
     }
 }
