@@ -56,54 +56,70 @@ namespace SettingsEditor
     }
 
     /// <summary>
-    /// A custom button's page: the action it runs.
+    /// A page of the action that a button runs.
     /// </summary>
-    public class ToolbarButtonSettingsControl : SettingsPage, ISettingsControl<ToolbarButtonConfig>
+    public abstract class ActionChoicePage : SettingsPage
     {
         private readonly ActionsSettings actions;
         private readonly ActionSelectionComboBox action;
 
-        public ToolbarButtonSettingsControl(ActionsSettings actions)
+        protected ActionChoicePage(ActionsSettings actions)
         {
             this.actions = actions;
             action = AddRow("Action", new ActionSelectionComboBox { Name = "action" });
         }
 
+        /// <summary>
+        /// The chosen action's id; setting it lists the layout's actions as they are now.
+        /// </summary>
+        protected uint ChosenAction
+        {
+            get { return action.SelectedAction; }
+            set
+            {
+                action.SetActions(actions.ActionList);
+                action.SelectedAction = value;
+            }
+        }
+    }
+
+    /// <summary>
+    /// A custom button's page: the action it runs.
+    /// </summary>
+    public class ToolbarButtonSettingsControl : ActionChoicePage, ISettingsControl<ToolbarButtonConfig>
+    {
+        public ToolbarButtonSettingsControl(ActionsSettings actions) : base(actions)
+        {
+        }
+
         public void SettingsToForm(ToolbarButtonConfig settings)
         {
-            action.SetActions(actions.ActionList);
-            action.SelectedAction = settings.ActionId;
+            ChosenAction = settings.ActionId;
         }
 
         public void FormToSettings(ToolbarButtonConfig settings)
         {
-            settings.ActionId = action.SelectedAction;
+            settings.ActionId = ChosenAction;
         }
     }
 
     /// <summary>
     /// A USB button's page: the action it runs.
     /// </summary>
-    public class UsbButtonActionSettingsControl : SettingsPage, ISettingsControl<USBHidButtonConfig>
+    public class UsbButtonActionSettingsControl : ActionChoicePage, ISettingsControl<USBHidButtonConfig>
     {
-        private readonly ActionsSettings actions;
-        private readonly ActionSelectionComboBox action;
-
-        public UsbButtonActionSettingsControl(ActionsSettings actions, DispatchLicenseSettings license)
+        public UsbButtonActionSettingsControl(ActionsSettings actions, DispatchLicenseSettings license) : base(actions)
         {
-            this.actions = actions;
-            action = AddRow("Action", new ActionSelectionComboBox { Name = "action" });
         }
 
         public void SettingsToForm(USBHidButtonConfig settings)
         {
-            action.SetActions(actions.ActionList);
-            action.SelectedAction = settings.ActionId;
+            ChosenAction = settings.ActionId;
         }
 
         public void FormToSettings(USBHidButtonConfig settings)
         {
-            settings.ActionId = action.SelectedAction;
+            settings.ActionId = ChosenAction;
         }
     }
 }

@@ -134,6 +134,33 @@ namespace SettingsEditor.UserControls
     }
 
     /// <summary>
+    /// The points of a fence's page as they are written there: one "latitude, longitude" a line.
+    /// </summary>
+    internal static class PointLines
+    {
+        public static string Format(IEnumerable<PointDoubleData> points)
+        {
+            return string.Join(Environment.NewLine, points.Select(p => p.x.ToString(CultureInfo.InvariantCulture) + ", " + p.y.ToString(CultureInfo.InvariantCulture)));
+        }
+
+        /// <summary>
+        /// A line that is not two numbers is left out.
+        /// </summary>
+        public static List<PointDoubleData> Parse(string text)
+        {
+            List<PointDoubleData> points = new List<PointDoubleData>();
+            foreach (string line in text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] parts = line.Split(',');
+                double lat, lng;
+                if (parts.Length == 2 && double.TryParse(parts[0], NumberStyles.Float, CultureInfo.InvariantCulture, out lat) && double.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out lng))
+                    points.Add(new PointDoubleData(lat, lng));
+            }
+            return points;
+        }
+    }
+
+    /// <summary>
     /// A polygon fence's page: its name, colour, whether the map shows it and its name, whether it
     /// names an area for the street addresses, and its corners, one "latitude, longitude" a line.
     /// </summary>
@@ -170,7 +197,7 @@ namespace SettingsEditor.UserControls
             visible.Checked = settings.isVisible;
             displayName.Checked = settings.displayName;
             areaName.Checked = settings.isAreaName;
-            corners.Text = string.Join(Environment.NewLine, (settings.pointAry ?? new PointDoubleData[0]).Select(p => p.x.ToString(CultureInfo.InvariantCulture) + ", " + p.y.ToString(CultureInfo.InvariantCulture)));
+            corners.Text = PointLines.Format(settings.pointAry ?? new PointDoubleData[0]);
         }
 
         /// <summary>
@@ -183,15 +210,7 @@ namespace SettingsEditor.UserControls
             settings.isVisible = visible.Checked;
             settings.displayName = displayName.Checked;
             settings.isAreaName = areaName.Checked;
-            List<PointDoubleData> points = new List<PointDoubleData>();
-            foreach (string line in corners.Text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
-            {
-                string[] parts = line.Split(',');
-                double lat, lng;
-                if (parts.Length == 2 && double.TryParse(parts[0], NumberStyles.Float, CultureInfo.InvariantCulture, out lat) && double.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out lng))
-                    points.Add(new PointDoubleData(lat, lng));
-            }
-            settings.pointAry = points.ToArray();
+            settings.pointAry = PointLines.Parse(corners.Text).ToArray();
         }
     }
 
@@ -235,7 +254,7 @@ namespace SettingsEditor.UserControls
             List<RouteData> segments = settings.RouteSegmentsCopy;
             IEnumerable<PointDoubleData> ends = segments.Where(r => r.points.Length > 0).Select(r => r.points[0])
                 .Concat(segments.Where(r => r.points.Length > 0).Select(r => r.points[r.points.Length - 1]).Reverse().Take(1));
-            waypoints.Text = string.Join(Environment.NewLine, ends.Select(p => p.x.ToString(CultureInfo.InvariantCulture) + ", " + p.y.ToString(CultureInfo.InvariantCulture)));
+            waypoints.Text = PointLines.Format(ends);
         }
 
         /// <summary>
@@ -247,14 +266,7 @@ namespace SettingsEditor.UserControls
             settings.Name = name.Text;
             settings.color = color.SelectedColor;
             settings.SizeInKilometers = (double)width.Value;
-            List<PointDoubleData> points = new List<PointDoubleData>();
-            foreach (string line in waypoints.Text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
-            {
-                string[] parts = line.Split(',');
-                double lat, lng;
-                if (parts.Length == 2 && double.TryParse(parts[0], NumberStyles.Float, CultureInfo.InvariantCulture, out lat) && double.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out lng))
-                    points.Add(new PointDoubleData(lat, lng));
-            }
+            List<PointDoubleData> points = PointLines.Parse(waypoints.Text);
             List<RouteData> segments = Enumerable.Range(0, Math.Max(0, points.Count - 1)).Select(i => new RouteData(new List<PointDoubleData> { points[i], points[i + 1] })).ToList();
             SetSegments(settings, segments);
             for (int i = 0; i < segments.Count; i++)
