@@ -1140,6 +1140,7 @@ namespace DatabaseViewer
 			if (this.IsValidDirectory(dirpath))
 			{
 				this.manager = new DBManager(dirpath, new SQLiteDBFileFactory());
+				this.didCreateDbManager = true;
 
 				if (this.result != null)
 				{

@@ -48,6 +48,7 @@ namespace DatabaseViewer
                 var viewerform = new DatabaseViewerForm(manager, new GPSMapSettings(), null);
 
                 Application.Run(viewerform);
+                manager.Shutdown();
             }
             catch (Exception e)
             {

@@ -15,6 +15,7 @@ namespace TurboVUi
         public const uint DefaultPort = 48222;
 
         private readonly string host;
+        private readonly string text;
         private IPAddress address;
 
         /// <summary>
@@ -22,6 +23,7 @@ namespace TurboVUi
         /// </summary>
         public ObleRoClientConnectionDefinition(string hostOrIp)
         {
+            text = hostOrIp.Trim();
             int colon = hostOrIp.LastIndexOf(':');
             uint port;
             if (colon > 0 && uint.TryParse(hostOrIp.Substring(colon + 1), out port))
@@ -39,6 +41,7 @@ namespace TurboVUi
         public ObleRoClientConnectionDefinition(string hostOrIp, uint port)
         {
             host = hostOrIp.Trim();
+            text = host;
             Port = port;
         }
 
@@ -107,11 +110,12 @@ namespace TurboVUi
         }
 
         /// <summary>
-        /// The host part only, as typed.
+        /// The address as it was given: "host:port" (as the layout keeps a gateway), or the host
+        /// part alone when the port was given apart.
         /// </summary>
         public override string ToString()
         {
-            return host;
+            return text;
         }
     }
 }

@@ -579,11 +579,11 @@ namespace TurboVUi
         }
 
         /// <summary>
-        /// Raises or clears the radio's emergency. The gateway stand-in takes no emergencies yet,
-        /// so nothing is sent.
+        /// Raises or clears the radio's emergency ("EMERGENCY", on or off).
         /// </summary>
         public void SetEmergencyState(bool emergency)
         {
+            SendLine("EMERGENCY", emergency ? "on" : "off");
         }
 
         /// <summary>
@@ -603,11 +603,11 @@ namespace TurboVUi
         }
 
         /// <summary>
-        /// Moves the radio to a zone and channel. The gateway stand-in takes no channel changes
-        /// yet, so nothing is sent.
+        /// Moves the radio to a zone and channel ("CHANNEL", the zone's id and the channel's).
         /// </summary>
         public void ChangeChannel(ushort zone, ushort channel)
         {
+            SendLine("CHANNEL", zone.ToString(), channel.ToString());
         }
 
         /// <summary>

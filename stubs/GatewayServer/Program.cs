@@ -1,7 +1,8 @@
 // Stand-in for a radio gateway (a host that is not here): listens on 127.0.0.1 for the consoles'
 // connections in the plain-line protocol of the client stand-in (stubs/Gateway), reports its name,
 // versions, radio, clock, zones and subscribers, logs what each console sends (a transmit as whom
-// it went to, how long and how many bytes), and takes typed
+// it went to, how long and how many bytes; an emergency raised or cleared; the zone and channel a
+// console moves the radio to), and takes typed
 // commands on stdin for what the gateway tells its consoles (a call: "call | from | file.wav [| to]").
 using System;
 using System.Collections.Generic;
@@ -119,8 +120,29 @@ namespace GatewayServer
                     }
                     else if (fields[0] == "TEXT" && fields.Length == 4)
                     {
-                        // The radio has the text.
-                        console.Send("TEXTACK", fields[2], "ok");
+                        // The radio has the text, when the gateway has its radio and the id is one
+                        // of its subscribers.
+                        bool delivered;
+                        lock (sync)
+                        {
+                            delivered = radioConnected && subscribers.Exists(s => s[0] == fields[1]);
+                        }
+                        console.Send("TEXTACK", fields[2], delivered ? "ok" : "fail");
+                    }
+                    else if (fields[0] == "EMERGENCY" && fields.Length == 2)
+                    {
+                        Console.WriteLine($"console {console.Id}: emergency {(fields[1] == "on" ? "raised" : "cleared")}");
+                    }
+                    else if (fields[0] == "CHANNEL" && fields.Length == 3)
+                    {
+                        // The zone and channel by their names, where the gateway has them.
+                        string[] zone;
+                        lock (sync)
+                        {
+                            zone = zones.FirstOrDefault(z => z[0] == fields[1]);
+                        }
+                        string channel = zone?.Skip(2).Select(c => c.Split('=')).FirstOrDefault(c => c[0].Trim() == fields[2])?.Last().Trim();
+                        Console.WriteLine($"console {console.Id}: radio moved to zone {fields[1]}{(zone != null ? " (" + zone[1] + ")" : "")}, channel {fields[2]}{(channel != null ? " (" + channel + ")" : "")}");
                     }
                     else if (fields[0] == "LOCATE" && fields.Length == 2)
                     {

@@ -237,11 +237,14 @@ namespace Tests.DatabaseViewer
             Assert.True(window.Answer("Missing Directory", "Yes", Wait));
             window.Form.BeginInvoke(new Action(() => Call(window.Form, "itm_Click", archiveItem, EventArgs.Empty)));
             Assert.True(FormThread.Until(() => OnForm(f => f.Text) == "Archive Viewer - " + archive, Wait));
-            managers.Add(OnForm(f => f.DatabaseManager));
+            DBManager opened = OnForm(f => f.DatabaseManager);
+            managers.Add(opened);
 
+            // Exit shuts down the database that the window opened.
             window.Form.BeginInvoke(new Action(window.Form.Close));
             Assert.True(window.Answer("Exit", "Yes", Wait));
             Assert.True(window.WaitClosed(Wait));
+            Assert.Throws<DatabaseException>(() => opened.Insert(new DBObject[0]));
             Assert.Equal(new[] { archive }, File.ReadAllLines(DatabaseViewerForm.GetRecentDatabasePath()));
         }
 

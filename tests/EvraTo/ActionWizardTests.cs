@@ -69,8 +69,14 @@ namespace Tests.EvraTo
                 Control user = WizardPage(window, wizard);
                 window.Invoke(() => ((NumericUpDown)user.Controls.Find("id", true)[0]).Value = 101);
                 Assert.True(Press(window, wizard, "nextButton"));
+                // Use the Channel(s) below, with the gateway ticked.
                 Control gateways = WizardPage(window, wizard);
-                window.Invoke(() => ((RadioButton)gateways.Controls.Find("allChannels", true)[0]).Checked = true);
+                window.Invoke(() =>
+                {
+                    ((RadioButton)gateways.Controls.Find("setChannelsOption", true)[0]).Checked = true;
+                    Find<DevicesListBox>(gateways, l => true).SelectedClients = controller.GetAllClients();
+                    return 0;
+                });
                 Assert.True(Press(window, wizard, "nextButton"));
                 Control text = WizardPage(window, wizard);
                 window.Invoke(() => Find<ComboBox>(text, c => true).SelectedItem = WizardTextFunctionEnum.StaticText);
@@ -83,8 +89,11 @@ namespace Tests.EvraTo
                 // Edit it: the wizard runs on a copy, which Finish puts in its place.
                 window.Form.BeginInvoke(new Action(() => Find<Button>(actions, b => b.Text == "Edit...").PerformClick()));
                 wizard = window.WaitForForm<ActionWizardForm>();
-                for (int page = 0; page < 3; page++)
+                for (int page = 0; page < 2; page++)
                     Assert.True(Press(window, wizard, "nextButton"));
+                Control ticked = WizardPage(window, wizard);
+                Assert.Equal(controller.GetAllClients(), window.Invoke(() => Find<DevicesListBox>(ticked, l => true).SelectedClients));
+                Assert.True(Press(window, wizard, "nextButton"));
                 Control edited = WizardPage(window, wizard);
                 window.Invoke(() => Find<TextBox>(edited, t => t.Enabled).Text = "Meet at the gate");
                 Assert.True(Press(window, wizard, "finishButton"));

@@ -169,6 +169,11 @@ namespace Tests.EvraTo
                 return 0;
             });
             Assert.True(FormThread.Until(() => PageNames(window).Contains("Engines"), Wait));
+            // Apply in Layout Preferences keeps the page, which is not saved yet.
+            SettingsEditor.SettingsEditorForm dialog = OpenSettings(window, "layoutToolStripMenuItem");
+            window.Invoke(() => { ((Button)dialog.Controls.Find("saveButton", true)[0]).PerformClick(); return 0; });
+            Assert.True(FormThread.Until(() => window.Invoke(() => dialog.IsDisposed), Wait));
+            Assert.Equal(new[] { "Engines" }, PageNames(window));
             window.Invoke(() => { Field<ToolStripMenuItem>(window.Form, "saveToolStripMenuItem").PerformClick(); return 0; });
             window.Close();
 

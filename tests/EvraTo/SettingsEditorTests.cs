@@ -186,7 +186,17 @@ namespace Tests.EvraTo
             string file = Path.Combine(root, "licence.bin");
             File.WriteAllBytes(file, Guid.NewGuid().ToByteArray());
 
-            ClickMenu(window, "updateLicenseToolStripMenuItem");
+            PickFile(window, "updateLicenseToolStripMenuItem", file);
+            Assert.True(window.Answer("Update License", "OK", Wait));
+            Assert.Equal(0, controller.GetLicense().MaxConnections);
+        }
+
+        /// <summary>
+        /// Clicks the menu item and picks the file in the file dialog it opens.
+        /// </summary>
+        private static void PickFile(FormThread window, string menuItem, string file)
+        {
+            ClickMenu(window, menuItem);
             Form picker = null;
             Assert.True(FormThread.Until(() => (picker = window.Invoke(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Open" && f.Visible))) != null, Wait));
             window.Invoke(() =>
@@ -196,8 +206,24 @@ namespace Tests.EvraTo
                 Descendants(picker).OfType<Button>().First(b => b.Text.Replace("&", "") == "Open").PerformClick();
                 return 0;
             });
-            Assert.True(window.Answer("Update License", "OK", Wait));
-            Assert.Equal(0, controller.GetLicense().MaxConnections);
+        }
+
+        [Fact]
+        public void OpenLayoutAndImportSettingsLeaveTheConsolesFileWhenTheChosenOneIsNoSettingsFile()
+        {
+            DispatchFileSettings settings = new DispatchFileSettings(settingsFile);
+            DispatchController controller = new DispatchController(settings, NoLicense());
+            FormThread window = Open(controller, settings);
+            string file = Path.Combine(root, "notes.txt");
+            File.WriteAllText(file, "not a layout");
+
+            PickFile(window, "openToolStripMenuItem", file);
+            Assert.True(window.Answer("Open Layout", "OK", Wait));
+            PickFile(window, "itmImportSettings", file);
+            Assert.True(window.Answer("Import Settings", "OK", Wait));
+            Assert.Equal(settingsFile, settings.GetFilename());
+            Assert.NotEmpty(settings.gpsSettings.allowedMapTypes);
+            Assert.Equal("not a layout", File.ReadAllText(file));
         }
     
         [Fact]

@@ -91,6 +91,17 @@ namespace Tests.EvraTo
                 // Apply, and the console's telemetry follows the settings.
                 settings.LoadSettings(dialog.DispatchFileSettings);
                 Assert.Equal("Adam6051", settings.telemetrySettings.PinControllerSettings.Single().AdamType);
+
+                // Opened again, the module's page keeps its port, and so does Apply.
+                window = FormThread.Start(() => new SettingsEditorForm(controller, settings, null, licence, controller, controller.DispatchUserList));
+                windows.Add(window);
+                window.WaitLoaded();
+                dialog = (SettingsEditorForm)window.Form;
+                Control reopened = ShowNode(window, dialog, "<no name 1>");
+                Assert.Equal(module.Address, window.Invoke(() => reopened.Controls.Find("txtIPAddress", true)[0].Text));
+                window.Invoke(() => { ((Button)dialog.Controls.Find("saveButton", true)[0]).PerformClick(); dialog.Close(); return 0; });
+                Assert.True(window.WaitClosed(Wait));
+                settings.LoadSettings(dialog.DispatchFileSettings);
                 controller.ConfigureTelemetry();
                 Assert.True(FormThread.Until(() => controller.TelemetryManager.FindDeviceById(settings.telemetrySettings.PinControllerSettings.Single().uniqueID)?.TelemetryDevice.IsAvailable == true, Wait));
                 module.Type("input | 3 | on");

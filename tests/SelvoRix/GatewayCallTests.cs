@@ -117,8 +117,13 @@ namespace Tests.SelvoRix
             // Three times 600 Hz then 400 Hz, 0.2 s each: 26460 bytes before the voice.
             Assert.InRange(Transmit("101 ()").Item2, 26460 + 15000, 26460 + 30000);
 
+            // The action's buttons are told when the connection goes.
+            int changes = 0;
+            call.OnStateChanged += change => changes++;
             gateway.Stop();
             Assert.True(FormThread.Until(() => !SharedClientProperties.GetAllProperties().Any(c => c.client.IsConnected()), Wait));
+            Assert.True(FormThread.Until(() => changes > 0, Wait));
+            Assert.False(call.IsFeatureEnabled());
             ActionException refused = Assert.Throws<ActionException>(() => call.MouseDown(PTTSource.Other));
             Assert.Equal("No channel is selected or enabled at this time.", refused.Message);
         }
@@ -191,17 +196,21 @@ namespace Tests.SelvoRix
             Assert.True(gateway.Logged(l => l.EndsWith(": TEXT 101 1 return to station")));
             Assert.True(FormThread.Until(() => controller.TMSHistory.Messages.Any(m => m.Message.Text == "return to station" && m.Status == TMSBackend.TextMessageStatus.ACKNOWLEDGED), Wait));
 
+            // A radio that the gateway does not have does not get it.
+            controller.SendTextMessage(new User(555, "555"), new[] { controller.GetClientFromUser(engine.User) }, "anyone there");
+            Assert.True(FormThread.Until(() => controller.TMSHistory.Messages.Any(m => m.Message.Text == "anyone there" && m.Status == TMSBackend.TextMessageStatus.FAILED), Wait));
+
             gateway.Type("text | 101 | on scene");
             Assert.True(FormThread.Until(() => controller.TMSHistory.Messages.Any(m => m.Message.Text == "on scene" && m.Status == TMSBackend.TextMessageStatus.RECEIVED && m.Message.FromUser.id == 101), Wait));
 
             // The next start of the console reloads them from the history database.
-            Assert.True(FormThread.Until(() => History().OfType<TextHistoryEventV2>().Count() == 2, Wait));
+            Assert.True(FormThread.Until(() => History().OfType<TextHistoryEventV2>().Count() == 3, Wait));
             DispatchFileSettings again = new DispatchFileSettings(System.IO.Path.Combine(root, "Dispatch.settings"));
             again.settings.HistoryLogging.Enabled = true;
             again.settings.HistoryLogging.Path = System.IO.Path.Combine(root, "history");
             using (DispatchController restarted = new DispatchController(again, GatewayConnectionTests.Licence(0)))
             {
-                Assert.True(FormThread.Until(() => restarted.TMSHistory.Messages.Select(m => m.Message.Text).OrderBy(t => t).SequenceEqual(new[] { "on scene", "return to station" })
+                Assert.True(FormThread.Until(() => restarted.TMSHistory.Messages.Select(m => m.Message.Text).OrderBy(t => t).SequenceEqual(new[] { "anyone there", "on scene", "return to station" })
                     && restarted.TMSHistory.Messages.All(m => m.Status == TMSBackend.TextMessageStatus.RECEIVED_OUT_OF_RANGE), Wait));
             }
         }
@@ -257,12 +266,40 @@ namespace Tests.SelvoRix
             Assert.Equal(101UL, alert.User.id);
             Assert.True(FormThread.Until(() => History().OfType<EmergencyHistoryEventV2>().Any(e => e.user.id == 101), Wait));
 
+            // Apply in Layout Preferences puts a copy of the settings in place; the gateway's
+            // connection, whose settings are the same, stays the alert's.
+            DispatchFileSettings copy = new DispatchFileSettings(settings.GetFilename());
+            copy.LoadSettings(settings);
+            settings.LoadSettings(copy);
+            controller.ConnectGateways();
+            Assert.True(alert.GatewayClient.IsConnected());
             controller.ClearEmergency(alert);
             Assert.False(engine.HasEmergency);
             Assert.Empty(controller.Alerts);
             // Back and P4: the emergency button pressed and let go, then P4's back pressed.
             Assert.True(gateway.Logged(l => l.EndsWith(": BUTTON BUTTON_EMERGENCY PRESS_AND_RELEASE")));
             Assert.True(gateway.Logged(l => l.EndsWith(": BUTTON BUTTON_TOUCH_P4_BACK PRESS_ONLY")));
+        }
+
+        [Fact]
+        public void TheConsolesEmergencyMovesTheRadioToTheRevertChannelRaisesAndClearsItAndMovesItBack()
+        {
+            ActionControlSettings emergency = new ActionControlSettings { UID = 8, Name = "Emergency North", Function = WizardControlFunction.SendEmergency };
+            emergency.EmergencySettings.RevertChannel = true;
+            emergency.EmergencySettings.revertZone = 1;
+            emergency.EmergencySettings.revertTimeSecs = 1;
+            emergency.EmergencySettings.Gateways.SelectedGatewayMode = WizardSelectGatewayMode.StaticList;
+            emergency.EmergencySettings.Gateways.StaticGatewayList = new[] { gateway.Address };
+            settings.Actions.ActionList = settings.Actions.ActionList.Concat(new[] { emergency }).ToArray();
+            // The action asks first, in a message box over the console's window.
+            FormThread window = FormThread.Start(() => new System.Windows.Forms.Form());
+            window.Form.BeginInvoke(new Action(() => controller.GetAction(8).MouseUp()));
+            Assert.True(window.Answer("Emergency North", "Yes", Wait));
+            Assert.True(gateway.Logged(l => l.EndsWith(": radio moved to zone 1 (North), channel 2 (North Tac 2)")));
+            Assert.True(gateway.Logged(l => l.EndsWith(": emergency raised")));
+            Assert.True(gateway.Logged(l => l.EndsWith(": radio moved to zone 1 (North), channel 1 (North Tac 1)")));
+            Assert.True(gateway.Logged(l => l.EndsWith(": emergency cleared")));
+            window.Close();
         }
 
         [Fact]

@@ -14,7 +14,7 @@ namespace SelvoRix
 
         /// <summary>
         /// Raised when what the action can do may have changed, as when another subscriber is
-        /// selected.
+        /// selected or a gateway connection comes or goes.
         /// </summary>
         public event OnActionActivatorStateChangeDel OnStateChanged;
 
@@ -29,6 +29,7 @@ namespace SelvoRix
             if (controller != null)
             {
                 controller.OnSelectedUserChanged += (user, channel) => OnStateChanged?.Invoke(ActionActivatorStateChangeEnum.Enabled);
+                controller.OnClientConnectionChanged += client => OnStateChanged?.Invoke(ActionActivatorStateChangeEnum.Enabled);
             }
         }
 
@@ -94,7 +95,8 @@ namespace SelvoRix
                 case WizardSelectGatewayMode.All:
                     return all;
                 case WizardSelectGatewayMode.StaticList:
-                    return all.Where(c => c.client.Host != null && gatewaySettings.StaticGatewayList.Contains(c.client.Host.ToString())).ToArray();
+                    TurboVUi_Gateway_Client[] listed = DispatchController.FindClientsByAddress(gatewaySettings.StaticGatewayList);
+                    return all.Where(c => listed.Contains(c.client)).ToArray();
                 case WizardSelectGatewayMode.CurrentlySelected:
                 case WizardSelectGatewayMode.AssignedToUser:
                     User target = user ?? DispatchController.SelectedUser;

@@ -59,6 +59,11 @@ namespace SelvoRix
         public event OnClientListRemoveClientDel OnClientListRemoveClient;
 
         /// <summary>
+        /// A gateway connection came (its login was answered) or went.
+        /// </summary>
+        public event System.Action<TurboVUi_Gateway_Client> OnClientConnectionChanged;
+
+        /// <summary>
         /// A subscriber's emergency, and its alert cleared.
         /// </summary>
         public event OnEmergencyReceiveDel OnEmergencyReceive;
@@ -784,7 +789,8 @@ namespace SelvoRix
         /// <summary>
         /// Makes the connections follow the layout's gateways: a connection for each new gateway
         /// (a changed gateway is a new settings object), none for a gateway that has gone, and as
-        /// many connected as the licence allows, in the layout's order.
+        /// many connected as the licence allows, in the layout's order. A gateway whose settings
+        /// are the same as before (as after Apply, which copies them) keeps its connection.
         /// </summary>
         public void ConnectGateways()
         {
@@ -794,6 +800,16 @@ namespace SelvoRix
             ClientHolder[] notAllowed;
             lock (clientHolders)
             {
+                foreach (ClientHolder holder in clientHolders.Where(h => !gateways.Contains(h.Settings)))
+                {
+                    GatewayConnectionSettings same = gateways.FirstOrDefault(g => !clientHolders.Any(h => h.Settings == g) && g.address == holder.Settings.address
+                        && g.secondaryAddress == holder.Settings.secondaryAddress && g.password == holder.Settings.password && g.transmitDelay == holder.Settings.transmitDelay);
+                    if (same != null)
+                    {
+                        same.properties = holder.Settings.properties;
+                        holder.Settings = same;
+                    }
+                }
                 removed = clientHolders.Where(h => !gateways.Contains(h.Settings)).ToList();
                 clientHolders.RemoveAll(removed.Contains);
                 foreach (GatewayConnectionSettings gateway in gateways.Where(g => !clientHolders.Any(h => h.Settings == g)))
@@ -866,6 +882,7 @@ namespace SelvoRix
         {
             holder.Client.Disconnect();
             gatewaySubscriberList.GatewayLost(holder.Client);
+            OnClientConnectionChanged?.Invoke(holder.Client);
         }
 
         private ClientHolder FindClientHolder(TurboVUi_Gateway_Client client)
@@ -889,6 +906,7 @@ namespace SelvoRix
                 // The next try goes to the other address.
                 holder.TrySecondary = !holder.TrySecondary;
             }
+            OnClientConnectionChanged?.Invoke(client);
         }
 
         /// <summary>
@@ -920,6 +938,7 @@ namespace SelvoRix
         private void client_OnDisconnect(TurboVUi_Gateway_Client client)
         {
             gatewaySubscriberList.GatewayLost(client);
+            OnClientConnectionChanged?.Invoke(client);
         }
 
         /// <summary>

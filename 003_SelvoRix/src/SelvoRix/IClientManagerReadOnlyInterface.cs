@@ -51,7 +51,7 @@ namespace SelvoRix
             PrimarySecondary = ConnectionPriSecEnum.Auto;
         }
 
-        public GatewayConnectionSettings Settings { get; private set; }
+        public GatewayConnectionSettings Settings { get; internal set; }
 
         public TurboVUi_Gateway_Client Client { get; private set; }
 

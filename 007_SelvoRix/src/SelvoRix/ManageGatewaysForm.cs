@@ -65,6 +65,15 @@ namespace SelvoRix
             return new GatewayConnectionSettings(address + ":" + address.Port, secondary + ":" + secondary.Port, dialog.Password, properties, dialog.TransmitDelayMs);
         }
 
+        /// <summary>
+        /// An address of the layout as the dialog takes it: the host apart from its port.
+        /// </summary>
+        private static ObleRoClientConnectionDefinition ToDialog(string address)
+        {
+            int colon = address.LastIndexOf(':');
+            return colon > 0 ? new ObleRoClientConnectionDefinition(address.Substring(0, colon), new ObleRoClientConnectionDefinition(address).Port) : new ObleRoClientConnectionDefinition(address);
+        }
+
         private void ApplyGateways()
         {
             dispatchController.ConnectGateways();
@@ -96,8 +105,8 @@ namespace SelvoRix
             GatewayConnectionSettings gateway = status.ClientHolder.Settings;
             using (AddGatewayForm dialog = new AddGatewayForm { Text = "Edit IP Gateway", OKButtonText = "Save" })
             {
-                dialog.Address = new ObleRoClientConnectionDefinition(gateway.address);
-                dialog.SecondaryAddress = new ObleRoClientConnectionDefinition(gateway.secondaryAddress);
+                dialog.Address = ToDialog(gateway.address);
+                dialog.SecondaryAddress = ToDialog(gateway.secondaryAddress);
                 dialog.Password = gateway.password;
                 dialog.TransmitDelayMs = gateway.transmitDelay;
                 if (dialog.ShowDialog(this) == DialogResult.OK)

@@ -502,10 +502,18 @@ namespace SelvoRix
         /// </summary>
         private void SaveLayout()
         {
-            fileSettings.tabPages = tabControl1.Pages.Select(GetTabPageFrom).OfType<DispatchGridTab>()
-                .Select(tab => tab.GetSettings()).Concat(otherPages).ToList();
+            KeepPages();
             fileSettings.SaveSettings();
             EvraTo.Program.SetLastOpenedFile(fileSettings.GetFilename());
+        }
+
+        /// <summary>
+        /// Puts the pages as they stand into the settings.
+        /// </summary>
+        private void KeepPages()
+        {
+            fileSettings.tabPages = tabControl1.Pages.Select(GetTabPageFrom).OfType<DispatchGridTab>()
+                .Select(tab => tab.GetSettings()).Concat(otherPages).ToList();
         }
 
         private void saveToolStripMenuItem_Click(object sender, EventArgs e)
@@ -532,13 +540,33 @@ namespace SelvoRix
         {
             using (OpenFileDialog dialog = new OpenFileDialog())
             {
-                if (dialog.ShowDialog(this) == DialogResult.OK)
+                DispatchFileSettings chosen;
+                if (dialog.ShowDialog(this) == DialogResult.OK && (chosen = LoadChosenFile(dialog.FileName, "Open Layout")) != null)
                 {
                     fileSettings.SetFilename(dialog.FileName);
-                    fileSettings.LoadSettings();
+                    fileSettings.LoadSettings(chosen);
                     EvraTo.Program.SetLastOpenedFile(dialog.FileName);
                     ShowSettings();
                 }
+            }
+        }
+
+        /// <summary>
+        /// The settings of the chosen file, or null, when it could not be read, after saying so;
+        /// the console's own file and settings stay as they are until it has been read.
+        /// </summary>
+        private DispatchFileSettings LoadChosenFile(string path, string caption)
+        {
+            DispatchFileSettings chosen = new DispatchFileSettings(path);
+            try
+            {
+                chosen.LoadSettings();
+                return chosen;
+            }
+            catch (Exception ex)
+            {
+                KryptonMessageBox.Show(this, "The file could not be opened as a settings file: " + ex.Message, caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return null;
             }
         }
 
@@ -549,12 +577,10 @@ namespace SelvoRix
         {
             using (OpenFileDialog dialog = new OpenFileDialog())
             {
-                if (dialog.ShowDialog(this) == DialogResult.OK)
+                DispatchFileSettings chosen;
+                if (dialog.ShowDialog(this) == DialogResult.OK && (chosen = LoadChosenFile(dialog.FileName, "Import Settings")) != null)
                 {
-                    string ownFile = fileSettings.GetFilename();
-                    fileSettings.SetFilename(dialog.FileName);
-                    fileSettings.LoadSettings();
-                    fileSettings.SetFilename(ownFile);
+                    fileSettings.LoadSettings(chosen);
                     fileSettings.SaveSettings();
                     ShowSettings();
                 }
@@ -649,6 +675,8 @@ namespace SelvoRix
         /// </summary>
         private void ShowSettingsEditor(string page)
         {
+            // The dialog edits a copy of the settings, with the pages as they stand.
+            KeepPages();
             using (SettingsEditor.SettingsEditorForm form = new SettingsEditor.SettingsEditorForm(dispatchController, fileSettings, hidButtonManager,
                 dispatchController.GetLicense(), dispatchController, dispatchController.DispatchUserList))
             {

@@ -274,15 +274,11 @@ namespace SettingsEditor
         /// <summary>
         /// The port is shown only when it differs from 502, which matches the parser's default, so
         /// the text round-trips. Setting the text raises TextChanged, which writes the parsed
-        /// endpoint back to the settings.
+        /// endpoint back to the settings, so the whole text is set at once.
         /// </summary>
         public void loadSettings()
         {
-            txtIPAddress.Text = settings.IPAddress;
-            if (settings.port != 502)
-            {
-                txtIPAddress.Text += ":" + settings.Port;
-            }
+            txtIPAddress.Text = settings.port != 502 ? settings.IPAddress + ":" + settings.Port : settings.IPAddress;
 
             // Throws if the stored interval is outside the spinner's Minimum and Maximum.
             spnPollFrequency.Value = (decimal)settings.PollingFrequencySecs;
