@@ -1,16 +1,18 @@
+using System;
 using System.Windows.Forms;
+using ComponentFactory.Krypton.Toolkit;
 using SelvoRix;
 
 namespace GPSDisplay
 {
     /// <summary>
-    /// A button that shows the selected map type; a click drops down the map types to choose from,
-    /// and a choice raises OnMapTypeSelected.
+    /// A button that shows the selected map type; a click drops down the map types (MapTypeItem)
+    /// to choose from, and a choice raises OnMapTypeSelected.
     /// </summary>
     public class MapTypeDropButton : UserControl
     {
-        private readonly Button button = new Button { Name = "mapTypeButton", Dock = DockStyle.Fill };
-        private readonly ContextMenuStrip menu = new ContextMenuStrip();
+        private readonly KryptonDropButton btnMapType = new KryptonDropButton { Name = "btnMapType", Dock = DockStyle.Fill, DropDownPosition = VisualOrientation.Bottom };
+        private readonly KryptonContextMenu mapTypeMenu = new KryptonContextMenu();
         private MapType[] mapTypes = new MapType[0];
         private MapType selectedMapType;
 
@@ -18,8 +20,9 @@ namespace GPSDisplay
 
         public MapTypeDropButton()
         {
-            Controls.Add(button);
-            button.Click += (sender, e) => menu.Show(button, 0, button.Height);
+            btnMapType.KryptonContextMenu = mapTypeMenu;
+            btnMapType.Click += (sender, e) => btnMapType.PerformDropDown();
+            Controls.Add(btnMapType);
         }
 
         public MapType[] MapTypes
@@ -28,16 +31,15 @@ namespace GPSDisplay
             set
             {
                 mapTypes = value ?? new MapType[0];
-                menu.Items.Clear();
+                mapTypeMenu.Items.Clear();
+                KryptonContextMenuItems items = new KryptonContextMenuItems();
                 foreach (MapType type in mapTypes)
                 {
-                    MapType chosen = type;
-                    menu.Items.Add(new MapTypeWrapper(type).ToString(), null, (sender, e) =>
-                    {
-                        SelectedMapType = chosen;
-                        OnMapTypeSelected?.Invoke(chosen);
-                    });
+                    MapTypeItem item = new MapTypeItem(type);
+                    item.Click += item_Click;
+                    items.Items.Add(item);
                 }
+                mapTypeMenu.Items.Add(items);
             }
         }
 
@@ -47,8 +49,15 @@ namespace GPSDisplay
             set
             {
                 selectedMapType = value;
-                button.Text = new MapTypeWrapper(value).ToString();
+                btnMapType.Values.Text = new MapTypeWrapper(value).ToString();
             }
+        }
+
+        private void item_Click(object sender, EventArgs e)
+        {
+            MapType chosen = ((MapTypeItem)sender).MapType;
+            SelectedMapType = chosen;
+            OnMapTypeSelected?.Invoke(chosen);
         }
     }
 

@@ -47,13 +47,27 @@ namespace Tests.EvraTo
                 ShowNode(window, dialog, "Geo-fences");
                 RunMenuItem(window, dialog, "Add Polygon");
                 Control fence = window.Invoke(() => Editor(dialog).SelectedTreeNode.GetSettingsControl());
-                window.Invoke(() =>
-                {
-                    fence.Controls.Find("name", true)[0].Text = "Depot";
-                    fence.Controls.Find("corners", true)[0].Text = "39.10, -84.52\n39.10, -84.50\n39.12, -84.50\n39.12, -84.52";
-                    return 0;
-                });
+                window.Invoke(() => fence.Controls.Find("name", true)[0].Text = "Depot");
                 Assert.Equal("Depot", window.Invoke(() => Editor(dialog).SelectedTreeNode.Text));
+                // The map type button lists the map types, and a choice changes the map.
+                Assert.Equal(GMap.NET.MapProviders.GoogleSatelliteMapProvider.Instance, window.Invoke(() =>
+                {
+                    ComponentFactory.Krypton.Toolkit.KryptonDropButton types = Find<ComponentFactory.Krypton.Toolkit.KryptonDropButton>(Find<global::GPSDisplay.MapTypeDropButton>(fence, b => true), b => true);
+                    types.PerformClick();
+                    ContextMenuStrip menu = (ContextMenuStrip)typeof(ComponentFactory.Krypton.Toolkit.KryptonContextMenu).GetField("strip", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(types.KryptonContextMenu);
+                    Assert.Equal(Enum.GetValues(typeof(MapType)).Length, menu.Items.Count);
+                    menu.Items.Cast<ToolStripItem>().First(i => i.Text == "Google Satellite").PerformClick();
+                    return Map(fence).MapProvider;
+                }));
+                // Three corners by clicks, the third dragged elsewhere, the first removed, and a
+                // fourth.
+                View(window, fence, 39.11, -84.50, 13);
+                Click(window, fence, MouseButtons.Left, 39.10, -84.52);
+                Click(window, fence, MouseButtons.Left, 39.10, -84.50);
+                Click(window, fence, MouseButtons.Left, 39.14, -84.47);
+                Click(window, fence, MouseButtons.Left, 39.14, -84.47, 39.13, -84.50);
+                Click(window, fence, MouseButtons.Right, 39.10, -84.52);
+                Click(window, fence, MouseButtons.Left, 39.10, -84.53);
                 // Its context menu's New fence condition; the condition's page shows it as entering.
                 window.Invoke(() => { Editor(dialog).SelectedTreeNode.ContextMenuStrip.Items.Cast<ToolStripItem>().First(i => i.Text == "New fence condition").PerformClick(); return 0; });
                 Control condition = window.Invoke(() =>
@@ -67,13 +81,14 @@ namespace Tests.EvraTo
                 ShowNode(window, dialog, "Geo-fences");
                 RunMenuItem(window, dialog, "Add Route");
                 Control route = window.Invoke(() => Editor(dialog).SelectedTreeNode.GetSettingsControl());
-                window.Invoke(() =>
-                {
-                    route.Controls.Find("name", true)[0].Text = "Main Street";
-                    route.Controls.Find("waypoints", true)[0].Text = "39.30, -84.52\n39.30, -84.40";
-                    return 0;
-                });
+                window.Invoke(() => route.Controls.Find("name", true)[0].Text = "Main Street");
                 Assert.Equal("Main Street", window.Invoke(() => Editor(dialog).SelectedTreeNode.Text));
+                // Three waypoints by clicks, the middle one dragged onto the road.
+                View(window, route, 39.30, -84.46, 12);
+                Click(window, route, MouseButtons.Left, 39.30, -84.52);
+                Click(window, route, MouseButtons.Left, 39.33, -84.46);
+                Click(window, route, MouseButtons.Left, 39.30, -84.40);
+                Click(window, route, MouseButtons.Left, 39.33, -84.46, 39.30, -84.46);
                 window.Invoke(() => { Editor(dialog).SelectedTreeNode.ContextMenuStrip.Items.Cast<ToolStripItem>().First(i => i.Text == "New Condition").PerformClick(); return 0; });
                 Control onRoute = window.Invoke(() => Editor(dialog).SelectedTreeNode.GetSettingsControl());
                 window.Invoke(() => ((NumericUpDown)onRoute.Controls.Find("spnTimeInState", true)[0]).Value = 0);
@@ -82,7 +97,23 @@ namespace Tests.EvraTo
 
                 settings.LoadSettings(dialog.DispatchFileSettings);
                 Assert.Single(settings.gpsSettings.presets);
-                Assert.Equal(HitTestType.INSIDE, settings.gpsSettings.GeoFenceData.First().fenceConditionData.Single().HitTest);
+                GeoFenceData depot = settings.gpsSettings.GeoFenceData.First();
+                Assert.Equal(HitTestType.INSIDE, depot.fenceConditionData.Single().HitTest);
+                Assert.Equal(new[] { 39.10, 39.13, 39.10, -84.50, -84.50, -84.53 }, depot.pointAry.Select(p => p.x).Concat(depot.pointAry.Select(p => p.y)).Select(v => Math.Round(v, 2)));
+                Assert.Equal(new[] { -84.52, -84.46, -84.40 }, settings.gpsSettings.GeoFenceData.OfType<GeoFenceRouteData>().Single().RouteSegmentsCopy
+                    .SelectMany(r => new[] { r.FirstPoint, r.LastPoint }).Select(p => Math.Round(p.y, 2)).Distinct());
+
+                // Opened again, the page shows the same corners.
+                window = FormThread.Start(() => new SettingsEditorForm(controller, settings, null, licence, controller, controller.DispatchUserList));
+                windows.Add(window);
+                window.WaitLoaded();
+                Control reopened = ShowNode(window, (SettingsEditorForm)window.Form, "Depot");
+                Assert.True(window.Invoke(() => depot.pointAry.All(p =>
+                {
+                    GMap.NET.GPoint at = Map(reopened).FromLatLngToLocal(new GMap.NET.PointLatLng(p.x, p.y));
+                    return ((global::GPSDisplay.GPSMapControl)reopened.Controls.Find("map", true)[0]).HitTest((int)at.X, (int)at.Y).OfType<global::GPSDisplay.MapGUI.VertexHandle>().Any();
+                })));
+                window.Close();
 
                 // The console's GPS tracking on the new settings, as Apply sets it up.
                 controller.GPSController = new DefaultGPSControl(settings.gpsSettings, controller.DispatchUserList, new NullReverseGeocoder(), root);
@@ -90,6 +121,9 @@ namespace Tests.EvraTo
                 controller.OnGeofenceConditionMet += state => { lock (met) met.Add(state.FenceLogic.Fence.Name + " " + state.Users[0].id); };
                 Assert.True(FormThread.Until(() => controller.DispatchUserList.GetAllUserStatuses().Any(s => s.User.id == 101 && s.IsAvailable), Wait));
                 gateway.Type("gps | 101 | 39.00 | -84.51 | 30");
+                System.Threading.Thread.Sleep(2000);
+                lock (met)
+                    Assert.Empty(met);
                 gateway.Type("gps | 101 | 39.11 | -84.51 | 30");
                 Assert.True(FormThread.Until(() => { lock (met) return met.Contains("Depot 101"); }, Wait));
                 gateway.Type("gps | 101 | 39.301 | -84.45 | 30");
@@ -97,5 +131,44 @@ namespace Tests.EvraTo
             }
         }
 
+        private static GMap.NET.WindowsForms.GMapControl Map(Control page)
+        {
+            return ((global::GPSDisplay.GPSMapControl)page.Controls.Find("map", true)[0]).Map;
+        }
+
+        /// <summary>
+        /// Pans and zooms the page's map, as a user does before clicking on it.
+        /// </summary>
+        private static void View(FormThread window, Control page, double lat, double lng, int zoom)
+        {
+            window.Invoke(() => { Map(page).Zoom = zoom; Map(page).Position = new GMap.NET.PointLatLng(lat, lng); return 0; });
+        }
+
+        /// <summary>
+        /// Presses the mouse button on the page's map at the pixel of the point, moves it to the
+        /// pixel of the other point if one is given, and lets it go.
+        /// </summary>
+        private static void Click(FormThread window, Control page, MouseButtons button, double lat, double lng, double toLat = double.NaN, double toLng = double.NaN)
+        {
+            window.Invoke(() =>
+            {
+                GMap.NET.WindowsForms.GMapControl map = Map(page);
+                Func<double, double, MouseEventArgs> at = (la, ln) =>
+                {
+                    GMap.NET.GPoint local = map.FromLatLngToLocal(new GMap.NET.PointLatLng(la, ln));
+                    return new MouseEventArgs(button, 1, (int)local.X, (int)local.Y, 0);
+                };
+                Action<string, MouseEventArgs> mouse = (name, e) => typeof(Control).GetMethod(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(map, new object[] { e });
+                mouse("OnMouseDown", at(lat, lng));
+                if (!double.IsNaN(toLat))
+                {
+                    mouse("OnMouseMove", at(toLat, toLng));
+                    mouse("OnMouseUp", at(toLat, toLng));
+                }
+                else
+                    mouse("OnMouseUp", at(lat, lng));
+                return 0;
+            });
+        }
     }
 }

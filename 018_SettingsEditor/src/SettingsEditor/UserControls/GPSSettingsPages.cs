@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
+using System.Drawing;
 using System.Windows.Forms;
 using ComponentFactory.Krypton.Toolkit;
 using GMap.NET;
+using GPSDisplay;
+using GPSDisplay.MapGUI;
 using GPSHandler;
 using SelvoRix;
 
@@ -134,46 +136,153 @@ namespace SettingsEditor.UserControls
     }
 
     /// <summary>
-    /// The points of a fence's page as they are written there: one "latitude, longitude" a line.
+    /// The lower part of a fence's page, as ImageOverlayEditor shows its overlay: the map type and
+    /// view preset buttons, and the map on which the fence's edit object (013's GeoFenceEdit or
+    /// GeoFenceRouteEdit) is edited. A click where no handle is adds a point, a handle is dragged
+    /// to move its point, and a right click on a handle removes it.
     /// </summary>
-    internal static class PointLines
+    public abstract class GeoFenceMapPage : SettingsPage
     {
-        public static string Format(IEnumerable<PointDoubleData> points)
+        protected readonly GPSMapControl map = new GPSMapControl { Name = "map", Dock = DockStyle.Fill, ShowStatusToolbar = false, ShowQuickReports = false, ZoomMin = 0, ZoomMax = 20 };
+        private readonly MapTypeDropButton btnMapType = new MapTypeDropButton { Name = "btnMapType", Location = new Point(4, 3), Size = new Size(109, 69) };
+        private readonly ViewPresetButton btnViewPreset = new ViewPresetButton { Name = "btnViewPreset", Location = new Point(119, 3), Size = new Size(111, 69) };
+        private IRenderable dragging;
+        private Point pressedAt;
+        private PointLatLng offset;
+
+        protected GeoFenceMapPage(GPSFileSettings settings)
         {
-            return string.Join(Environment.NewLine, points.Select(p => p.x.ToString(CultureInfo.InvariantCulture) + ", " + p.y.ToString(CultureInfo.InvariantCulture)));
+            MinimumSize = new Size(560, 560);
+            Panel toolbar = new Panel { Dock = DockStyle.Top, Height = 75 };
+            toolbar.Controls.Add(btnMapType);
+            toolbar.Controls.Add(btnViewPreset);
+            Controls.Add(toolbar);
+            Controls.Add(map);
+            // Docked after the fields: the fields on top, then the buttons, and the map below.
+            toolbar.BringToFront();
+            map.BringToFront();
+            btnMapType.MapTypes = settings.AllowedMapTypesCopy.ToArray();
+            btnMapType.SelectedMapType = settings.SelectedMapType;
+            btnMapType.OnMapTypeSelected += mapType => map.MapType = mapType;
+            btnViewPreset.Presets = settings.PresetsCopy.ToArray();
+            btnViewPreset.OnPresetSelected += preset => map.GoToPreset(preset);
+            map.MapType = settings.SelectedMapType;
+            map.Map.MouseDown += map_MouseDown;
+            map.Map.MouseMove += map_MouseMove;
+            map.Map.MouseUp += map_MouseUp;
+        }
+
+        protected abstract List<IRenderable> HitTest(int x, int y);
+
+        protected abstract void AddPoint(PointLatLng point);
+
+        protected abstract void ShiftVertex(IRenderable renderable, PointLatLng point);
+
+        /// <summary>
+        /// A dragged handle is let go.
+        /// </summary>
+        protected virtual void ReleaseVertex(IRenderable renderable, PointLatLng point)
+        {
+        }
+
+        protected abstract void RemovePoint(IRenderable renderable);
+
+        /// <summary>
+        /// The map starts on the fence's points, or on the settings' view when it has none.
+        /// </summary>
+        protected void ShowPoints(List<PointDoubleData> points)
+        {
+            if (points.Count == 0)
+            {
+                map.GoToPreset(btnViewPreset.SelectedPreset);
+                return;
+            }
+            map.Map.SetZoomToFitRect(RectLatLng.FromLTRB(points.Min(p => p.y), points.Max(p => p.x), points.Max(p => p.y), points.Min(p => p.x)));
+            map.Map.Invalidate();
         }
 
         /// <summary>
-        /// A line that is not two numbers is left out.
+        /// A press on a handle (or on a polygon's body) starts a drag and stops the map's own; a right
+        /// press on a handle removes it.
         /// </summary>
-        public static List<PointDoubleData> Parse(string text)
+        private void map_MouseDown(object sender, MouseEventArgs e)
         {
-            List<PointDoubleData> points = new List<PointDoubleData>();
-            foreach (string line in text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
+            pressedAt = e.Location;
+            List<IRenderable> hit = HitTest(e.X, e.Y);
+            if (hit.Count == 0)
             {
-                string[] parts = line.Split(',');
-                double lat, lng;
-                if (parts.Length == 2 && double.TryParse(parts[0], NumberStyles.Float, CultureInfo.InvariantCulture, out lat) && double.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out lng))
-                    points.Add(new PointDoubleData(lat, lng));
+                return;
             }
-            return points;
+            if (e.Button == MouseButtons.Right && hit[0] is VertexHandle)
+            {
+                RemovePoint(hit[0]);
+                map.Map.Invalidate();
+            }
+            else if (e.Button == MouseButtons.Left)
+            {
+                dragging = hit[0];
+                // The dragged point keeps its distance from the mouse, so it does not jump to it.
+                PointLatLng pressed = map.Map.FromLocalToLatLng(e.X, e.Y);
+                PointLatLng start = dragging is VertexHandle ? ((VertexHandle)dragging).Position : ((GeoFenceRenderable)dragging).Center;
+                offset = new PointLatLng(start.Lat - pressed.Lat, start.Lng - pressed.Lng);
+                map.Map.CanDragMap = false;
+            }
+        }
+
+        private PointLatLng Target(MouseEventArgs e)
+        {
+            PointLatLng target = map.Map.FromLocalToLatLng(e.X, e.Y);
+            return new PointLatLng(target.Lat + offset.Lat, target.Lng + offset.Lng);
+        }
+
+        private void map_MouseMove(object sender, MouseEventArgs e)
+        {
+            if (dragging != null)
+            {
+                ShiftVertex(dragging, Target(e));
+                map.Map.Invalidate();
+            }
+        }
+
+        /// <summary>
+        /// The end of a drag, or a click that adds a point where no handle is.
+        /// </summary>
+        private void map_MouseUp(object sender, MouseEventArgs e)
+        {
+            if (e.Button != MouseButtons.Left)
+            {
+                return;
+            }
+            bool clicked = Math.Abs(e.X - pressedAt.X) <= 2 && Math.Abs(e.Y - pressedAt.Y) <= 2;
+            if (dragging is VertexHandle && !clicked)
+            {
+                ReleaseVertex(dragging, Target(e));
+            }
+            else if (clicked && !(dragging is VertexHandle))
+            {
+                AddPoint(map.Map.FromLocalToLatLng(e.X, e.Y));
+            }
+            dragging = null;
+            map.Map.CanDragMap = true;
+            map.Map.Invalidate();
         }
     }
 
     /// <summary>
     /// A polygon fence's page: its name, colour, whether the map shows it and its name, whether it
-    /// names an area for the street addresses, and its corners, one "latitude, longitude" a line.
+    /// names an area for the street addresses, and its corners on the map (GeoFenceEdit): a
+    /// handle moves its corner and the body moves the fence.
     /// </summary>
-    public class GeoFencePolygonEditorControl : SettingsPage, ISettingsControl<GeoFenceData>
+    public class GeoFencePolygonEditorControl : GeoFenceMapPage, ISettingsControl<GeoFenceData>
     {
         private readonly KryptonTextBox name;
         private readonly ColorPicker color;
         private readonly KryptonCheckBox visible, displayName, areaName;
-        private readonly KryptonTextBox corners;
+        private readonly GeoFenceEdit fenceEdit;
 
         public event Rename OnRenamed;
 
-        public GeoFencePolygonEditorControl(GPSFileSettings settings, GeoFenceData data)
+        public GeoFencePolygonEditorControl(GPSFileSettings settings, GeoFenceData data) : base(settings)
         {
             name = AddText("Name");
             name.Name = "name";
@@ -181,13 +290,34 @@ namespace SettingsEditor.UserControls
             visible = AddCheck("Show on the map");
             displayName = AddCheck("Show its name");
             areaName = AddCheck("Names the area inside it");
-            corners = AddRow("Corners (latitude, longitude)", new KryptonTextBox { Name = "corners", Multiline = true, Height = 160, ScrollBars = ScrollBars.Vertical });
             name.TextChanged += (sender, e) => OnRenamed?.Invoke(name.Text);
+            fenceEdit = new GeoFenceEdit(map.Map, data);
+            map.AddRenderable(fenceEdit);
         }
 
         public void SetFenceName(string name)
         {
             this.name.Text = name;
+        }
+
+        protected override List<IRenderable> HitTest(int x, int y)
+        {
+            return fenceEdit.HitTest(x, y);
+        }
+
+        protected override void AddPoint(PointLatLng point)
+        {
+            fenceEdit.AddVertex(point);
+        }
+
+        protected override void ShiftVertex(IRenderable renderable, PointLatLng point)
+        {
+            fenceEdit.ShiftVertex(renderable, point);
+        }
+
+        protected override void RemovePoint(IRenderable renderable)
+        {
+            fenceEdit.RemovePoint(renderable);
         }
 
         public void SettingsToForm(GeoFenceData settings)
@@ -197,12 +327,10 @@ namespace SettingsEditor.UserControls
             visible.Checked = settings.isVisible;
             displayName.Checked = settings.displayName;
             areaName.Checked = settings.isAreaName;
-            corners.Text = PointLines.Format(settings.pointAry ?? new PointDoubleData[0]);
+            fenceEdit.UpdateVertices();
+            ShowPoints(fenceEdit.GeoFenceData.Points);
         }
 
-        /// <summary>
-        /// A line that is not two numbers is left out.
-        /// </summary>
         public void FormToSettings(GeoFenceData settings)
         {
             settings.Name = name.Text;
@@ -210,35 +338,34 @@ namespace SettingsEditor.UserControls
             settings.isVisible = visible.Checked;
             settings.displayName = displayName.Checked;
             settings.isAreaName = areaName.Checked;
-            settings.pointAry = PointLines.Parse(corners.Text).ToArray();
+            settings.pointAry = fenceEdit.GeoFenceData.pointAry;
         }
     }
 
     /// <summary>
     /// A route fence's page: its name, colour, how far from the route it reaches, and its
-    /// waypoints, one "latitude, longitude" a line. The route runs straight between them until
-    /// the route service answers with the roads between each two.
+    /// waypoints on the map (GeoFenceRouteEdit). Each leg runs straight until the route service
+    /// answers with the roads between its two waypoints.
     /// </summary>
-    public class GeoFenceRouteEditorControl : SettingsPage, ISettingsControl<GeoFenceRouteData>
+    public class GeoFenceRouteEditorControl : GeoFenceMapPage, ISettingsControl<GeoFenceRouteData>
     {
-        private readonly RouteRequestManager routes;
         private readonly KryptonTextBox name;
         private readonly ColorPicker color;
         private readonly KryptonNumericUpDown width;
-        private readonly KryptonTextBox waypoints;
+        private readonly GeoFenceRouteEdit routeEdit;
 
         public event Rename OnRenamed;
 
-        public GeoFenceRouteEditorControl(GPSFileSettings settings, RouteRequestManager routeRequestManager, GeoFenceRouteData data)
+        public GeoFenceRouteEditorControl(GPSFileSettings settings, RouteRequestManager routeRequestManager, GeoFenceRouteData data) : base(settings)
         {
-            routes = routeRequestManager;
             name = AddText("Name");
             name.Name = "name";
             color = AddRow("Colour", new ColorPicker { Height = 40 });
             width = AddNumber("Reaches from the route (km)", 0, 100);
             width.DecimalPlaces = 3;
-            waypoints = AddRow("Waypoints (latitude, longitude)", new KryptonTextBox { Name = "waypoints", Multiline = true, Height = 160, ScrollBars = ScrollBars.Vertical });
             name.TextChanged += (sender, e) => OnRenamed?.Invoke(name.Text);
+            routeEdit = new GeoFenceRouteEdit(map.Map, routeRequestManager, data);
+            map.AddRenderable(routeEdit);
         }
 
         public void SetFenceName(string name)
@@ -246,55 +373,50 @@ namespace SettingsEditor.UserControls
             this.name.Text = name;
         }
 
+        protected override List<IRenderable> HitTest(int x, int y)
+        {
+            return routeEdit.HitTest(x, y);
+        }
+
+        protected override void AddPoint(PointLatLng point)
+        {
+            routeEdit.AddPoint(point);
+        }
+
+        protected override void ShiftVertex(IRenderable renderable, PointLatLng point)
+        {
+            routeEdit.ShiftVertex(renderable, point);
+        }
+
+        protected override void ReleaseVertex(IRenderable renderable, PointLatLng point)
+        {
+            routeEdit.ReleaseVertex(renderable, point);
+        }
+
+        protected override void RemovePoint(IRenderable renderable)
+        {
+            routeEdit.RemovePoint(renderable);
+        }
+
         public void SettingsToForm(GeoFenceRouteData settings)
         {
             name.Text = settings.Name;
             color.SelectedColor = settings.color;
             width.Value = (decimal)Math.Max(0, Math.Min(100, settings.SizeInKilometers));
-            List<RouteData> segments = settings.RouteSegmentsCopy;
-            IEnumerable<PointDoubleData> ends = segments.Where(r => r.points.Length > 0).Select(r => r.points[0])
-                .Concat(segments.Where(r => r.points.Length > 0).Select(r => r.points[r.points.Length - 1]).Reverse().Take(1));
-            waypoints.Text = PointLines.Format(ends);
+            routeEdit.UpdateGeoFence();
+            ShowPoints(settings.RouteSegmentsCopy.SelectMany(r => r.Points).ToList());
         }
 
         /// <summary>
-        /// A line that is not two numbers is left out. Each leg between two waypoints is asked of
-        /// the route service, whose answer replaces the straight leg.
+        /// The fence's points are those of its legs, in order.
         /// </summary>
         public void FormToSettings(GeoFenceRouteData settings)
         {
             settings.Name = name.Text;
             settings.color = color.SelectedColor;
             settings.SizeInKilometers = (double)width.Value;
-            List<PointDoubleData> points = PointLines.Parse(waypoints.Text);
-            List<RouteData> segments = Enumerable.Range(0, Math.Max(0, points.Count - 1)).Select(i => new RouteData(new List<PointDoubleData> { points[i], points[i + 1] })).ToList();
-            SetSegments(settings, segments);
-            for (int i = 0; i < segments.Count; i++)
-            {
-                PointDoubleData from = points[i], to = points[i + 1];
-                GPSRoute leg = new GPSRoute(new List<TimestampGPSPoint> { new TimestampGPSPoint(from.x, from.y, DateTime.UtcNow, null), new TimestampGPSPoint(to.x, to.y, DateTime.UtcNow, null) });
-                routes.RequestRoute(new RouteRequest(leg, (route, request) =>
-                {
-                    if (route == null || route.Points.Count < 2)
-                        return;
-                    lock (settings)
-                    {
-                        List<RouteData> now = settings.RouteSegmentsCopy;
-                        int index = (int)request.State;
-                        if (index < now.Count && now[index] == segments[index])
-                        {
-                            now[index] = new RouteData(route.Points);
-                            SetSegments(settings, now);
-                        }
-                    }
-                }, i));
-            }
-        }
-
-        private static void SetSegments(GeoFenceRouteData settings, List<RouteData> segments)
-        {
-            settings.RouteSegmentsCopy = segments;
-            settings.Points = segments.SelectMany(s => s.Points).Select(p => new PointDoubleData(p)).ToList();
+            settings.RouteSegmentsCopy = routeEdit.GeoFenceRouteData.RouteSegmentsCopy;
+            settings.Points = settings.RouteSegmentsCopy.SelectMany(r => r.Points).Select(p => new PointDoubleData(p)).ToList();
         }
     }
 }
