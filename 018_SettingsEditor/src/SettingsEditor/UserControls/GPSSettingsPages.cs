@@ -149,6 +149,10 @@ namespace SettingsEditor.UserControls
         private IRenderable dragging;
         private Point pressedAt;
         private PointLatLng offset;
+        private Func<int, int, List<IRenderable>> hitTest;
+        private System.Action<PointLatLng> addPoint;
+        private System.Action<IRenderable, PointLatLng> shiftVertex, releaseVertex;
+        private System.Action<IRenderable> removePoint;
 
         protected GeoFenceMapPage(GPSFileSettings settings)
         {
@@ -172,20 +176,20 @@ namespace SettingsEditor.UserControls
             map.Map.MouseUp += map_MouseUp;
         }
 
-        protected abstract List<IRenderable> HitTest(int x, int y);
-
-        protected abstract void AddPoint(PointLatLng point);
-
-        protected abstract void ShiftVertex(IRenderable renderable, PointLatLng point);
-
         /// <summary>
-        /// A dragged handle is let go.
+        /// Puts the fence's edit object on the map, with what it does to a hit test, a new point,
+        /// a handle that is dragged, one that is let go and one that is removed.
         /// </summary>
-        protected virtual void ReleaseVertex(IRenderable renderable, PointLatLng point)
+        protected void EditOnMap(IRenderable edit, Func<int, int, List<IRenderable>> hitTest, System.Action<PointLatLng> addPoint,
+            System.Action<IRenderable, PointLatLng> shiftVertex, System.Action<IRenderable, PointLatLng> releaseVertex, System.Action<IRenderable> removePoint)
         {
+            map.AddRenderable(edit);
+            this.hitTest = hitTest;
+            this.addPoint = addPoint;
+            this.shiftVertex = shiftVertex;
+            this.releaseVertex = releaseVertex;
+            this.removePoint = removePoint;
         }
-
-        protected abstract void RemovePoint(IRenderable renderable);
 
         /// <summary>
         /// The map starts on the fence's points, or on the settings' view when it has none.
@@ -208,14 +212,14 @@ namespace SettingsEditor.UserControls
         private void map_MouseDown(object sender, MouseEventArgs e)
         {
             pressedAt = e.Location;
-            List<IRenderable> hit = HitTest(e.X, e.Y);
+            List<IRenderable> hit = hitTest(e.X, e.Y);
             if (hit.Count == 0)
             {
                 return;
             }
             if (e.Button == MouseButtons.Right && hit[0] is VertexHandle)
             {
-                RemovePoint(hit[0]);
+                removePoint(hit[0]);
                 map.Map.Invalidate();
             }
             else if (e.Button == MouseButtons.Left)
@@ -239,7 +243,7 @@ namespace SettingsEditor.UserControls
         {
             if (dragging != null)
             {
-                ShiftVertex(dragging, Target(e));
+                shiftVertex(dragging, Target(e));
                 map.Map.Invalidate();
             }
         }
@@ -256,11 +260,11 @@ namespace SettingsEditor.UserControls
             bool clicked = Math.Abs(e.X - pressedAt.X) <= 2 && Math.Abs(e.Y - pressedAt.Y) <= 2;
             if (dragging is VertexHandle && !clicked)
             {
-                ReleaseVertex(dragging, Target(e));
+                releaseVertex(dragging, Target(e));
             }
             else if (clicked && !(dragging is VertexHandle))
             {
-                AddPoint(map.Map.FromLocalToLatLng(e.X, e.Y));
+                addPoint(map.Map.FromLocalToLatLng(e.X, e.Y));
             }
             dragging = null;
             map.Map.CanDragMap = true;
@@ -292,32 +296,12 @@ namespace SettingsEditor.UserControls
             areaName = AddCheck("Names the area inside it");
             name.TextChanged += (sender, e) => OnRenamed?.Invoke(name.Text);
             fenceEdit = new GeoFenceEdit(map.Map, data);
-            map.AddRenderable(fenceEdit);
+            EditOnMap(fenceEdit, fenceEdit.HitTest, fenceEdit.AddVertex, fenceEdit.ShiftVertex, (renderable, point) => { }, fenceEdit.RemovePoint);
         }
 
         public void SetFenceName(string name)
         {
             this.name.Text = name;
-        }
-
-        protected override List<IRenderable> HitTest(int x, int y)
-        {
-            return fenceEdit.HitTest(x, y);
-        }
-
-        protected override void AddPoint(PointLatLng point)
-        {
-            fenceEdit.AddVertex(point);
-        }
-
-        protected override void ShiftVertex(IRenderable renderable, PointLatLng point)
-        {
-            fenceEdit.ShiftVertex(renderable, point);
-        }
-
-        protected override void RemovePoint(IRenderable renderable)
-        {
-            fenceEdit.RemovePoint(renderable);
         }
 
         public void SettingsToForm(GeoFenceData settings)
@@ -365,37 +349,12 @@ namespace SettingsEditor.UserControls
             width.DecimalPlaces = 3;
             name.TextChanged += (sender, e) => OnRenamed?.Invoke(name.Text);
             routeEdit = new GeoFenceRouteEdit(map.Map, routeRequestManager, data);
-            map.AddRenderable(routeEdit);
+            EditOnMap(routeEdit, routeEdit.HitTest, routeEdit.AddPoint, routeEdit.ShiftVertex, routeEdit.ReleaseVertex, routeEdit.RemovePoint);
         }
 
         public void SetFenceName(string name)
         {
             this.name.Text = name;
-        }
-
-        protected override List<IRenderable> HitTest(int x, int y)
-        {
-            return routeEdit.HitTest(x, y);
-        }
-
-        protected override void AddPoint(PointLatLng point)
-        {
-            routeEdit.AddPoint(point);
-        }
-
-        protected override void ShiftVertex(IRenderable renderable, PointLatLng point)
-        {
-            routeEdit.ShiftVertex(renderable, point);
-        }
-
-        protected override void ReleaseVertex(IRenderable renderable, PointLatLng point)
-        {
-            routeEdit.ReleaseVertex(renderable, point);
-        }
-
-        protected override void RemovePoint(IRenderable renderable)
-        {
-            routeEdit.RemovePoint(renderable);
         }
 
         public void SettingsToForm(GeoFenceRouteData settings)
