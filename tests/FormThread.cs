@@ -10,8 +10,11 @@ using System.Windows.Forms;
 namespace Tests
 {
     /// <summary>
-    /// Runs a program's window on a UI thread of its own, as Application.Run does in its Main, so
-    /// that its background work can come back to it through Invoke.
+    /// Runs a program's window on the tests' one UI thread, whose message loop runs for the whole
+    /// run, as Application.Run does in a program's Main, so that its background work can come back
+    /// to it through Invoke. (Under Mono, one UI thread can take the X events that another waits
+    /// for, so no two threads take them at once: the tests' windows all run on this one, and a
+    /// program's Main that a test starts runs while it waits.)
     /// </summary>
     internal sealed class FormThread
     {
@@ -19,40 +22,97 @@ namespace Tests
         private readonly ManualResetEvent loaded = new ManualResetEvent(false);
         private readonly ManualResetEvent closed = new ManualResetEvent(false);
         private Form form;
+        private Exception error;
 
         /// <summary>
-        /// The windows' threads that run now.
+        /// A control of the UI thread, through which the windows are made there.
         /// </summary>
-        private static readonly System.Collections.Generic.List<FormThread> running = new System.Collections.Generic.List<FormThread>();
+        private static readonly Control ui = StartUIThread();
 
-        public static FormThread Start(Func<Form> create)
+        private static Control StartUIThread()
         {
-            // One window's thread at a time: a window that a test left open is ended first, since
-            // under Mono another UI thread can take the X events that this one waits for.
-            FormThread[] left;
-            lock (running)
-                left = running.ToArray();
-            foreach (FormThread old in left)
-                old.End();
-            FormThread runner = new FormThread();
-            lock (running)
-                running.Add(runner);
+            Control control = null;
+            ManualResetEvent started = new ManualResetEvent(false);
             Thread thread = new Thread(() =>
             {
-                runner.form = create();
-                // Invoke works once the handle is there, also inside the message boxes of Load.
-                runner.form.HandleCreated += (s, e) => runner.ready.Set();
-                runner.form.Load += (s, e) => runner.loaded.Set();
-                Application.Run(runner.form);
-                lock (running)
-                    running.Remove(runner);
-                runner.closed.Set();
-                runner.ready.Set();
+                // An exception of a window's code is written out, as the programs' starts log it,
+                // instead of standing in a dialog of its own.
+                Application.ThreadException += (sender, e) => Console.WriteLine("Unhandled on the UI thread: " + e.Exception);
+                control = new Control();
+                control.CreateControl();
+                started.Set();
+                Application.Run();
             });
             thread.SetApartmentState(ApartmentState.STA);
             thread.IsBackground = true;
             thread.Start();
+            started.WaitOne();
+            return control;
+        }
+
+        private static void Post(Action action)
+        {
+            ui.BeginInvoke(action);
+        }
+
+        /// <summary>
+        /// Runs a program's Main on a thread of its own, as its start runs it, while the UI thread
+        /// waits, so that one thread at a time takes the X events.
+        /// </summary>
+        public static void RunMain(Action main)
+        {
+            EndAll();
+            ManualResetEvent waiting = new ManualResetEvent(false);
+            ManualResetEvent returned = new ManualResetEvent(false);
+            Post(() =>
+            {
+                waiting.Set();
+                returned.WaitOne();
+            });
+            waiting.WaitOne();
+            Thread thread = new Thread(() =>
+            {
+                try
+                {
+                    main();
+                }
+                finally
+                {
+                    returned.Set();
+                }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
+            thread.Start();
+        }
+
+        public static FormThread Start(Func<Form> create)
+        {
+            // One window at a time: what a test left open is ended first.
+            EndAll();
+            FormThread runner = new FormThread();
+            Post(() =>
+            {
+                try
+                {
+                    runner.form = create();
+                }
+                catch (Exception ex)
+                {
+                    runner.error = ex;
+                    runner.ready.Set();
+                    return;
+                }
+                // Invoke works once the handle is there, also inside the message boxes of Load.
+                runner.form.HandleCreated += (s, e) => runner.ready.Set();
+                runner.form.Load += (s, e) => runner.loaded.Set();
+                runner.form.FormClosed += (s, e) => runner.closed.Set();
+                runner.form.Disposed += (s, e) => { runner.closed.Set(); runner.ready.Set(); };
+                runner.form.Show();
+            });
             runner.ready.WaitOne(TimeSpan.FromSeconds(30));
+            if (runner.error != null)
+                throw new InvalidOperationException("The window could not be made.", runner.error);
             return runner;
         }
 
@@ -75,6 +135,14 @@ namespace Tests
         public T Invoke<T>(Func<T> function)
         {
             return (T)form.EndInvoke(form.BeginInvoke(function));
+        }
+
+        /// <summary>
+        /// Runs the function on the UI thread.
+        /// </summary>
+        private static T OnUIThread<T>(Func<T> function)
+        {
+            return (T)ui.EndInvoke(ui.BeginInvoke(function));
         }
 
         /// <summary>
@@ -148,21 +216,36 @@ namespace Tests
         }
 
         /// <summary>
-        /// Ends the window's thread, whatever the window does on closing.
+        /// Ends the window, whatever it does on closing, with the windows still open over it (its
+        /// dialogs and message boxes).
         /// </summary>
         private void End()
         {
             if (form != null && !IsClosed)
             {
-                try
-                {
-                    form.BeginInvoke(new Action(Application.ExitThread));
-                }
-                catch (InvalidOperationException)
-                {
-                }
+                EndAll();
                 WaitClosed(TimeSpan.FromSeconds(30));
             }
+        }
+
+        /// <summary>
+        /// Ends the windows that are open: a dialog is hidden, which ends its loop (under Mono, a
+        /// dialog that is disposed leaves its loop waiting for the end of the thread's), and the
+        /// others are disposed.
+        /// </summary>
+        private static void EndAll()
+        {
+            OnUIThread(() =>
+            {
+                foreach (Form open in Application.OpenForms.Cast<Form>().Reverse().ToArray())
+                {
+                    if (open.Modal)
+                        open.Visible = false;
+                    else
+                        open.Dispose();
+                }
+                return 0;
+            });
         }
 
         public static bool Until(Func<bool> condition, TimeSpan timeout)

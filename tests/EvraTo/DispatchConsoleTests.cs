@@ -131,11 +131,21 @@ namespace Tests.EvraTo
             settings.SaveSettings();
 
             MethodInfo main = Type.GetType("EvraTo.Program, EvraTo").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
-            Thread thread = new Thread(() => main.Invoke(null, null)) { IsBackground = true };
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
+            ManualResetEvent returned = new ManualResetEvent(false);
+            FormThread.RunMain(() => { main.Invoke(null, null); returned.Set(); });
             TurboVUi_Dispatch form = null;
-            Assert.True(FormThread.Until(() => (form = Application.OpenForms.OfType<TurboVUi_Dispatch>().FirstOrDefault()) != null && form.IsHandleCreated, Wait));
+            Assert.True(FormThread.Until(() =>
+            {
+                // The list of open windows changes on Main's thread while it is read here.
+                try
+                {
+                    form = Application.OpenForms.OfType<TurboVUi_Dispatch>().FirstOrDefault();
+                }
+                catch (InvalidOperationException)
+                {
+                }
+                return form != null && form.IsHandleCreated;
+            }, Wait));
             Func<Func<object>, object> onForm = f => form.EndInvoke(form.BeginInvoke(f));
             Assert.True(FormThread.Until(() => (bool)onForm(() => form.Visible), Wait));
 
@@ -145,7 +155,7 @@ namespace Tests.EvraTo
             Assert.True((bool)onForm(() => Field<ClockControl>(form, "clockControl1").Width >= 80));
             // Exit closes the window, and Main returns.
             onForm(() => { Field<ToolStripMenuItem>(form, "exitToolStripMenuItem").PerformClick(); return null; });
-            Assert.True(thread.Join(Wait));
+            Assert.True(returned.WaitOne(Wait));
         }
 
         [Fact]
