@@ -58,5 +58,13 @@ namespace SelvoRix
             get { return presetName; }
             set { presetName = value; }
         }
+
+        /// <summary>
+        /// The preset's name, as the view preset buttons and their menus show it.
+        /// </summary>
+        public override string ToString()
+        {
+            return presetName;
+        }
     }
 }

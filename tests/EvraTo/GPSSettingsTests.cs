@@ -42,8 +42,6 @@ namespace Tests.EvraTo
                 });
                 Assert.True(FormThread.Until(() => window.Invoke(() => range.IsDisposed || !range.Visible), Wait));
 
-                ShowNode(window, dialog, "View Presets");
-                RunMenuItem(window, dialog, "Add View Preset");
                 ShowNode(window, dialog, "Geo-fences");
                 RunMenuItem(window, dialog, "Add Polygon");
                 Control fence = window.Invoke(() => Editor(dialog).SelectedTreeNode.GetSettingsControl());
@@ -77,12 +75,16 @@ namespace Tests.EvraTo
                 });
                 // Met as soon as the subscriber is inside.
                 window.Invoke(() => ((NumericUpDown)condition.Controls.Find("spnTimeInState", true)[0]).Value = 0);
+                // A view preset, which the next fence page starts on and names on its button.
+                ShowNode(window, dialog, "View Presets");
+                RunMenuItem(window, dialog, "Add View Preset");
                 // A route fence along a road, with a condition on it too.
                 ShowNode(window, dialog, "Geo-fences");
                 RunMenuItem(window, dialog, "Add Route");
                 Control route = window.Invoke(() => Editor(dialog).SelectedTreeNode.GetSettingsControl());
                 window.Invoke(() => route.Controls.Find("name", true)[0].Text = "Main Street");
                 Assert.Equal("Main Street", window.Invoke(() => Editor(dialog).SelectedTreeNode.Text));
+                Assert.Equal("Preset 1", window.Invoke(() => Find<ComponentFactory.Krypton.Toolkit.KryptonDropButton>(route, b => b.Name == "btnViewPreset").Text));
                 // Three waypoints by clicks, the middle one dragged onto the road.
                 View(window, route, 39.30, -84.46, 12);
                 Click(window, route, MouseButtons.Left, 39.30, -84.52);

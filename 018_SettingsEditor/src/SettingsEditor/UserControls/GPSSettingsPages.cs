@@ -192,13 +192,14 @@ namespace SettingsEditor.UserControls
         }
 
         /// <summary>
-        /// The map starts on the fence's points, or on the settings' view when it has none.
+        /// The map starts on the fence's points, or when it has none on the first view preset (the
+        /// map's default view when there is no preset).
         /// </summary>
         protected void ShowPoints(List<PointDoubleData> points)
         {
             if (points.Count == 0)
             {
-                map.GoToPreset(btnViewPreset.SelectedPreset);
+                map.GoToPreset((ViewItem)btnViewPreset.SelectedPreset);
                 return;
             }
             map.Map.SetZoomToFitRect(RectLatLng.FromLTRB(points.Min(p => p.y), points.Max(p => p.x), points.Max(p => p.y), points.Min(p => p.x)));
