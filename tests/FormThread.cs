@@ -57,9 +57,10 @@ namespace Tests
 
         /// <summary>
         /// Runs a program's Main on a thread of its own, as its start runs it, while the UI thread
-        /// waits, so that one thread at a time takes the X events.
+        /// waits, so that one thread at a time takes the X events. The handle is set when Main has
+        /// returned.
         /// </summary>
-        public static void RunMain(Action main)
+        public static WaitHandle RunMain(Action main)
         {
             EndAll();
             ManualResetEvent waiting = new ManualResetEvent(false);
@@ -84,6 +85,7 @@ namespace Tests
             thread.SetApartmentState(ApartmentState.STA);
             thread.IsBackground = true;
             thread.Start();
+            return returned;
         }
 
         public static FormThread Start(Func<Form> create)

@@ -131,8 +131,7 @@ namespace Tests.EvraTo
             settings.SaveSettings();
 
             MethodInfo main = Type.GetType("EvraTo.Program, EvraTo").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
-            ManualResetEvent returned = new ManualResetEvent(false);
-            FormThread.RunMain(() => { main.Invoke(null, null); returned.Set(); });
+            WaitHandle returned = FormThread.RunMain(() => main.Invoke(null, null));
             TurboVUi_Dispatch form = null;
             Assert.True(FormThread.Until(() =>
             {
