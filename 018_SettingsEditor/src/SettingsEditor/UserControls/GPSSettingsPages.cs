@@ -375,8 +375,9 @@ namespace SettingsEditor.UserControls
             settings.Name = name.Text;
             settings.color = color.SelectedColor;
             settings.SizeInKilometers = (double)width.Value;
-            settings.RouteSegmentsCopy = routeEdit.GeoFenceRouteData.RouteSegmentsCopy;
-            settings.Points = settings.RouteSegmentsCopy.SelectMany(r => r.Points).Select(p => new PointDoubleData(p)).ToList();
+            List<RouteData> segments = routeEdit.GeoFenceRouteData.RouteSegmentsCopy;
+            settings.RouteSegmentsCopy = segments;
+            settings.Points = segments.SelectMany(r => r.Points).Select(p => new PointDoubleData(p)).ToList();
         }
     }
 }
