@@ -47,6 +47,7 @@ namespace AdamModule
                 while (true)
                 {
                     TcpClient client = listener.AcceptTcpClient();
+                    Console.WriteLine("connection from " + client.Client.RemoteEndPoint);
                     new Thread(() => Serve(client)) { IsBackground = true }.Start();
                 }
             }) { IsBackground = true }.Start();

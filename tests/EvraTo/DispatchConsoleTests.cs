@@ -308,6 +308,8 @@ namespace Tests.EvraTo
             settings.ToolbarButtons = new[]
             {
                 new ToolbarButtonConfig { Name = "Problem", ActionId = 5 },
+                // A call, which the licence's voice option allows.
+                new ToolbarButtonConfig { Name = "Call", ActionId = 1 },
                 new ToolbarButtonConfig { Name = "Emergency", ActionId = 4 },
                 new ToolbarButtonConfig { Name = "Calls", IsButtonGroup = true, ChildButtons = new[] { new ToolbarButtonConfig { Name = "Text group 10", ActionId = 3 } } },
             };
@@ -317,6 +319,7 @@ namespace Tests.EvraTo
                 && Field<ComponentFactory.Krypton.Ribbon.KryptonRibbonGroupTriple>(window.Form, "emergencyTriple").Items.Count == 1));
             Func<string, Control> button = text => window.Invoke(() => Descendants(window.Form).First(c => c is ButtonBase && c.Text == text));
             Assert.NotNull(button("Text group 10"));
+            Assert.False(window.Invoke(() => Descendants(window.Form).Any(c => c is ButtonBase && c.Text == "Call")));
 
             // The report goes to the log at once.
             Press(window, button("Problem"));

@@ -109,5 +109,32 @@ namespace Tests.EvraTo
                 Assert.True(module.Logged(l => l == "output 1 low"));
             }
         }
+
+        [Fact]
+        public void TheTelemetryModulesAndActionsWaitForTheLicencesTelemetryOption()
+        {
+            using (Tests.SelvoRix.GatewayStandIn module = new Tests.SelvoRix.GatewayStandIn("AdamModule", "--type Adam6051 --inputs 12 --outputs 2", new string[0]))
+            {
+                DispatchFileSettings settings = new DispatchFileSettings(settingsFile);
+                TelemetryDeviceSettings device = new TelemetryDeviceSettings("127.0.0.1", module.Port) { deviceType = TelemetryDeviceType.ADVANTECH, adamType = "Adam6051" };
+                settings.telemetrySettings.PinControllerSettings = new List<TelemetryDeviceSettings> { device };
+                ActionControlSettings gate = new ActionControlSettings { UID = 5, Name = "Open the gate", Function = WizardControlFunction.Telemetry };
+                gate.TelemetrySettings.DeviceUniqueID = device.uniqueID;
+                gate.TelemetrySettings.pin = 1;
+                gate.TelemetrySettings.digitalSettings.controlType = DigitalControlType.SET_HIGH;
+                settings.Actions.ActionList = settings.Actions.ActionList.Concat(new[] { gate }).ToArray();
+                DispatchController controller = new DispatchController(settings, new DispatchLicenseSettings("1234", false, 0, false, 0, false, true, true, 0, null));
+                controllers.Add(controller);
+
+                // The module is tried again every 5 seconds until it answers.
+                Assert.False(module.Logged(l => l.StartsWith("connection"), 7));
+                Assert.IsType<EmptyAction>(controller.GetAction(gate.UID));
+
+                controller.SetLicense(new DispatchLicenseSettings("1234", false, 0, true, 0, false, true, true, 0, null));
+                Assert.True(FormThread.Until(() => controller.TelemetryManager.FindDeviceById(device.uniqueID)?.TelemetryDevice.IsAvailable == true, Wait));
+                controller.GetAction(gate.UID).MouseUp();
+                Assert.True(module.Logged(l => l == "output 1 high"));
+            }
+        }
     }
 }

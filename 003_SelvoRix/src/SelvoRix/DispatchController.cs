@@ -160,11 +160,15 @@ namespace SelvoRix
         public TelemetryManager TelemetryManager { get; private set; }
 
         /// <summary>
-        /// Opens the telemetry devices that the settings name now, and sets up their triggers.
+        /// Opens the telemetry devices that the settings name now, and sets up their triggers;
+        /// without the licence's telemetry option none is open and no trigger runs.
         /// </summary>
         public void ConfigureTelemetry()
         {
-            TelemetryManager.Configure(fileSettings.telemetrySettings, fileSettings.TelemetryTriggerFileSettings);
+            if (license.TelemetryOption)
+                TelemetryManager.Configure(fileSettings.telemetrySettings, fileSettings.TelemetryTriggerFileSettings);
+            else
+                TelemetryManager.Configure(new TelemetryFileSettings(), new TelemetryTriggerFileSettings());
         }
 
         /// <summary>
@@ -337,6 +341,7 @@ namespace SelvoRix
             this.license = license;
             GPSLicenseManager = new GPSLicenseManager(license, fileSettings.gpsSettings);
             ConnectGateways();
+            ConfigureTelemetry();
         }
 
         /// <summary>
@@ -742,13 +747,40 @@ namespace SelvoRix
         }
 
         /// <summary>
-        /// The action of the settings' action list with this id; an id that names none gets the
-        /// action that does nothing.
+        /// Only the voice, telemetry and text functions are gated by the licence. No action, or
+        /// any other function, is allowed.
+        /// </summary>
+        public static bool IsActionLicensed(ActionControlSettings action, DispatchLicenseSettings license)
+        {
+            if (action != null)
+            {
+                switch (action.Function)
+                {
+                    case WizardControlFunction.AudioCall:
+                        if (!license.VoiceOption)
+                            return false;
+                        break;
+                    case WizardControlFunction.Telemetry:
+                        if (!license.TelemetryOption)
+                            return false;
+                        break;
+                    case WizardControlFunction.TextMessage:
+                        if (!license.TextOption)
+                            return false;
+                        break;
+                }
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// The action of the settings' action list with this id; an id that names none, or an
+        /// action that the licence does not cover, gets the action that does nothing.
         /// </summary>
         public ActionActivator GetAction(uint actionId)
         {
             ActionControlSettings settings = fileSettings.Actions.GetActionControlSettingsById(actionId);
-            switch (settings == null ? WizardControlFunction.None : settings.Function)
+            switch (settings == null || !IsActionLicensed(settings, license) ? WizardControlFunction.None : settings.Function)
             {
                 case WizardControlFunction.AudioCall: return new AudioCallAction(settings, this);
                 case WizardControlFunction.TextMessage:

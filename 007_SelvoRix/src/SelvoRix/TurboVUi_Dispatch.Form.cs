@@ -255,6 +255,7 @@ namespace SelvoRix
             if (!license.IsEqualTo(dispatchController.GetLicense()))
             {
                 dispatchController.SetLicense(license);
+                CreateCustomButtons();
                 // The geocoder and the GPS tracking, once set up, follow the licence.
                 if (dispatchController.GPSController != null)
                 {
@@ -348,7 +349,8 @@ namespace SelvoRix
 
         /// <summary>
         /// The custom buttons of the settings in their ribbon group: a button for each action, a
-        /// drop button for each group of actions.
+        /// drop button for each group of actions. Those that the Toolbar Buttons tree hides for the
+        /// licence stay out.
         /// </summary>
         private void CreateCustomButtons()
         {
@@ -357,7 +359,8 @@ namespace SelvoRix
             {
                 kryptonRibbonGroupTriple5.Items.Remove(shown);
             }
-            ToolbarButtonConfig[] configs = fileSettings.ToolbarButtons.Where(c => !IsEmergencyButton(c)).ToArray();
+            ToolbarButtonConfig[] configs = fileSettings.ToolbarButtons.Where(c => !IsEmergencyButton(c)
+                && DispatchController.IsActionLicensed(fileSettings.Actions.GetActionControlSettingsById(c.ActionId), dispatchController.GetLicense())).ToArray();
             foreach (ToolbarButtonConfig config in configs)
             {
                 kryptonRibbonGroupTriple5.Items.Add(config.IsButtonGroup

@@ -52,31 +52,11 @@ namespace SettingsEditor.TreeNodes
         }
 
         /// <summary>
-        /// Only the voice, telemetry and text functions are gated by the licence. An action id with
-        /// no matching action, or any other function, is allowed.
+        /// The licence's rule for the button's action (DispatchController.IsActionLicensed).
         /// </summary>
         bool IsToolbarButtonAllowed(ToolbarButtonConfig buttonConfig, DispatchLicenseSettings license)
         {
-            var a = actions.GetActionControlSettingsById(buttonConfig.ActionId);
-            if (a != null)
-            {
-                switch (a.Function)
-                {
-                    case WizardControlFunction.AudioCall:
-                        if (!license.VoiceOption)
-                            return false;
-                        break;
-                    case WizardControlFunction.Telemetry:
-                        if (!license.TelemetryOption)
-                            return false;
-                        break;
-                    case WizardControlFunction.TextMessage:
-                        if (!license.TextOption)
-                            return false;
-                        break;
-                }
-            }
-            return true;
+            return DispatchController.IsActionLicensed(actions.GetActionControlSettingsById(buttonConfig.ActionId), license);
         }
 
         void ToolbarButtonsNode_OnTreeNodeMenuItemClicked(string item)
