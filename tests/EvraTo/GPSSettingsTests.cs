@@ -133,6 +133,70 @@ namespace Tests.EvraTo
             }
         }
 
+        /// <summary>
+        /// A route fence's page in a window of its own, on a view of the waypoints that the tests
+        /// click, with the first waypoints (latitude, longitude, ...) added by clicks.
+        /// </summary>
+        private Control RouteFencePage(GeoFenceRouteData route, out FormThread window, params double[] waypoints)
+        {
+            DispatchFileSettings settings = new DispatchFileSettings(settingsFile);
+            window = FormThread.Start(() =>
+            {
+                RouteRequestManager routes = new RouteRequestManagerNoFiltering();
+                Form form = new Form { ClientSize = new System.Drawing.Size(800, 900) };
+                form.Controls.Add(new SettingsEditor.UserControls.GeoFenceRouteEditorControl(settings.gpsSettings, routes, route) { Dock = DockStyle.Fill });
+                form.Disposed += (sender, e) => routes.Dispose();
+                return form;
+            });
+            FormThread opened = window;
+            windows.Add(opened);
+            opened.WaitLoaded();
+            Control page = opened.Invoke(() => opened.Form.Controls[0]);
+            View(opened, page, 39.30, -84.46, 12);
+            for (int i = 0; i < waypoints.Length; i += 2)
+                Click(opened, page, MouseButtons.Left, waypoints[i], waypoints[i + 1]);
+            return page;
+        }
+
+        /// <summary>
+        /// The route's legs by their ends ("lat,lng lat,lng"), a lone waypoint by its one point.
+        /// </summary>
+        private static string[] Legs(GeoFenceRouteData route)
+        {
+            Func<PointDoubleData, string> point = p => Math.Round(p.x, 2) + "," + Math.Round(p.y, 2);
+            return route.RouteSegmentsCopy.Select(r => r.Points.Count == 1 ? point(r.FirstPoint) : point(r.FirstPoint) + " " + point(r.LastPoint)).ToArray();
+        }
+
+        [Fact]
+        public void RemovingARouteFencesInnerWaypointJoinsItsNeighbours()
+        {
+            GeoFenceRouteData route = new GeoFenceRouteData();
+            Control page = RouteFencePage(route, out FormThread window, 39.30, -84.52, 39.32, -84.49, 39.30, -84.46, 39.32, -84.43);
+            Click(window, page, MouseButtons.Right, 39.30, -84.46);
+            Assert.Equal(new[] { "39.3,-84.52 39.32,-84.49", "39.32,-84.49 39.32,-84.43" }, Legs(route));
+            // The handles match the legs again: the last one moves the end of the last leg.
+            Click(window, page, MouseButtons.Left, 39.32, -84.43, 39.28, -84.43);
+            Assert.Equal(new[] { "39.3,-84.52 39.32,-84.49", "39.32,-84.49 39.28,-84.43" }, Legs(route));
+        }
+
+        [Fact]
+        public void ARouteFenceBroughtDownToOneWaypointKeepsItAsItsFirstClickDoes()
+        {
+            GeoFenceRouteData route = new GeoFenceRouteData();
+            Control page = RouteFencePage(route, out FormThread window, 39.30, -84.52, 39.32, -84.49);
+            Click(window, page, MouseButtons.Right, 39.30, -84.52);
+            Assert.Equal(new[] { "39.32,-84.49" }, Legs(route));
+            // The lone waypoint is dragged, and a new one makes a leg from it.
+            Click(window, page, MouseButtons.Left, 39.32, -84.49, 39.28, -84.46);
+            Assert.Equal(new[] { "39.28,-84.46" }, Legs(route));
+            Click(window, page, MouseButtons.Left, 39.30, -84.43);
+            Assert.Equal(new[] { "39.28,-84.46 39.3,-84.43" }, Legs(route));
+            // Both ends removed, nothing is left.
+            Click(window, page, MouseButtons.Right, 39.30, -84.43);
+            Click(window, page, MouseButtons.Right, 39.28, -84.46);
+            Assert.Empty(Legs(route));
+        }
+
         private static GMap.NET.WindowsForms.GMapControl Map(Control page)
         {
             return ((global::GPSDisplay.GPSMapControl)page.Controls.Find("map", true)[0]).Map;

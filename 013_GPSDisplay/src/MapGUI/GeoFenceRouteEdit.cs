@@ -133,7 +133,11 @@ namespace GPSDisplay.MapGUI
             int index = vertexHandles.IndexOf(v);
             List<RouteData> routes = GeoFenceRouteData.RouteSegmentsCopy;
 
-            if (index == 0)
+            if (vertexHandles.Count == 1)
+            {
+                SetLoneWaypoint(point);
+            }
+            else if (index == 0)
             {
                 PointDoubleData secondPoint = GeoFenceRouteData.RouteSegmentsCopy[0].LastPoint;
                 List<PointDoubleData> points = new List<PointDoubleData>(new PointDoubleData[] { new PointDoubleData(point.Lat, point.Lng), secondPoint });
@@ -180,7 +184,11 @@ namespace GPSDisplay.MapGUI
             List<RouteData> routes = GeoFenceRouteData.RouteSegmentsCopy;
             int index = vertexHandles.IndexOf(v);
 
-            if (index == 0)
+            if (vertexHandles.Count == 1)
+            {
+                SetLoneWaypoint(point);
+            }
+            else if (index == 0)
             {
                 PointDoubleData secondPoint = routes[0].LastPoint;
                 // The end point is copied, so the new segment does not share the old one's point
@@ -312,15 +320,29 @@ namespace GPSDisplay.MapGUI
         }
 
         /// <summary>
-        /// Removing an end handle drops the single segment it touches. Removing an inner handle
-        /// drops the two segments that meet at it, and their pending requests are cancelled first.
+        /// A route of one waypoint holds it as a one-point placeholder segment, as AddPoint makes
+        /// it.
+        /// </summary>
+        private void SetLoneWaypoint(PointLatLng point)
+        {
+            GeoFenceRouteData.RouteSegmentsCopy = new List<RouteData> { new RouteData(new List<PointLatLng> { point }) };
+        }
+
+        /// <summary>
+        /// Removing an end handle drops the single segment it touches; of a single segment, the
+        /// other end stays as a lone waypoint. Removing an inner handle replaces the two segments
+        /// that meet at it with one, and their pending requests are cancelled first.
         /// </summary>
         public void RemovePoint(IRenderable vertex)
         {
             VertexHandle destinationVertex = (VertexHandle)vertex;
             List<RouteData> routes = GeoFenceRouteData.RouteSegmentsCopy;
             int index = vertexHandles.IndexOf(destinationVertex);
-            if (index == 0)
+            if (vertexHandles.Count == 2)
+            {
+                SetLoneWaypoint(vertexHandles[1 - index].Position);
+            }
+            else if (index == 0)
             {
                 GeoFenceRouteData.RemoveRouteSegment(0);
             }
@@ -340,6 +362,7 @@ namespace GPSDisplay.MapGUI
                 PointDoubleData lastPoint = secondSegment.LastPoint;
                 RouteData combined = new RouteData(new List<PointDoubleData>(new PointDoubleData[] { firstPoint, lastPoint }));
                 routes[index - 1] = combined;
+                routes.RemoveAt(index);
                 RequestRoute(new PointLatLng(firstPoint.x, firstPoint.y), new PointLatLng(lastPoint.x, lastPoint.y), combined);
                 //Ensure the datapoints are updated for the origin route.
                 GeoFenceRouteData.RouteSegmentsCopy = routes;
