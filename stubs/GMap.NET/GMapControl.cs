@@ -151,6 +151,28 @@ namespace GMap.NET.WindowsForms
             Zoom = z;
         }
 
+        /// <summary>
+        /// Repaints the map. Its owners ask for it from other threads too (a route service answers
+        /// on its own), and the double buffer may be touched on the window's thread alone, so such
+        /// a call is posted to it.
+        /// </summary>
+        public new void Invalidate()
+        {
+            if (!InvokeRequired)
+            {
+                base.Invalidate();
+                return;
+            }
+            try
+            {
+                BeginInvoke(new MethodInvoker(base.Invalidate));
+            }
+            catch (InvalidOperationException)
+            {
+                // The window has gone: nothing is left to paint.
+            }
+        }
+
         private void Redraw()
         {
             if (!HoldInvalidation)
