@@ -212,6 +212,7 @@ namespace DispatchCore
 
         public void Dispose()
         {
+            this.cleanupTimer.Dispose();
             this.CloseAllStreams();
         }
 

@@ -248,7 +248,7 @@ namespace SelvoRix
 
         /// <summary>
         /// The GPS tracking; the geofence conditions of the one that is set come through
-        /// OnGeofenceConditionMet and OnGeofenceConditionFinished.
+        /// OnGeofenceConditionMet and OnGeofenceConditionFinished. The one it replaces ends.
         /// </summary>
         public IGPSControl GPSController
         {
@@ -259,6 +259,8 @@ namespace SelvoRix
                 {
                     gpsController.OnGeofenceConditionMet -= GPSController_OnGeofenceConditionMet;
                     gpsController.OnGeofenceConditionFinished -= GPSController_OnGeofenceConditionFinished;
+                    if (gpsController != value)
+                        (gpsController as IDisposable)?.Dispose();
                 }
                 gpsController = value;
                 if (gpsController != null)
