@@ -16,7 +16,7 @@ namespace Tests.SelvoRix
     {
         private static readonly TimeSpan Wait = TimeSpan.FromSeconds(30);
         private readonly GatewayStandIn gateway = new GatewayStandIn("--password secret", GatewayConnectionTests.Subscribers);
-        private readonly DispatchController controller;
+        private DispatchController controller;
         private readonly DispatchFileSettings settings;
         private readonly MailHost mail;
         private readonly string root = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "calls-" + Guid.NewGuid().ToString("N"));
@@ -126,6 +126,21 @@ namespace Tests.SelvoRix
             Assert.False(call.IsFeatureEnabled());
             ActionException refused = Assert.Throws<ActionException>(() => call.MouseDown(PTTSource.Other));
             Assert.Equal("No channel is selected or enabled at this time.", refused.Message);
+
+            // Started again, a text action to the gateway of subscriber 101 can run once that
+            // gateway's subscriber list has come, after its connection; its buttons are told then.
+            ActionControlSettings text = new ActionControlSettings { UID = 8, Name = "Text Engine 1", Function = WizardControlFunction.TextMessage };
+            text.TextSettings.User.SelectedUserMode = WizardSelectUserMode.StaticUser;
+            text.TextSettings.User.StaticUser = new UserFileSettings { Id = 101, Type = UserTypeFileSettings.DigitalPrivate };
+            text.TextSettings.Gateways.SelectedGatewayMode = WizardSelectGatewayMode.AssignedToUser;
+            settings.Actions.ActionList = settings.Actions.ActionList.Concat(new[] { text }).ToArray();
+            controller.Dispose();
+            controller = new DispatchController(settings, GatewayConnectionTests.Licence(1));
+            ActionActivator texting = controller.GetAction(8);
+            bool enabled = false;
+            texting.OnStateChanged += change => enabled = texting.IsFeatureEnabled();
+            gateway.Start();
+            Assert.True(FormThread.Until(() => enabled, Wait));
         }
     
         [Fact]

@@ -14,7 +14,7 @@ namespace SelvoRix
 
         /// <summary>
         /// Raised when what the action can do may have changed, as when another subscriber is
-        /// selected or a gateway connection comes or goes.
+        /// selected, a gateway connection comes or goes, or a gateway's subscriber list arrives.
         /// </summary>
         public event OnActionActivatorStateChangeDel OnStateChanged;
 

@@ -59,7 +59,7 @@ namespace SelvoRix
         public event OnClientListRemoveClientDel OnClientListRemoveClient;
 
         /// <summary>
-        /// A gateway connection came (its login was answered) or went.
+        /// A gateway connection came (its login was answered) or went, or its subscriber list arrived.
         /// </summary>
         public event System.Action<TurboVUi_Gateway_Client> OnClientConnectionChanged;
 
@@ -749,8 +749,8 @@ namespace SelvoRix
         }
 
         /// <summary>
-        /// Only the voice, telemetry and text functions are gated by the licence. No action, or
-        /// any other function, is allowed.
+        /// Only the voice, telemetry and text functions are gated by the licence. A missing action
+        /// (an action id with no matching action), or any other function, is allowed.
         /// </summary>
         public static bool IsActionLicensed(ActionControlSettings action, DispatchLicenseSettings license)
         {
@@ -967,6 +967,7 @@ namespace SelvoRix
                 }
             }
             gatewaySubscriberList.SetGatewaySubscribers(client, subscribers);
+            OnClientConnectionChanged?.Invoke(client);
         }
 
         private void client_OnDisconnect(TurboVUi_Gateway_Client client)
