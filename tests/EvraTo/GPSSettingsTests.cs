@@ -189,11 +189,15 @@ namespace Tests.EvraTo
             // The lone waypoint is dragged, and a new one makes a leg from it.
             Click(window, page, MouseButtons.Left, 39.32, -84.49, 39.28, -84.46);
             Assert.Equal(new[] { "39.28,-84.46" }, Legs(route));
+            // Opened again, it has its one handle still.
+            page = RouteFencePage(route, out window);
+            Click(window, page, MouseButtons.Left, 39.28, -84.46, 39.26, -84.46);
+            Assert.Equal(new[] { "39.26,-84.46" }, Legs(route));
             Click(window, page, MouseButtons.Left, 39.30, -84.43);
-            Assert.Equal(new[] { "39.28,-84.46 39.3,-84.43" }, Legs(route));
+            Assert.Equal(new[] { "39.26,-84.46 39.3,-84.43" }, Legs(route));
             // Both ends removed, nothing is left.
             Click(window, page, MouseButtons.Right, 39.30, -84.43);
-            Click(window, page, MouseButtons.Right, 39.28, -84.46);
+            Click(window, page, MouseButtons.Right, 39.26, -84.46);
             Assert.Empty(Legs(route));
         }
 

@@ -75,13 +75,14 @@ namespace GPSDisplay.MapGUI
             //Get all route segments, populate edit points at first point for every segment.
             List<RouteData> routeSegments = GeoFenceRouteData.RouteSegmentsCopy;
             // Example: 3 segments give handles at the starts of segments 0, 1 and 2, plus the end
-            // of segment 2, so 4 handles. With no segments there are no handles.
+            // of segment 2, so 4 handles. With no segments there are no handles, and the one-point
+            // placeholder of a lone waypoint gets its one handle, as AddPoint gives it.
             for (int i = 0; i < routeSegments.Count; i++)
             {
                 RouteData r = routeSegments[i];
                 VertexHandle edit = new VertexHandle(Map, new PointLatLng(r.FirstPoint.x, r.FirstPoint.y));
                 vertexHandles.Add(edit);
-                if (i == (routeSegments.Count - 1))
+                if (i == (routeSegments.Count - 1) && r.Points.Count > 1)
                 {
                     //Last segment, create the final edit point.
                     VertexHandle finalHandle = new VertexHandle(Map, new PointLatLng(r.LastPoint.x, r.LastPoint.y));
