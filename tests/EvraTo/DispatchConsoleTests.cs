@@ -342,7 +342,7 @@ namespace Tests.EvraTo
                 new PointDoubleData(39.10, -84.52), new PointDoubleData(39.10, -84.50),
                 new PointDoubleData(39.12, -84.50), new PointDoubleData(39.12, -84.52)
             }) { isAreaName = true };
-            depot.FenceConditionData = new List<FenceConditionFileSettings> { new FenceConditionFileSettings(0, new User[0], "inside", FenceType.HIT_TEST, HitTestType.INSIDE) };
+            depot.FenceConditionData = new List<FenceConditionFileSettings> { new FenceConditionFileSettings(0, new User[0], null, FenceType.HIT_TEST, HitTestType.INSIDE) };
             settings.gpsSettings.geoFences = new[] { depot };
             DispatchController controller = new DispatchController(settings, NoLicense());
             FormThread window = Open(controller, settings);
@@ -351,14 +351,14 @@ namespace Tests.EvraTo
             global::GPSHandler.DefaultGPSControl gps = (global::GPSHandler.DefaultGPSControl)controller.GPSController;
             Assert.Equal("Depot", gps.Geocoder.LocationToAddress(global::GPSHandler.GeocodeAccuracyHint.Fast, new global::GPSHandler.Location(39.11, -84.51)).City);
 
-            // A met fence condition is listed until it is finished.
+            // A met fence condition is listed, by its generated name, until it is finished.
             User car = new User(101, "Car 1") { isMototrboRadio = true };
             DateTime start = DateTime.UtcNow;
             Func<string[]> rows = () => window.Invoke(() => ((System.Windows.Forms.ListBox)Field<FenceConditionDockingPanel>(window.Form, "fenceConditionDockingPanel").Controls.Find("conditionList", true)[0]).Items.Cast<string>().ToArray());
             gps.UpdateUserLocation(car, start, 39.00f, -84.51f, 30, true);
             gps.UpdateUserLocation(car, start.AddSeconds(30), 39.11f, -84.51f, 30, true);
             Assert.True(FormThread.Until(() => rows().Length == 1, Wait));
-            Assert.EndsWith("Depot: inside  Car 1", rows()[0]);
+            Assert.EndsWith("Depot: Inside  Car 1", rows()[0]);
             gps.UpdateUserLocation(car, start.AddSeconds(60), 39.00f, -84.51f, 30, true);
             Assert.True(FormThread.Until(() => rows().Length == 0, Wait));
         }

@@ -15,9 +15,11 @@ namespace SelvoRix
     {
         private readonly System.Windows.Forms.ListBox conditionList = new System.Windows.Forms.ListBox { Name = "conditionList", Dock = DockStyle.Fill, IntegralHeight = false };
         private readonly Dictionary<string, string> rows = new Dictionary<string, string>();
+        private readonly DispatchController controller;
 
         public FenceConditionDockingPanel(DispatchController controller)
         {
+            this.controller = controller;
             Text = "Fence Conditions";
             UniqueName = "FenceConditions";
             Controls.Add(conditionList);
@@ -27,7 +29,8 @@ namespace SelvoRix
 
         private void AddItem(FenceConditionState state)
         {
-            string condition = string.IsNullOrEmpty(state.FenceCondition.userDefinedName) ? state.FenceCondition.fenceType.ToString() : state.FenceCondition.userDefinedName;
+            // The condition's own name, or else the name generated in the GPS settings' units.
+            string condition = state.FenceCondition.GetName(controller.GPSController.DistanceConversion.OutputUnits);
             rows[state.UniqueID] = state.ConditionMetAt.ToLocalTime().ToString("HH:mm:ss") + "  " + state.FenceLogic.Fence.Name + ": " + condition
                 + "  " + string.Join(", ", (state.Users ?? new TurboVUi.User[0]).Select(u => u.ToDisplayString()));
             ShowItems();
