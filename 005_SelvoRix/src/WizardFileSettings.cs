@@ -41,9 +41,7 @@ namespace SelvoRix
         PButton,
         RadioCheck,
         GpsUpdate,
-        ReportProblem,
-        // Licensed by the voice option.
-        VoiceMessage
+        ReportProblem
     }
 
     /**********************************************************************************************************/

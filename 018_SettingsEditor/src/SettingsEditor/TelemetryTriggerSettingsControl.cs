@@ -134,14 +134,14 @@ namespace SettingsEditor
         }
 
         /// <summary>
-        /// Only VoiceMessage and AdvantechIo depend on a license option. Every other function is
-        /// always allowed.
+        /// Only AudioCall (the voice option) and Telemetry (the telemetry option) depend on a
+        /// license option. Every other function is always allowed.
         /// </summary>
         private bool IsActionLicensed(ActionControlSettings action)
         {
             switch (action.Function)
             {
-                case WizardControlFunction.VoiceMessage:
+                case WizardControlFunction.AudioCall:
                     if (_license.VoiceOption == false) return false;
                     break;
 
