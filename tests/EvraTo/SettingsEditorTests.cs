@@ -111,8 +111,7 @@ namespace Tests.EvraTo
             Assert.True(settings.settings.HideMinMaxCloseButtons);
             Assert.True(controller.HistoryLoggingEnabled);
             Assert.Equal(history, controller.DBHistoryPath);
-            ClickMenu(window, "saveToolStripMenuItem");
-            Assert.True(FormThread.Until(() => File.Exists(settingsFile), Wait));
+            window.Invoke(() => { Field<ToolStripMenuItem>(window.Form, "saveToolStripMenuItem").PerformClick(); return 0; });
             DispatchFileSettings saved = new DispatchFileSettings(settingsFile);
             saved.LoadSettings();
             Assert.Equal(new[] { "Default", "Alice", "New User" }, saved.settings.DispatchUsers);
