@@ -189,23 +189,17 @@ namespace Tests
         }
 
         /// <summary>
-        /// Waits for a message box with this caption, presses its button with this text, and waits
-        /// for the box to close, so that the window under it takes clicks again.
+        /// Waits for a message box with this caption and presses its button with this text.
         /// </summary>
         public bool Answer(string caption, string button, TimeSpan timeout)
         {
-            ManualResetEvent boxClosed = new ManualResetEvent(false);
             return Until(() => Invoke(() =>
             {
                 Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != form && f.Text == caption && f.Visible);
                 Button pressed = box?.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == button);
-                if (pressed != null)
-                {
-                    box.FormClosed += (s, e) => boxClosed.Set();
-                    pressed.PerformClick();
-                }
+                pressed?.PerformClick();
                 return pressed != null;
-            }), timeout) && boxClosed.WaitOne(timeout);
+            }), timeout);
         }
 
         public bool WaitClosed(TimeSpan timeout)

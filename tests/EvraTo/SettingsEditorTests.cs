@@ -169,7 +169,9 @@ namespace Tests.EvraTo
 
             cancel();
             Assert.True(window.Answer("Cancel", "Cancel", Wait));
-            Assert.False(window.Invoke(() => dialog.IsDisposed));
+            // The question's Cancel calls the close off, and the dialog's result goes back to None
+            // once the question has returned; only then does the dialog take the next click.
+            Assert.True(FormThread.Until(() => window.Invoke(() => !dialog.IsDisposed && dialog.DialogResult == DialogResult.None), Wait));
             cancel();
             Assert.True(window.Answer("Cancel", "OK", Wait));
             Assert.True(FormThread.Until(() => window.Invoke(() => dialog.IsDisposed), Wait));

@@ -38,6 +38,8 @@ namespace Tests.EvraTo
                 window.Form.BeginInvoke(new Action(() => ((Button)page.Controls.Find("btnDetectModuleType", true)[0]).PerformClick()));
                 // The page starts on the first module type; the module says it is another.
                 Assert.True(window.Answer("Model Changed", "OK", Wait));
+                // The page takes the model once the message has returned.
+                Assert.True(FormThread.Until(() => window.Invoke(() => page.Controls.Find("cmbModuleType", true)[0].Text == "Adam6051"), Wait));
 
                 // An action that pulses output 1 high for half a second.
                 Control actions = ShowNode(window, dialog, "Actions");
