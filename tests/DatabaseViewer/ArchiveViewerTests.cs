@@ -235,6 +235,8 @@ namespace Tests.DatabaseViewer
 
             window.Form.BeginInvoke(new Action(() => Call(window.Form, "itm_Click", goneItem, EventArgs.Empty)));
             Assert.True(window.Answer("Missing Directory", "Yes", Wait));
+            // The item goes once the question has returned.
+            Assert.True(FormThread.Until(() => OnForm(f => Field<KryptonRibbon>(f, "kryptonRibbon1").RibbonAppButton.AppButtonRecentDocs.Count) == 1, Wait));
             window.Form.BeginInvoke(new Action(() => Call(window.Form, "itm_Click", archiveItem, EventArgs.Empty)));
             Assert.True(FormThread.Until(() => OnForm(f => f.Text) == "Archive Viewer - " + archive, Wait));
             DBManager opened = OnForm(f => f.DatabaseManager);
