@@ -85,7 +85,10 @@ namespace Caching
 				hashNum[idxKey] = num;
 				result.ID = num;
 				result.TimeStamp = DateTime.Now.TimeOfDay.TotalSeconds;
-				tcktList.Add(result);
+				lock(tcktList.SyncRoot)
+				{
+					tcktList.Add(result);
+				}
 			}
 			return result;
 		}
@@ -318,10 +321,13 @@ namespace Caching
 		public Array Clear()
 		{
 			Array items = null;
-			items = ToArray();
 			lock(typeof(TicketStore))
 			{
-				tcktList.Clear();
+				lock(tcktList.SyncRoot)
+				{
+					items = ToArray();
+					tcktList.Clear();
+				}
 				hashNum[idxKey] = 0;
 			}
 			return items;
@@ -378,6 +384,10 @@ namespace Caching
 							// overwritten in the returned copy with the ID 0 placeholder.
 							temp.SetValue(one, i);
 						}
+					}
+					else
+					{
+						temp.SetValue(one, i);
 					}
 				}				
 			}
