@@ -765,21 +765,32 @@ namespace DBManagerLib
                                     this.offlineBuffer.RemoveLast();
                                 }
                             }
+                            transactionObjects.Clear();
                         }
                     }
                 }
                 try
                 {
-                    // Commits the last partial batch. Errors here are ignored, so those rows may
-                    // be lost without a log entry.
+                    // Commits the last partial batch. Errors here are logged and those rows are
+                    // buffered for retry.
                     if (lastHandle != null)
                     {
                         lastHandle.EndTransaction();
 
                     }
                 }
-                catch (Exception)
+                catch (Exception e)
                 {
+                    FileLog.Error("Database Error: " + e.ToString());
+                    foreach (DBObject wrapperVal in transactionObjects)
+                    {
+                        this.offlineBuffer.AddFirst(wrapperVal);
+                        if (this.offlineBuffer.Count > OFFLINE_BUFFER_SIZE)
+                        {
+                            this.offlineBuffer.RemoveLast();
+                        }
+                    }
+                    transactionObjects.Clear();
                 }
 
                 // Skipped if anything above throws outside the per-record catches, which would
