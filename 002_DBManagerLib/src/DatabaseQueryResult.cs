@@ -19,6 +19,7 @@ namespace DBManagerLib
         private DBManager manager;
         private SQLiteDatabaseQuery query;
         private int totalRecordsFound;
+        private int totalPagesCounted;
         /// <summary>
         /// Only queryCompleteLock gets an initializer here; PageLock is assigned in the
         /// constructor.
@@ -115,7 +116,7 @@ namespace DBManagerLib
         {
             int totalRecords = (int)dbFile.Count;
             //Initial page count is found by looking at the end time, since we are sorting backwards
-            int pageCount = PageCount;
+            int pageCount = totalPagesCounted;
             while (!cancelQuery)
             {
                 DatabaseOffsetInfo info = dbFile.QueryDatabaseCount(query, manager);
@@ -127,6 +128,7 @@ namespace DBManagerLib
 
                 totalRecordsFound += info.RecordsFound;
                 pageCount++;
+                totalPagesCounted = pageCount;
 
                 //Add a new DatabasePage at the current info
                 AddPageFromInfo(dayOfFile, pageCount, totalRecords, info);
@@ -292,7 +294,10 @@ namespace DBManagerLib
         /// <returns>Returns a <see cref="DatabasePageInfo"/> object, containing records, the day those records were from, and the size of the page</returns>
         public DatabasePageInfo GetPage(int pageIndex, List<long> primaryKeyList)
         {
-            return pageCollection.GetPage(pageIndex, primaryKeyList);
+            lock (PageLock)
+            {
+                return pageCollection.GetPage(pageIndex, primaryKeyList);
+            }
         }
 
         /// <summary>
@@ -302,7 +307,10 @@ namespace DBManagerLib
         /// <returns>Returns a <see cref="DatabasePageInfo"/> object, containing records, the day those records were from, and the size of the page</returns>
         public DatabasePageInfo GetPage(int pageIndex)
         {
-            return pageCollection.GetPage(pageIndex, null);
+            lock (PageLock)
+            {
+                return pageCollection.GetPage(pageIndex, null);
+            }
         }
     }
     
