@@ -154,6 +154,7 @@ namespace DBManagerLib
                     catch (ThreadAbortException)
                     {
                         //Query Aborted
+                        Thread.ResetAbort();
                     }
                     catch (Exception e)
                     {
