@@ -50,6 +50,11 @@ namespace DBManagerLib
         /// </summary>
         private readonly object QUEUE_LOCK = new object();
 
+        /// <summary>
+        /// Guards LRU and every use of a connection taken from it.
+        /// </summary>
+        private readonly object DB_LOCK = new object();
+
         private int watcherBufferSize;
 
         private string logPath;
@@ -166,6 +171,7 @@ namespace DBManagerLib
                     }
                 }
 
+                lock (DB_LOCK)
                 if (allFiles != null)
                 {
                     // Folders that already have a database are only touched when SYNCH_EXISTING is
@@ -315,6 +321,7 @@ namespace DBManagerLib
         {
             if (directoryPath != null && directoryPath != "")
             {
+                lock (DB_LOCK)
                 try
                 {
                     string path = Path.Combine(directoryPath, DATABASE_NAME);
@@ -495,16 +502,17 @@ namespace DBManagerLib
                     // A tick with no queued changes recreates the watcher. This is also how the
                     // first watcher gets created.
                     bool reInitWatcher = queue.Keys.Count == 0;   // Re-Initialize the watcher since it is likely freezing up.
+                    lock (DB_LOCK)
                     foreach (FileUpdate fileUpdate in queue.Values)
                     {
                         if (fileUpdate.Path != null)
                         {
                             string fileDir = Path.GetDirectoryName(fileUpdate.Path);
 
-                            // Only Created and Changed events are written; Deleted events are
-                            // queued but leave the row and its size in the database.
+                            // Created and Changed events write the row; Deleted events remove it.
                             if (fileUpdate.ChangeType == WatcherChangeTypes.Created ||
-                                fileUpdate.ChangeType == WatcherChangeTypes.Changed)
+                                fileUpdate.ChangeType == WatcherChangeTypes.Changed ||
+                                fileUpdate.ChangeType == WatcherChangeTypes.Deleted)
                             {
 
                                 SQLiteConnection connection = GetConnection(fileDir);
@@ -566,6 +574,12 @@ namespace DBManagerLib
         /// </summary>
         private void UpdateDatabase(SQLiteConnection c, FileUpdate update)
         {
+            if (update.ChangeType == WatcherChangeTypes.Deleted)
+            {
+                RemoveDBEntry(Path.GetFileName(update.Path), c);
+                return;
+            }
+
             FileInfo file = new FileInfo(update.Path);
             long length = 0;
             string name = null;
@@ -616,6 +630,18 @@ namespace DBManagerLib
             cmd.CommandText = sql;
             cmd.Parameters.AddWithValue("@name", filename);
             cmd.Parameters.AddWithValue("@size", length);
+
+            cmd.ExecuteNonQuery();
+        }
+
+        private void RemoveDBEntry(string filename, SQLiteConnection c)
+        {
+            string sql = "DELETE FROM FILES where [Name]=@name;";
+
+            SQLiteCommand cmd = (SQLiteCommand)c.CreateCommand();
+
+            cmd.CommandText = sql;
+            cmd.Parameters.AddWithValue("@name", filename);
 
             cmd.ExecuteNonQuery();
         }
