@@ -34,7 +34,8 @@ namespace DBManagerLib
             int minCount = Math.Min(array.Length, file.sizeData.Length);
             for (int i = 0; i < minCount; ++i)
             {
-                add(file.sizeData[i]);
+                if (file.sizeData[i] != null)
+                    add(file.sizeData[i]);
             }
         }
 
@@ -42,9 +43,9 @@ namespace DBManagerLib
         {
             if (driveFile != null)
             {
-                // The ring array is saved as-is, so its order on disk is slot order, not time
-                // order.
-                driveFile.sizeData = array;
+                // The ring array is saved starting at the oldest slot, so its order on disk is
+                // time order.
+                driveFile.sizeData = array.Skip(writeIndex).Concat(array.Take(writeIndex)).ToArray();
                 driveFile.SaveSettings();
             }
             else
