@@ -161,9 +161,8 @@ namespace DBManagerLib
         {
             get
             {
-                // The average loss per sample is multiplied by the interval in days, not divided
-                // by it.
-                return sizeData.ChangeInFreeSpace * this.timer.Interval.TotalDays;
+                // The average loss per sample is divided by the interval in days.
+                return sizeData.ChangeInFreeSpace / this.timer.Interval.TotalDays;
             }
         }
 
