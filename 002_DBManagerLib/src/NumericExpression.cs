@@ -21,7 +21,7 @@ namespace DBManagerLib
         /// <param name="operand1"></param>
         /// <param name="op"></param>
         /// <param name="operand2Double"></param>
-        public NumericExpression(string operand1, NumberCompare op, double operand2Double) : this(operand1,op, operand2Double.ToString())
+        public NumericExpression(string operand1, NumberCompare op, double operand2Double) : this(operand1,op, operand2Double.ToString(System.Globalization.CultureInfo.InvariantCulture))
         {
         }
 
