@@ -560,7 +560,7 @@ namespace DBManagerLib
                     object val = getValue(reader, queryPath);
                     // A char stored as an empty string or NULL becomes '\0', because strVal[0]
                     // further down would throw on an empty string.
-                    if (fieldInfo.FieldType == typeof(char) && string.IsNullOrEmpty((string)val))
+                    if (fieldInfo.FieldType == typeof(char) && string.IsNullOrEmpty(val is DBNull ? null : val?.ToString()))
                     {
                         val = "\0";
                     }
@@ -1206,8 +1206,14 @@ namespace DBManagerLib
             // The rebuild runs inside one transaction. StartTransaction issues a plain BEGIN, so
             // this must not be called while another transaction is open.
             StartTransaction();
-            new SQLiteCommand(sqlstring, connection).ExecuteNonQuery();
-            EndTransaction();
+            try
+            {
+                new SQLiteCommand(sqlstring, connection).ExecuteNonQuery();
+            }
+            finally
+            {
+                EndTransaction();
+            }
         }
         
         public void FixNotesTable()
