@@ -59,7 +59,7 @@ namespace SelvoRix
                 audioStreamCounter = (ushort)((audioStreamCounter+1) % 65535);  // prevent overflow
                 // Each ID is saved as it is issued, so numbering continues after a restart instead
                 // of repeating from the start.
-                regKeyAppRoot.SetValue("ServerAudioStreamCounter", audioStreamCounter);
+                regKeyAppRoot?.SetValue("ServerAudioStreamCounter", audioStreamCounter);
                 return audioStreamCounter;
             }
         }
