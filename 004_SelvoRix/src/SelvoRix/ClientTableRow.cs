@@ -249,8 +249,8 @@ namespace SelvoRix
             else
             {
                 hostnameCell.Text ="";
-                // Unlike the hostname branch, this one reads Client without a null check.
-                ipAddressCell.Text = this.ClientStatus.Client.Host.ToString();               
+                // Without a client yet, the configured address is shown.
+                ipAddressCell.Text = (this.ClientStatus.Client != null) ? this.ClientStatus.Client.Host.ToString() : conDef.ToString();               
             }
         }       
     }
