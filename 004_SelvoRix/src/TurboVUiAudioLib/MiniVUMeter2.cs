@@ -336,6 +336,12 @@ namespace TurboVUiAudioLib
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                updateTimer.Stop();
+                updateTimer.Dispose();
+                StopRec();
+            }
             if (disposing && components != null)
             {
                 components.Dispose();
