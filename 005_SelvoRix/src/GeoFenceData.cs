@@ -171,10 +171,9 @@ namespace SelvoRix
         {
             if (condition == null) { throw new ArgumentNullException("Fence condition cannot be null."); }
 
-            // The lock is taken on the current array instance, which is then replaced. A caller
-            // that arrives after the swap locks on a different object, and the setter takes no
-            // lock at all.
-            lock (this.fenceConditionData)
+            // The lock is taken on this fence, so adds and removes are serialised. The setter
+            // takes no lock at all.
+            lock (this)
             {
                 var tmp = new List<FenceConditionFileSettings>(fenceConditionData);
                 tmp.Add(condition);
@@ -190,7 +189,7 @@ namespace SelvoRix
         {
             if (condition == null) { return false; }
 
-            lock (this.fenceConditionData)
+            lock (this)
             {
                 var tmp = new List<FenceConditionFileSettings>(this.fenceConditionData);
                 // List.Remove uses Equals, and this type does not override it, so only the same
@@ -227,12 +226,12 @@ namespace SelvoRix
         public override object Clone()
         {
             // The field arrays are shared with the original rather than rebuilt; the base Clone
-            // copies them. isAreaName is not copied here, so the clone takes the constructor
-            // default.
+            // copies them.
             var copy = new GeoFenceRouteData() 
             { 
                 name = this.name,
                 isVisible = this.isVisible,
+                isAreaName = this.isAreaName,
                 displayName = this.displayName,
                 color = this.color,
                 pointAry = this.pointAry,
