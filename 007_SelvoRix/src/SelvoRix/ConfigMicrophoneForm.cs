@@ -99,6 +99,11 @@ namespace SelvoRix
             }
             catch (Exception)
             {
+                isLoading = false;
+                if (cboMicrophone.Items.Count == 0)
+                {
+                    _noMicrophonesAvailable = true;
+                }
             }
         }
 
@@ -171,7 +176,7 @@ namespace SelvoRix
             }
 
             bool match = false;
-            if (waveInDevice != null)
+            if (waveInDevice != null && new MicrophoneDevicesHelper().matchWaveInDevice(waveInDevice.Name) != null)
             {
                 SetCurrentDevice(waveInDevice);
                 match = true;
