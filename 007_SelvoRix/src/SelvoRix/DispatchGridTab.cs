@@ -220,6 +220,9 @@ namespace SelvoRix
 
         public void Dispose()
         {
+            flashTimer.Stop();
+            flashTimer.Tick -= FlashTimer_Tick;
+            flashTimer.Dispose();
             GC.SuppressFinalize(this);
             base.Dispose();
         }
