@@ -25,8 +25,7 @@ namespace SelvoRix
         MaptitudeReverseGeocode geocoder;
 
         /// <summary>
-        /// Null until the probe reaches a result; it also stays null when the probe returns early
-        /// or throws.
+        /// Null until the probe reaches a result; it also stays null when the probe returns early.
         /// </summary>
         private bool? maptitudeValid = null;
         public bool? MaptitudeValid
@@ -96,16 +95,17 @@ namespace SelvoRix
                     return;
                 }
 
-                // The geocoder is assigned before Init runs, so a caller may see a geocoder that
-                // is not ready yet, which ReadySuccess reports as null.
-                geocoder = new MaptitudeReverseGeocode();
-                if (geocoder == null)
+                // The geocoder is assigned only after Init has run, so a caller never sees one
+                // that is still initialising.
+                MaptitudeReverseGeocode probe = new MaptitudeReverseGeocode();
+                if (probe == null)
                 {
                     FileLog.Error("geocoder is null, exiting");
                     return;
                 }
                 FileLog.Error("geocoder created");
-                geocoder.Init();
+                probe.Init();
+                geocoder = probe;
                 FileLog.Error("ready, Geocoder success = " + geocoder.ReadyToReverseGeocode.ToString());
 
                 if (geocoder.ReadyToReverseGeocode)
@@ -135,9 +135,10 @@ namespace SelvoRix
             }
             catch (Exception ex)
             {                
-                // An exception leaves MaptitudeValid at null and may leave a half-initialised
-                // geocoder in place.
+                // An exception clears the geocoder and marks Maptitude as not valid.
                 FileLog.Error("Error in MaptitudeInitializer, exception= " + ex.Message + ", calling zero results");
+                geocoder = null;
+                MaptitudeValid = false;
             }
             finally
             {
