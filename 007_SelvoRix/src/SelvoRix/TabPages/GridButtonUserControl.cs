@@ -408,6 +408,13 @@ namespace SelvoRix.TabPages
 			{
 				components.Dispose();
 			}
+			if (disposing && dispatchController != null)
+			{
+				dispatchController.DispatchUserList.OnStatusChange -= DispatchUserList_OnStatusChange;
+				dispatchController.DispatchUserList.OnStatusesChange -= DispatchUserList_OnStatusesChange;
+				dispatchController.MissedCallManager.OnListItemChange -= MissedCallManager_OnListItemChange;
+				dispatchController.OnDispatchHistoryEventV2 -= DispatchController_OnDispatchHistoryEventV2;
+			}
 			base.Dispose(disposing);
 		}
 
