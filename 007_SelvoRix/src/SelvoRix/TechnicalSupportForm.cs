@@ -38,7 +38,7 @@ namespace SelvoRix
 
         private void LoadData()
         {
-            // These empty arrays are always overwritten by the Deserialize results below.
+            // These empty arrays are overwritten by the Deserialize results below unless a response cannot be parsed.
             WebLinkItem[] WebLinkItemsDispatchDocumentation = new WebLinkItem[0];
             WebLinkItem[] WebLinkItemsDispatchFaqs = new WebLinkItem[0];
             WebLinkItem[] WebLinkItemsRemoteSupport = new WebLinkItem[0];
@@ -51,13 +51,13 @@ namespace SelvoRix
 
 
             JavaScriptSerializer js1 = new JavaScriptSerializer();
-            WebLinkItemsDispatchDocumentation = js1.Deserialize<WebLinkItem[]>(DispatchDocumentationJson);
+            try { WebLinkItemsDispatchDocumentation = js1.Deserialize<WebLinkItem[]>(DispatchDocumentationJson); } catch (Exception) { }
 
             JavaScriptSerializer js2 = new JavaScriptSerializer();
-            WebLinkItemsDispatchFaqs = js2.Deserialize<WebLinkItem[]>(DispatchFaqsJson);
+            try { WebLinkItemsDispatchFaqs = js2.Deserialize<WebLinkItem[]>(DispatchFaqsJson); } catch (Exception) { }
 
             JavaScriptSerializer js3 = new JavaScriptSerializer();
-            WebLinkItemsRemoteSupport = js3.Deserialize<WebLinkItem[]>(RemoteSupportJson);
+            try { WebLinkItemsRemoteSupport = js3.Deserialize<WebLinkItem[]>(RemoteSupportJson); } catch (Exception) { }
 
 
 
