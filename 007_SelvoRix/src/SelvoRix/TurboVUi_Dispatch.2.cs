@@ -93,7 +93,7 @@ namespace SelvoRix
             // Without the GPS option no map exists to refresh, and one is never created here.
             if (dispatchController.GetLicense().GPSOption)
             {
-                if (mapViewer != null)
+                if (mapViewer != null && !mapViewer.IsDisposed)
                 {
                     mapViewer.DispatchControl = new DefaultDispatchControl(dispatchController);
                     mapViewer.LoadOverlays();
