@@ -360,13 +360,13 @@ namespace MultiLanguageSupportLib
         }
 
         /// <summary>
-        /// A missing Dispose throws from the finalizer thread, so owners must always dispose this
+        /// A missing Dispose is reported from the finalizer, so owners should always dispose this
         /// object.
         /// </summary>
         ~MultiLanguageSupport()
         {
             if (!this.isDisposed)
-                throw new Exception("MultiLanguageSupport should be disposed!");
+                Console.WriteLine("MultiLanguageSupport should be disposed!");
         }
     }
     
