@@ -55,6 +55,7 @@ namespace MaptitudeReverseGeocoder
 		public MaptitudeAddress ReverseGeocode(double lat, double lng)
 		{
 			MaptitudeAddress maptitudeAddress = new MaptitudeAddress();
+			this.HasException = false;
 			// Any failure is recorded in HasException/LastException and the method still returns
 			// an address object, possibly with fields left unset, so callers must check those
 			// flags.
