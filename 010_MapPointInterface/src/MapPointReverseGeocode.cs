@@ -17,6 +17,7 @@ namespace MapPointInterface
         MapPoint.Application app;
         MapRegion mapRegion;
         private bool _isInitialized = false;
+        private bool _ownsApp = false;
         /// <summary>
         /// Static, so it counts failed launches across all instances.
         /// </summary>
@@ -58,7 +59,7 @@ namespace MapPointInterface
 
             try
             {
-                if (app != null)
+                if (app != null && _ownsApp)
                 {
                     // Marked saved so quitting does not ask to save the map that lookups have
                     // recentred.
@@ -129,6 +130,7 @@ namespace MapPointInterface
                     if (app != null)
                     {
                         success = true;
+                        _ownsApp = true;
                         return app;
                     }
                 }
