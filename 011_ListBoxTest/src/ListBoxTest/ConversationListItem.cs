@@ -202,7 +202,7 @@ namespace ListBoxTest
             result.Height += (int)(headerSize.Height + messageSize.Height + footerSize.Height);
             result.Height += FramePadding.Top + FramePadding.Bottom;
             result.Height += SpacingBetweenContent * 2; // spacing after header and before footer
-            result.Height += Padding.Top + Padding.Bottom;
+            result.Height += Padding.Bottom;
 
             // The button row and its extra spacing count only when buttons exist.
             if (!buttonsSize.IsEmpty)
@@ -363,7 +363,7 @@ namespace ListBoxTest
                     headerX = bounds.X + Padding.Left;
                     messageX = bounds.X + Padding.Left;
                     footerTextX = bounds.X + Padding.Left;
-                    textBounds = new Rectangle(messageX + FramePadding.Left - Padding.Left, (int)(frameY + FramePadding.Top), (int)messageSize.Width + 1, (int)messageSize.Height + 1);
+                    textBounds = new Rectangle(messageX + FramePadding.Left, (int)(frameY + FramePadding.Top), (int)messageSize.Width + 1, (int)messageSize.Height + 1);
                     break;
                 case TextMessageAlignment.Right:
                     int right = bounds.X + bounds.Width - Padding.Right;
