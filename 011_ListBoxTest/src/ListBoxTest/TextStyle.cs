@@ -58,7 +58,7 @@ namespace ListBoxTest
                 {
                     this.lastAlpha = value;
                     // Color.FromArgb throws for values outside 0 to 255.
-                    this.cachedBrush = new SolidBrush(Color.FromArgb(lastAlpha, this.color));
+                    this.cachedBrush = new SolidBrush(lastAlpha < 0 ? this.color : Color.FromArgb(lastAlpha, this.color));
                 }
             }
         }
