@@ -739,7 +739,7 @@ namespace DatabaseViewer
 		{
 			if (e.KeyCode == Keys.Return)
 			{
-				Search();
+				btnSearch_Click(sender, e);
 			}
 		}
 		#endregion
