@@ -315,7 +315,7 @@ namespace DatabaseViewer
                     {
                         if (selectedRecordsFilter.TryGetValue(i, out selectedPrimaryKeysFilter))
                         {
-                            if (selectedPrimaryKeysFilter.Count == 0)
+                            if (selectedPrimaryKeysFilter == null || selectedPrimaryKeysFilter.Count == 0)
                             {
                                 shouldExportPage = false;
                             }
@@ -473,11 +473,11 @@ namespace DatabaseViewer
 
                 if (textWriter != null)
                 {
-                    writer.WriteHeader(textWriter);
                     List<DBObject> modelList = info.Records;
                     IEnumerable<HistoryEventWrapper> enumerableList = DBObjectToHistoryEventWrapper(modelList);
                     try
                     {
+                        writer.WriteHeader(textWriter);
                         writer.WriteData(textWriter, enumerableList);
                     }
                     catch (Exception ex)
