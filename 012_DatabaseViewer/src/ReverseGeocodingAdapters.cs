@@ -419,7 +419,7 @@ namespace DatabaseViewer
                 // MaptitudeValid stays null.
                 if (MaptitudeReverseGeocode.MaptitudeInitFailureCount == 0)
                 {
-                    geocoder = new MaptitudeReverseGeocode();
+                    MaptitudeReverseGeocode geocoder = new MaptitudeReverseGeocode();
                     
                     if (geocoder == null)
                     {
@@ -433,6 +433,7 @@ namespace DatabaseViewer
                         if (geocoder.ReadyToReverseGeocode == true)
                         {
                             FileLog.Debug("DBViewer Maptitude Initialized.");
+                            this.geocoder = geocoder;
                             MaptitudeValid = true;
                         }
                         else
