@@ -139,6 +139,8 @@ namespace GPSDisplay
         {
             // The pool lives as long as the form and is released when it closes.
             threadPool.Dispose();
+            gpsStatusManager.OnStatusChanged -= gpsStatusManager_OnStatusChanged;
+            visibilityManager.OnGPSVisibilityChanged -= visibilityManager_OnGPSVisibilityChanged;
         }
 
 		private void OnAddressToPointFinished(TaskResult item)
@@ -174,8 +176,8 @@ namespace GPSDisplay
 		private void OnPointToAddressResolved(TaskResult item)
 		{
 			UIHandler.Instance.Invoke(new MethodInvoker(() => { loadingCircle1.Visible = false; }));
-			// PointToAddressTask turns a GeocodingException into an empty Address, not null, so
-			// only other failures reach the message box.
+			// PointToAddressTask turns a GeocodingException into a null Address, so it reaches
+			// the message box like other failures.
 			Address address = null;
 			try
 			{
@@ -870,7 +872,7 @@ namespace GPSDisplay
 				}
 				catch (GeocodingException)
 				{
-					Address = new Address();
+					Address = null;
 				}
 			}
 		}
