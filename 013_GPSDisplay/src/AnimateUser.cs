@@ -66,6 +66,8 @@ namespace GPSDisplay
             {
                 lock(userlock)
                 {
+                    if (data != null)
+                        data.UserMarker.IsVisible = true;
                     data = value;
                     elapsedAnimateTime = 0;
                     timer.Enabled = true;
