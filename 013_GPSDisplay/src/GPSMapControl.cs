@@ -2323,13 +2323,13 @@ namespace GPSDisplay
                 else
                 {
                     GPSUserGUIData data = this.GetGUIDataFor(this.SelectedUser);
-                    // Copy and Street View are enabled only with a visible selected user, which
-                    // GetClipboardText and StreetViewButton_Click rely on.
+                    // Copy and Street View are enabled only with a visible selected user that has
+                    // a position, which GetClipboardText and StreetViewButton_Click rely on.
                     if (data != null && this.visibilityManager.IsVisible(data.GPSUser.User))
                     {
-                        this.gpsSubscriberStatus.CopyButton.Enabled = true;
-                        this.gpsSubscriberStatus.StreetViewButton.Enabled = true;
                         TimestampGPSPoint point = data.GPSUser.MostRecentPoint;
+                        this.gpsSubscriberStatus.CopyButton.Enabled = point != null;
+                        this.gpsSubscriberStatus.StreetViewButton.Enabled = point != null;
                         if (point != null)
                         {
                             // The explicit cast throws if the state is another type. A null state
