@@ -140,6 +140,7 @@ namespace GPSDisplay
         /// </summary>
         private void Timer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
+            bool ownsUpdate = false;
             try
             {
                 var gps = GPSController;
@@ -150,8 +151,13 @@ namespace GPSDisplay
                 if (gps == null)
                     return;
 
-                if (isUpdating)
-                    return;
+                lock (timer)
+                {
+                    if (isUpdating)
+                        return;
+                    isUpdating = true;
+                    ownsUpdate = true;
+                }
 
                 if (needsDataUpdate)
                 {
@@ -169,7 +175,8 @@ namespace GPSDisplay
             }
             finally
             {
-                isUpdating = false;
+                if (ownsUpdate)
+                    isUpdating = false;
             }
         }
 
