@@ -137,8 +137,8 @@ namespace GPSDisplay.MapGUI
             {
                 // The PointLatLng constructor takes latitude first, so Top and Left are passed in
                 // that order.
-                this.topLeft = new PointLatLng(value.Left, value.Top);
-                this.bottomRight = new PointLatLng(value.Right, value.Bottom);
+                this.topLeft = new PointLatLng(value.Top, value.Left);
+                this.bottomRight = new PointLatLng(value.Bottom, value.Right);
             }
         }
 
@@ -244,6 +244,7 @@ namespace GPSDisplay.MapGUI
                     // Example: stored width 200 drawn at 100 gives scale 0.5, so size 20*0.5 = 10;
                     // drawn at 400 gives 40, clamped to 30.
                     int fontSize = (int)(Math.Min(maxFontSize, Math.Max(minFontSize, normalFontSize * scale)));
+                    NameFont.Dispose();
                     NameFont = new Font(FontFamily.GenericSansSerif, fontSize, FontStyle.Regular);
 
                     // A corner radius of 1000 is far larger than any label box, giving fully
@@ -253,6 +254,7 @@ namespace GPSDisplay.MapGUI
                     g.FillPath(Brushes.White, path);
 
                     g.DrawPath(fontBorderPen, path);
+                    path.Dispose();
 
                     var test = g.AccurateMeasureString(Name, NameFont);
 
