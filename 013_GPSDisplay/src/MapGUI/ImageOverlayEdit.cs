@@ -147,8 +147,8 @@ namespace GPSDisplay.MapGUI
                 double latDif = vertices[0].Position.Lat - vertices[1].Position.Lat;
                 double lonDif = vertices[0].Position.Lng - vertices[1].Position.Lng;
 
-                vertices[0].Position = new PointLatLng(newPoint.Lat - latDif / 2.0, newPoint.Lng - lonDif / 2.0);
-                vertices[1].Position = new PointLatLng(newPoint.Lat + latDif / 2.0, newPoint.Lng + lonDif / 2.0);
+                vertices[0].Position = new PointLatLng(newPoint.Lat + latDif / 2.0, newPoint.Lng + lonDif / 2.0);
+                vertices[1].Position = new PointLatLng(newPoint.Lat - latDif / 2.0, newPoint.Lng - lonDif / 2.0);
                 this.Position = newPoint;
             }
         }
