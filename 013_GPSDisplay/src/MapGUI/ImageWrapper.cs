@@ -53,7 +53,8 @@ namespace GPSDisplay.MapGUI
             imageAttributes.SetColorMatrix(matrix, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
 
             //These set the matrix
-            this.OriginalImage = bitmap;
+            if (bitmap != null)
+                this.OriginalImage = bitmap;
             this.Opacity = opacity;
             // Sets the draw size from the original size. Example: 200 by 100 at scale 0.5 gives
             // 100 by 50.
