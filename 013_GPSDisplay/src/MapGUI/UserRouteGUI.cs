@@ -35,7 +35,7 @@ namespace GPSDisplay.MapGUI
             // next bounds read or render.
             map.OnMapDrag += new MapDrag(Map_OnMapDrag);
             map.OnMapZoomChanged += new MapZoomChanged(Map_OnMapZoomChanged);
-            this.isDirty = false;
+            this.isDirty = true;
         }
 
         public void MarkDirty()
@@ -147,6 +147,7 @@ namespace GPSDisplay.MapGUI
             set
             {
                 this.strokeWidth = value;
+                this.PathPen.Width = (float)value;
             }
         }
 
