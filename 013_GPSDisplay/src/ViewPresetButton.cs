@@ -88,7 +88,7 @@ namespace GPSDisplay
             {
                 // Only a value found in Presets is kept. Anything else, including a placemarker,
                 // clears the selection and blanks the button text.
-                selectedPreset = Presets.FirstOrDefault(p => p.Equals(value));
+                selectedPreset = Presets == null ? null : Presets.FirstOrDefault(p => p.Equals(value));
 
                 
                 if( selectedPreset == null)
@@ -140,7 +140,7 @@ namespace GPSDisplay
             this.mapContextMenu.Items.Clear();
             var itms = new KryptonContextMenuItems();
 
-            foreach (var preset in presets)
+            foreach (var preset in presets ?? new GPSViewPreset[0])
             {
                 var itm = new GPSViewItem(preset);
                 itms.Items.Add(itm);
@@ -148,7 +148,7 @@ namespace GPSDisplay
             }
 
             // The separator is added only when both presets and placemarkers are present.
-            if (placemarkers.Count > 0 && presets.Length > 0 ) //Split Presets by placemarkers
+            if (placemarkers.Count > 0 && presets != null && presets.Length > 0 ) //Split Presets by placemarkers
             {
                 itms.Items.Add(new KryptonContextMenuSeparator());
             }
@@ -167,7 +167,7 @@ namespace GPSDisplay
             }
 
             // A selection no longer in either list is cleared.
-            if(!placemarkers.Contains(selectedPreset) && !presets.Contains(selectedPreset) )
+            if(!placemarkers.Contains(selectedPreset) && (presets == null || !presets.Contains(selectedPreset)) )
             {
                 this.SelectedPreset = null;
             }
