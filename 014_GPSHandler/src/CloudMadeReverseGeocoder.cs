@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Net;
 using System.Xml;
 using GMap.NET;
@@ -51,7 +52,7 @@ namespace GPSHandler
          // If not specified, the default limit is 10.
          "limit=" + MaxResultsToReturn.ToString() + "&" +
          //the search
-         "q=[latitude=" + lat.ToString() + "]" + "[longitude=" + lon.ToString() + "]";
+         "q=[latitude=" + lat.ToString(CultureInfo.InvariantCulture) + "]" + "[longitude=" + lon.ToString(CultureInfo.InvariantCulture) + "]";
       }
 
       private string DataSource
@@ -181,9 +182,9 @@ namespace GPSHandler
          {
             try
             {
-               // Double.Parse uses the current culture, so a "45.5" value can fail on
-               // comma-decimal systems and fall back to the default.
-               return Double.Parse(node.FirstChild.Value);
+               // The server sends dot-decimal values, so they are parsed with the invariant
+               // culture.
+               return Double.Parse(node.FirstChild.Value, CultureInfo.InvariantCulture);
             }
             catch
             {
@@ -270,9 +271,13 @@ namespace GPSHandler
             throw new GeocodingException("Failed to contact server.", e);
          }
 
-         // Takes the first result; an empty places list makes the indexer throw instead of
-         // returning null.
-         return ParseAddressFrom(result)[0];
+         // Takes the first result; an empty places list is reported as a GeocodingException.
+         var addresses = ParseAddressFrom(result);
+         if (addresses.Count == 0)
+         {
+            throw new GeocodingException("No address found for the location.");
+         }
+         return addresses[0];
       }
 
       public Address AddressToLocation(Address address, ref bool addressHasChanged)
