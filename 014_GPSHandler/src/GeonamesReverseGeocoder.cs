@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Net;
 using System.Xml;
 using GMap.NET;
@@ -38,9 +39,9 @@ namespace GPSHandler
       {
          string serviceRequest = Server + serviceName + "?";
          // Coordinates are rounded to four decimals, about 11 m of latitude; for example 40.712776
-         // becomes 40.7128. The format uses the current culture for the decimal separator.
-         string latLng = "lat=" + string.Format("{0:0.0000}", lat) + "&";
-         latLng += "lng=" + string.Format("{0:0.0000}", lng) + "&";
+         // becomes 40.7128. The format uses the invariant culture for the decimal separator.
+         string latLng = "lat=" + string.Format(CultureInfo.InvariantCulture, "{0:0.0000}", lat) + "&";
+         latLng += "lng=" + string.Format(CultureInfo.InvariantCulture, "{0:0.0000}", lng) + "&";
          // The username is appended last and is required by the service on every request.
          string username = "username=" + UserName;
 
@@ -93,7 +94,7 @@ namespace GPSHandler
          {
             try
             {
-               return double.Parse(node.FirstChild.Value);
+               return double.Parse(node.FirstChild.Value, CultureInfo.InvariantCulture);
             }
             catch
             {
