@@ -157,10 +157,7 @@ namespace GPSHandler
 
             foreach (var markerFence in removedPlacemarkers)
             {
-                if (this.geofenceManager.Remove(markerFence.Geofence))
-                {
-                    this.FirePlacemarkerRemoved(markerFence);
-                }
+                this.geofenceManager.Remove(markerFence.Geofence);
                 geoFenceRemoveCount++;
             }
 
