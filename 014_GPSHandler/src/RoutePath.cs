@@ -332,9 +332,9 @@ namespace GPSHandler
                     DateTime? startTime = routesegment.RouteBeganDateTime;
                     DateTime? endTime = routesegment.RouteEndDateTime;
 
-                    if (i == 0 && startTime != null && startTime > time)
+                    if (startTime != null && startTime > time)
                     {
-                        return 0;
+                        return i;
                     }
 
                     if (i == routeSegments.Count - 1 && endTime != null && endTime <= time)
@@ -365,6 +365,7 @@ namespace GPSHandler
             List<GPSRoute> fireRoutes = new List<GPSRoute>();
 
             GPSRoute resolvedRoute = null;
+            GPSRoute replacedRoute = null;
 
             lock (routeSegments)
             {
@@ -375,7 +376,7 @@ namespace GPSHandler
                 }
                 else
                 {
-                    int previousRouteIndex = GetPreviousRouteIndex((DateTime)value.RouteEndDateTime);
+                    int previousRouteIndex = value.RouteEndDateTime == null ? routeSegments.Count : GetPreviousRouteIndex((DateTime)value.RouteEndDateTime);
                     if (previousRouteIndex >= routeSegments.Count)
                     {
                         routeSegments.Add(value);
@@ -385,6 +386,7 @@ namespace GPSHandler
                     {
                         GPSRoute destRoute = routeSegments[previousRouteIndex];
                         routeSegments.RemoveAt(previousRouteIndex);
+                        replacedRoute = destRoute;
 
                         resolvedRoute = new GPSRoute(new List<TimestampGPSPoint>(new TimestampGPSPoint[]
                         {
@@ -400,6 +402,11 @@ namespace GPSHandler
                          fireRoutes.Add(resolvedRoute);
                     }
                 }
+            }
+
+            if (replacedRoute != null && OnGPSRouteRemoved != null)
+            {
+                OnGPSRouteRemoved(this, replacedRoute);
             }
 
             // Added events fire outside the lock, the new segment before the bridge.
