@@ -319,6 +319,10 @@ namespace GPSHandler
                             returnRoute = route;
                         }
                     }
+                    else
+                    {
+                        returnRoute = new MapRoute(new PointLatLng[] { request.Start.Point, request.End.Point }, "");
+                    }
                 }
                 else
                 {
