@@ -66,7 +66,7 @@ namespace GPSHandler
                 var p = converter(pnt.Point);
                 if (p.X < left)
                 {
-                    left = p.X + 50;
+                    left = p.X - 50;
                 }
                 if (p.Y > top)
                 {
