@@ -26,7 +26,7 @@ namespace Selravel.GUI
 
 		public FillStyle(Brush brush)
 		{
-			if (brush == null) this.brush= new SolidBrush(Color.Black);
+			if (brush == null) { color = Color.Black; this.brush= new SolidBrush(color); }
 			else
 			{
 				this.brush			= brush;
