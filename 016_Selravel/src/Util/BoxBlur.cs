@@ -172,30 +172,35 @@ namespace Selravel.Util
         {
             // The window runs from x-halfsize to x+halfsize. For size 5 that is x-2 through x+2.
             int halfsize = size / 2;
+            int window = 2 * halfsize + 1;
             Bitmap bitmapSrc = new Bitmap(input.Width, input.Height);
+            Bitmap bitmapTmp = new Bitmap(input.Width, input.Height);
             FastBitmap src = new FastBitmap(input);
+            FastBitmap tmp = new FastBitmap(bitmapTmp);
             FastBitmap dst = new FastBitmap(bitmapSrc);
-            // Both bitmaps stay locked across both passes and are unlocked only after the last
+            // All bitmaps stay locked across both passes and are unlocked only after the last
             // SetPixel.
             src.LockImage();
+            tmp.LockImage();
             dst.LockImage();
 
             float totalA = 0, totalR = 0, totalG = 0, totalB = 0;
             Color? outed = null;
 
-            for (int i = 0; i < halfsize + 1; i++)
-            {
-                Color c = src.GetPixel(i, 0);
-                totalR += c.R;
-                totalB += c.B;
-                totalG += c.G;
-                totalA += c.A;
-            }
             for (int y = 0; y < input.Height; y++)
             {
                 // Clear the pending pixel so the last pixel of the previous row is not subtracted
                 // from this row.
                 outed = null;
+                totalA = totalR = totalG = totalB = 0;
+                for (int i = 0; i < halfsize; i++)
+                {
+                    Color c = src.GetPixel(i, y);
+                    totalR += c.R;
+                    totalB += c.B;
+                    totalG += c.G;
+                    totalA += c.A;
+                }
                 for (int x = 0; x < input.Width; x++)
                 {
                     // Subtract the pixel that left the window on the previous step. This keeps
@@ -208,7 +213,7 @@ namespace Selravel.Util
                         totalB -= outed.Value.B;
                     }
                     // Pixels past the right edge add nothing, but the sum is still divided by
-                    // size, so the right border fades.
+                    // the full window width, so the right border fades.
                     if (x + halfsize < input.Width)
                     { // check bound
                         Color c = src.GetPixel(x + halfsize, y);
@@ -228,7 +233,7 @@ namespace Selravel.Util
                     {
                         outed = null;
                     }
-                    dst.SetPixel(x, y, Color.FromArgb((byte)(totalA / size), (byte)(totalR / size), (byte)(totalG / size), (byte)(totalB / size)));
+                    tmp.SetPixel(x, y, Color.FromArgb((byte)(totalA / window), (byte)(totalR / window), (byte)(totalG / window), (byte)(totalB / window)));
                 }
             }
 
@@ -239,6 +244,15 @@ namespace Selravel.Util
             for (int x = 0; x < input.Width; x++)
             {
                 outed = null;
+                totalA = totalR = totalG = totalB = 0;
+                for (int i = 0; i < halfsize; i++)
+                {
+                    Color c = tmp.GetPixel(x, i);
+                    totalR += c.R;
+                    totalB += c.B;
+                    totalG += c.G;
+                    totalA += c.A;
+                }
                 for (int y = 0; y < input.Height; y++)
                 {
                     if (outed != null)
@@ -250,7 +264,7 @@ namespace Selravel.Util
                     }
                     if (y + halfsize < input.Height)
                     { // check bound
-                        Color c = src.GetPixel(x, y + halfsize);
+                        Color c = tmp.GetPixel(x, y + halfsize);
                         totalA += c.A;
                         totalR += c.R;
                         totalG += c.G;
@@ -259,17 +273,19 @@ namespace Selravel.Util
 
                     if (y - halfsize > -1)
                     {
-                        outed = src.GetPixel(x, y - halfsize);
+                        outed = tmp.GetPixel(x, y - halfsize);
                     }
                     else
                     {
                         outed = null;
                     }
-                    dst.SetPixel(x, y, Color.FromArgb((byte)(totalA / size), (byte)(totalR / size), (byte)(totalG / size), (byte)(totalB / size)));
+                    dst.SetPixel(x, y, Color.FromArgb((byte)(totalA / window), (byte)(totalR / window), (byte)(totalG / window), (byte)(totalB / window)));
                 }
             }
             src.UnlockImage();
+            tmp.UnlockImage();
             dst.UnlockImage();
+            bitmapTmp.Dispose();
             return bitmapSrc;
         }
 
