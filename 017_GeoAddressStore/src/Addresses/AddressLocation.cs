@@ -57,8 +57,8 @@ namespace GeoAddressStore.Addresses
                 string[] values = csvLine.Split(',');
                 // Column 2 is longitude and column 3 is latitude, the reverse of the usual "lat,
                 // lng" order.
-                double wrkLongitude = Convert.ToDouble(values[2]);
-                double wrkLatitude = Convert.ToDouble(values[3]);
+                double wrkLongitude = Convert.ToDouble(values[2], CultureInfo.InvariantCulture);
+                double wrkLatitude = Convert.ToDouble(values[3], CultureInfo.InvariantCulture);
                 wrkAddress.Longitude = wrkLongitude;
                 wrkAddress.Latitude = wrkLatitude;
                 wrkAddress.StreetNumber = values[4];
