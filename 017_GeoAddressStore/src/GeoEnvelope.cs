@@ -44,9 +44,9 @@ namespace GeoAddressStore
         public bool OverlapsRegion(GeoEnvelope otherEnvelope)
         {
             bool returnVal = false;
-            // Corner tests catch overlap only when a corner of one box lies inside the other. For
-            // a cross shape, e.g. lat 0–10/lng 4–6 against lat 4–6/lng 0–10, this returns false.
-            if (this.ContainsCoordinate(otherEnvelope.NW) || this.ContainsCoordinate(otherEnvelope.NE) || this.ContainsCoordinate(otherEnvelope.SW) || this.ContainsCoordinate(otherEnvelope.SE))
+            // Bounds are compared per axis, inclusive on edges. For a cross shape, e.g.
+            // lat 0–10/lng 4–6 against lat 4–6/lng 0–10, this returns true.
+            if (this.MinLatitude <= otherEnvelope.MaxLatitude && otherEnvelope.MinLatitude <= this.MaxLatitude && this.MinLongitude <= otherEnvelope.MaxLongitude && otherEnvelope.MinLongitude <= this.MaxLongitude)
             {
                 returnVal = true;
             }
