@@ -345,8 +345,8 @@ namespace GeoAddressStore
         }
 
         /// <summary>
-        /// Reports true only when the new client's cluster state already reads Connected. Any
-        /// exception, including a timeout after 2 seconds, gives false.
+        /// Pings the server first, then reports true only when the client's cluster state reads
+        /// Connected. Any exception, including a timeout after 2 seconds, gives false.
         /// </summary>
         public static bool IsMongoDbInstalled(string mongoDbHost, int mongoDbPort)
         {
@@ -354,6 +354,7 @@ namespace GeoAddressStore
             try
             {
                 var mongoServer = new MongoClient(new MongoClientSettings { ConnectTimeout = TimeSpan.FromMilliseconds(2000), ServerSelectionTimeout = TimeSpan.FromMilliseconds(2000) , Server = new MongoServerAddress(mongoDbHost, mongoDbPort) } );
+                mongoServer.GetDatabase("admin").RunCommand<BsonDocument>("{ping:1}");
                 if (mongoServer.Cluster.Description.State == MongoDB.Driver.Core.Clusters.ClusterState.Connected)
                     isInstalled = true;
 
@@ -404,6 +405,7 @@ namespace GeoAddressStore
             try
             {
                 var mongoClient = new MongoClient(new MongoClientSettings { ConnectTimeout = TimeSpan.FromMilliseconds(2000), ServerSelectionTimeout = TimeSpan.FromMilliseconds(2000), Server = new MongoServerAddress(mongoDbHost, mongoDbPort) });
+                mongoClient.GetDatabase("admin").RunCommand<BsonDocument>("{ping:1}");
                 if (mongoClient.Cluster.Description.State == MongoDB.Driver.Core.Clusters.ClusterState.Connected)
                 {
                     using (var cursor = mongoClient.ListDatabaseNames())
