@@ -222,10 +222,9 @@ namespace GeoAddressStore.Parcels
                 {
                     ParcelLocation rs = getParcelLocationFromBsonDocument(bsonDoc);
 
-                    // getParcelLocationFromBsonDocument never returns null, so this check alone
-                    // does not guard against a missing geometry or address. Either one being null
-                    // throws below.
-                    if (rs != null)
+                    // getParcelLocationFromBsonDocument never returns null, so parcels with a
+                    // missing geometry or address are skipped here as well.
+                    if (rs != null && rs.ParcelMultiPolygon != null && rs.parcelAddress != null)
                     {
                         // geocode coordinates based on interiorCoordinate of PArcelMultiPolygon
                         GeoCoordinate pnt = rs.ParcelMultiPolygon.InteriorCoordinate;
