@@ -275,11 +275,12 @@ namespace SettingsEditor
         /// </summary>
         public void loadSettings()
         {
-            txtIPAddress.Text = settings.IPAddress;
-            if (settings.port != 502)
+            string endpointText = settings.IPAddress;
+            if (settings.Port != 502)
             {
-                txtIPAddress.Text += ":" + settings.Port;
+                endpointText += ":" + settings.Port;
             }
+            txtIPAddress.Text = endpointText;
 
             // Throws if the stored interval is outside the spinner's Minimum and Maximum.
             spnPollFrequency.Value = (decimal)settings.PollingFrequencySecs;
