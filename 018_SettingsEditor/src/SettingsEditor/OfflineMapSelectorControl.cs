@@ -89,6 +89,8 @@ namespace SettingsEditor
             // Overrides the designer's starting zoom of 2; the designer limits zoom to 2 through
             // 20.
             this.mapControl.Zoom = 4;
+
+            this.Settings = settings;
         }
 
         private void loadMapTypes()
