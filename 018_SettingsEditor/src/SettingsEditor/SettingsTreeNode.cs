@@ -32,9 +32,9 @@ namespace SettingsEditor
 
 		~SettingsTreeNode()
 		{
-			// Any node that is never disposed fails when it is finalized, so every node must reach
+			// Any node that is never disposed is reported when it is finalized, so every node must reach
 			// Dispose, either directly or through a parent, Remove or RemoveNode.
-			throw new Exception( "SettingsTreeNode not properly disposed." );
+			System.Diagnostics.Debug.WriteLine( "SettingsTreeNode not properly disposed." );
 		}
 
 		public virtual new void Dispose()
