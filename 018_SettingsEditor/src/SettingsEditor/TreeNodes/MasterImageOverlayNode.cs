@@ -37,8 +37,8 @@ namespace SettingsEditor.TreeNodes {
 			
 			// The default box spans one degree each side of the center: latitude 38.5 to 40.5 and
 			// longitude -99.35 to -97.35.
-			PointDoubleData nw = new PointDoubleData(lat-1, lon-1);
-			PointDoubleData se = new PointDoubleData(lat+1, lon+1);
+			PointDoubleData nw = new PointDoubleData(lat+1, lon-1);
+			PointDoubleData se = new PointDoubleData(lat-1, lon+1);
 			
 			return new ImageOverlayData("<No Image>", nw, se);
 		}
