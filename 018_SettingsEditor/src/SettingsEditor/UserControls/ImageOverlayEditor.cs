@@ -161,6 +161,7 @@ namespace SettingsEditor.UserControls
                     {
                         g.DrawImage(toReturn, 0, 0, toReturn.Width, toReturn.Height);
                     }
+                    toReturn.Dispose();
                     toReturn = bitmap;
                 }
                 catch (Exception e)
