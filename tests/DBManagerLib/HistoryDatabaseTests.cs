@@ -87,6 +87,26 @@ namespace Tests.DBManagerLib
         }
 
         [Fact]
+        public void PagesOfTheNextDayFollowADayOfMoreThanAHundredPages()
+        {
+            // One record a page: the query keeps the first day's pages up to the 101st, then one in
+            // ten, so its 103 pages end after the last one that it keeps.
+            for (int i = 0; i < 103; i++)
+                Write(Day1.AddMinutes(i), "day one " + i);
+            Write(Day1.AddDays(1).AddHours(1), "day two 0");
+            Write(Day1.AddDays(1).AddHours(2), "day two 1");
+            manager.FlushQueue();
+
+            SQLiteDatabaseQuery query = new SQLiteDatabaseQuery(Day1, Day1.AddDays(2), false, false, new string[0], null);
+            query.Limit = 1;
+            DatabaseQueryResult result;
+            List<string> found = RunQuery(query, out result);
+
+            // The second day's pages are numbered 104 and 105, after the first day's last one.
+            Assert.Equal(105, found.Count);
+        }
+
+        [Fact]
         public void RecordsOfOneMillisecondKeepTheirOrderAndTheQueryEnds()
         {
             // The day file's counter, which tells records of one millisecond apart, goes from seven
