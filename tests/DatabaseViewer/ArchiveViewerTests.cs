@@ -260,6 +260,18 @@ namespace Tests.DatabaseViewer
             Assert.False(OnForm(f => Field<KryptonRibbonGroupDateTimePicker>(f, "dateTimeStartDate").Enabled));
             PickInterval("CustomInterval");
             Assert.True(OnForm(f => Field<KryptonRibbonGroupDateTimePicker>(f, "dateTimeStartDate").Enabled));
+
+            // Enter in the search box searches as the button does, and a start after the end is refused.
+            OnForm(f =>
+            {
+                Field<KryptonRibbonGroupDateTimePicker>(f, "dateTimeStartDate").Value = Day1.AddDays(2).ToLocalTime().Date;
+                Field<KryptonRibbonGroupDateTimePicker>(f, "dateTimeStartTime").Value = Day1.AddDays(2).ToLocalTime();
+                Field<KryptonRibbonGroupDateTimePicker>(f, "dateTimeEndDate").Value = Day1.ToLocalTime().Date;
+                Field<KryptonRibbonGroupDateTimePicker>(f, "dateTimeEndTime").Value = Day1.ToLocalTime();
+                return 0;
+            });
+            window.Form.BeginInvoke(new Action(() => Call(window.Form, "txtSearch_KeyUp", null, new KeyEventArgs(Keys.Return))));
+            Assert.True(window.Answer("Invalid Time Range", "OK", Wait));
         }
 
         [Fact]
