@@ -3,8 +3,11 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Windows.Forms;
+using DispatchCore.UserManager;
 using GMap.NET;
 using GPSDisplay;
 using GPSDisplay.MapGUI;
@@ -150,6 +153,35 @@ namespace Tests.GPSDisplay
             {
                 runner.Close();
                 controller.Dispose();
+            }
+        }
+
+        [Fact]
+        public void AnAddressLookupThatTheGeocodingServerFailsSaysSo()
+        {
+            // A port of this machine that nothing listens on.
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            DefaultGPSControl control = new DefaultGPSControl(new GPSFileSettings(), new DispatchSubscriberList(new GatewaySubscriberList(true)),
+                new GeonamesReverseGeocoder { Server = "http://127.0.0.1:" + port + "/" }, dataDir);
+            FormThread runner = FormThread.Start(() =>
+            {
+                UIHandler.Instance.SetSynchronizationContextOnKnownUIThread();
+                return new AddressLookupForm(control.Geocoder, control.SubscriberGPSStatusManager, control.DistanceConversion, new SubscriberGPSVisibilityManager(new User[0]));
+            });
+            try
+            {
+                runner.WaitLoaded();
+                runner.Invoke(() => { ((AddressLookupForm)runner.Form).FindAddressForLocation(39.11, -84.51); return 0; });
+                Assert.True(runner.Answer("Address Lookup", "OK", TimeSpan.FromSeconds(10)), "the failed lookup was not reported");
+                Assert.Null(runner.Invoke(() => ((AddressLookupForm)runner.Form).AddressLocation));
+            }
+            finally
+            {
+                runner.Close();
+                control.Dispose();
             }
         }
     }
