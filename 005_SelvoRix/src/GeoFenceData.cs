@@ -559,39 +559,38 @@ namespace SelvoRix
         public string FormatTime(int milliseconds)
         {
             string time = "";
-            // Despite its name, this variable holds minutes: milliseconds / 1000 / 60. Every
-            // threshold below is in minutes; for example, 90061000 ms gives 1501.0167 minutes.
-            double seconds = ((double)milliseconds) / 1000.0 / 60;
+            // Every threshold below is in minutes; for example, 90061000 ms gives 1501.0167
+            // minutes.
+            double remainingMinutes = ((double)milliseconds) / 1000.0 / 60;
             string days = "", hours = "", minutes = "", secs = "";
-            // This is minutes per day (1440), not days in a minute.
-            int daysInAMinute = 24 * 60;
-            if (seconds >= daysInAMinute)
+            int minutesPerDay = 24 * 60;
+            if (remainingMinutes >= minutesPerDay)
             {
                 // Continuing the example, 1501.0167 minutes is 1 whole day, leaving 61.0167
                 // minutes.
-                int numDays = ((int)seconds) / (daysInAMinute);
-                seconds -= numDays * (24 * 60);
+                int numDays = ((int)remainingMinutes) / (minutesPerDay);
+                remainingMinutes -= numDays * minutesPerDay;
                 days = numDays.ToString() + "d";
             }
-            if (seconds >= 60)
+            if (remainingMinutes >= 60)
             {
                 // The 61.0167 minutes left after whole days become 1h, leaving 1.0167 minutes.
-                int hrs = ((int)seconds) / 60;
-                seconds -= hrs * 60;
+                int hrs = ((int)remainingMinutes) / 60;
+                remainingMinutes -= hrs * 60;
                 hours = hrs.ToString() + "h";
             }
-            int mins = (int)seconds;
+            int mins = (int)remainingMinutes;
             if (mins > 0)
             {
                 minutes = mins.ToString() + "m";
-                seconds -= mins;
+                remainingMinutes -= mins;
             }
-            if (seconds > 0)
+            if (remainingMinutes > 0)
             {
                 // The fractional minute is converted back to seconds and truncated: 0.0167 * 60
                 // gives 1s, so the full example formats as "1d 1h 1m 1s".
-                secs = ((int)(seconds * 60)).ToString() + "s";
-                seconds = 0;
+                secs = ((int)(remainingMinutes * 60)).ToString() + "s";
+                remainingMinutes = 0;
             }
             List<string> strs = new List<string>();
             if (!String.IsNullOrEmpty(days))
