@@ -132,9 +132,8 @@ namespace DBManagerLib
             Q.Push(info);
 
             bool updateExisting = (flags & SynchronizeFlags.SYNCH_EXISTING) == SynchronizeFlags.SYNCH_EXISTING;
-            // Despite its name, this is true when IGNORE_SUB_DIRS is NOT set; subfolders are only
-            // pushed when it is true.
-            bool ignoreSubdirs = !((flags & SynchronizeFlags.IGNORE_SUB_DIRS) == SynchronizeFlags.IGNORE_SUB_DIRS);
+            // True when IGNORE_SUB_DIRS is not set; subfolders are only pushed when it is true.
+            bool includeSubdirs = !((flags & SynchronizeFlags.IGNORE_SUB_DIRS) == SynchronizeFlags.IGNORE_SUB_DIRS);
             while (Q.Count > 0)
             {
                 info = Q.Pop();
@@ -151,7 +150,7 @@ namespace DBManagerLib
                     allFiles = info.GetFiles();
                     path = info.FullName;
 
-                    if (ignoreSubdirs)
+                    if (includeSubdirs)
                     {
                         directories = info.GetDirectories();
                     }
