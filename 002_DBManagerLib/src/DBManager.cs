@@ -755,17 +755,7 @@ namespace DBManagerLib
                                 dbOut = null;
                             }
 
-                            // Records go to the front of the buffer. Past 200 the tail is trimmed,
-                            // and the tail holds the oldest failures.
-                            foreach (DBObject wrapperVal in transactionObjects)
-                            {
-                                this.offlineBuffer.AddFirst(wrapperVal);
-                                if (this.offlineBuffer.Count > OFFLINE_BUFFER_SIZE)
-                                {
-                                    this.offlineBuffer.RemoveLast();
-                                }
-                            }
-                            transactionObjects.Clear();
+                            BufferForRetry(transactionObjects);
                         }
                     }
                 }
@@ -782,21 +772,30 @@ namespace DBManagerLib
                 catch (Exception e)
                 {
                     FileLog.Error("Database Error: " + e.ToString());
-                    foreach (DBObject wrapperVal in transactionObjects)
-                    {
-                        this.offlineBuffer.AddFirst(wrapperVal);
-                        if (this.offlineBuffer.Count > OFFLINE_BUFFER_SIZE)
-                        {
-                            this.offlineBuffer.RemoveLast();
-                        }
-                    }
-                    transactionObjects.Clear();
+                    BufferForRetry(transactionObjects);
                 }
 
                 // Skipped if anything above throws outside the per-record catches, which would
                 // leave every later flush waiting.
                 Monitor.Exit(this);
             }
+        }
+
+        /// <summary>
+        /// Records go to the front of the buffer. Past 200 the tail is trimmed, and the tail holds
+        /// the oldest failures. The list is emptied, so no record is buffered twice.
+        /// </summary>
+        private void BufferForRetry(List<DBObject> transactionObjects)
+        {
+            foreach (DBObject wrapperVal in transactionObjects)
+            {
+                this.offlineBuffer.AddFirst(wrapperVal);
+                if (this.offlineBuffer.Count > OFFLINE_BUFFER_SIZE)
+                {
+                    this.offlineBuffer.RemoveLast();
+                }
+            }
+            transactionObjects.Clear();
         }
 
 
