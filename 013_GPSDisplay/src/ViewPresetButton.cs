@@ -88,7 +88,7 @@ namespace GPSDisplay
             {
                 // Only a value found in Presets is kept. Anything else, including a placemarker,
                 // clears the selection and blanks the button text.
-                selectedPreset = Presets == null ? null : Presets.FirstOrDefault(p => p.Equals(value));
+                selectedPreset = Presets.FirstOrDefault(p => p.Equals(value));
 
                 
                 if( selectedPreset == null)
@@ -109,7 +109,8 @@ namespace GPSDisplay
 
             set
             {
-                presets = value;
+                // A null array is kept as an empty one, so the menu needs no null checks.
+                presets = value ?? new GPSViewPreset[0];
                 ReloadMenu();
                 // The first preset is selected by default. A null or empty array disables the
                 // whole control, after ReloadMenu may have enabled it.
@@ -140,7 +141,7 @@ namespace GPSDisplay
             this.mapContextMenu.Items.Clear();
             var itms = new KryptonContextMenuItems();
 
-            foreach (var preset in presets ?? new GPSViewPreset[0])
+            foreach (var preset in presets)
             {
                 var itm = new GPSViewItem(preset);
                 itms.Items.Add(itm);
@@ -148,7 +149,7 @@ namespace GPSDisplay
             }
 
             // The separator is added only when both presets and placemarkers are present.
-            if (placemarkers.Count > 0 && presets != null && presets.Length > 0 ) //Split Presets by placemarkers
+            if (placemarkers.Count > 0 && presets.Length > 0 ) //Split Presets by placemarkers
             {
                 itms.Items.Add(new KryptonContextMenuSeparator());
             }
@@ -167,7 +168,7 @@ namespace GPSDisplay
             }
 
             // A selection no longer in either list is cleared.
-            if(!placemarkers.Contains(selectedPreset) && (presets == null || !presets.Contains(selectedPreset)) )
+            if(!placemarkers.Contains(selectedPreset) && !presets.Contains(selectedPreset) )
             {
                 this.SelectedPreset = null;
             }
