@@ -12,14 +12,18 @@ namespace DBManagerLib
         SQLiteDatabaseQuery query;
         DBManager manager;
         List<DatabasePage> pages;
+        DateTime endTime;
+        string endTimeAppend;
 
         /// <summary>
         /// The query is copied so that paging can move its time window without touching the
-        /// caller's query.
+        /// caller's query. Its end is kept, so each search starts from the whole window again.
         /// </summary>
         public DatabasePageCollection(DBManager manager, SQLiteDatabaseQuery query)
         {
             this.query = new SQLiteDatabaseQuery(query);
+            this.endTime = query.EndTime;
+            this.endTimeAppend = query.EndTimeAppend;
             this.manager = manager;
             this.pages = new List<DatabasePage>();
         }
@@ -97,8 +101,9 @@ namespace DBManagerLib
         }
         /// <summary>
         /// Walks forward day by day from a cached page, counting records until the target page
-        /// index or the query end is reached. It changes query.Limit and the search window, and
-        /// leaves the window moved.
+        /// index or the query end is reached. A page does not run on into the next day, as the
+        /// query numbers them. It changes query.Limit and the search window, and leaves the window
+        /// moved.
         /// </summary>
         DatabasePage SearchForPageFrom(DatabasePage targetPage, int targetPageIndex)
         {
@@ -109,9 +114,9 @@ namespace DBManagerLib
             DateTime dayOfCheckedRecords = DateTime.SpecifyKind(tempPage.DateStart, DateTimeKind.Utc);
 
 
-            query.SetSearchTime(dayOfCheckedRecords, "00000000", query.EndTime, query.EndTimeAppend);
+            query.SetSearchTime(dayOfCheckedRecords, tempPage.DateStartAppend, endTime, endTimeAppend);
             var cachedLimit = query.Limit;
-            while (currentDay < query.EndTime && tempPage.PageIndex < targetPageIndex)
+            while (currentDay < query.EndTime && tempPage.PageIndex <= targetPageIndex)
             {
                 DBFileAccessor dbFile = manager.GetDBFile(currentDay);
                 // Limit is narrowed by what was already counted toward the current page, so each
@@ -128,22 +133,29 @@ namespace DBManagerLib
                     info = new DatabaseOffsetInfo(0, "", "");
                 }
 
+                // The target page is found once its day holds records of it; a page that starts
+                // at the end of its day lies in the next day.
+                if (tempPage.PageIndex == targetPageIndex && info.RecordsFound > 0)
+                {
+                    break;
+                }
+
                 foundEntriesSinceLastPage += info.RecordsFound;
                 query.Limit -= info.RecordsFound;
 
                 // A full page ends inside the current day, so the same day is searched again from
-                // the new page start. Otherwise the day is used up and the walk goes on to the
-                // next day.
+                // the newest record counted. Otherwise the day is used up and the walk goes on to
+                // the next day, where the next page starts, or this one when the day had none of it.
                 if (foundEntriesSinceLastPage == cachedLimit)
                 {
-                    tempPage = new DatabasePage(currentDay, tempPage.PageIndex + 1, query.StartTime, query.StartTimeAppend, (int)dbFile.Count);
+                    tempPage = new DatabasePage(currentDay, tempPage.PageIndex + 1, info.MaxTimestampUTC.Value, info.MaxTimestampAppend, (int)dbFile.Count);
                     foundEntriesSinceLastPage = 0;
                     query.Limit = cachedLimit;
-                    query.SetSearchTime(tempPage.DateStart, "00000000", query.EndTime, query.EndTimeAppend);
+                    query.SetSearchTime(tempPage.DateStart, tempPage.DateStartAppend, query.EndTime, query.EndTimeAppend);
                 }
                 else
                 {
-                    tempPage = new DatabasePage(currentDay, tempPage.PageIndex + 1, query.StartTime, query.StartTimeAppend, (int)dbFile.Count);
+                    tempPage = new DatabasePage(currentDay.AddDays(1), tempPage.PageIndex + (info.RecordsFound > 0 ? 1 : 0), query.StartTime, query.StartTimeAppend, (int)dbFile.Count);
                     currentDay = currentDay.AddDays(1);
                     foundEntriesSinceLastPage = 0;
                     query.Limit = cachedLimit;

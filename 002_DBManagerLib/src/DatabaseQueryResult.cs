@@ -254,7 +254,7 @@ namespace DBManagerLib
         }
 
         /// <summary>
-        /// Returns the number of cached pages in this query. Pages are generally added several pages apart. See <see cref="AddPage(DatabasePage)"/> for more details
+        /// Returns the number of pages counted so far in this query. Only some of them are cached, generally several pages apart. See <see cref="AddPage(DatabasePage)"/> for more details
         /// </summary>
         public int PageCount
         {
@@ -262,7 +262,7 @@ namespace DBManagerLib
             {
                 lock (PageLock)
                 {
-                    return this.pageCollection.Count;
+                    return this.totalPagesCounted;
                 }
             }
         }

@@ -102,8 +102,11 @@ namespace Tests.DBManagerLib
             DatabaseQueryResult result;
             List<string> found = RunQuery(query, out result);
 
-            // The second day's pages are numbered 104 and 105, after the first day's last one.
-            Assert.Equal(105, found.Count);
+            // The second day's pages are numbered 104 and 105, after the first day's last one, and
+            // the pages past the last kept one each hold their own record.
+            Assert.Equal(Enumerable.Range(0, 103).Select(i => "day one " + i).Concat(new[] { "day two 0", "day two 1" }), found);
+            // The page count that the texts' reload reads up to is the whole count.
+            Assert.Equal(105, result.PageCount);
         }
 
         [Fact]
