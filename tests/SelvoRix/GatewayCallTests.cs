@@ -218,14 +218,23 @@ namespace Tests.SelvoRix
             gateway.Type("text | 101 | on scene");
             Assert.True(FormThread.Until(() => controller.TMSHistory.Messages.Any(m => m.Message.Text == "on scene" && m.Status == TMSBackend.TextMessageStatus.RECEIVED && m.Message.FromUser.id == 101), Wait));
 
-            // The next start of the console reloads them from the history database.
+            // The next start of the console reloads them from the history database, the newest
+            // 1000 of the last 30 days: with 1000 older texts two days back, the three and the
+            // newest 997 of those.
             Assert.True(FormThread.Until(() => History().OfType<TextHistoryEventV2>().Count() == 3, Wait));
+            using (global::DBManagerLib.DBManager history = new global::DBManagerLib.DBManager(System.IO.Path.Combine(root, "history"), new global::DBManagerLib.SQLiteDBFileFactory()))
+            {
+                for (int i = 0; i < 1000; i++)
+                    history.Insert(DateTime.UtcNow.Date.AddDays(-2).AddMinutes(i), new TextHistoryEventV2 { timestamp = DateTime.UtcNow.Date.AddDays(-2).AddMinutes(i), user = engine.User, toUser = engine.User, text = "older " + i });
+                history.FlushQueue();
+                history.Shutdown();
+            }
             DispatchFileSettings again = new DispatchFileSettings(System.IO.Path.Combine(root, "Dispatch.settings"));
             again.settings.HistoryLogging.Enabled = true;
             again.settings.HistoryLogging.Path = System.IO.Path.Combine(root, "history");
             using (DispatchController restarted = new DispatchController(again, GatewayConnectionTests.Licence(0)))
             {
-                Assert.True(FormThread.Until(() => restarted.TMSHistory.Messages.Select(m => m.Message.Text).OrderBy(t => t).SequenceEqual(new[] { "anyone there", "on scene", "return to station" })
+                Assert.True(FormThread.Until(() => restarted.TMSHistory.Messages.Select(m => m.Message.Text).OrderBy(t => t).SequenceEqual(new[] { "anyone there", "on scene", "return to station" }.Concat(Enumerable.Range(3, 997).Select(i => "older " + i)).OrderBy(t => t))
                     && restarted.TMSHistory.Messages.All(m => m.Status == TMSBackend.TextMessageStatus.RECEIVED_OUT_OF_RANGE), Wait));
             }
         }

@@ -51,11 +51,11 @@ namespace SelvoRix
 
         void result_OnQueryComplete(DatabaseQueryResult result)
         {
-            // The query is oldest-first, so Take keeps the oldest 1000 texts in the window, not
-            // the newest. Reverse then hands them over newest-first.
+            // The query is oldest-first, so Reverse puts the newest first and Take keeps the
+            // newest 1000 texts in the window.
             var textsAsStatus = GetTextMessagesFromResults(result)
-                    .Take(MaxItemsToQuery)
                     .Reverse()
+                    .Take(MaxItemsToQuery)
                     .ToArray()
                     .Select(s => new TextMessageWithStatus(s, TextMessageStatus.RECEIVED_OUT_OF_RANGE))
                     .ToArray();
