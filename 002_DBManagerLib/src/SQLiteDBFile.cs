@@ -355,9 +355,10 @@ namespace DBManagerLib
                 // placeholder notes row.
                 if (!noteTxt.Equals(""))
                 {
-                    // The note time is read from the TimeOfDay column of the joined row. The Notes
-                    // table itself stores its time in TimeStamp.
-                    DateTime timestamp = DateTime.Parse(getValue(reader, TIME_OF_DAY).ToString());
+                    // The note time is the Notes table's own TimeStamp. The Notes columns come last
+                    // in the joined row, so it stands just before Note; the Objects TimeStamp of the
+                    // same name comes first.
+                    DateTime timestamp = DateTime.Parse(reader.GetValue(reader.GetOrdinal(DBNOTE_NOTE_NAME) - 1).ToString());
                     long rowid = (long)getValue(reader, DBNOTE_ROWID);
                     long uniqueid = (long)getValue(reader, OBJECTS_PRIMARYKEY);
 

@@ -338,6 +338,8 @@ namespace Tests.DatabaseViewer
             Assert.Equal("towed to the garage", window.Invoke(() => ((Note)row.SubRows[1].Cells[2].Data).Value));
             Assert.Equal(1, Search("garage", false, true, "btnText"));
             Assert.Equal("towed to the garage", Rows()[0].DBObject.GetNotes().Single().Note);
+            // Read back, the note keeps the time it was added, not its record's.
+            Assert.InRange(Rows()[0].DBObject.GetNotes().Single().Timestamp, DateTime.UtcNow.AddMinutes(-5), DateTime.UtcNow);
         }
 
         [Fact]
