@@ -368,11 +368,19 @@ namespace GPSHandler
                     if (!request.IsCanceled)
                     {
                         MapRoute mapRoute = ResolveRoute(request);
-                        if (OnAnyRouteResolved != null)
+                        try
                         {
-                            OnAnyRouteResolved(mapRoute, request);
+                            if (OnAnyRouteResolved != null)
+                            {
+                                OnAnyRouteResolved(mapRoute, request);
+                            }
+                            request.Callback(mapRoute, request);
                         }
-                        request.Callback(mapRoute, request);
+                        catch (Exception ex)
+                        {
+                            FileLogLib.FileLog.Error("RouteRequestManager.Thread_ProcessRequests() Error in route callback: " + ex);
+                            Console.WriteLine("RouteRequestManager.Thread_ProcessRequests() Error in route callback: " + ex);
+                        }
                     }
                 }
             }

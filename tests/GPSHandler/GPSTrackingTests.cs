@@ -55,6 +55,9 @@ namespace Tests.GPSHandler
             control.OnHistoryEventUpdate += (type, user, evt) => { if (type == UpdateType.ADD) markers++; };
             // The road route replaces the straight one through the route service.
             control.OnRouteUpdate += (type, user, oldRoute, newRoute) => { if (type == UpdateType.CHANGE) lock (routes) routes.Add(newRoute); };
+            // A handler that fails once, as one that touches a window off its thread does.
+            int failures = 0;
+            control.OnRouteUpdate += (type, user, oldRoute, newRoute) => { if (type == UpdateType.CHANGE && failures++ == 0) throw new InvalidOperationException("Cross-thread operation not valid"); };
             control.OnGPSFrequencyStatusChanged += user => { if (user.GPSFrequencyStatus == GPSFrequency.STALE) stale.Set(); };
 
             User car = Radio(101, "Car 1");
@@ -72,6 +75,10 @@ namespace Tests.GPSHandler
             // Heard again at the same place two minutes later: stopped.
             control.UpdateUserLocation(car, Start.AddSeconds(150), 39.11f, -84.50f, 0, true);
             Assert.True(control.SubscriberGPSStatusManager.GetStatus(car).IsStopped);
+
+            // The route of the next move still comes after the failed handler.
+            control.UpdateUserLocation(car, Start.AddSeconds(270), 39.12f, -84.49f, 30, true);
+            Assert.True(FormThread.Until(() => { lock (routes) return routes.Count >= 2; }, TimeSpan.FromSeconds(10)), "no route after a failed handler");
 
             // Groups are not tracked.
             control.UpdateUserLocation(new User(5, "Group") { isMototrboRadio = true, isGroup = true }, Start, 39.10f, -84.51f, 0, true);
