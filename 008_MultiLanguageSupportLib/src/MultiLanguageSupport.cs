@@ -16,8 +16,9 @@ namespace MultiLanguageSupportLib
     {
         bool isDisposed = false;
         /// <summary>
-        /// Used for both import and export so the table reads back with the encoding it was written
-        /// in.
+        /// A table without a byte order mark is read in this encoding, as earlier exports were
+        /// written. Export writes UTF-8 with its mark, which import detects, so text in any
+        /// language reads back.
         /// </summary>
         const string EncodingStr = "iso-8859-1";
 
@@ -54,7 +55,7 @@ namespace MultiLanguageSupportLib
         {
             TranslationTable.Clear();
 
-            using (var reader = new CsvReader(new System.IO.StreamReader(translationFile, Encoding.GetEncoding(EncodingStr))))
+            using (var reader = new CsvReader(new System.IO.StreamReader(translationFile, Encoding.GetEncoding(EncodingStr), true)))
             {
                 while( reader.Read() )
                 {
@@ -90,7 +91,7 @@ namespace MultiLanguageSupportLib
                 .Distinct()
                 .OrderBy(s => s);
 
-            using (var writer = new CsvWriter(new System.IO.StreamWriter(translationFile, false, Encoding.GetEncoding(EncodingStr))))
+            using (var writer = new CsvWriter(new System.IO.StreamWriter(translationFile, false, Encoding.UTF8)))
             {
                 foreach( string str in values)
                 {

@@ -27,10 +27,15 @@ namespace Tests.MultiLanguageSupportLib
                     Assert.Equal("Save", TranslationTable.Translate("Save"));
 
                     support.ExportTranslationTable(csv);
+                    string[] lines = File.ReadAllLines(csv, Encoding.UTF8);
+                    Assert.Contains("exit,Quitter", lines);
+                    Assert.Contains("\"lock, screen\",Écran verrouillé", lines);
+
+                    // A table in a language beyond Latin-1, as the export writes it, reads back.
+                    File.WriteAllText(csv, "Exit,Выход\r\n", Encoding.UTF8);
+                    support.ImportTranslationTable(csv);
+                    Assert.Equal("Выход", TranslationTable.Translate("Exit"));
                 }
-                string[] lines = File.ReadAllLines(csv, Latin1);
-                Assert.Contains("exit,Quitter", lines);
-                Assert.Contains("\"lock, screen\",Écran verrouillé", lines);
             }
             finally
             {
