@@ -103,6 +103,8 @@ namespace Tests.EvraTo
                 Assert.Equal(module.Address, window.Invoke(() => reopened.Controls.Find("txtIPAddress", true)[0].Text));
                 window.Invoke(() => { ((Button)dialog.Controls.Find("saveButton", true)[0]).PerformClick(); dialog.Close(); return 0; });
                 Assert.True(window.WaitClosed(Wait));
+                // The closed dialog has released the module's page.
+                Assert.True(reopened.IsDisposed);
                 settings.LoadSettings(dialog.DispatchFileSettings);
                 controller.ConfigureTelemetry();
                 Assert.True(FormThread.Until(() => controller.TelemetryManager.FindDeviceById(settings.telemetrySettings.PinControllerSettings.Single().uniqueID)?.TelemetryDevice.IsAvailable == true, Wait));

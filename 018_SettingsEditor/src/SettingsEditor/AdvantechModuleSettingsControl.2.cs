@@ -387,6 +387,7 @@ namespace SettingsEditor
             {
                 components.Dispose();
             }
+            base.Dispose(disposing);
         }
 
         #region Component Designer generated code

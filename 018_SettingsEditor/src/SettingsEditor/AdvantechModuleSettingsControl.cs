@@ -385,6 +385,7 @@ namespace SettingsEditor
             {
                 components.Dispose();
             }
+            base.Dispose(disposing);
         }
 
         #region Component Designer generated code
