@@ -79,10 +79,8 @@ namespace SelvoRix
                 {
                     imageStateCache[state] = CreateImageFromState(state);
                 }
+                return imageStateCache[state];
             }
-            // This read is outside the lock while other threads may be writing to the same
-            // Dictionary.
-            return imageStateCache[state];
         }
         private static Image MakeInverse(Image image)
         {
