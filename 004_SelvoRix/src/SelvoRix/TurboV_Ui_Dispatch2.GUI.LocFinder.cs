@@ -99,7 +99,7 @@ namespace SelvoRix
                                                                       }
                                                                       else if (lastState == RequestAndWaitState.Failed)
                                                                       {
-                                                                          ImageLarge = CommonImages.GetImage(CommonImageEnum.GPSLocateSuccess);
+                                                                          ImageLarge = CommonImages.GetImage(CommonImageEnum.GPSLocateFail);
                                                                           TextLine2 = "";
                                                                       }
                                                                       else if (lastState == RequestAndWaitState.Success)
