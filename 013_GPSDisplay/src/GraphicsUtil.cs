@@ -12,17 +12,17 @@ namespace GPSDisplay
     public static class GraphicsUtil
     {
         /// <summary>
-        /// Shrinks by one point per pass until a single "S" fits the box; the text argument is
-        /// never measured. If nothing fits, the size reaches zero and the Font constructor throws.
+        /// Shrinks by one point per pass until the text fits the box. If nothing fits, the size
+        /// reaches zero and the Font constructor throws.
         /// </summary>
         public static Font ScaleFontToFit(Graphics g, Font font, string text, int width, int height)
         {
-            SizeF s = g.MeasureString("S", font);
+            SizeF s = g.MeasureString(text, font);
 
             while (s.IsEmpty || s.Height > height || s.Width > width)
             {
                 font = new Font(font.FontFamily, font.Size - 1, font.Style);
-                s = g.MeasureString("S", font);
+                s = g.MeasureString(text, font);
             }
             return font;
         }
