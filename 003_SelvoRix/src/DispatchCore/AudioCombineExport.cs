@@ -70,7 +70,7 @@ namespace DispatchCore
             return (int)(seconds * 11025 * 2);
         }
 
-        public void Export()
+        public byte[] Export()
 		{
             AudioCombiner combine = new AudioCombiner();
 			foreach (ExportAudioFile file in this.GetExportList())
@@ -78,7 +78,7 @@ namespace DispatchCore
                 this.AddAudioToStream(combine, file);
 			}
 			var b = combine.GetBytes();
-			AudioUtil.NormToRaw(b, 16);
+			return AudioUtil.NormToRaw(b, 16);
 		}
 
 		private void AddAudioToStream(AudioCombiner ac, ExportAudioFile exportFile)
