@@ -16,6 +16,8 @@ namespace Selravel.Util
 
         public CreationCache() { cache = new Dictionary<T, S>(); }
 
+        public CreationCache(CreationCacheFactory<T, S> factory) : this() { this.factory = factory; }
+
         /// <exception cref="ArgumentException">An element with the specified key already exists</exception>
         public void Cache(T key, S value)
         {
