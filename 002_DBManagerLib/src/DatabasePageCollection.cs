@@ -116,7 +116,9 @@ namespace DBManagerLib
 
             query.SetSearchTime(dayOfCheckedRecords, tempPage.DateStartAppend, endTime, endTimeAppend);
             var cachedLimit = query.Limit;
-            while (currentDay < query.EndTime && tempPage.PageIndex <= targetPageIndex)
+            // The cached page holds records of its day; a target page that the walk reaches is
+            // counted once more below, to see whether its day holds any of it.
+            while (currentDay < query.EndTime && (tempPage.PageIndex < targetPageIndex || (tempPage.PageIndex == targetPageIndex && tempPage != targetPage)))
             {
                 DBFileAccessor dbFile = manager.GetDBFile(currentDay);
                 // Limit is narrowed by what was already counted toward the current page, so each
