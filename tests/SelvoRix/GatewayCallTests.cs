@@ -224,8 +224,9 @@ namespace Tests.SelvoRix
             Assert.True(FormThread.Until(() => History().OfType<TextHistoryEventV2>().Count() == 3, Wait));
             using (global::DBManagerLib.DBManager history = new global::DBManagerLib.DBManager(System.IO.Path.Combine(root, "history"), new global::DBManagerLib.SQLiteDBFileFactory()))
             {
+                DateTime older = DateTime.UtcNow.Date.AddDays(-2);
                 for (int i = 0; i < 1000; i++)
-                    history.Insert(DateTime.UtcNow.Date.AddDays(-2).AddMinutes(i), new TextHistoryEventV2 { timestamp = DateTime.UtcNow.Date.AddDays(-2).AddMinutes(i), user = engine.User, toUser = engine.User, text = "older " + i });
+                    history.Insert(older.AddMinutes(i), new TextHistoryEventV2 { timestamp = older.AddMinutes(i), user = engine.User, toUser = engine.User, text = "older " + i });
                 history.FlushQueue();
                 history.Shutdown();
             }
